@@ -1,0 +1,76 @@
+using UnityEngine;
+using StatusParams;
+
+namespace DungeonPlayScene
+{
+	/// <summary>
+	/// モンスター発動系ルーチン発動前アクション
+	/// </summary>
+	public class CommonMonsterDebuffBefore : CommonActionBase
+	{
+		/// <summary>
+		/// ステート
+		/// </summary>
+		protected enum State
+		{
+			TargetSelect,					// ターゲット選定
+			Log,							// ログ
+			TimingPlayDebuffBefore,			// タイミング発动前
+			End,							// 終了
+		}
+
+		// ステート
+		protected State	_state;
+		// 発動系バフ
+		protected BuffBase	_buff;
+
+		/// <summary>
+		/// The base is built with no owner, and the buff is only stored here.
+		/// </summary>
+		public CommonMonsterDebuffBefore( BuffBase buff )
+		{
+			_state = State.TargetSelect;
+			_buff = buff;
+		}
+
+		/// <summary>
+		/// 初期化
+		/// </summary>
+		void	Initialise()
+		{
+		}
+
+		/// <summary>
+		/// 更新
+		/// </summary>
+		/// <returns>継続しているならtrue</returns>
+		public override bool Update()
+		{
+			switch ( _state ) {
+				case State.TargetSelect:
+					_state = State.Log;
+					break;
+				// Log only advances; the interrupt fires on the third call.
+				case State.Log:
+					_state = State.TimingPlayDebuffBefore;
+					break;
+				case State.TimingPlayDebuffBefore:
+					// Ends right after the interrupt, with no wait state.
+					InterruptManager.Interrupt( MinoType.InterruptSource.MonsterNormalAction, MinoType.InterruptTiming.CastDebuffBefore, this );
+					_state = State.End;
+					break;
+			}
+
+			return ( true );
+		}
+
+		/// <summary>
+		/// 完了したか
+		/// </summary>
+		/// <returns>完了しているならtrue</returns>
+		public override bool IsEnd()
+		{
+			return ( _state == State.End );
+		}
+	}
+}

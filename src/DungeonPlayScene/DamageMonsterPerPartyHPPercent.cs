@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+
+namespace DungeonPlayScene
+{
+	/// <summary>
+	/// Hits random live targets loopCount times, each for a percentage of the player's current HP.
+	/// </summary>
+	public class DamageMonsterPerPartyHPPercent : UtilityActionBase
+	{
+		protected const float				effectWait	= 0.1f;
+
+		protected enum State
+		{
+			Target,
+			NextTarget,
+			SkillPartsEffect,
+			SkillPartsEffectWait,
+			TimingDamageBefore,
+			Damage,
+			Log,
+			TimingDamageAfter,
+			MonsterDieJudge,
+			TimingMonsterAlive,
+			End,
+		}
+
+		protected State		_state;
+
+		protected MinoType.MonsterTarget			_monsterTargetID;
+		protected float								_damagePercentage;
+		protected MinoType.ElementType				_elementType;
+		protected int								_damageMax;
+
+		protected int						_messageIndex;
+		protected Action.EffectResourceData[]		_effectFileInfos;
+		protected bool						_charaEffect;
+
+		protected List<Monster>				_targetMonsters		= new List<Monster>();
+		protected List<Monster>				_monsters;
+		protected float						_effectWait;
+
+		public DamageMonsterPerPartyHPPercent( Action action, MinoType.MonsterTarget monsterTargetID, float damagePercentage, MinoType.ElementType elementType, int loopCount, int damageMax, 
+				int messageIndex, Action.EffectResourceData[] effectFileInfos, bool charaEffect ) : base( action )
+		{
+			_state = State.Target;
+
+            _monsterTargetID = monsterTargetID;
+			_damagePercentage	= damagePercentage;
+			_elementType		= elementType;
+			this.loopCount		= loopCount;
+			_damageMax			= damageMax;
+
+			_messageIndex		= messageIndex;
+			_effectFileInfos	= effectFileInfos;
+			_charaEffect		= charaEffect;
+		}
+
+		public override bool Update()
+		{
+			DungeonCore	core	= DungeonCore.Instance;
+			switch ( _state )
+			{
+			case State.Target:
+				{
+                    // Only monsters alive at start are targets; dead ones are dropped again on
+                    // each refill.
+                    _targetMonsters.AddRange(GetMonsterTargets(_monsterTargetID, monster => monster.IsAlive()));
+					if ( _targetMonsters.Count > 0 )
+					{
+						_monsters = new List<Monster>( _targetMonsters );
+						_state = State.NextTarget;
+					}
+					else
+					{
+						// No live targets fails the parent action and ends at once.
+						parentAction.success = false;
+						_state = State.End;
+					}
+				}
+				break;
+			case State.NextTarget:
+				{
+					targetMonster	=	null;
+					// When the pool runs out it is refilled from the live targets, so hits spread
+					// across monsters before any repeats. E.g. 2 targets and loopCount 5 hit
+					// A,B,A,B,A in some random order.
+					if ( loopCount > 0 )
+					{
+						if ( _monsters.Count <= 0 )
+						{
+							_monsters = new List<Monster>( _targetMonsters );
+							_monsters.RemoveAll( IsDead );
+						}
+
+						if ( _monsters.Count > 0 )
+						{
+							targetMonster = _monsters[ UnityEngine.Random.Range( 0, _monsters.Count ) ];
+							_monsters.Remove( targetMonster );
+						}
+					}
+
+					
+
+					if ( targetMonster != null )
+					{
+						loopCount--;
+						_state = State.SkillPartsEffect;
+					}
+					else
+					{
+						// Loops end when hits run out or every target is dead; then each original
+						// target is walked once.
+						_monsters = new List<Monster>( _targetMonsters );
+						_state = State.MonsterDieJudge;
+					}
+				}
+				break;
+			case State.SkillPartsEffect:
+				{
+					int[]		icon	= { 0, 1, 2, 3, 4, 5, 6 };
+					// Effect index is the element value itself; _effectFileInfos needs one entry
+					// per element, seven in all.
+					core.charaSkillEffectManager.Play( _effectFileInfos[ icon[ (int)_elementType ] ], targetMonster.transform.position );
+					_effectWait = effectWait;
+					_state = State.SkillPartsEffectWait;
+				}
+				break;
+			case State.SkillPartsEffectWait:
+				{
+					if ( _effectWait <= 0.0f )
+					{
+						_state = State.TimingDamageBefore;
+					}
+					else
+					{
+						_effectWait -= UnityEngine.Time.deltaTime;
+
+						// Returns false while waiting out the short delay between effect and
+						// damage.
+						return	false;
+					}
+				}
+				break;
+			case State.TimingDamageBefore:
+				{
+					// Damage is HP * percent / 100, truncated. E.g. 1234 HP at 25% is 308.
+					damage.SetDamage( (int)(core.player.GetHP() * _damagePercentage / 100.0f), _elementType, targetMonster );
+					InterruptManager.Interrupt( GetInterruptSource(), MinoType.InterruptTiming.DamageBefore, this );
+					_state = State.Damage;
+				}
+				break;
+			case State.Damage:
+				{
+					// Skill damage when a character owns the action, item damage otherwise.
+					if (ownerCharacter != null)
+						ActionManager.Add(new DamageMonster(this, true, false, Defines.DamageType.Skill, _damageMax));
+					else
+						ActionManager.Add(new DamageMonster(this, true, false, Defines.DamageType.Item, _damageMax));
+					_state = State.Log;
+				}
+				break;
+			case State.Log:
+				{
+					// -1 picks the message from the result: 1 for weakness, 2 for resistance, 0
+					// otherwise.
+					if ( _messageIndex == -1 )
+					{
+						if ( damage.elementResist > 1.0f )					PutSituationMessage( 1 );
+						else if ( damage.elementResist < 1.0f )				PutSituationMessage( 2 );
+						else												PutSituationMessage( 0 );
+					}
+					else
+					{
+						PutSituationMessage( _messageIndex );
+					}
+					_state = State.TimingDamageAfter;
+				}
+				break;
+			case State.TimingDamageAfter:
+				{
+					InterruptManager.Interrupt( GetInterruptSource(), MinoType.InterruptTiming.DamageAfter, this );
+					_state = State.NextTarget;
+				}
+				break;
+			case State.MonsterDieJudge:
+				{
+					// Steps through every original target whether alive or dead; _monsters is
+					// non-empty here because Target only goes on with at least one.
+					targetMonster = _monsters[ 0 ];
+					_state = State.TimingMonsterAlive;
+				}
+				break;
+			case State.TimingMonsterAlive:
+				{
+					_monsters.Remove( targetMonster );
+					if ( _monsters.Count > 0 )
+					{
+						_state = State.MonsterDieJudge;
+					}
+					else
+					{
+						_state = State.End;
+					}
+				}
+				break;
+			}
+
+			return	true;
+		}
+
+		public override bool IsEnd()
+		{
+			return	_state == State.End;
+		}
+
+		private static bool IsDead( Monster monster )		{ return !monster.IsAlive(); }
+	}
+
+}

@@ -1,0 +1,9 @@
+namespace DungeonPlayScene
+{
+	/// <summary>
+	/// Uses only the generic grid operations; indications raise no tap events.
+	/// </summary>
+	public class IndicationManager : FloorObjectManager<Indication>
+	{
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+namespace DungeonPlayScene
+{
+	/// <summary>
+	/// Relays hit and damage events from the player attack animation to a listener. With no
+	/// listener set, both are ignored.
+	/// </summary>
+	public class PlayerAttackAnimationEvent : MonoBehaviour {
+		
+		private IAnimationEventListener _animeEventListener;
+		// Use this for initialization
+		void Start () {
+		
+		}
+		
+		// Update is called once per frame
+		void Update () {
+		
+		}
+		
+		public void SetEventListener(IAnimationEventListener listener)
+		{
+			_animeEventListener = listener;
+		}
+		
+		public void HitEffectEvent()
+		{
+			if( _animeEventListener != null )
+			{
+				_animeEventListener.OnHitPlayerAttack();
+			}
+		}
+		public void DamageEvent()
+		{
+			if( _animeEventListener != null )
+			{
+				_animeEventListener.OnDamagePlayerAttack();
+			}
+		}
+		
+		
+		public interface IAnimationEventListener
+		{
+			void OnHitPlayerAttack();	
+			void OnDamagePlayerAttack();
+		}
+	}
+}

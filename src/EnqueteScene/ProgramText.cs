@@ -1,0 +1,11 @@
+namespace EnqueteScene
+{
+	/// <summary>
+	/// Max follows the last entry, so it equals the entry count.
+	/// </summary>
+	public enum ProgramText
+	{
+		Txt92096	,
+		Max
+	}
+}

@@ -1,0 +1,28 @@
+using Game.Utility;
+
+
+namespace Game.Prefab
+{
+	public class PartyFormPalettePageChara : PartyFormPalettePageBase
+	{
+		// １ページ当たりの情報数
+		const int WIDTH_ITEM_NUM = 5;
+		const int HEIGHT_ITEM_NUM = 3;
+		/// <summary>
+		/// 5 columns times 3 rows gives 15 items per page.
+		/// </summary>
+		public const int ITEM_NUM = WIDTH_ITEM_NUM * HEIGHT_ITEM_NUM;
+
+		// Use this for initialization
+		protected override void Awake()
+		{
+			base.Awake();
+			Evlalin.Debug.Assert(_grid != null);
+		}
+		// Use this for initialization
+		protected override void Start()
+		{
+			base.Start();
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace MinoType {
+	/// <summary>
+	/// バフパラメータの種類.
+	/// </summary>
+	public enum BuffParameterType {
+		/// <summary>
+		/// Max is 2, the count of parameter kinds.
+		/// </summary>
+		Count = 0,		// 回数.
+		VaryPower,		// 威力可変エフェクト.
+		Max,			// MAX.
+	}
+}

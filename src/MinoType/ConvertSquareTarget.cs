@@ -1,0 +1,26 @@
+using Evlalin;
+
+namespace MinoType
+{
+	/// <summary>
+	/// [マス条件]の定義を列挙体に変換します。
+	/// </summary>
+	public class ConvertSquareTarget
+	{
+		/// <summary>
+		/// Codes 0 to 14 are cast straight to the enum; 15 or above logs in red and returns All.
+		/// </summary>
+		public static SquareTarget Convert(int num)
+		{
+			// [マス条件]の定義は最大15。
+			if (num >= 15)
+			{
+				Debug.LogFormat("<color=red>MinoType.ConvertSquareTarget.Convert() " +
+					"[マス条件]の定義の変換に失敗しました。-> {0}</color>", num);
+				return SquareTarget.All;
+			}
+
+			return (SquareTarget)num;
+		}
+	}
+}

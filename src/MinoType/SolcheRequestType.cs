@@ -1,0 +1,13 @@
+namespace MinoType
+{
+	/// <summary>
+	/// Three members, so Max = 3; Beginner is the zero value.
+	/// </summary>
+	public enum SolcheRequestType
+	{
+		Beginner,
+		Daily,
+		Event,
+		Max
+	}
+}

@@ -1,0 +1,22 @@
+using Backup;
+using Game;
+using Game.Prefab;
+using Game.GameNetworkCommand;
+using Game.Utility.DropdownListSort;
+using Evlalin;
+
+namespace SellModeScene
+{
+    /// <summary>
+    /// Character dropdown for the sell screen; only the default sort order differs from the party
+    /// form dropdown.
+    /// </summary>
+    public class DropdownChara : PartyFormPaletteDropdownChara
+    {
+        protected override BackupData.SortInfo[] GetDefaultSortInfo()
+        {
+            // ソート順のデフォルトはBackupDataから
+            return BackupData.partyInfo.GetSortInfoSellChara();
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using Game.Prefab;
+using Game.Utility.DropdownListSort;
+using UnityEngine;
+using Evlalin;
+using Debug = Evlalin.Debug;
+
+namespace SellModeScene
+{
+    /// <summary>
+    /// Sell-screen equipment cell; it shows the sale price in its own label and otherwise works the
+    /// same as the character cell.
+    /// </summary>
+    public class PaletteItemEquipment : PartyFormPaletteItemEquipment
+    {
+        [SerializeField]
+        protected UILabel _premiumPoint;
+
+        [SerializeField]
+        private UISprite _lockIcon;
+
+        [SerializeField]
+        private UISprite _selectableMask;
+
+        [SerializeField]
+        private GameObject _selectedFrame;
+
+        [SerializeField]
+        private GameObject _selectedFrameTweenTarget;
+
+        [SerializeField]
+        private ReleaseButton _releaseButton;
+        
+        [SerializeField]
+        private ProgramText _programText;
+
+        /// <summary>
+        /// フレームのトゥイーン
+        /// </summary>
+        private BundleTween _tween;
+        
+        /// <summary>
+        /// 前回の選択状態
+        /// </summary>
+        private bool _prevSelected;
+
+        protected override void Awake()
+        {
+            base.Awake();
+
+            Debug.Assert(_premiumPoint != null);
+            Debug.Assert(_lockIcon != null);
+            Debug.Assert(_selectableMask != null);
+            Debug.Assert(_selectedFrame != null);
+            Debug.Assert(_selectedFrameTweenTarget != null);
+            Debug.Assert(_releaseButton != null);
+            Debug.Assert(_programText != null);
+            
+            _tween = new BundleTween(_selectedFrameTweenTarget);
+            // Stopping at 0 keeps the frame tween from playing when the cell first appears.
+            _tween.Stop(0);
+            
+            _lockIcon.gameObject.SetActive(false);
+            _selectableMask.gameObject.SetActive(false);
+            _selectedFrame.SetActive(false);
+        }
+
+        public override void Initialize(int idxPage, int idxInPage)
+        {
+            base.Initialize(idxPage, idxInPage);
+            // Until Set assigns an ID, the release button sends InvalidID.
+            _releaseButton._sendProperty = (int)Game.Defines.InvalidID;
+        }
+
+        public override bool IsEnabledDragDrop()
+        {
+            return true;
+        }
+
+        public override void Set(ItemData data)
+        {
+            base.Set(data);
+            // The sale price is refreshed each time Set is called.
+            _premiumPoint.text = _programText.GetText(2, false, data.premiumPoint);
+            _lockIcon.gameObject.SetActive(data.bLock);
+            _selectedFrame.SetActive(data.bSelected);
+            _releaseButton._sendProperty = (int)data.managementID;
+
+            // The mask dims only entries that are unselectable and also neither locked nor on the
+            // profile.
+            if(data.bSelectable)
+            {
+                _selectableMask.gameObject.SetActive(false);
+            }
+            else if (data.bLock)
+            {
+                _selectableMask.gameObject.SetActive(false);
+            }
+            else if (data.bInProfile)
+            {
+                _selectableMask.gameObject.SetActive(false);
+            }
+            else
+            {
+                _selectableMask.gameObject.SetActive(true);
+            }
+
+            // The tween plays only on a change from unselected to selected, so repeated Set calls
+            // do not restart it.
+            if (!_prevSelected && data.bSelected)
+            {
+                _tween.Play();
+            }
+
+            _prevSelected = data.bSelected;
+        }
+    }
+}
