@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine: the Android Java bridge. There is no Java side here: calls do nothing and
+// return the type's default value.
+using System;
+
+namespace UnityEngine
+{
+	public class AndroidJavaException : Exception
+	{
+		public AndroidJavaException(string message) : base(message) { }
+	}
+
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		protected AndroidJavaObject() { }
+		public void Call(string methodName, params object[] args) { }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+		public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
+		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+		public void Set<FieldType>(string fieldName, FieldType val) { }
+		public void SetStatic<FieldType>(string fieldName, FieldType val) { }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) { }
+	}
+
+	public class AndroidJavaProxy
+	{
+		public readonly string javaInterface;
+		public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
+	}
+}

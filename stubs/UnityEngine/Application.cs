@@ -1,0 +1,167 @@
+// Stand-in for the Unity engine: Application (paths, platform), Screen, Input and the device services.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
+		WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+	}
+
+	public enum SystemLanguage { Japanese = 22, English = 10, Unknown = 42 }
+
+	public sealed class Application
+	{
+		static string s_Repo;
+		static RuntimePlatform? s_Platform;
+
+		/// <summary>The folder holding Assets/, found by walking up from the program and from the current directory.</summary>
+		static string RepoRoot
+		{
+			get
+			{
+				if (s_Repo != null) return s_Repo;
+				foreach (string start in new string[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+				{
+					for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+					{
+						if (Directory.Exists(Path.Combine(d.FullName, "Assets", "StreamingAssets")))
+							return s_Repo = d.FullName;
+					}
+				}
+				return s_Repo = Directory.GetCurrentDirectory();
+			}
+		}
+		static string Setting(string variable, string fallback)
+		{
+			string v = Environment.GetEnvironmentVariable(variable);
+			return string.IsNullOrEmpty(v) ? fallback : v;
+		}
+		static string Home(string folder)
+		{
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game", folder);
+		}
+
+		public static string dataPath { get { return Path.Combine(RepoRoot, "Assets"); } }
+		public static string streamingAssetsPath { get { return Path.Combine(RepoRoot, "Assets", "StreamingAssets"); } }
+		/// <summary>GAME_PERSISTENT_DATA_PATH, else ~/.game/persistent.</summary>
+		public static string persistentDataPath
+		{
+			get
+			{
+				string p = Setting("GAME_PERSISTENT_DATA_PATH", Home("persistent"));
+				Directory.CreateDirectory(p);
+				return p;
+			}
+		}
+		/// <summary>GAME_TEMPORARY_CACHE_PATH, else ~/.game/cache.</summary>
+		public static string temporaryCachePath
+		{
+			get
+			{
+				string p = Setting("GAME_TEMPORARY_CACHE_PATH", Home("cache"));
+				Directory.CreateDirectory(p);
+				return p;
+			}
+		}
+		public static string absoluteURL { get { return ""; } }
+
+		/// <summary>GAME_PLATFORM (a RuntimePlatform name), else Android.</summary>
+		public static RuntimePlatform platform
+		{
+			get
+			{
+				if (s_Platform == null)
+				{
+					RuntimePlatform p;
+					s_Platform = Enum.TryParse(Setting("GAME_PLATFORM", "Android"), true, out p) ? p : RuntimePlatform.Android;
+				}
+				return s_Platform.Value;
+			}
+		}
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static bool isWebPlayer { get { return platform == RuntimePlatform.OSXWebPlayer || platform == RuntimePlatform.WindowsWebPlayer; } }
+		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
+		public static bool isConsolePlatform { get { return false; } }
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
+		public static int targetFrameRate { get; set; } = -1;
+		public static bool runInBackground { get; set; }
+
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+		public static void Quit() { s_QuitRequested = true; }
+		internal static bool s_QuitRequested;
+	}
+
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+
+	public sealed class Screen
+	{
+		public static int width { get; internal set; } = 720;
+		public static int height { get; internal set; } = 1280;
+		public static float dpi { get { return 320f; } }
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+		public static int sleepTimeout { get; set; }
+	}
+
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+
+	/// <summary>No touch screen, mouse or keys: nothing is pressed.</summary>
+	public sealed class Input
+	{
+		static readonly LocationService s_Location = new LocationService();
+		public static Touch[] touches { get { return new Touch[0]; } }
+		public static int touchCount { get { return 0; } }
+		public static Touch GetTouch(int index) { return touches[index]; }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetKey(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static LocationService location { get { return s_Location; } }
+	}
+
+	public enum LocationServiceStatus { Stopped = 0, Initializing = 1, Running = 2, Failed = 3 }
+
+	public struct LocationInfo
+	{
+		public float latitude { get { return 0f; } }
+		public float longitude { get { return 0f; } }
+	}
+
+	/// <summary>There is no position to be had: starting it fails.</summary>
+	public class LocationService
+	{
+		LocationServiceStatus m_Status = LocationServiceStatus.Stopped;
+		public bool isEnabledByUser { get { return false; } }
+		public LocationServiceStatus status { get { return m_Status; } }
+		public LocationInfo lastData { get { return new LocationInfo(); } }
+		public void Start() { m_Status = LocationServiceStatus.Failed; }
+		public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters) { Start(); }
+		public void Stop() { m_Status = LocationServiceStatus.Stopped; }
+	}
+
+	public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
+
+	public sealed class Handheld
+	{
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return true; }
+		public static void Vibrate() { }
+	}
+}
