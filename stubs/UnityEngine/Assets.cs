@@ -144,7 +144,7 @@ namespace UnityEngine
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public Object LoadAsset(string name, Type type)
 		{
-			if (type == typeof(AssetBundleManifest)) return Assets.Blank(type, name);
+			if (type == typeof(AssetBundleManifest)) return new AssetBundleManifest(m_Folder);
 			return Assets.Load(m_Folder, name, type);
 		}
 		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
@@ -167,12 +167,59 @@ namespace UnityEngine
 		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest(LoadFromFile(path)); }
 	}
 
-	/// <summary>The manifest names no bundles and no dependencies.</summary>
+	/// <summary>
+	/// The manifest is the text asset "AssetBundleManifest" in the manifest bundle's folder: a line a bundle,
+	/// "name" or "name: dependency, dependency". Without that file it names the folders holding files beside
+	/// the manifest bundle, by their paths.
+	/// </summary>
 	public class AssetBundleManifest : Object
 	{
-		public string[] GetAllAssetBundles() { return new string[0]; }
-		public string[] GetAllAssetBundlesWithVariant() { return new string[0]; }
-		public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
+		readonly Dictionary<string, string[]> m_Bundles = new Dictionary<string, string[]>();
+
+		public AssetBundleManifest() { }
+		internal AssetBundleManifest(string folder)
+		{
+			string file = Assets.FindFile(folder, "AssetBundleManifest");
+			if (file != null)
+			{
+				foreach (string line in File.ReadAllLines(file))
+				{
+					string[] parts = line.Split(':');
+					string bundle = parts[0].Trim();
+					if (bundle.Length == 0) continue;
+					m_Bundles[bundle] = parts.Length < 2 ? new string[0] : parts[1].Split(new char[] { ',', ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				}
+			}
+			else if (folder != null && Directory.Exists(folder))
+			{
+				string top = Path.GetDirectoryName(Path.GetFullPath(folder).TrimEnd('/', '\\'));
+				foreach (string d in Directory.GetDirectories(top, "*", SearchOption.AllDirectories))
+					if (Directory.GetFiles(d).Length > 0 && Path.GetFullPath(d) != Path.GetFullPath(folder))
+						m_Bundles[Path.GetRelativePath(top, d).Replace('\\', '/')] = new string[0];
+			}
+		}
+		public string[] GetAllAssetBundles()
+		{
+			string[] names = new string[m_Bundles.Count];
+			m_Bundles.Keys.CopyTo(names, 0);
+			Array.Sort(names, StringComparer.Ordinal);
+			return names;
+		}
+		public string[] GetAllAssetBundlesWithVariant() { return Array.FindAll(GetAllAssetBundles(), n => n.Contains(".")); }
+		public string[] GetAllDependencies(string assetBundleName)
+		{
+			List<string> all = new List<string>();
+			Collect(assetBundleName, all);
+			all.Remove(assetBundleName);
+			return all.ToArray();
+		}
+		void Collect(string name, List<string> all)
+		{
+			string[] deps;
+			if (!m_Bundles.TryGetValue(name, out deps)) return;
+			foreach (string d in deps)
+				if (!all.Contains(d)) { all.Add(d); Collect(d, all); }
+		}
 	}
 
 	/// <summary>Nothing is cached: every bundle is read again from its folder.</summary>

@@ -20,7 +20,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		static readonly List<Camera> s_None = new List<Camera>();
 		public static Camera main { get { return FindObjectOfType(typeof(Camera)) as Camera; } }
 		public static Camera current { get { return null; } }
 		public float depth { get; set; }
@@ -142,8 +141,7 @@ namespace UnityEngine
 
 	public sealed class Graphics
 	{
-		public static void DrawTexture(Rect screenRect, Texture texture) { }
-		public static void DrawTexture(Rect screenRect, Texture texture, Material mat) { }
+		public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Color color) { }
 	}
 
 	public class GUI

@@ -38,7 +38,7 @@ namespace UnityEngine.SceneManagement
 		internal static int s_Active = 1;
 		static int s_NextHandle = 2;
 		static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_Pending = new List<(string, LoadSceneMode, AsyncOperation)>();
-		static int s_Loaded;
+		static int s_Loaded;	// the level number OnLevelWasLoaded passes
 
 		static SceneManager() { s_Names[1] = ""; }
 
@@ -62,10 +62,9 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
-			bool done = false;
-			AsyncOperation op = new AsyncOperation(() => done);
-			s_Pending.Add((sceneName, mode, op));
+			AsyncOperation op = new AsyncOperation();
 			op.m_Done = () => !s_Pending.Exists(p => p.op == op);
+			s_Pending.Add((sceneName, mode, op));
 			return op;
 		}
 		public static bool UnloadScene(string sceneName)
@@ -97,7 +96,7 @@ namespace UnityEngine.SceneManagement
 		}
 
 		/// <summary>Loads a scene now: for Single, every object but DontDestroyOnLoad ones goes first.</summary>
-		internal static void Load(string sceneName, LoadSceneMode mode)
+		internal static void Load(string sceneName, LoadSceneMode mode, bool first = false)
 		{
 			if (mode == LoadSceneMode.Single)
 			{
@@ -127,8 +126,7 @@ namespace UnityEngine.SceneManagement
 				Engine.s_LoadingScene = 0;
 			}
 			if (mode == LoadSceneMode.Single) Time.s_LevelLoadTime = Time.time;
-			s_Loaded++;
-			Engine.SendToAll("OnLevelWasLoaded", s_Loaded);
+			if (!first) Engine.SendToAll("OnLevelWasLoaded", ++s_Loaded);
 		}
 	}
 }

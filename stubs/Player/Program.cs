@@ -1,0 +1,146 @@
+// The program's start, a stand-in for the Unity player: loads the first scene through the engine stand-in and
+// runs frames. Lines on standard input are the user's actions:
+//   tap NAME          the active object of that name gets the OnClick message
+//   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
+//   wait N            runs N frames before the next action
+//   scene             prints the active scene and its active objects (with UILabel texts)
+//   pause / resume    the application goes to the background / comes back (OnApplicationPause)
+//   quit              ends
+// Usage: Player [SceneName] [--frames N]
+using System;
+using System.Collections.Concurrent;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+static class Program
+{
+	/// <summary>Scenes whose root class is spelled otherwise; null: the scene has no root class.</summary>
+	static readonly (string scene, string ns)[] SceneTable =
+	{
+		("DungeonAreaPrologueScene", "DungeonAreaProlugueScene"),
+		("SolcheSelectScene", "SolcheSelect"),
+		("RootMenuAdditiveScene", "RootMenuAddtiveScene"),
+		("TouchEffectScene", null),
+		("EmptyScene", null),
+	};
+
+	static int Main(string[] args)
+	{
+		string scene = "ApplicationScene";
+		int frames = 3000;
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i]);
+			else scene = args[i];
+		}
+
+		foreach (var entry in SceneTable) Host.SceneNamespaces[entry.scene] = entry.ns;
+		Host.Assemblies.Add(Assembly.Load("Game"));
+
+		Func<string> next = Console.IsInputRedirected ? (Func<string>)Console.In.ReadLine : Background();
+		Host.LoadScene(scene);
+		int waitUntil = 0;
+		bool inputOpen = true;
+		while (Host.FrameCount < frames && !Host.QuitRequested)
+		{
+			while (inputOpen && Host.FrameCount >= waitUntil)
+			{
+				string line = next();
+				if (line == null) { if (Console.IsInputRedirected) inputOpen = false; break; }
+				line = line.Trim();
+				if (line.Length == 0) continue;
+				Console.WriteLine("> " + line);
+				string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+				switch (words[0])
+				{
+					case "tap": Tap(words.Length > 1 ? line.Substring(4).Trim() : ""); break;
+					case "type": if (words.Length > 1) Type(words[1], words.Length > 2 ? words[2] : ""); break;
+					case "wait":
+						int n;
+						if (words.Length > 1 && int.TryParse(words[1], out n))
+						{
+							waitUntil = Host.FrameCount + n;
+							frames = Math.Max(frames, waitUntil);
+						}
+						break;
+					case "scene": PrintScene(); break;
+					case "pause": Host.SendApplicationPause(true); break;
+					case "resume": Host.SendApplicationPause(false); break;
+					case "quit": return 0;
+					default: Console.WriteLine("unknown action: " + words[0]); break;
+				}
+			}
+			Host.RunFrame();
+		}
+		return 0;
+	}
+
+	/// <summary>Reads a terminal in the background, so frames keep running while nobody types.</summary>
+	static Func<string> Background()
+	{
+		BlockingCollection<string> lines = new BlockingCollection<string>();
+		Thread t = new Thread(() =>
+		{
+			string l;
+			while ((l = Console.In.ReadLine()) != null) lines.Add(l);
+			lines.Add("quit");
+		});
+		t.IsBackground = true;
+		t.Start();
+		return () => { string l; return lines.TryTake(out l) ? l : null; };
+	}
+
+	static GameObject Find(string name)
+	{
+		GameObject go = Host.FindActive(name);
+		if (go == null) Console.WriteLine("no active object named " + name);
+		return go;
+	}
+
+	static void Tap(string name)
+	{
+		GameObject go = Find(name);
+		if (go != null) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	static void Type(string name, string text)
+	{
+		GameObject go = Find(name);
+		if (go == null) return;
+		Component input = ComponentNamed(go, "UIInput");
+		if (input == null)
+		{
+			go.SendMessage("OnSubmit", SendMessageOptions.DontRequireReceiver);
+			return;
+		}
+		PropertyInfo value = input.GetType().GetProperty("value");
+		if (value != null) value.SetValue(input, text);
+		MethodInfo submit = input.GetType().GetMethod("Submit", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+		if (submit != null) submit.Invoke(input, null);
+		else go.SendMessage("OnSubmit", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>The component of that class, or of a class derived from it.</summary>
+	static Component ComponentNamed(GameObject go, string typeName)
+	{
+		foreach (Component c in go.GetComponents<Component>())
+			for (System.Type t = c.GetType(); t != null; t = t.BaseType)
+				if (t.Name == typeName) return c;
+		return null;
+	}
+
+	static void PrintScene()
+	{
+		Console.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " (frame " + Host.FrameCount + ")");
+		foreach (GameObject go in Host.ActiveObjects())
+		{
+			string line = "  " + Host.PathOf(go);
+			Component label = ComponentNamed(go, "UILabel");
+			PropertyInfo text = label == null ? null : label.GetType().GetProperty("text");
+			if (text != null) line += " \"" + text.GetValue(label) + "\"";
+			Console.WriteLine(line);
+		}
+	}
+}
