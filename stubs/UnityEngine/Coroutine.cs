@@ -44,7 +44,6 @@ namespace UnityEngine
 		internal object m_Wait;
 		internal float m_WaitUntil;
 		internal int m_YieldFrame;
-		internal bool m_WaitedDone;
 		internal Coroutine() { }
 	}
 
