@@ -65,7 +65,7 @@ namespace UnityEngine
 				GameObject go = new GameObject(name, true);
 				return Engine.CreateComponent(go, type);
 			}
-			if (type.IsAbstract) return null;
+			if (type.IsAbstract || type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
 			Object o = (Object)Activator.CreateInstance(type, true);
 			o.name = name;
 			return o;

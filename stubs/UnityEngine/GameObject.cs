@@ -235,7 +235,7 @@ namespace UnityEngine
 						if (n == 0 && zero == null) zero = m;
 						else if (n == 1 && one == null) one = m;
 					}
-					if (zero != null || one != null) break;
+					if (zero != null && one != null) break;
 				}
 				found = new MethodInfo[] { zero, one };
 				s_Cache[(type, name)] = found;

@@ -63,6 +63,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
+		internal Material() { }
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
 		public Shader shader { get; set; }
@@ -123,7 +124,8 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		readonly Color[] m_Pixels;
+		readonly Color[] m_Pixels = new Color[0];
+		internal Texture2D() { }
 		public Texture2D(int width, int height)
 		{
 			this.width = width; this.height = height;

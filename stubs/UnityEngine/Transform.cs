@@ -83,6 +83,7 @@ namespace UnityEngine
 			if (parent == m_Parent) return;
 			for (Transform t = parent; t != null; t = t.m_Parent) if (t == this) return;
 			bool before = m_GameObject.activeInHierarchy;
+			int scene = root.m_GameObject.m_Scene;
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
 			if (m_Parent != null) m_Parent.m_Children.Remove(this);
 			m_Parent = parent;
@@ -93,7 +94,7 @@ namespace UnityEngine
 				Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
 				m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
-			if (parent == null) m_GameObject.m_Scene = Engine.SceneForNewObject();
+			if (parent == null) m_GameObject.m_Scene = scene;
 			Engine.ActiveChanged(m_GameObject, before);
 		}
 
