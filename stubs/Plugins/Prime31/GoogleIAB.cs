@@ -1,0 +1,129 @@
+// Stand-in for the Prime31 Google In-App Billing plugin (GoogleIAB, GoogleIABManager, GooglePurchase, GoogleSkuInfo).
+// There is no store here: billing binds, the inventory holds nothing, and a purchase fails unless a test has
+// called GoogleIAB.setPurchaseResultForTest; results arrive through GoogleIABManager's events, as from the plugin.
+using System;
+using System.Collections.Generic;
+
+namespace Prime31
+{
+	public class GooglePurchase
+	{
+		public string productId { get; private set; }
+		public string originalJson { get; private set; }
+		public string signature { get; private set; }
+
+		public GooglePurchase (string productId, string originalJson, string signature)
+		{
+			this.productId = productId;
+			this.originalJson = originalJson;
+			this.signature = signature;
+		}
+
+		public override string ToString ()
+		{
+			return string.Format("<GooglePurchase> productId: {0}, originalJson: {1}, signature: {2}", productId, originalJson, signature);
+		}
+	}
+
+	public class GoogleSkuInfo
+	{
+		public string productId { get; private set; }
+		public string title { get; private set; }
+		public string description { get; private set; }
+
+		public GoogleSkuInfo (string productId, string title, string description)
+		{
+			this.productId = productId;
+			this.title = title;
+			this.description = description;
+		}
+	}
+
+	public static class GoogleIABManager
+	{
+		public static event Action billingSupportedEvent;
+		public static event Action<string> billingNotSupportedEvent;
+		public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
+		public static event Action<string> queryInventoryFailedEvent;
+		public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
+		public static event Action<GooglePurchase> purchaseSucceededEvent;
+		public static event Action<string, int> purchaseFailedEvent;
+		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
+		public static event Action<string> consumePurchaseFailedEvent;
+
+		internal static void BillingSupported () { if (billingSupportedEvent != null) billingSupportedEvent(); }
+		internal static void BillingNotSupported (string error) { if (billingNotSupportedEvent != null) billingNotSupportedEvent(error); }
+		internal static void QueryInventorySucceeded (List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus); }
+		internal static void PurchaseSucceeded (GooglePurchase purchase) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase); }
+		internal static void PurchaseFailed (string error, int response) { if (purchaseFailedEvent != null) purchaseFailedEvent(error, response); }
+		internal static void ConsumePurchaseSucceeded (GooglePurchase purchase) { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(purchase); }
+		internal static void ConsumePurchaseFailed (string error) { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(error); }
+	}
+
+	public static class GoogleIAB
+	{
+		// Google Play's response code for an item that is not available for purchase.
+		const int BillingResponseItemUnavailable = 4;
+
+		static bool _bound = false;
+		static readonly List<GooglePurchase> _owned = new List<GooglePurchase>();
+		static GooglePurchase _testPurchase = null;
+
+		/// <summary>Test use only: the next purchase of that product succeeds with this purchase.</summary>
+		public static void setPurchaseResultForTest (GooglePurchase purchase) { _testPurchase = purchase; }
+
+		public static void enableLogging (bool shouldEnable) { }
+
+		public static void setAutoVerifySignatures (bool shouldVerify) { }
+
+		/// <summary>Binds the billing service; billingSupportedEvent follows.</summary>
+		public static void init (string publicKey)
+		{
+			_bound = true;
+			GoogleIABManager.BillingSupported();
+		}
+
+		public static void unbindService () { _bound = false; }
+
+		/// <summary>Reports the owned purchases (unconsumed) and the store's listings of the skus: there is no store, so none.</summary>
+		public static void queryInventory (string[] skus)
+		{
+			if (!_bound)
+			{
+				GoogleIABManager.BillingNotSupported("billing service not bound");
+				return;
+			}
+			GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(_owned), new List<GoogleSkuInfo>());
+		}
+
+		/// <summary>Buys a product: it fails (item unavailable) unless a test set this product's purchase.</summary>
+		public static void purchaseProduct (string sku)
+		{
+			if (_bound && _testPurchase != null && _testPurchase.productId == sku)
+			{
+				GooglePurchase purchase = _testPurchase;
+				_testPurchase = null;
+				_owned.Add(purchase);
+				GoogleIABManager.PurchaseSucceeded(purchase);
+				return;
+			}
+			GoogleIABManager.PurchaseFailed("Unable to buy item: " + sku, BillingResponseItemUnavailable);
+		}
+
+		/// <summary>Consumes an owned product; one that is not owned fails.</summary>
+		public static void consumeProduct (string sku)
+		{
+			for (int i = 0; i < _owned.Count; ++i)
+			{
+				if (_owned[i].productId == sku)
+				{
+					GooglePurchase purchase = _owned[i];
+					_owned.RemoveAt(i);
+					GoogleIABManager.ConsumePurchaseSucceeded(purchase);
+					return;
+				}
+			}
+			GoogleIABManager.ConsumePurchaseFailed("Item not owned: " + sku);
+		}
+	}
+}
