@@ -15,12 +15,7 @@ public class EventDelegate
 	{
 		public UnityEngine.Object obj;
 		public string field;
-		public Type expectedType = typeof(void);
 		object mValue;
-
-		public Parameter () { }
-		public Parameter (UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-		public Parameter (object val) { mValue = val; }
 
 		public object value
 		{
@@ -54,8 +49,8 @@ public class EventDelegate
 	public EventDelegate (Callback call) { Set(call); }
 	public EventDelegate (MonoBehaviour target, string methodName) { Set(target, methodName); }
 
-	public MonoBehaviour target { get { return mTarget; } set { mTarget = value; mCachedCallback = null; mCached = false; mMethod = null; mParameters = null; } }
-	public string methodName { get { return mMethodName; } set { mMethodName = value; mCachedCallback = null; mCached = false; mMethod = null; mParameters = null; } }
+	public MonoBehaviour target { get { return mTarget; } }
+	public string methodName { get { return mMethodName; } }
 
 	public Parameter[] parameters
 	{
@@ -72,15 +67,6 @@ public class EventDelegate
 		{
 			if (mCachedCallback != null) return true;
 			return mTarget != null && !string.IsNullOrEmpty(mMethodName);
-		}
-	}
-
-	public bool isEnabled
-	{
-		get
-		{
-			if (mCachedCallback != null) return true;
-			return mTarget != null && mTarget.enabled;
 		}
 	}
 
@@ -132,7 +118,6 @@ public class EventDelegate
 			mParameters = new Parameter[mParameterInfos.Length];
 			for (int i = 0; i < mParameters.Length; ++i) mParameters[i] = new Parameter();
 		}
-		for (int i = 0; i < mParameters.Length; ++i) mParameters[i].expectedType = mParameterInfos[i].ParameterType;
 	}
 
 	/// <summary>Calls the callback or the target method with the parameters' values. Returns whether something was called.</summary>
@@ -158,16 +143,6 @@ public class EventDelegate
 		return false;
 	}
 
-	public void Clear ()
-	{
-		mTarget = null;
-		mMethodName = null;
-		mCachedCallback = null;
-		mParameters = null;
-		mCached = false;
-		mMethod = null;
-	}
-
 	public override bool Equals (object obj)
 	{
 		if (obj == null) return !isValid;
@@ -186,12 +161,6 @@ public class EventDelegate
 	}
 
 	public override int GetHashCode () { return mMethodName != null ? mMethodName.GetHashCode() : 0; }
-
-	public override string ToString ()
-	{
-		if (mTarget != null) return mTarget.GetType().Name + "." + mMethodName;
-		return mMethodName;
-	}
 
 	/// <summary>Runs each delegate of the list; one-shot delegates are removed once run.</summary>
 	static public void Execute (List<EventDelegate> list)
@@ -284,21 +253,6 @@ public class EventDelegate
 		{
 			EventDelegate del = list[i];
 			if (del != null && del.Equals(callback))
-			{
-				list.RemoveAt(i);
-				return true;
-			}
-		}
-		return false;
-	}
-
-	static public bool Remove (List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; ++i)
-		{
-			EventDelegate del = list[i];
-			if (del != null && del.Equals(ev))
 			{
 				list.RemoveAt(i);
 				return true;

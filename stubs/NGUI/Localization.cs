@@ -63,8 +63,6 @@ static public class Localization
 		return key;
 	}
 
-	static public bool Exists (string key) { return mDictionary.ContainsKey(key); }
-
 	/// <summary>Loads a CSV; with merge its keys and languages are added to those loaded, else they replace them.</summary>
 	static public bool LoadCSV (TextAsset asset, bool merge = false)
 	{

@@ -49,14 +49,10 @@ static public class NGUITools
 		return sprite;
 	}
 
-	static public void SetActive (GameObject go, bool state) { SetActive(go, state, true); }
-
 	static public void SetActive (GameObject go, bool state, bool compatibilityMode)
 	{
 		if (go != null && go.activeSelf != state) go.SetActive(state);
 	}
-
-	static public bool GetActive (Behaviour mb) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }
 
 	/// <summary>Destroys every child of the transform.</summary>
 	static public void DestroyChildren (this Transform t)
@@ -113,14 +109,11 @@ static public class NGUIMath
 /// <summary>Shows a label's text a character at a time; here the whole text is shown at once.</summary>
 public class TypewriterEffect : MonoBehaviour
 {
-	public int charsPerSecond = 20;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	static public TypewriterEffect current;
 
 	bool mActive = false;
-
-	public bool isActive { get { return mActive; } }
 
 	public void ResetToBeginning () { mActive = true; }
 

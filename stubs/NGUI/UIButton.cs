@@ -11,10 +11,8 @@ public class UIButtonColor : UIWidgetContainer
 {
 	public enum State { Normal, Hover, Pressed, Disabled }
 
-	public GameObject tweenTarget;
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-	public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 
 	[System.NonSerialized] protected State mState = State.Normal;
 	[System.NonSerialized] protected Color mDefaultColor = Color.white;
@@ -35,8 +33,6 @@ public class UIButton : UIButtonColor
 
 	[SerializeField] string mNormalSprite;
 	public string hoverSprite;
-	public string pressedSprite;
-	public string disabledSprite;
 
 	public string normalSprite { get { return mNormalSprite; } set { mNormalSprite = value; } }
 
@@ -190,9 +186,7 @@ public class UIInput : MonoBehaviour
 	static public UIInput selection;
 
 	public UILabel label;
-	public int characterLimit = 0;
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
-	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected string mValue;
 	[System.NonSerialized] protected string mDefaultText = "";
@@ -205,37 +199,33 @@ public class UIInput : MonoBehaviour
 		set
 		{
 			if (value == null) value = "";
-			if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
 			if (mValue != value)
 			{
 				mValue = value;
 				if (label != null) label.text = string.IsNullOrEmpty(value) ? mDefaultText : value;
-				ExecuteOnChange();
 			}
 		}
 	}
 
+	/// <summary>Whether the input has the focus (UICamera's selected object).</summary>
 	public bool isSelected
 	{
 		get { return selection == this; }
 		set
 		{
-			if (!value) { if (isSelected) selection = null; }
-			else selection = this;
+			if (!value) { if (isSelected) UICamera.selectedObject = null; }
+			else UICamera.selectedObject = gameObject;
 		}
+	}
+
+	/// <summary>The OnSelect message: the input gains or loses the focus.</summary>
+	protected virtual void OnSelect (bool isSelected)
+	{
+		if (isSelected) selection = this;
+		else if (selection == this) selection = null;
 	}
 
 	public void RemoveFocus () { isSelected = false; }
-
-	protected void ExecuteOnChange ()
-	{
-		if (current == null && EventDelegate.IsValid(onChange))
-		{
-			current = this;
-			EventDelegate.Execute(onChange);
-			current = null;
-		}
-	}
 
 	/// <summary>Submits the input: runs onSubmit with current set.</summary>
 	public void Submit ()
@@ -260,15 +250,6 @@ public class UIPopupList : UIWidgetContainer
 	[SerializeField] protected string mSelectedItem;
 
 	public string value { get { return mSelectedItem; } set { Set(value); } }
-
-	public object data
-	{
-		get
-		{
-			int index = items.IndexOf(mSelectedItem);
-			return index > -1 && index < itemData.Count ? itemData[index] : null;
-		}
-	}
 
 	/// <summary>Selects an item; a change runs onChange with current set.</summary>
 	public void Set (string value, bool notify = true)
@@ -297,8 +278,6 @@ public class UIPopupList : UIWidgetContainer
 		items.Clear();
 		itemData.Clear();
 	}
-
-	public void AddItem (string text) { AddItem(text, null); }
 
 	public void AddItem (string text, object data)
 	{
@@ -344,11 +323,8 @@ public class UIProgressBar : UIWidgetContainer
 				EventDelegate.Execute(onChange);
 				current = null;
 			}
-			OnValueChanged();
 		}
 	}
-
-	protected virtual void OnValueChanged () { }
 }
 
 public class UISlider : UIProgressBar

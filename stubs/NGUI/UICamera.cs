@@ -1,13 +1,11 @@
 // Stand-in for NGUI (Tasharen Entertainment): UICamera, which reads touches through its input hooks and sends
-// NGUI's event messages (OnHover, OnPress, OnClick, OnDragStart, OnDrag, OnDragEnd) to the touched object.
+// NGUI's event messages (OnHover, OnPress, OnSelect, OnClick, OnDragStart, OnDrag, OnDragEnd) to the touched object.
 // There is no geometry to raycast: a touch lands on hoveredObject (set by whoever drives the input, see Tap), else on fallThrough.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always, BasedOnDelta }
-
 	/// <summary>A touch as the input hooks report it.</summary>
 	public class Touch
 	{
@@ -21,7 +19,6 @@ public class UICamera : MonoBehaviour
 	public class MouseOrTouch : Touch
 	{
 		public Vector2 pos;
-		public Vector2 lastPos;
 		public Vector2 delta;
 		public Vector2 totalDelta;
 		public GameObject last;
@@ -29,9 +26,7 @@ public class UICamera : MonoBehaviour
 		public GameObject pressed;
 		public GameObject dragged;
 		public bool touchBegan = true;
-		public bool pressStarted = false;
 		public bool dragStarted = false;
-		public ClickNotification clickNotification = ClickNotification.Always;
 	}
 
 	public delegate int GetTouchCountCallback ();
@@ -45,13 +40,13 @@ public class UICamera : MonoBehaviour
 	static public MouseOrTouch currentTouch = null;
 	static public int currentTouchID = -100;
 	static public GameObject fallThrough;
-	static public float dragThreshold = 4f;
+	const float dragThreshold = 4f;
 
 	static GameObject mHover;
+	static GameObject mSelected;
 
 	public bool useMouse = true;
 	public bool useTouch = true;
-	public bool allowMultiTouch = true;
 	public bool useKeyboard = true;
 	public bool useController = true;
 
@@ -70,8 +65,22 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
+	/// <summary>The object that has the focus (a press gives it): it gets OnSelect(false) when it loses it and OnSelect(true) when it gains it.</summary>
+	static public GameObject selectedObject
+	{
+		get { return mSelected; }
+		set
+		{
+			if (mSelected == value) return;
+			GameObject old = mSelected;
+			mSelected = value;
+			if (old != null) Notify(old, "OnSelect", false);
+			if (mSelected != null) Notify(mSelected, "OnSelect", true);
+		}
+	}
+
 	/// <summary>The first enabled UICamera: the one that handles input.</summary>
-	static public UICamera first
+	static UICamera first
 	{
 		get
 		{
@@ -102,7 +111,7 @@ public class UICamera : MonoBehaviour
 		return touch;
 	}
 
-	static public void RemoveTouch (int id)
+	static void RemoveTouch (int id)
 	{
 		for (int i = 0; i < activeTouches.Count; ++i)
 		{
@@ -158,7 +167,7 @@ public class UICamera : MonoBehaviour
 		for (int i = 0; i < count; ++i)
 		{
 			Touch touch = GetInputTouch(i);
-			currentTouchID = allowMultiTouch ? touch.fingerId : 1;
+			currentTouchID = touch.fingerId;
 			currentTouch = GetTouch(currentTouchID, true);
 			bool pressed = (touch.phase == TouchPhase.Began) || currentTouch.touchBegan;
 			bool unpressed = (touch.phase == TouchPhase.Canceled) || (touch.phase == TouchPhase.Ended);
@@ -183,12 +192,12 @@ public class UICamera : MonoBehaviour
 		if (pressed)
 		{
 			if (t.pressed != null) Notify(t.pressed, "OnPress", false);
-			t.pressStarted = true;
 			t.pressed = t.current;
 			t.dragged = t.current;
 			t.totalDelta = Vector2.zero;
 			t.dragStarted = false;
 			Notify(t.pressed, "OnPress", true);
+			selectedObject = t.pressed;
 		}
 		else if (t.pressed != null && (t.delta.x != 0f || t.delta.y != 0f))
 		{
@@ -202,7 +211,6 @@ public class UICamera : MonoBehaviour
 		}
 		if (released)
 		{
-			t.pressStarted = false;
 			GameObject pressedObject = t.pressed;
 			if (pressedObject != null)
 			{

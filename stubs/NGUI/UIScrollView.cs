@@ -19,7 +19,6 @@ public class UIScrollView : MonoBehaviour
 	public Vector3 currentMomentum = Vector3.zero;
 
 	public OnDragNotification onDragStarted;
-	public OnDragNotification onDragFinished;
 	public OnDragNotification onStoppedMoving;
 
 	protected Transform mTrans;
@@ -68,12 +67,7 @@ public class UIScrollView : MonoBehaviour
 	public void UpdatePosition () { }
 
 	/// <summary>Moves the scroll bars to where the content is; a fresh view sits at the start.</summary>
-	public void UpdateScrollbars () { UpdateScrollbars(true); }
-
-	public virtual void UpdateScrollbars (bool recalculateBounds)
-	{
-		if (recalculateBounds) mCalculatedBounds = false;
-	}
+	public void UpdateScrollbars () { mCalculatedBounds = false; }
 
 	/// <summary>Sets the scroll amount (0..1 each way) and, if asked, the scroll bars' values with it.</summary>
 	public virtual void SetDragAmount (float x, float y, bool updateScrollbars)
@@ -136,7 +130,6 @@ public class UIScrollView : MonoBehaviour
 			if (mDragStarted)
 			{
 				mDragStarted = false;
-				if (onDragFinished != null) onDragFinished();
 				if (onStoppedMoving != null) onStoppedMoving();
 			}
 		}
@@ -195,37 +188,19 @@ public class UIDragScrollView : MonoBehaviour
 
 public class UIGrid : UIWidgetContainer
 {
-	public enum Arrangement { Horizontal, Vertical }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
-
-	public delegate void OnReposition ();
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public Sorting sorting = Sorting.None;
 	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool hideInactive = false;
-	public OnReposition onReposition;
-	public System.Comparison<Transform> onCustomSort;
 
 	public bool repositionNow = false;
 
-	/// <summary>The children to lay out, in hierarchy order (active ones only when hideInactive), sorted as set.</summary>
+	/// <summary>The children to lay out, in hierarchy order.</summary>
 	public List<Transform> GetChildList ()
 	{
 		Transform myTrans = transform;
 		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || (t != null && t.gameObject.activeSelf)) list.Add(t);
-		}
-		if (sorting == Sorting.Alphabetic) list.Sort(SortByName);
-		else if (sorting == Sorting.Horizontal) list.Sort(SortHorizontal);
-		else if (sorting == Sorting.Vertical) list.Sort(SortVertical);
-		else if (onCustomSort != null) list.Sort(onCustomSort);
+		for (int i = 0; i < myTrans.childCount; ++i) list.Add(myTrans.GetChild(i));
 		return list;
 	}
 
@@ -237,7 +212,7 @@ public class UIGrid : UIWidgetContainer
 
 	protected virtual void Update () { if (repositionNow) Reposition(); }
 
-	/// <summary>Places the children in cells, maxPerLine a line (0: one line).</summary>
+	/// <summary>Places the children in cells along a line, maxPerLine a line (0: one line).</summary>
 	public virtual void Reposition ()
 	{
 		repositionNow = false;
@@ -246,33 +221,24 @@ public class UIGrid : UIWidgetContainer
 		for (int i = 0; i < list.Count; ++i)
 		{
 			Transform t = list[i];
-			float depth = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal) ?
-				new Vector3(cellWidth * x, -cellHeight * y, depth) :
-				new Vector3(cellWidth * y, -cellHeight * x, depth);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, t.localPosition.z);
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
 				x = 0;
 				++y;
 			}
 		}
-		if (onReposition != null) onReposition();
 	}
 }
 
 public class UITable : UIWidgetContainer
 {
-	public delegate void OnReposition ();
-
-	public int columns = 0;
 	public Vector2 padding = Vector2.zero;
-	public bool hideInactive = true;
-	public OnReposition onReposition;
 	public System.Comparison<Transform> onCustomSort;
 
 	public bool repositionNow = false;
 
-	/// <summary>The children to lay out (active ones only when hideInactive), sorted by onCustomSort when set.</summary>
+	/// <summary>The active children, sorted by onCustomSort when set.</summary>
 	public List<Transform> GetChildList ()
 	{
 		Transform myTrans = transform;
@@ -280,7 +246,7 @@ public class UITable : UIWidgetContainer
 		for (int i = 0; i < myTrans.childCount; ++i)
 		{
 			Transform t = myTrans.GetChild(i);
-			if (t != null && t.gameObject != null && (!hideInactive || t.gameObject.activeSelf)) list.Add(t);
+			if (t.gameObject.activeSelf) list.Add(t);
 		}
 		if (onCustomSort != null) list.Sort(onCustomSort);
 		return list;
@@ -290,25 +256,16 @@ public class UITable : UIWidgetContainer
 
 	protected virtual void LateUpdate () { if (repositionNow) Reposition(); }
 
-	/// <summary>Puts the children one under the other (or in columns), in list order.</summary>
+	/// <summary>Puts the children one under the other, in list order (a row's height is not measured here: padding.y apart).</summary>
 	public virtual void Reposition ()
 	{
 		repositionNow = false;
 		List<Transform> list = GetChildList();
-		int x = 0, y = 0;
 		for (int i = 0; i < list.Count; ++i)
 		{
 			Transform t = list[i];
-			float depth = t.localPosition.z;
-			t.localPosition = new Vector3(x * padding.x, -y * padding.y, depth);
-			if (columns > 0 && ++x >= columns)
-			{
-				x = 0;
-				++y;
-			}
-			else if (columns <= 0) ++y;
+			t.localPosition = new Vector3(0f, -i * padding.y, t.localPosition.z);
 		}
-		if (onReposition != null) onReposition();
 	}
 }
 
@@ -320,7 +277,6 @@ public class UIWrapContent : MonoBehaviour
 	public bool cullContent = true;
 	public int minIndex = 0;
 	public int maxIndex = 0;
-	public bool hideInactive = false;
 	public OnInitializeItem onInitializeItem;
 
 	protected Transform mTrans;
@@ -371,9 +327,7 @@ public class UIWrapContent : MonoBehaviour
 		mChildren.Clear();
 		for (int i = 0; i < mTrans.childCount; ++i)
 		{
-			Transform t = mTrans.GetChild(i);
-			if (hideInactive && !t.gameObject.activeInHierarchy) continue;
-			mChildren.Add(t);
+			mChildren.Add(mTrans.GetChild(i));
 		}
 	}
 
@@ -454,8 +408,6 @@ public class UICenterOnChild : MonoBehaviour
 	public SpringPanel.OnFinished onFinished;
 
 	GameObject mCenteredObject;
-
-	public GameObject centeredObject { get { return mCenteredObject; } }
 
 	/// <summary>Centres on the child (nothing moves here): onCenter runs, then onFinished (the spring ends at once).</summary>
 	public void CenterOn (Transform target)

@@ -5,20 +5,16 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
-
 	static public UITweener current;
 
-	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
-	public int tweenGroup = 0;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	float mAmountPerDelta = 1000f;
 	float mFactor = 0f;
 
-	public float amountPerDelta
+	float amountPerDelta
 	{
 		get
 		{
@@ -37,10 +33,9 @@ public abstract class UITweener : MonoBehaviour
 
 	protected virtual void Start () { Update(); }
 
-	/// <summary>Plays to the end at once (a looping tween stays where it is), then disables itself and runs onFinished.</summary>
+	/// <summary>Plays to the end at once, then disables itself and runs onFinished.</summary>
 	protected void Update ()
 	{
-		if (style != Style.Once) return;
 		mFactor = amountPerDelta > 0f ? 1f : 0f;
 		Sample(mFactor, true);
 		enabled = false;
@@ -84,13 +79,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		mFactor = (amountPerDelta < 0f) ? 1f : 0f;
 		Sample(mFactor, false);
-	}
-
-	public void Toggle ()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		enabled = true;
 	}
 
 	abstract protected void OnUpdate (float factor, bool isFinished);
@@ -182,25 +170,17 @@ public class TweenOrthoSize : UITweener
 	protected override void OnUpdate (float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 }
 
-/// <summary>Plays the tweens of a target (and its children if asked), then runs onFinished.</summary>
+/// <summary>Plays the tweens of its object, then runs onFinished.</summary>
 public class UIPlayTween : MonoBehaviour
 {
 	static public UIPlayTween current;
 
-	public GameObject tweenTarget;
-	public int tweenGroup = 0;
-	public bool includeChildren = false;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	public void Play (bool forward)
 	{
-		GameObject go = (tweenTarget == null) ? gameObject : tweenTarget;
-		UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
-		for (int i = 0; i < tweens.Length; ++i)
-		{
-			UITweener tw = tweens[i];
-			if (tw.tweenGroup == tweenGroup) tw.Play(forward);
-		}
+		UITweener[] tweens = GetComponents<UITweener>();
+		for (int i = 0; i < tweens.Length; ++i) tweens[i].Play(forward);
 		if (current == null)
 		{
 			current = this;

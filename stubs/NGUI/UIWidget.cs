@@ -8,17 +8,10 @@ public abstract class UIRect : MonoBehaviour
 	[System.Serializable]
 	public class AnchorPoint
 	{
-		public Transform target;
-		public float relative = 0f;
 		public int absolute = 0;
-		public AnchorPoint () { }
-		public AnchorPoint (float relative) { this.relative = relative; }
 	}
 
-	public AnchorPoint leftAnchor = new AnchorPoint();
-	public AnchorPoint rightAnchor = new AnchorPoint(1f);
-	public AnchorPoint bottomAnchor = new AnchorPoint();
-	public AnchorPoint topAnchor = new AnchorPoint(1f);
+	public AnchorPoint topAnchor = new AnchorPoint();
 
 	public abstract float alpha { get; set; }
 
@@ -49,12 +42,9 @@ public class UIWidget : UIRect
 
 	public Color color { get { return mColor; } set { mColor = value; } }
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
-	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 	public int width { get { return mWidth; } set { mWidth = value; } }
 	public int height { get { return mHeight; } set { mHeight = value; } }
-
-	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(mPivot); } }
 
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
@@ -62,7 +52,7 @@ public class UIWidget : UIRect
 	{
 		get
 		{
-			Vector2 po = pivotOffset;
+			Vector2 po = NGUIMath.GetPivotOffset(mPivot);
 			return new Vector3((0.5f - po.x) * mWidth, (0.5f - po.y) * mHeight, 0f);
 		}
 	}
@@ -75,7 +65,7 @@ public class UIWidget : UIRect
 	{
 		mWidth = Mathf.RoundToInt(width);
 		mHeight = Mathf.RoundToInt(height);
-		Vector2 po = pivotOffset;
+		Vector2 po = NGUIMath.GetPivotOffset(mPivot);
 		transform.localPosition = new Vector3(x + po.x * width, y + po.y * height, transform.localPosition.z);
 	}
 
@@ -115,7 +105,6 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-	public Texture mainTexture { get; set; }
 }
 
 [System.Serializable]
@@ -141,8 +130,6 @@ public class UIPanel : UIRect
 	public override float alpha { get { return mAlpha; } set { mAlpha = value; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 	public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
-	public Vector4 baseClipRegion { get { return mClipRange; } set { mClipRange = value; } }
-	public float width { get { return mClipRange.z; } }
 	public float height { get { return mClipRange.w; } }
 
 	public Vector4 finalClipRegion
@@ -183,4 +170,20 @@ public class UIRoot : MonoBehaviour
 public class UIUnityRenderer : UIWidget
 {
 	public bool allowControlRenderQueue = false;
+
+	/// <summary>The material of the Renderer it draws.</summary>
+	public override Material material
+	{
+		get
+		{
+			Renderer r = GetComponent<Renderer>();
+			return r != null ? r.material : base.material;
+		}
+		set
+		{
+			Renderer r = GetComponent<Renderer>();
+			if (r != null) r.material = value;
+			else base.material = value;
+		}
+	}
 }
