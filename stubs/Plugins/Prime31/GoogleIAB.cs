@@ -52,7 +52,7 @@ namespace Prime31
 		public static event Action<string> consumePurchaseFailedEvent;
 
 		internal static void BillingSupported () { if (billingSupportedEvent != null) billingSupportedEvent(); }
-		internal static void BillingNotSupported (string error) { if (billingNotSupportedEvent != null) billingNotSupportedEvent(error); }
+		internal static void QueryInventoryFailed (string error) { if (queryInventoryFailedEvent != null) queryInventoryFailedEvent(error); }
 		internal static void QueryInventorySucceeded (List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus); }
 		internal static void PurchaseSucceeded (GooglePurchase purchase) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase); }
 		internal static void PurchaseFailed (string error, int response) { if (purchaseFailedEvent != null) purchaseFailedEvent(error, response); }
@@ -90,7 +90,7 @@ namespace Prime31
 		{
 			if (!_bound)
 			{
-				GoogleIABManager.BillingNotSupported("billing service not bound");
+				GoogleIABManager.QueryInventoryFailed("billing service not bound");
 				return;
 			}
 			GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(_owned), new List<GoogleSkuInfo>());
