@@ -290,8 +290,12 @@ public class UIWrapContent : MonoBehaviour
 	{
 		SortBasedOnScrollMovement();
 		WrapContent();
+		if (mPanel != null) mPanel.onClipMove = OnMove;
 		mFirstTime = false;
 	}
+
+	/// <summary>The panel scrolled: rows that left the view wrap around.</summary>
+	protected virtual void OnMove (UIPanel panel) { WrapContent(); }
 
 	protected bool CacheScrollView ()
 	{

@@ -122,6 +122,10 @@ public class UIAtlas : MonoBehaviour
 
 public class UIPanel : UIRect
 {
+	public delegate void OnClippingMoved (UIPanel panel);
+
+	public OnClippingMoved onClipMove;
+
 	[SerializeField] float mAlpha = 1f;
 	[SerializeField] int mDepth = 0;
 	[SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
@@ -129,7 +133,19 @@ public class UIPanel : UIRect
 
 	public override float alpha { get { return mAlpha; } set { mAlpha = value; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
-	public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
+	/// <summary>The scroll of the clipped area; a change runs onClipMove.</summary>
+	public Vector2 clipOffset
+	{
+		get { return mClipOffset; }
+		set
+		{
+			if (mClipOffset.x != value.x || mClipOffset.y != value.y)
+			{
+				mClipOffset = value;
+				if (onClipMove != null) onClipMove(this);
+			}
+		}
+	}
 	public float height { get { return mClipRange.w; } }
 
 	public Vector4 finalClipRegion
