@@ -66,12 +66,18 @@ public class UIScrollView : MonoBehaviour
 
 	public void UpdatePosition () { }
 
-	/// <summary>Moves the scroll bars to where the content is; a fresh view sits at the start.</summary>
-	public void UpdateScrollbars () { mCalculatedBounds = false; }
+	/// <summary>Measures the content again (the bounds), as the scroll bars follow it.</summary>
+	public void UpdateScrollbars ()
+	{
+		mCalculatedBounds = false;
+		Bounds b = bounds;
+	}
 
-	/// <summary>Sets the scroll amount (0..1 each way) and, if asked, the scroll bars' values with it.</summary>
+	/// <summary>Sets the scroll amount (0..1 each way) and, if asked, the scroll bars' values with it; content with no size does not scroll.</summary>
 	public virtual void SetDragAmount (float x, float y, bool updateScrollbars)
 	{
+		Bounds b = bounds;
+		if (b.min.x == b.max.x || b.min.y == b.max.y) return;
 		if (updateScrollbars)
 		{
 			mIgnoreCallbacks = true;
