@@ -199,8 +199,6 @@ public class UIGrid : UIWidgetContainer
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 
-	public bool repositionNow = false;
-
 	/// <summary>The children to lay out, in hierarchy order.</summary>
 	public List<Transform> GetChildList ()
 	{
@@ -214,14 +212,22 @@ public class UIGrid : UIWidgetContainer
 	static public int SortHorizontal (Transform a, Transform b) { return a.localPosition.x.CompareTo(b.localPosition.x); }
 	static public int SortVertical (Transform a, Transform b) { return b.localPosition.y.CompareTo(a.localPosition.y); }
 
-	protected virtual void Start () { Reposition(); }
+	/// <summary>The grid lays out when it starts and whenever it is enabled again, then disables itself.</summary>
+	protected virtual void Start ()
+	{
+		Reposition();
+		enabled = false;
+	}
 
-	protected virtual void Update () { if (repositionNow) Reposition(); }
+	protected virtual void Update ()
+	{
+		Reposition();
+		enabled = false;
+	}
 
 	/// <summary>Places the children in cells along a line, maxPerLine a line (0: one line).</summary>
 	public virtual void Reposition ()
 	{
-		repositionNow = false;
 		List<Transform> list = GetChildList();
 		int x = 0, y = 0;
 		for (int i = 0; i < list.Count; ++i)
@@ -242,7 +248,20 @@ public class UITable : UIWidgetContainer
 	public Vector2 padding = Vector2.zero;
 	public System.Comparison<Transform> onCustomSort;
 
-	public bool repositionNow = false;
+	bool mReposition = false;
+
+	/// <summary>Asks for a layout at the end of the frame.</summary>
+	public bool repositionNow
+	{
+		set
+		{
+			if (value)
+			{
+				mReposition = true;
+				enabled = true;
+			}
+		}
+	}
 
 	/// <summary>The active children, sorted by onCustomSort when set.</summary>
 	public List<Transform> GetChildList ()
@@ -258,14 +277,22 @@ public class UITable : UIWidgetContainer
 		return list;
 	}
 
-	protected virtual void Start () { Reposition(); }
+	protected virtual void Start ()
+	{
+		Reposition();
+		enabled = false;
+	}
 
-	protected virtual void LateUpdate () { if (repositionNow) Reposition(); }
+	protected virtual void LateUpdate ()
+	{
+		if (mReposition) Reposition();
+		enabled = false;
+	}
 
 	/// <summary>Puts the children one under the other, in list order (a row's height is not measured here: padding.y apart).</summary>
 	public virtual void Reposition ()
 	{
-		repositionNow = false;
+		mReposition = false;
 		List<Transform> list = GetChildList();
 		for (int i = 0; i < list.Count; ++i)
 		{
