@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using Backup;
 
 namespace DungeonHelperSelectScene

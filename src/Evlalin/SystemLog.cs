@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Network.ClientToServer;
 using Network.ServerToClient;
 using Network.Protocol;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using LitJson;
 using Game;
 using P31RestKit;

@@ -6,7 +6,7 @@ using P31RestKit;
 using Network;
 using Network.Protocol;
 using Network.ClientToServer;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using Game;
 
 namespace Evlalin

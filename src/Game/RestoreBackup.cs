@@ -165,7 +165,7 @@ namespace Game
 				this._isSuccess = true;
 				// The local save is written only here, so a restore ended by ErrorRestore leaves
 				// the file untouched.
-				Game.Backup.BackupData.Save();
+				Backup.BackupData.Save();
 				return;
 			}
 			this._status += 1;
@@ -485,9 +485,9 @@ namespace Game
 		{
 			if (userInfo != null)
 			{
-				Game.Backup.BackupData.userInfo.SetPlayerID(userInfo._playerID.value);
-				Game.Backup.BackupData.userInfo.SetPlayerName(userInfo._playerName);
-				Game.Backup.BackupData.userInfo.SetSupportID(userInfo._informationID.value);
+				Backup.BackupData.userInfo.SetPlayerID(userInfo._playerID.value);
+				Backup.BackupData.userInfo.SetPlayerName(userInfo._playerName);
+				Backup.BackupData.userInfo.SetSupportID(userInfo._informationID.value);
 				this.NextRestore();
 			}
 			else
@@ -508,7 +508,7 @@ namespace Game
 		{
 			if (system != null)
 			{
-				Game.Backup.BackupData.userInfo.SetNativeTagName(system._nativeTagName);
+				Backup.BackupData.userInfo.SetNativeTagName(system._nativeTagName);
 				this.NextRestore();
 			}
 			else
@@ -524,8 +524,8 @@ namespace Game
 		/// </summary>
 		private void Area()
 		{
-			Game.Backup.BackupData.SetAreaInfo(new Game.Backup.BackupData.AreaInfo());
-			Game.Backup.BackupData.areaInfo.Initialize();
+			Backup.BackupData.SetAreaInfo(new Backup.BackupData.AreaInfo());
+			Backup.BackupData.areaInfo.Initialize();
 			this._areaIDs = new System.Collections.Generic.List<uint>();
 			GameNetworkRequestSet.GetAreaData(new GameNetworkHandler.ResponseGetAreaListCallback(this.ResponseGetAreaListCallback), this._connectingWindowType, null);
 			return;
@@ -543,15 +543,15 @@ namespace Game
 				{
 					if (!areaList._areaDatas[i]._newMark)
 					{
-						Game.Backup.BackupData.areaInfo.SetIsFinishedOpenAnime(areaList._areaDatas[i]._areaID.value, true);
+						Backup.BackupData.areaInfo.SetIsFinishedOpenAnime(areaList._areaDatas[i]._areaID.value, true);
 					}
 					else if (areaList._areaDatas[i]._areaID.value == Defines.AreaIDNormalAreaStart || areaList._areaDatas[i]._areaID.value == Defines.AreaIDHardAreaStart)
 					{
-						Game.Backup.BackupData.areaInfo.SetIsFinishedOpenAnime(areaList._areaDatas[i]._areaID.value, true);
+						Backup.BackupData.areaInfo.SetIsFinishedOpenAnime(areaList._areaDatas[i]._areaID.value, true);
 					}
 					else
 					{
-						Game.Backup.BackupData.areaInfo.SetIsFinishedOpenAnime(areaList._areaDatas[i]._areaID.value, false);
+						Backup.BackupData.areaInfo.SetIsFinishedOpenAnime(areaList._areaDatas[i]._areaID.value, false);
 					}
 					this._areaIDs.Add(areaList._areaDatas[i]._areaID.value);
 				}
@@ -570,8 +570,8 @@ namespace Game
 		/// </summary>
 		private void Dungeon()
 		{
-			Game.Backup.BackupData.SetDungeonInfo(new Game.Backup.BackupData.DungeonInfo());
-			Game.Backup.BackupData.dungeonInfo.Initialize();
+			Backup.BackupData.SetDungeonInfo(new Backup.BackupData.DungeonInfo());
+			Backup.BackupData.dungeonInfo.Initialize();
 			this._areaIDIndex = 0;
 			this.GetDungeonData();
 		}
@@ -594,11 +594,11 @@ namespace Game
 					// will show it again.
 					if (dungeonList._dungeonDatas[i]._clearFlag)
 					{
-						Game.Backup.BackupData.dungeonInfo.SetIsFinishedOpenAnime(dungeonList._dungeonDatas[i]._dungeonID.value, true);
+						Backup.BackupData.dungeonInfo.SetIsFinishedOpenAnime(dungeonList._dungeonDatas[i]._dungeonID.value, true);
 					}
 					else
 					{
-						Game.Backup.BackupData.dungeonInfo.SetIsFinishedOpenAnime(dungeonList._dungeonDatas[i]._dungeonID.value, false);
+						Backup.BackupData.dungeonInfo.SetIsFinishedOpenAnime(dungeonList._dungeonDatas[i]._dungeonID.value, false);
 					}
 				}
 				this._areaIDIndex++;
@@ -635,8 +635,8 @@ namespace Game
 
 		private void Chara()
 		{
-			Game.Backup.BackupData.SetMyCharaInfo(new Game.Backup.BackupData.MyCharaInfo());
-			Game.Backup.BackupData.myCharaInfo.Initialize();
+			Backup.BackupData.SetMyCharaInfo(new Backup.BackupData.MyCharaInfo());
+			Backup.BackupData.myCharaInfo.Initialize();
 			GameNetworkRequestSet.GetCharaList(new GameNetworkHandler.ResponseGetCharaListCallback(this.ResponseGetCharaListCallback), this._connectingWindowType, null);
 		}
 
@@ -690,11 +690,11 @@ namespace Game
 			{
 				for (int i = 0; i < charaDetail._charaDatas.Length; i++)
 				{
-					Game.Backup.BackupData.MyCharaInfo.MyChara myChara = new Game.Backup.BackupData.MyCharaInfo.MyChara();
+					Backup.BackupData.MyCharaInfo.MyChara myChara = new Backup.BackupData.MyCharaInfo.MyChara();
 					myChara.Initialize(charaDetail._charaDatas[i]);
 					// Keyed by management ID, so each chara entry is stored under its own
 					// management ID.
-					Game.Backup.BackupData.myCharaInfo.AddMyChara(myChara.managementCharaID.value, myChara);
+					Backup.BackupData.myCharaInfo.AddMyChara(myChara.managementCharaID.value, myChara);
 				}
 				this._update = new RestoreBackup.UpdateCallback(this.CharaUpdate);
 			}
@@ -722,8 +722,8 @@ namespace Game
 
 		private void Equipment()
 		{
-			Game.Backup.BackupData.SetMyEquipmentInfo(new Game.Backup.BackupData.MyEquipmentInfo());
-			Game.Backup.BackupData.myEquipmentInfo.Initialize();
+			Backup.BackupData.SetMyEquipmentInfo(new Backup.BackupData.MyEquipmentInfo());
+			Backup.BackupData.myEquipmentInfo.Initialize();
 			GameNetworkRequestSet.GetEquipmentList(new GameNetworkHandler.ResponseGetEquipmentListCallback(this.ResponseGetEquipmentListCallback), this._connectingWindowType, null);
 		}
 
@@ -781,9 +781,9 @@ namespace Game
 			{
 				for (int i = 0; i < equipmentDetail._equipmentDatas.Length; i++)
 				{
-					Game.Backup.BackupData.MyEquipmentInfo.MyEquipment myEquipment = new Game.Backup.BackupData.MyEquipmentInfo.MyEquipment();
+					Backup.BackupData.MyEquipmentInfo.MyEquipment myEquipment = new Backup.BackupData.MyEquipmentInfo.MyEquipment();
 					myEquipment.Initialize(equipmentDetail._equipmentDatas[i]);
-					Game.Backup.BackupData.myEquipmentInfo.AddMyEquipment(myEquipment.managementEquipmentID.value, myEquipment);
+					Backup.BackupData.myEquipmentInfo.AddMyEquipment(myEquipment.managementEquipmentID.value, myEquipment);
 				}
 				this._update = new RestoreBackup.UpdateCallback(this.EquipmentUpdate);
 			}
@@ -808,8 +808,8 @@ namespace Game
 
 		private void Ingredient()
 		{
-			Game.Backup.BackupData.SetMyIngredientInfo(new Game.Backup.BackupData.MyIngredientInfo());
-			Game.Backup.BackupData.myIngredientInfo.Initialize();
+			Backup.BackupData.SetMyIngredientInfo(new Backup.BackupData.MyIngredientInfo());
+			Backup.BackupData.myIngredientInfo.Initialize();
 			GameNetworkRequestSet.GetIngredientList(new GameNetworkHandler.ResponseGetIngredientListCallback(this.ResponseGetIngredientListCallback), this._connectingWindowType, null);
 		}
 
@@ -817,7 +817,7 @@ namespace Game
 		{
 			if (ingredientList != null)
 			{
-				Game.Backup.BackupData.myIngredientInfo.UpdateMyIngredientFromResponseUserIngredientList(ingredientList);
+				Backup.BackupData.myIngredientInfo.UpdateMyIngredientFromResponseUserIngredientList(ingredientList);
 				this.NextRestore();
 			}
 			else
@@ -829,8 +829,8 @@ namespace Game
 
 		private void Cookware()
 		{
-			Game.Backup.BackupData.SetMyCookwareInfo(new Game.Backup.BackupData.MyCookwareInfo());
-			Game.Backup.BackupData.myCookwareInfo.Initialize();
+			Backup.BackupData.SetMyCookwareInfo(new Backup.BackupData.MyCookwareInfo());
+			Backup.BackupData.myCookwareInfo.Initialize();
 			GameNetworkRequestSet.GetCookwareList(new GameNetworkHandler.ResponseGetCookwareListCallback(this.ResponseGetCookwareListCallback), this._connectingWindowType, null);
 		}
 
@@ -838,7 +838,7 @@ namespace Game
 		{
 			if (cookwareList != null)
 			{
-				Game.Backup.BackupData.myCookwareInfo.UpdateMyCookwareFromResponseUserCookwareList(cookwareList);
+				Backup.BackupData.myCookwareInfo.UpdateMyCookwareFromResponseUserCookwareList(cookwareList);
 				this.NextRestore();
 			}
 			else
@@ -876,8 +876,8 @@ namespace Game
 			if (restaurantData != null)
 			{
 				// Rank is written here because Food reads it in a later step.
-				Game.Backup.BackupData.restaurantInfo.SetRank(restaurantData._rank.value);
-				Game.Backup.BackupData.restaurantInfo.SetExp(restaurantData._EXP.value);
+				Backup.BackupData.restaurantInfo.SetRank(restaurantData._rank.value);
+				Backup.BackupData.restaurantInfo.SetExp(restaurantData._EXP.value);
 				GameNetworkRequestSet.GetPartyData(new GameNetworkHandler.ResponseGetPartyDataCallback(this.ResponseGetPartyDataCallback), this._connectingWindowType, null);
 			}
 			else
@@ -920,7 +920,7 @@ namespace Game
 		/// </summary>
 		private void RestaurantUpdate()
 		{
-			Game.Backup.BackupData.restaurantInfo.AutoSettingCookAndEatChara(this._partyList, this._profile);
+			Backup.BackupData.restaurantInfo.AutoSettingCookAndEatChara(this._partyList, this._profile);
 			this.NextRestore();
 		}
 
@@ -930,17 +930,17 @@ namespace Game
 		/// </summary>
 		private void Food()
 		{
-			Game.Backup.BackupData.SetFoodInfo(new Game.Backup.BackupData.FoodInfo());
-			Game.Backup.BackupData.foodInfo.Initialize();
+			Backup.BackupData.SetFoodInfo(new Backup.BackupData.FoodInfo());
+			Backup.BackupData.foodInfo.Initialize();
 			int size = Table.FoodTable.GetSize();
-			int rank = Game.Backup.BackupData.restaurantInfo.GetRank();
+			int rank = Backup.BackupData.restaurantInfo.GetRank();
 			for (int i = 0; i < size; i++)
 			{
 				uint iD = Table.FoodTable.GetID((uint)i);
 				if (Table.FoodTable.GetRestaurantRank(iD) <= rank && !Table.FoodTable.IsEventFood(iD))
 				{
-					Game.Backup.BackupData.foodInfo.AddFoodID(iD);
-					Game.Backup.BackupData.foodInfo.SetFoodNewMark(iD, false);
+					Backup.BackupData.foodInfo.AddFoodID(iD);
+					Backup.BackupData.foodInfo.SetFoodNewMark(iD, false);
 				}
 			}
 			this.NextRestore();
@@ -962,10 +962,10 @@ namespace Game
 			if (charaRecord != null)
 			{
 				// Cleared first so repeated restores do not append duplicate entries.
-				Game.Backup.BackupData.recordInfo.slotsChara = new System.Collections.Generic.List<Evlalin.ValueUInt>();
+				Backup.BackupData.recordInfo.slotsChara = new System.Collections.Generic.List<Evlalin.ValueUInt>();
 				for (int i = 0; i < charaRecord._charaIDs.Length; i++)
 				{
-					Game.Backup.BackupData.recordInfo.AddCharacterID(charaRecord._charaIDs[i].value);
+					Backup.BackupData.recordInfo.AddCharacterID(charaRecord._charaIDs[i].value);
 				}
 				this.NextRestore();
 			}
@@ -986,8 +986,8 @@ namespace Game
 		{
 			if (profileData != null)
 			{
-				Game.Backup.BackupData.userInfo.SetSolcheType((MinoType.SolcheType)profileData._solcheType.value);
-				Game.Backup.BackupData.userInfo.SetSolcheFirstChanged(profileData._solcheFirstChangedFlag);
+				Backup.BackupData.userInfo.SetSolcheType((MinoType.SolcheType)profileData._solcheType.value);
+				Backup.BackupData.userInfo.SetSolcheFirstChanged(profileData._solcheFirstChangedFlag);
 				this.NextRestore();
 			}
 			else
@@ -1018,7 +1018,7 @@ namespace Game
 		{
 			if (tutorialData != null)
 			{
-				if (tutorialData._tutorialProgress.value == 15 && Game.Backup.BackupData.myCharaInfo.GetMyCharaNum() > (long)((ulong)Defines.FirstCharaNum))
+				if (tutorialData._tutorialProgress.value == 15 && Backup.BackupData.myCharaInfo.GetMyCharaNum() > (long)((ulong)Defines.FirstCharaNum))
 				{
 					Network.NetworkCommand.RequestUserTutorialProgressUpdate requestUserTutorialProgressUpdate = new Network.NetworkCommand.RequestUserTutorialProgressUpdate();
 					requestUserTutorialProgressUpdate.tutorialProgress = 16u;
@@ -1028,25 +1028,25 @@ namespace Game
 				{
 					// Loaded before the checks so SetTutorialEnd adds to the server's flags rather
 					// than to stale ones.
-					Game.Backup.BackupData.userInfo.SetTutorialEndBitFlag(tutorialData._tutorialEndFlag.value);
+					Backup.BackupData.userInfo.SetTutorialEndBitFlag(tutorialData._tutorialEndFlag.value);
 					if (tutorialData._tutorialProgress.value == 16 && tutorialData._tutorialEndFlag.value == 0uL)
 					{
 						Network.NetworkCommand.RequestUserTutorialEndflagUpdate requestUserTutorialEndflagUpdate = new Network.NetworkCommand.RequestUserTutorialEndflagUpdate();
-						Game.Backup.BackupData.userInfo.SetTutorialEnd(MinoType.TutorialType.First, true);
-						requestUserTutorialEndflagUpdate.tutorialEndFlag = Game.Backup.BackupData.userInfo.GetTutorialEndBitFlag();
+						Backup.BackupData.userInfo.SetTutorialEnd(MinoType.TutorialType.First, true);
+						requestUserTutorialEndflagUpdate.tutorialEndFlag = Backup.BackupData.userInfo.GetTutorialEndBitFlag();
 						GameNetworkRequestSet.UpdateTutorialEndflag(new GameNetworkHandler.ResponseIsSuccessCallback(this.ResponseUpdateTutorialEndflagCallback), requestUserTutorialEndflagUpdate, this._connectingWindowType, null);
 						return;
 					}
-					else if (!Game.Backup.BackupData.userInfo.IsTutorialEnd(MinoType.TutorialType.RestaurantBasic))
+					else if (!Backup.BackupData.userInfo.IsTutorialEnd(MinoType.TutorialType.RestaurantBasic))
 					{
 						// Stops at the first chara with any nutrient above zero; one flag update
 						// is enough.
-						for (int i = 0; i < Game.Backup.BackupData.myCharaInfo.GetMyCharaNum(); i++)
+						for (int i = 0; i < Backup.BackupData.myCharaInfo.GetMyCharaNum(); i++)
 						{
-							Game.Backup.BackupData.MyCharaInfo.MyChara myChara = new Game.Backup.BackupData.MyCharaInfo.MyChara();
-							uint[] myCharaManagementIDList = Game.Backup.BackupData.myCharaInfo.GetMyCharaManagementIDList();
+							Backup.BackupData.MyCharaInfo.MyChara myChara = new Backup.BackupData.MyCharaInfo.MyChara();
+							uint[] myCharaManagementIDList = Backup.BackupData.myCharaInfo.GetMyCharaManagementIDList();
 							// A missing chara for a listed ID ends the restore.
-							if (!Game.Backup.BackupData.myCharaInfo.GetMyChara(myCharaManagementIDList[i], out myChara))
+							if (!Backup.BackupData.myCharaInfo.GetMyChara(myCharaManagementIDList[i], out myChara))
 							{
 								this.ErrorRestore();
 								return;
@@ -1054,24 +1054,24 @@ namespace Game
 							if (myChara.nutrientInfo.meat.value > 0)
 							{
 								Network.NetworkCommand.RequestUserTutorialEndflagUpdate requestUserTutorialEndflagUpdate2 = new Network.NetworkCommand.RequestUserTutorialEndflagUpdate();
-								Game.Backup.BackupData.userInfo.SetTutorialEnd(MinoType.TutorialType.RestaurantBasic, true);
-								requestUserTutorialEndflagUpdate2.tutorialEndFlag = Game.Backup.BackupData.userInfo.GetTutorialEndBitFlag();
+								Backup.BackupData.userInfo.SetTutorialEnd(MinoType.TutorialType.RestaurantBasic, true);
+								requestUserTutorialEndflagUpdate2.tutorialEndFlag = Backup.BackupData.userInfo.GetTutorialEndBitFlag();
 								GameNetworkRequestSet.UpdateTutorialEndflag(new GameNetworkHandler.ResponseIsSuccessCallback(this.ResponseUpdateTutorialEndflagCallback), requestUserTutorialEndflagUpdate2, this._connectingWindowType, null);
 								return;
 							}
 							if (myChara.nutrientInfo.fish.value > 0)
 							{
 								Network.NetworkCommand.RequestUserTutorialEndflagUpdate requestUserTutorialEndflagUpdate3 = new Network.NetworkCommand.RequestUserTutorialEndflagUpdate();
-								Game.Backup.BackupData.userInfo.SetTutorialEnd(MinoType.TutorialType.RestaurantBasic, true);
-								requestUserTutorialEndflagUpdate3.tutorialEndFlag = Game.Backup.BackupData.userInfo.GetTutorialEndBitFlag();
+								Backup.BackupData.userInfo.SetTutorialEnd(MinoType.TutorialType.RestaurantBasic, true);
+								requestUserTutorialEndflagUpdate3.tutorialEndFlag = Backup.BackupData.userInfo.GetTutorialEndBitFlag();
 								GameNetworkRequestSet.UpdateTutorialEndflag(new GameNetworkHandler.ResponseIsSuccessCallback(this.ResponseUpdateTutorialEndflagCallback), requestUserTutorialEndflagUpdate3, this._connectingWindowType, null);
 								return;
 							}
 							if (myChara.nutrientInfo.vegetable.value > 0)
 							{
 								Network.NetworkCommand.RequestUserTutorialEndflagUpdate requestUserTutorialEndflagUpdate4 = new Network.NetworkCommand.RequestUserTutorialEndflagUpdate();
-								Game.Backup.BackupData.userInfo.SetTutorialEnd(MinoType.TutorialType.RestaurantBasic, true);
-								requestUserTutorialEndflagUpdate4.tutorialEndFlag = Game.Backup.BackupData.userInfo.GetTutorialEndBitFlag();
+								Backup.BackupData.userInfo.SetTutorialEnd(MinoType.TutorialType.RestaurantBasic, true);
+								requestUserTutorialEndflagUpdate4.tutorialEndFlag = Backup.BackupData.userInfo.GetTutorialEndBitFlag();
 								GameNetworkRequestSet.UpdateTutorialEndflag(new GameNetworkHandler.ResponseIsSuccessCallback(this.ResponseUpdateTutorialEndflagCallback), requestUserTutorialEndflagUpdate4, this._connectingWindowType, null);
 								return;
 							}
@@ -1079,8 +1079,8 @@ namespace Game
 					}
 					// Only reached once no correction was sent, so the saved values match the
 					// server.
-					Game.Backup.BackupData.userInfo.SetTutorialProgress(tutorialData._tutorialProgress.value);
-					Game.Backup.BackupData.userInfo.SetTutorialEndBitFlag(tutorialData._tutorialEndFlag.value);
+					Backup.BackupData.userInfo.SetTutorialProgress(tutorialData._tutorialProgress.value);
+					Backup.BackupData.userInfo.SetTutorialEndBitFlag(tutorialData._tutorialEndFlag.value);
 					this.NextRestore();
 				}
 			}
@@ -1135,7 +1135,7 @@ namespace Game
 		{
 			if (followList != null)
 			{
-				Game.Backup.BackupData.userInfo.SetFollowNum(followList._userDatas.Length);
+				Backup.BackupData.userInfo.SetFollowNum(followList._userDatas.Length);
 				this.NextRestore();
 			}
 			else

@@ -138,9 +138,9 @@ namespace Game
 
 				// Saved data is updated from the server reply before saving, so only what the
 				// server confirmed is stored.
-				Game.Backup.BackupData.GetMyIngredientInfo().UpdateMyIngredientFromResponseHarvestReward( harvestReward );
-				Game.Backup.BackupData.GetMyIngredientInfo().Save();
-                Game.Backup.BackupData.recordInfo.Save();
+				Backup.BackupData.GetMyIngredientInfo().UpdateMyIngredientFromResponseHarvestReward( harvestReward );
+				Backup.BackupData.GetMyIngredientInfo().Save();
+                Backup.BackupData.recordInfo.Save();
                 // Clearing this lets the WaitClose state in Update go back to Polling.
                 _initialized = false;
 
@@ -492,7 +492,7 @@ namespace Game
                             harvestIngredientInfo._labelIngredientNum.text = responseData._quantity.value.ToString();
                             // The "new" icon shows for ingredients not yet recorded in the
                             // player's collection.
-                            harvestIngredientInfo._objectNewIcon.SetActive(!Game.Backup.BackupData.recordInfo.IsGetIngredientID(responseData._ingredientID.value));
+                            harvestIngredientInfo._objectNewIcon.SetActive(!Backup.BackupData.recordInfo.IsGetIngredientID(responseData._ingredientID.value));
                             harvestIngredientInfo._ingredientInfo = responseData;
                         }
                         else

@@ -1,5 +1,5 @@
 using Evlalin;
-using Game.Backup;
+using Backup;
 
 namespace Game
 {
@@ -97,7 +97,7 @@ namespace Game
                         harvestIngredientInfo._spriteIngredient.SetSprite(infoTable[index]._ingredientID.value);
                         harvestIngredientInfo._labelIngredientName.text = Table.IngredientTable.GetName(infoTable[index]._ingredientID.value);
                         harvestIngredientInfo._labelIngredientNum.text = infoTable[index]._quantity.value.ToString();
-                        harvestIngredientInfo._objectNewIcon.SetActive(!Game.Backup.BackupData.recordInfo.IsGetIngredientID(infoTable[(int)index]._ingredientID.value));
+                        harvestIngredientInfo._objectNewIcon.SetActive(!Backup.BackupData.recordInfo.IsGetIngredientID(infoTable[(int)index]._ingredientID.value));
                         harvestIngredientInfo._ingredientInfo = infoTable[index];
                     }
                     else

@@ -1,5 +1,5 @@
 using Evlalin;
-using Game.Backup;
+using Backup;
 
 namespace Game
 {
@@ -56,7 +56,7 @@ namespace Game
                 _ingredientInfo._labelIngredientNum.text = setInfoData._quantity.value.ToString();
                 // The "new" icon uses the collection record, which is updated only after the
                 // server reply on close.
-                _ingredientInfo._objectNewIcon.SetActive(!Game.Backup.BackupData.recordInfo.IsGetIngredientID(setInfoData._ingredientID.value));
+                _ingredientInfo._objectNewIcon.SetActive(!Backup.BackupData.recordInfo.IsGetIngredientID(setInfoData._ingredientID.value));
             }
 
             protected override void Start()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using Evlalin;
-using Game.Network.NetworkCommand;
+using static Network.NetworkCommand;
 
 namespace Game
 {

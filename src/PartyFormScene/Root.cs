@@ -6,7 +6,7 @@ using Game;
 using Game.Prefab;
 using Game.Utility;
 using Game.GameNetworkCommand;
-using Game.TutorialRoot;
+using static Game.TutorialRoot;
 
 
 namespace PartyFormScene

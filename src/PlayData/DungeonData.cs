@@ -3,7 +3,7 @@ using Evlalin;
 using Game;
 using Game.GameNetworkCommand;
 using Network;
-using Network.NetworkCommand;
+using RequestUserDungeonExitMissionData = Network.NetworkCommand.RequestUserDungeonExitMissionData;
 
 namespace PlayData
 {

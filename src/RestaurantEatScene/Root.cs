@@ -1,7 +1,7 @@
 using Game;
 using Game.Prefab;
 using MinoType;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using PlayData;
 using System;
 using System.Collections.Generic;

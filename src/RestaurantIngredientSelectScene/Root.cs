@@ -4,7 +4,7 @@ using Game.Counter;
 using Game.Prefab;
 using Game.Utility;
 using MinoType;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using PlayData;
 using System;
 using UnityEngine;

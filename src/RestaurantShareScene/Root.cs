@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Evlalin;
-using Network.NetworkCommand;
+using RequestUserShareFoodEat = Network.NetworkCommand.RequestUserShareFoodEat;
 using Game;
 using Game.GameNetworkCommand;
 using Game.Prefab;

@@ -2,7 +2,7 @@ using Backup;
 using Game;
 using Game.Prefab;
 using Game.GameNetworkCommand;
-using Game.Utility.DropdownListSort;
+using static Game.Utility.DropdownListSort;
 using Evlalin;
 
 namespace SellModeScene

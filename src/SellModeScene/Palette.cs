@@ -3,7 +3,7 @@ using Game;
 using Game.Prefab;
 using Game.GameNetworkCommand;
 using System.Collections.Generic;
-using Game.Utility.DropdownListSort;
+using static Game.Utility.DropdownListSort;
 using Evlalin;
 
 namespace SellModeScene

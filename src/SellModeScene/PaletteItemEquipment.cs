@@ -1,5 +1,5 @@
 using Game.Prefab;
-using Game.Utility.DropdownListSort;
+using static Game.Utility.DropdownListSort;
 using UnityEngine;
 using Evlalin;
 using Debug = Evlalin.Debug;

@@ -1,6 +1,6 @@
 using Game;
 using Game.Prefab;
-using Game.Utility.DropdownListSort;
+using static Game.Utility.DropdownListSort;
 
 namespace SellModeScene
 {

@@ -8,7 +8,7 @@ using Backup;
 using Table;
 using PlayData;
 using Game.Utility;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 
 namespace TitleScene
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Evlalin;
 using Table;
 using Backup;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using Message;
 using Effect;
 using Game.Utility;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Evlalin;
 using Table;
 using Backup;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using Message;
 using Effect;
 using Debug = Evlalin.Debug;

@@ -275,7 +275,7 @@ namespace Game.Prefab
 		{
 			// Set passes the graphic ID here, so the sprite name is the converted graphic ID
 			// followed by "bustup".
-			string spriteName = Game.Table.ConvertID.ToString(charaID);
+			string spriteName = Table.ConvertID.ToString(charaID);
 			spriteName = spriteName + "bustup";		//表示用絵柄
 
 			_charaSprite.atlas = atlas;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Game.Table;
+using Table;
 
 namespace Game.Prefab
 {

@@ -2,8 +2,8 @@ using Evlalin;
 using Table;
 using UnityEngine;
 using GameNetworkCommand;
-using GameNetworkManager = GameNetwork.GameNetworkManager;
-using GameNetworkRequestSet = GameNetwork.GameNetworkRequestSet;
+using GameNetworkManager = Game.GameNetworkManager;
+using GameNetworkRequestSet = Game.GameNetworkRequestSet;
 
 
 namespace Game.Prefab

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Evlalin;
 using UnityEngine;
 using Network;
-using GameNetworkManager = GameNetwork.GameNetworkManager;
+using GameNetworkManager = Game.GameNetworkManager;
 
 namespace Game.Prefab
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Evlalin;
-using GameNetworkRequestSet = GameNetwork.GameNetworkRequestSet;
-using GameNetworkHandler = GameNetwork.GameNetworkHandler;
+using GameNetworkRequestSet = Game.GameNetworkRequestSet;
+using GameNetworkHandler = Game.GameNetworkHandler;
 
 
 namespace Game.Prefab

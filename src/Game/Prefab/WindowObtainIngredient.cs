@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using Evlalin;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using FormulaValue;
 using AttackStatusValue;
 using Meat.Parameter;

@@ -1,6 +1,6 @@
 using System;
 using Evlalin;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 
 namespace Game.Prefab
 {

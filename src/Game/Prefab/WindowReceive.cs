@@ -1,6 +1,6 @@
 using Evlalin;
 using Game.Utility;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using UnityEngine;
 using Debug = Evlalin.Debug;
 

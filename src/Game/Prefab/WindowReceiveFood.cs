@@ -1,7 +1,7 @@
 using Backup;
 using Evlalin;
 using Game.Utility;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using PlayData;
 using UnityEngine;
 using Debug = Evlalin.Debug;

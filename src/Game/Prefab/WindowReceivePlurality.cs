@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Evlalin;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using UnityEngine;
 using Debug = Evlalin.Debug;
 

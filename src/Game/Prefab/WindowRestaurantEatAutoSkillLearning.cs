@@ -1,5 +1,5 @@
 using UnityEngine;
-using Game.PlayData;
+using PlayData;
 using Evlalin;
 using Game.Pop;
 

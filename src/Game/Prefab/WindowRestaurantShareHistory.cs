@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Network;
 using GameNetworkCommand;
-using NetworkCommand;
 using PlayData;
 using Evlalin;
 using DataTable;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Network;
 using GameNetworkCommand;
-using NetworkCommand;
 using PlayData;
 using Evlalin;
 using DataTable;

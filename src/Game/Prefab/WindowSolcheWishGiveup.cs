@@ -3,7 +3,7 @@ using Evlalin;
 using UnityEngine.SceneManagement;
 using PlayData;
 using Network;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 
 namespace Game.Prefab
 {

@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using Prime31;
 using UnityEngine;
 using Debug = Evlalin.Debug;

@@ -1,4 +1,4 @@
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using UnityEngine;
 
 namespace Game.Store {
