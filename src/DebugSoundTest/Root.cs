@@ -133,7 +133,7 @@ namespace DebugSoundTest
 			string path = null;
 			// Column 0 is the label, column 1 the type code 0 to 3, column 5 the default volume; a
 			// non-numeric cell makes int.Parse throw.
-			TextAsset asset = Utility.Asset.Load<TextAsset>("Sound/Tabledata/SoundLabelTable", ".csv", out path);
+			TextAsset asset = Game.Utility.Asset.Load<TextAsset>("Sound/Tabledata/SoundLabelTable", ".csv", out path);
 
 			string[][] csv = Evlalin.CSV.ReadCSV(asset);
 

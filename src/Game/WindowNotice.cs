@@ -172,7 +172,7 @@ namespace Game
 							_isDownloadingAdditionalNotis = false;
 							// Colliders were turned off when the request went out; turning them
 							// back on here lets the player use the window again.
-							Utility.SetBoxColliderEnableChildrenAll( gameObject, true );
+							Evlalin.Utility.SetBoxColliderEnableChildrenAll( gameObject, true );
 							_gameObjectConnectting.SetActive( false );
 							_gameObjectConnectContinueButton.SetActive( _network.IsExistRemainInfo() );
 							
@@ -249,7 +249,7 @@ namespace Game
 				
 				_isDownloadingAdditionalNotis = true;
 				_downloadingAdditionalNotisWaitTimer = 0.0f;
-				Utility.SetBoxColliderEnableChildrenAll( gameObject, false );
+				Evlalin.Utility.SetBoxColliderEnableChildrenAll( gameObject, false );
 				// The connecting indicator is shown only when more entries remain.
 				_gameObjectConnectting.SetActive( _network.IsExistRemainInfo() );
 				_gameObjectConnectContinueButton.SetActive( false );

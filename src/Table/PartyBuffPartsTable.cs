@@ -47,7 +47,7 @@ namespace Table {
 			Debug.Log( "Table.PartyBuffPartsTable.Initialize()" );
 
 			string fname;
-			TextAsset data = Utility.Asset.Load<TextAsset>( "Assets/Resources/_Crypt/Table", "_Crypt/Table/PartyBuffPartsTable", ".csv", out fname );
+			TextAsset data = Game.Utility.Asset.Load<TextAsset>( "Assets/Resources/_Crypt/Table", "_Crypt/Table/PartyBuffPartsTable", ".csv", out fname );
 			if ( data == null ) {
 				Debug.LogFormat( "<color=red>[Table.PartyBuffPartsTable] ERROR! Failure Asset Load.</color>" );
 				// The flag stays unset, so a later Initialize call tries the load again.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Utility {
+namespace Game.Utility {
     /// <summary>
     /// Releases the scroll view's press when a dragged row is disabled, unless a UIWrapContent sits
     /// under the scroll view.

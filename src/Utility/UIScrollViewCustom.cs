@@ -1,4 +1,4 @@
-namespace Utility {
+namespace Game.Utility {
 	using UnityEngine;
 
 	public class UIScrollViewCustom : UIScrollView {

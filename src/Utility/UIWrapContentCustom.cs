@@ -1,4 +1,4 @@
-namespace Utility {
+namespace Game.Utility {
 	using System.Collections.Generic;
 	using UnityEngine;
 

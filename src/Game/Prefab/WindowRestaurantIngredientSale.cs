@@ -119,7 +119,7 @@ namespace Game.Prefab
 			iconObject.transform.SetParent( _iconPosition.transform.parent, false );
 			iconObject.transform.localPosition = _iconPosition.transform.localPosition;
 			iconObject.transform.localScale = _iconPosition.transform.localScale;
-			Utility.SetLayerChildrenAll( iconObject, _iconPosition.layer );
+			Evlalin.Utility.SetLayerChildrenAll( iconObject, _iconPosition.layer );
 			iconObject.GetComponent< UIWidget >().depth = _iconPosition.GetComponent< UIWidget >().depth;
 			// The clone is for display only, so its collider is turned off and it takes no taps.
 			iconObject.GetComponent< BoxCollider >().enabled = false;

@@ -289,7 +289,7 @@ namespace Game.Prefab
 					RestaurantRecipeUnlockUnit unit = _unit.gameObject.GetComponent<RestaurantRecipeUnlockUnit>();
 
 					_unit.transform.SetParent(_grid.gameObject.transform, false );
-					Utility.SetLayerChildrenAll( _unit,_masterFood.layer);
+					Evlalin.Utility.SetLayerChildrenAll( _unit,_masterFood.layer);
 					unit.Set( recipes[ i ] );
 				}
 
