@@ -37,7 +37,7 @@ public class EventBanner : MonoBehaviour
 	public UILabel _labelAfter;
 	public UILabel _labelDay;
 	public UILabel _labelUnit;
-	public ProgramText _programTextDateDisplay;
+	public Evlalin.ProgramText _programTextDateDisplay;
 	public BoxCollider _collider;
 	public GameObject _objectNewMark;
 

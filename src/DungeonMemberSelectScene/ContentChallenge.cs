@@ -79,7 +79,7 @@ namespace DungeonMemberSelectScene {
       return 0;
     } // private int GetReachingFloor();
 
-    public void Initialize(bool bChallenge, ProgramText sceneProgramText) {
+    public void Initialize(bool bChallenge, Evlalin.ProgramText sceneProgramText) {
       _areaDungeonInfo = PlayData.MenuData.GetSelectAreaDungeon();
       // -1 marks "not a challenge panel"; GetReachingFloor then asserts and returns 0 if it is
       // ever called in that state.

@@ -18,14 +18,14 @@ namespace DungeonMemberSelectScene {
     /// Entries are matched by their enum names, so a new area needs a member here whose name
     /// follows the same pattern.
     /// </summary>
-    readonly global::ProgramText[] _messageIndex = {
-      global::ProgramText.Txt13100_ara60001,
-      global::ProgramText.Txt13100_ara60002,
-      global::ProgramText.Txt13100_ara60003,
-      global::ProgramText.Txt13100_ara60004,
-      global::ProgramText.Txt13100_ara60005,
-      global::ProgramText.Txt13100_ara60006,
-      global::ProgramText.Txt13100_ara60007
+    readonly ProgramText[] _messageIndex = {
+      ProgramText.Txt13100_ara60001,
+      ProgramText.Txt13100_ara60002,
+      ProgramText.Txt13100_ara60003,
+      ProgramText.Txt13100_ara60004,
+      ProgramText.Txt13100_ara60005,
+      ProgramText.Txt13100_ara60006,
+      ProgramText.Txt13100_ara60007
     }; // private readonly ProgramText[] _messageIndex = {};
 
     private string GetDungeonName() {
@@ -40,7 +40,7 @@ namespace DungeonMemberSelectScene {
     /// Builds "Txt13100_" plus the lower-cased area ID and compares it with each enum name. The
     /// areaID parameter is not used; the field value is read instead.
     /// </summary>
-    private string GetDungeonMessage(uint areaID, ProgramText programText) {
+    private string GetDungeonMessage(uint areaID, Evlalin.ProgramText programText) {
       string messageIndex = string.Format("Txt13100_{0}", ConvertID.ToString(_areaDungeonInfo.areaID).ToLower());
 
       for (int idx = 0; idx < _messageIndex.Length; ++idx) {
@@ -58,7 +58,7 @@ namespace DungeonMemberSelectScene {
     } // private string GetDungeonMessage();
 
 
-    public void Initialize(bool bOnceDay, ProgramText sceneProgramText) {
+    public void Initialize(bool bOnceDay, Evlalin.ProgramText sceneProgramText) {
       _areaDungeonInfo = PlayData.MenuData.GetSelectAreaDungeon();
 
       if (bOnceDay) {

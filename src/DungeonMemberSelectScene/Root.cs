@@ -76,19 +76,19 @@ namespace DungeonMemberSelectScene
 		/// ProgramText
 		/// </summary>
 		[SerializeField]
-	    protected ProgramText _programText;
+	    protected Evlalin.ProgramText _programText;
 
 		/// <summary>
 		/// 共通ProgramText
 		/// </summary>
 		[SerializeField]
-		protected ProgramText _programTextCommon;
+		protected Evlalin.ProgramText _programTextCommon;
 		
 		/// <summary>
 		/// 共通ProgramText(エラー)
 		/// </summary>
 		[SerializeField]
-		protected ProgramText _programTextErrCommon;
+		protected Evlalin.ProgramText _programTextErrCommon;
 
 		/// <summary>
 		/// チュートリアル

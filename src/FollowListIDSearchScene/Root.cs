@@ -10,7 +10,7 @@ namespace FollowListIDSearchScene
 
         public GameObject _gameObjectButtonSerch;   //検索ボタンのゲームオブジェクト
 
-        public ProgramText _programText;
+        public Evlalin.ProgramText _programText;
 
         Evlalin.WindowManager _windowManager;
         UICamera _menuCamera;

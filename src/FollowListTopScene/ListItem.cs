@@ -24,7 +24,7 @@ namespace FollowListTopScene
         public UISprite _solche;
         public UILabel _lastLogin;
         public GameObject _gameObjectRoot;
-        public ProgramText _programTextDateDisplay;
+        public Evlalin.ProgramText _programTextDateDisplay;
 
         /// <summary>
         /// Exposed through sortIndex; nothing in this class writes it, so it stays 0 unless set

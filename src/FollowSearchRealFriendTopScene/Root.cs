@@ -47,7 +47,7 @@ namespace FollowSearchRealFriendTopScene
 
 		[Header("●Object Property")]
 		[Tooltip("")][SerializeField] private WindowManager _windowManager;
-		[SerializeField][Tooltip("")]		private ProgramText _programTextCommonError;
+		[SerializeField][Tooltip("")]		private Evlalin.ProgramText _programTextCommonError;
 
 		[NonSerialized] private SceneState _sceneState;
 		[NonSerialized] private WindowType _windowType = WindowType.None;

@@ -27,7 +27,7 @@ namespace OrderTopScene
 		/// スキルの成長タイプの文字列情報
 		/// </summary>
 		[SerializeField]
-		private ProgramText	_programTextSkillGrowthType;	
+		private Evlalin.ProgramText	_programTextSkillGrowthType;	
 
 		/// <summary>
 		/// スキルチャージラベル

@@ -69,7 +69,7 @@ namespace OrderTopScene
 		public GameObject	_gameObjectInfoButton;
 
 		public ReleaseButton	_releaseButtonBanner;
-		public ProgramText		_programText;
+		public Evlalin.ProgramText		_programText;
 
 		[SerializeField]
 		Game.Prefab.GachaStopperSingle _stopper;

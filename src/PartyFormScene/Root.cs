@@ -19,7 +19,7 @@ namespace PartyFormScene
 		[SerializeField] protected DropdownListSort _dorpdownChara;
 		[SerializeField] private UILabel _labelPremiumPoint;
 		[SerializeField] private GameObject _profileEquipmentBalloon;
-		[SerializeField] protected ProgramText _programText;
+		[SerializeField] protected Evlalin.ProgramText _programText;
 		[SerializeField] private Tutorial _tutorial;
 
 		// 一時的：チュートリアル起動

@@ -26,7 +26,7 @@ namespace PremiumPointExchangeScene
 		private GameNetworkCommand.ResponseUserPremiumPointListPrizeData _prizeData;
 
 		private int _exchangeNum;  // 交換回数
-		private ProgramText _programText;  // 汎用テキスト
+		private Evlalin.ProgramText _programText;  // 汎用テキスト
 
 		/// <summary>
 		/// 賞品データの取得
@@ -40,7 +40,7 @@ namespace PremiumPointExchangeScene
         {
 		}
 
-		public void SetParameter(GameNetworkCommand.ResponseUserPremiumPointListPrizeData data, UIScrollView scrollTarget, ProgramText programText)
+		public void SetParameter(GameNetworkCommand.ResponseUserPremiumPointListPrizeData data, UIScrollView scrollTarget, Evlalin.ProgramText programText)
 		{
 			_prizeData = data;
 			_programText = programText;

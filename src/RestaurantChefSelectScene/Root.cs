@@ -52,8 +52,8 @@ namespace RestaurantChefSelectScene
 		private WindowManager 		_componentWindowManager;
 
 		//  SceneAdditiveの取得用。2014.11.25
-		[SerializeField] public	ProgramText		_componentProgramText;
-		[SerializeField] public ProgramText		_componentProgramTextGoodNutrient; // 料理結果の得意栄養素詳細説明
+		[SerializeField] public	Evlalin.ProgramText		_componentProgramText;
+		[SerializeField] public Evlalin.ProgramText		_componentProgramTextGoodNutrient; // 料理結果の得意栄養素詳細説明
 		[SerializeField] public	Tutorial		_componentTutorial; // チュートリアル
 
         [Tooltip("チュートリアルを確認したい場合はチェックを入れてください。UnityEditor上以外では強制的にOFFになります。")]

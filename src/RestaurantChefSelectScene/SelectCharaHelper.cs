@@ -35,7 +35,7 @@ public class SelectCharaHelper : MonoBehaviour
 	/// values.
 	/// </summary>
 	private string[] _nameSpriteNutrientIcon={"Nutrient_Meat","Nutrient_Fish","Nutrient_Vegeta","Nutrient_Balance"};	// + 栄養アイコンのスプライト名
-	[System.NonSerialized] private ProgramText _componentProgramText;
+	[System.NonSerialized] private Evlalin.ProgramText _componentProgramText;
 	#endregion
 
 

@@ -186,13 +186,13 @@ namespace RestaurantCookScene
 		/// シーン用のプログラムテキスト
 		/// </summary>
 		[SerializeField]
-		private ProgramText _programTextScene = null;
+		private Evlalin.ProgramText _programTextScene = null;
 
 		/// <summary>
 		/// 共通のプログラムテキスト
 		/// </summary>
 		[SerializeField]
-		private ProgramText _programTextCommon = null;
+		private Evlalin.ProgramText _programTextCommon = null;
 
 		/// <summary>
 		/// ルートゲームオブジェクト

@@ -160,10 +160,10 @@ namespace RestaurantIngredientSelectScene
 		private UIButton _componentButtonCooking;
 
 		[SerializeField]
-		public ProgramText _componentProgramText;
+		public Evlalin.ProgramText _componentProgramText;
 
 		[SerializeField]
-		public ProgramText _componentErrorText;
+		public Evlalin.ProgramText _componentErrorText;
 
 		[SerializeField]
 		[Tooltip("チュートリアルコンポーネント")]

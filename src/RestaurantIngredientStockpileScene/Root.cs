@@ -54,7 +54,7 @@ namespace RestaurantIngredientStockpileScene
     private UILabel     _labelEmptyMessage;
 
     [SerializeField]
-    private ProgramText _programText;
+    private Evlalin.ProgramText _programText;
 
     [SerializeField]
     private int _debugIngredientNum;

@@ -243,8 +243,8 @@ namespace RestaurantShareScene
 		[SerializeField] WindowManager _balloonManager;
 		[SerializeField] GameObject _goNoneItem;
 		[SerializeField] EatCharaViewHelper _eatCharaViewHelper;
-		[SerializeField] ProgramText _programTextScene;
-		[SerializeField] ProgramText _programTextCommon;
+		[SerializeField] Evlalin.ProgramText _programTextScene;
+		[SerializeField] Evlalin.ProgramText _programTextCommon;
 		[SerializeField] Tutorial _tutorial;
 
 		[System.NonSerialized]

@@ -64,7 +64,7 @@ namespace RestaurantTopScene
 
         bool _bLoadSolche = false;
 
-        [SerializeField] private ProgramText _programText;
+        [SerializeField] private Evlalin.ProgramText _programText;
 
         bool _bTutorial = false;
         [SerializeField] private Tutorial _tutorial;

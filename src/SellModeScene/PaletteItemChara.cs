@@ -28,7 +28,7 @@ namespace SellModeScene
         private ReleaseButton _releaseButton;
         
         [SerializeField]
-        private ProgramText _programText;
+        private Evlalin.ProgramText _programText;
 
         /// <summary>
         /// フレームのトゥイーン

@@ -31,7 +31,7 @@ namespace SellModeScene
         private ReleaseButton _releaseButton;
         
         [SerializeField]
-        private ProgramText _programText;
+        private Evlalin.ProgramText _programText;
 
         /// <summary>
         /// フレームのトゥイーン

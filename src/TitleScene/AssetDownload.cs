@@ -115,7 +115,7 @@ namespace TitleScene
 
 		// 参照格納
 		public AssetDownloader _assetDownloader;
-		public ProgramText _programText;
+		public Evlalin.ProgramText _programText;
 
 		// 経過時間
 		float _timerEndAfterWait = 0f;

@@ -32,11 +32,11 @@ namespace Game.Prefab
 		{
 			base.Start();
 
-			this._buttonPositive = string.Copy(this._programText.GetText((uint)global::WindowReview.TextType.ButtonPositive		, GameGlobalConst.FALSE));
-			this._buttonNutral = string.Copy(this._programText.GetText((uint)global::WindowReview.TextType.ButtonNutral			, GameGlobalConst.FALSE));
-			this._buttonNegative = string.Copy(this._programText.GetText((uint)global::WindowReview.TextType.ButtonNegative		, GameGlobalConst.FALSE));
-			this._textTitle = string.Copy(this._programText.GetText((uint)global::WindowReview.TextType.Title						, GameGlobalConst.FALSE));
-			this._textMessage = string.Copy(this._programText.GetText((uint)global::WindowReview.TextType.Message					, GameGlobalConst.FALSE));
+			this._buttonPositive = string.Copy(this._programText.GetText((uint)WindowReview.TextType.ButtonPositive		, GameGlobalConst.FALSE));
+			this._buttonNutral = string.Copy(this._programText.GetText((uint)WindowReview.TextType.ButtonNutral			, GameGlobalConst.FALSE));
+			this._buttonNegative = string.Copy(this._programText.GetText((uint)WindowReview.TextType.ButtonNegative		, GameGlobalConst.FALSE));
+			this._textTitle = string.Copy(this._programText.GetText((uint)WindowReview.TextType.Title						, GameGlobalConst.FALSE));
+			this._textMessage = string.Copy(this._programText.GetText((uint)WindowReview.TextType.Message					, GameGlobalConst.FALSE));
 
 			this._sequence = Sequence.ShowNativeWindow;
 		}
