@@ -854,7 +854,7 @@ namespace DungeonMemberSelectScene
 			}
 
 			_currentWindowType = WindowType.CharacterInfo;
-			CharaInfoController window = (CharaInfoController)_windowManager.ShowWindow((int)_currentWindowType);
+			Game.Prefab.CharaInfoController window = (Game.Prefab.CharaInfoController)_windowManager.ShowWindow((int)_currentWindowType);
 			window.SetWindowCharaInfo(charas, optionCharaIdx, false, null, false);
 		}
 
@@ -906,7 +906,7 @@ namespace DungeonMemberSelectScene
 				PartySetPageBase page = pages[i];
 				// Only Party pages consume party data. partyCount numbers them separately from
 				// page indices, so non-party pages in between do not shift party numbers.
-				if (page.GetPageType() == PartySet.PageType.Party)
+				if (page.GetPageType() == Game.Prefab.PartySet.PageType.Party)
 				{
 					page.Set(i, GetPartySetData(partyCount));
 					partyCount++;

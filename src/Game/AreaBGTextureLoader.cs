@@ -1,6 +1,6 @@
 namespace Game
 {
-	public class AreaBGTextureLoader : Evlalin.TextureLoader<AreaBGTextureLoader>
+	public class AreaBGTextureLoader : TextureLoader<AreaBGTextureLoader>
 	{
 		/** ゲームイメージ取得「Atlas/DungeonBg/」＋（ConvertID）のパスを返す。 */
 	    protected override string GetFilePath( uint graphicID )

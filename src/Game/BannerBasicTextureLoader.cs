@@ -1,7 +1,7 @@
 namespace Game
 {
 	//! Banner用のTextureLoader.
-	public class BannerBasicTextureLoader : Evlalin.TextureLoader<BannerBasicTextureLoader>
+	public class BannerBasicTextureLoader : TextureLoader<BannerBasicTextureLoader>
 	{
 		//! パス取得.
 		protected override string GetFilePath( uint tableID )

@@ -1,7 +1,7 @@
 namespace Game
 {
 	//! Banner用のTextureLoader.
-	public class BannerGachaLTextureLoader : Evlalin.TextureLoader<BannerGachaLTextureLoader>
+	public class BannerGachaLTextureLoader : TextureLoader<BannerGachaLTextureLoader>
 	{
 		//! パス取得.
 		protected override string GetFilePath( uint tableID )

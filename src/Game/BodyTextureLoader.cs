@@ -1,6 +1,6 @@
 namespace Game
 {
-	public class BodyTextureLoader : Evlalin.TextureLoader<BodyTextureLoader>
+	public class BodyTextureLoader : TextureLoader<BodyTextureLoader>
 	{
 		/** ゲームイメージ取得「Atlas/CharaBody/」または「Atlas/Monster/」＋（ID）のパスを返す。 */
 	    protected override string GetFilePath( uint tableID )

@@ -229,19 +229,19 @@ namespace PartyFormScene
 		/// </summary>
 		protected void SetUpdateNetwork(PartySetPageBase curPage)
 		{
-			if(curPage.GetPageType() == PartySet.PageType.Party)
+			if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.Party)
 			{
 				_isUpdatePartySet = true;
 			}
-			else if(curPage.GetPageType() == PartySet.PageType.Profile)
+			else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.Profile)
 			{
 				_isUpdateProfile = true;
 			}
-			else if(curPage.GetPageType() == PartySet.PageType.RestaurantChef)
+			else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.RestaurantChef)
 			{
 				_isUpdateRestaurantChef = true;
 			}
-			else if(curPage.GetPageType() == PartySet.PageType.EatChara)
+			else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.EatChara)
 			{
 				_isUpdateEatChara = true;
 			}
@@ -287,7 +287,7 @@ namespace PartyFormScene
 
 			// Party pages hold PartyMyCharaNum characters. Every other page type (profile, chef,
 			// eater) holds a single character, so only slot 0 is read.
-			int charNum = curPage.GetPageType() == PartySet.PageType.Party ?  Game.Defines.PartyMyCharaNum : 1;
+			int charNum = curPage.GetPageType() == Game.Prefab.PartySet.PageType.Party ?  Game.Defines.PartyMyCharaNum : 1;
 
 			Character[] charDatas = new Character[charNum];
 			List<DropdownListSort.ItemData> charaItemDatas = new List<DropdownListSort.ItemData>();
@@ -334,7 +334,7 @@ namespace PartyFormScene
 		{
 			PartySetPageBase curPage = _partySet.GetCurrentPages();
 
-			int             charNum = curPage.GetPageType() == PartySet.PageType.Party ? Game.Defines.PartyMyCharaNum : 1;
+			int             charNum = curPage.GetPageType() == Game.Prefab.PartySet.PageType.Party ? Game.Defines.PartyMyCharaNum : 1;
 			Character[] charDatas = new Character[charNum];
 			for (int i = 0; i < charDatas.Length; i++)
 			{
@@ -464,20 +464,20 @@ namespace PartyFormScene
 			for(int i=0; i<partySetPages.Length; i++)
 			{
 				PartySetPageBase curPage = partySetPages[i];
-				if(curPage.GetPageType() == PartySet.PageType.Party)
+				if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.Party)
 				{
 					curPage.Set(i, this.GetPartySetData(partyNo));
 					partyNo++;
 				}
-				else if(curPage.GetPageType() == PartySet.PageType.Profile)
+				else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.Profile)
 				{
 					curPage.Set(i, this.GetProfileData());
 				}
-				else if(curPage.GetPageType() == PartySet.PageType.EatChara)
+				else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.EatChara)
 				{
 					curPage.Set(i, this.GetEatCharaData());
 				}
-				else if(curPage.GetPageType() == PartySet.PageType.RestaurantChef)
+				else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.RestaurantChef)
 				{
 					curPage.Set(i, this.GetRestaurantChefData());
 				}

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using MinoType = Table.MinoType;
 
 
 using Game;

@@ -791,7 +791,7 @@ namespace RestaurantShareScene
 		{
 			_openWindowType = WindowType.WindowCharaInfo;
 			Window window = _windowManager.ShowWindow((int)_openWindowType);
-			CharaInfoController controller = window.GetComponent<CharaInfoController> ();
+			Game.Prefab.CharaInfoController controller = window.GetComponent<Game.Prefab.CharaInfoController> ();
 			controller.SetWindowCharaInfo (_eatCharaViewHelper.GetSelectChara ());
 		}
 

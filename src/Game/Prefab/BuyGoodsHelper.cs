@@ -32,7 +32,7 @@ namespace Game.Prefab{
       this._rootScript.PushButtonBuyGoodsCallback(_receiveGoodsInfo);
     }
 
-    public void SetInfo(Game.WindowBuyGoods.ReceiveGoodsInfo info,WindowShopManager.ProgramTextManager manager) {
+    public void SetInfo(Game.Prefab.WindowBuyGoods.ReceiveGoodsInfo info,WindowShopManager.ProgramTextManager manager) {
       this._receiveGoodsInfo = info;
       _labelFixiedNeedGem.text = info._fixedGemNum.value.ToString();
       // Shows or hides the whole sale group through the first label's parent; the three sale

@@ -290,12 +290,12 @@ namespace Game.Prefab
 				Table.CharaTable.BattleParameter charaInfo = character.GetBattleParameter(0);
 
 				// SkillGrowthType
-				Prefab.MinoType.SkillGrowthType skillGrowthTypeS = Table.CharaSkillTable.GetSkillGrowthType( Table.CharaTable.GetCharaSkillID( character.charaID ) );
+				MinoType.SkillGrowthType skillGrowthTypeS = Table.CharaSkillTable.GetSkillGrowthType( Table.CharaTable.GetCharaSkillID( character.charaID ) );
 				// Before-level text uses black throughout; paramS gives S growth skills a green
 				// second colour on the after page only.
 				Table.CharaSkillTable.TextColorData param = new Table.CharaSkillTable.TextColorData( new string[]{ "[000000]" , "[000000]" } , 0 , 1 , 0 );
 				Table.CharaSkillTable.TextColorData paramS = new Table.CharaSkillTable.TextColorData( new string[]{ "[000000]" , "[00955C]" } , 0 , 1 , 0 );
-				Prefab.MinoType.SkillGrowthType growthType = Table.CharaSkillTable.GetSkillGrowthType( skillID );
+				MinoType.SkillGrowthType growthType = Table.CharaSkillTable.GetSkillGrowthType( skillID );
 				CommonProgramText.SkillGrowthType programType = ( growthType == MinoType.SkillGrowthType.S )
 					? CommonProgramText.SkillGrowthType.S : CommonProgramText.SkillGrowthType.A;
 
@@ -316,7 +316,7 @@ namespace Game.Prefab
 				_afterSkillInfo.labelSkillName.text = Table.CharaSkillTable.GetName( skillID );
 				_afterSkillInfo.labelSkillChargeNum.text = skillChargeTimeAfter.ToString();
 				_afterSkillInfo.labelSkiilText.text = Table.CharaSkillTable.GetTextLevelup( skillID , character.level , beforeLevel , levelMaxAfter , 0 ,
-					( ( growthType == Prefab.MinoType.SkillGrowthType.S ) ? paramS : param ) );
+					( ( growthType == MinoType.SkillGrowthType.S ) ? paramS : param ) );
 
 				// スキル - LvUPの内容を変更する
 				_afterSkillInfo.labelSkillGrowUpType.text = _programTextSkillGrowth.GetText( (uint)programType );
@@ -376,22 +376,22 @@ namespace Game.Prefab
 			// An unmatched nutrient type leaves the band sprite and colour as set in the prefab.
 			switch( Table.FoodTable.GetGoodNutrientType( restaurantInfo.selectFoodID.value ) )
 			{
-				case Prefab.MinoType.GoodNutrientType.Meat:
+				case MinoType.GoodNutrientType.Meat:
 				{
 					_spriteNutrientBand.spriteName = "Nutrition_Meet_Base";
 					_labelNumNutrientBand.effectColor = new Color32( 0xBF , 0x00 , 0x3A , 0xFF );
 				}	break;
-				case Prefab.MinoType.GoodNutrientType.Fish:
+				case MinoType.GoodNutrientType.Fish:
 				{
 					_spriteNutrientBand.spriteName = "Nutrition_Fish_Base";
 					_labelNumNutrientBand.effectColor = new Color32( 0x1D , 0x93 , 0xFF , 0xFF );
 				}	break;
-				case Prefab.MinoType.GoodNutrientType.Vegeta:
+				case MinoType.GoodNutrientType.Vegeta:
 				{
 					_spriteNutrientBand.spriteName = "Nutrition_Vegeta_Base";
 					_labelNumNutrientBand.effectColor = new Color32( 0x38 , 0xBF , 0x07 , 0xFF );
 				}	break;
-				case Prefab.MinoType.GoodNutrientType.Balance:
+				case MinoType.GoodNutrientType.Balance:
 				{
 					_spriteNutrientBand.spriteName = "Nutrition_Balance_Base";
 					_labelNumNutrientBand.effectColor = new Color32( 0x80 , 0x70 , 0x40 , 0xFF );
