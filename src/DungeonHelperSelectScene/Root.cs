@@ -964,7 +964,7 @@ namespace DungeonHelperSelectScene
 		/// </summary>
 		private bool IsShowMaintenanceInfo()
 		{
-			if( BackupData.userInfo.nextMaintenanceType.value !=  MinoType.MaintenanceType.Normal ){ 
+			if( BackupData.userInfo.nextMaintenanceType.value !=  (int)MaintenanceType.Normal ){ 
 				return false;	// 通常のメンテじゃなかったら出さない(フレンド中止の話)
 			}
 			if( BackupData.userInfo.nextMaintenanceBeginTime == DateTime.MinValue || BackupData.userInfo.nextMaintenanceEndTime == DateTime.MinValue ){

@@ -10,8 +10,6 @@ using Game.GameNetworkCommand;
 using Game.Prefab;
 using MinoType;
 using Debug = Evlalin.Debug;
-using userInfo = Backup.BackupData.userInfo;
-using restaurantInfo = Backup.BackupData.restaurantInfo;
 
 namespace FollowSearchRealFriendListScene
 {

@@ -31,7 +31,7 @@ namespace MovieScene
 	/// Copies the intro movie from an asset bundle to the temp cache once, plays it full screen,
 	/// then goes to the title or the main scene.
 	/// </summary>
-	public class Root : SceneRoot
+	public class Root : Game.SceneRoot
 	{
 		private enum State
 		{

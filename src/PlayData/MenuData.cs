@@ -973,9 +973,9 @@ namespace PlayData
                 BackupData.GetMyCharaInfo().UpdateExperience(
                     BackupData.restaurantInfo.eatManagementCharaID.value,
                     result._afterLevel.value,
-                    result._afterNutrientNum[(int)MinoType.Nutrientype.Meat].value,
-                    result._afterNutrientNum[(int)MinoType.Nutrientype.Fish].value,
-                    result._afterNutrientNum[(int)MinoType.Nutrientype.Vegetable].value,
+                    result._afterNutrientNum[(int)MinoType.NutrientType.Meat].value,
+                    result._afterNutrientNum[(int)MinoType.NutrientType.Fish].value,
+                    result._afterNutrientNum[(int)MinoType.NutrientType.Vegeta].value,
                     result._getAutoSkillDatas);
 
                 // レベルに同期した各栄養値を取得
@@ -985,9 +985,9 @@ namespace PlayData
                 // from the response.
                 BackupData.NutrientInfo.DisplayParameter afterParam = nutrientCharacter.nutrientInfo.GetDisplayParameter(nutrientCharacter.charaID, 0, 0, 0);
                 this.finalLevel = result._afterLevel;
-                this.finalNutrients[(int)MinoType.Nutrientype.Meat].value = afterParam.meat.total;
-                this.finalNutrients[(int)MinoType.Nutrientype.Fish].value = afterParam.fish.total;
-                this.finalNutrients[(int)MinoType.Nutrientype.Vegetable].value = afterParam.vegetable.total;
+                this.finalNutrients[(int)MinoType.NutrientType.Meat].value = afterParam.meat.total;
+                this.finalNutrients[(int)MinoType.NutrientType.Fish].value = afterParam.fish.total;
+                this.finalNutrients[(int)MinoType.NutrientType.Vegeta].value = afterParam.vegetable.total;
             }
 
             /// <summary>
@@ -1136,9 +1136,9 @@ namespace PlayData
                 public ConvertEatCharacterData(ResponseUserShareFoodEat data)
                 {
                     this._afterLevel = data._eatCharaData._level;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Meat] = data._eatCharaData._meat;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Fish] = data._eatCharaData._fish;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Vegetable] = data._eatCharaData._vegetable;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Meat] = data._eatCharaData._meat;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Fish] = data._eatCharaData._fish;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Vegeta] = data._eatCharaData._vegetable;
                     this._getAutoSkillID = data._eatCharaData._getAutoSkillID;
                     this._getAutoSkillLevel = data._eatCharaData._getAutoSkillLevel;
                     this._getAutoSKillSlot = data._eatCharaData._getAutoSkillSlotNumber;
@@ -1155,9 +1155,9 @@ namespace PlayData
                     // A response with no skill data ends with invalid single fields and null
                     // _getAutoSkillDatas. Core then builds one empty entry.
                     this._afterLevel = data._eatCharaData._level;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Meat] = data._eatCharaData._meat;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Fish] = data._eatCharaData._fish;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Vegetable] = data._eatCharaData._vegetable;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Meat] = data._eatCharaData._meat;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Fish] = data._eatCharaData._fish;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Vegeta] = data._eatCharaData._vegetable;
 					//まだ重複が解消されていないサーバ回答
 					if(data._eatCharaData._autoSkillDatas.Length > 0)
 					{
@@ -1259,9 +1259,9 @@ namespace PlayData
                 public ConvertEatCharacterData(ResponseUserPresentBoxFoodEat data)
                 {
                     this._afterLevel = data._eatCharaData._level;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Meat] = data._eatCharaData._meat;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Fish] = data._eatCharaData._fish;
-                    this._afterNutrientNum[(int)MinoType.Nutrientype.Vegetable] = data._eatCharaData._vegetable;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Meat] = data._eatCharaData._meat;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Fish] = data._eatCharaData._fish;
+                    this._afterNutrientNum[(int)MinoType.NutrientType.Vegeta] = data._eatCharaData._vegetable;
                     // Present-box responses with a valid skill are wrapped in a one-element array,
                     // so Core takes the array path. Only an invalid ID falls back to the single
                     // fields with a null array.
@@ -1308,7 +1308,7 @@ namespace PlayData
 
                 public ValueInt _afterLevel = new ValueInt();
                 /// <summary>
-                /// Indexed by MinoType.Nutrientype as meat, fish and vegetable, so it needs room
+                /// Indexed by MinoType.NutrientType as meat, fish and vegetable, so it needs room
                 /// for all three.
                 /// </summary>
                 public ValueInt[] _afterNutrientNum = new ValueInt[3];

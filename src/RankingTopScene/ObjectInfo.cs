@@ -283,24 +283,24 @@ namespace RankingTopScene
 			}
 		}
 
-		public void ChangePlayerRelation(Prefab.WindowPlayerInfo.Relationship relation)
+		public void ChangePlayerRelation(Game.Prefab.WindowPlayerInfo.Relationship relation)
 		{
 			// The player's own row keeps its You mark whatever relation is passed in.
 			if (info.playerType == PlayerType.You) return;
 
 			switch (relation)
 			{
-				case Prefab.WindowPlayerInfo.Relationship.RealFriend:
+				case Game.Prefab.WindowPlayerInfo.Relationship.RealFriend:
 					info.playerType = PlayerType.Friend;
 					break;
-				case Prefab.WindowPlayerInfo.Relationship.Follow:
-				case Prefab.WindowPlayerInfo.Relationship.MutualFollow:
+				case Game.Prefab.WindowPlayerInfo.Relationship.Follow:
+				case Game.Prefab.WindowPlayerInfo.Relationship.MutualFollow:
 					info.playerType = PlayerType.Follow;
 					break;
-				case Prefab.WindowPlayerInfo.Relationship.None:
+				case Game.Prefab.WindowPlayerInfo.Relationship.None:
 				// Being followed alone gives no mark; only relations the player started or real
 				// friends are shown.
-				case Prefab.WindowPlayerInfo.Relationship.Follower:
+				case Game.Prefab.WindowPlayerInfo.Relationship.Follower:
 					info.playerType = PlayerType.None;
 					break;
 			}

@@ -1422,7 +1422,7 @@ namespace RestaurantEatScene
                 // player's own food records a shareable amount.
                 for (int i = 0; i < info.cookingFoodNum.value; i++)
                 {
-                    MenuData.RestaurantInfo.FoodData foodData = MenuData.GetRestaurantInfo().foodDatas[i];
+                    GameNetworkCommand.ResponseUserRestaurantFoodEatFoodData foodData = MenuData.GetRestaurantInfo().foodDatas[i];
                     if (!_isOtherShareFood)
                     {
                         if (foodData._shareFlag)

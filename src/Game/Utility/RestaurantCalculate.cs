@@ -1298,7 +1298,7 @@ namespace Game.Utility
              
             Debug.Log("data path [" + data + "]");
 
-            using(FileStream fileStream = new FileStream(data, FileMode.Open, FileAccess.Read))
+            using(FileStream fileStream = new FileStream(data, FileMode.Open, System.IO.FileAccess.Read))
             {
                 using (BinaryReader binaryReader=new BinaryReader(fileStream))
                 {
