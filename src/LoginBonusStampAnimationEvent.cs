@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Animation;
 using Game.Utility;
 
 public class LoginBonusStampAnimationEvent : MonoBehaviour {

@@ -3,10 +3,7 @@ using UnityEngine;
 using Evlalin;
 using Game;
 using Game.Prefab;
-using Global;
-using Server;
 using Table;
-using View;
 
 /// <summary>
 /// ソウルブースト画面 エース/サポート

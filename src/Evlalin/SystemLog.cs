@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Network.ClientToServer;
-using Network.ServerToClient;
-using Network.Protocol;
 using static Network.NetworkCommand;
 using LitJson;
 using Game;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using LitJson;
 using P31RestKit;
 using Network;
-using Network.Protocol;
-using Network.ClientToServer;
 using static Network.NetworkCommand;
 using Game;
 

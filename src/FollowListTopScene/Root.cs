@@ -5,7 +5,6 @@ using Game.Prefab;
 using PlayData;
 using Backup;
 using MinoType;
-using Global;
 using Table;
 using Game;
 using Game.Utility;

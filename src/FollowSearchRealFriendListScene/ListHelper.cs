@@ -3,7 +3,6 @@ using Evlalin;
 using Game.Prefab;
 using MinoType;
 using Game;
-using Game.FollowConnect;
 using Table;
 
 

@@ -1,4 +1,3 @@
-using Mino;
 
 namespace Game
 {

@@ -5,7 +5,6 @@ using Evlalin;
 using Game;
 using Game.Prefab;
 using Game.Utility;
-using Game.Definition;
 
 namespace MovieScene
 {

@@ -8,13 +8,9 @@ using Backup;
 using Evlalin;
 using Game;
 using Game.GameNetworkCommand;
-using Meat.Sequence;
 using System;
 using System.Collections.Generic;
 using Table;
-using UI;
-using UI.Message;
-using UI.Shop;
 
 namespace PlayData
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Game.Prefab;
 using Game.Utility;
 using Game;
-using Game.GameNetworkCommand;
 using static Game.GameNetworkHandler;
 using Backup;
 using PlayData;

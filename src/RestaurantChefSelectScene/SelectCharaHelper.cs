@@ -3,7 +3,6 @@ using Evlalin;
 using Backup;
 using PlayData;
 using Table;
-using Menu.UI;
 using MinoType;
 
 namespace RestaurantChefSelectScene

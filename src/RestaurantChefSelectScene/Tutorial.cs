@@ -3,7 +3,6 @@ using Evlalin;
 using Backup;
 using Table;
 using PlayData;
-using Effect;
 using Debug = Evlalin.Debug;
 
 namespace RestaurantChefSelectScene {

@@ -4,8 +4,6 @@ using Evlalin;
 using Backup;
 using Table;
 using PlayData;
-using Effect;
-using RestaurantCookScene.Utility;
 using MinoType;
 
 namespace RestaurantCookScene

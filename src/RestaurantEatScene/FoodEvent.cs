@@ -1,5 +1,4 @@
 using UnityEngine;
-using Extension;
 using Evlalin;
 
 namespace RestaurantEatScene

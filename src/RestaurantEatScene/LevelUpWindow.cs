@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
-using Extension;
 using Table;
 using Game;
-using Game.savedata;
 using Evlalin;
 
 namespace RestaurantEatScene

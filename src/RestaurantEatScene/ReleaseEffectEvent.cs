@@ -1,5 +1,4 @@
 using UnityEngine;
-using Extension;
 namespace RestaurantEatScene
 {
 	public class ReleaseEffectEvent : MonoBehaviour

@@ -1,13 +1,9 @@
 using System;
 using UnityEngine;
-using Extension;
 using Table;
 using Evlalin;
-using Game.rpc;
 using Game;
-using Game.savedata;
 using Game.Prefab;
-using Game.drawdata;
 
 namespace RestaurantEatScene
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Game;
-using Constant;
-using Model;
 using Evlalin;
 
 namespace RestaurantIngredientSelectScene

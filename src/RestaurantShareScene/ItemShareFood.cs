@@ -1,8 +1,6 @@
 using UnityEngine;
-using Constant;
 using Table;
 using Network;
-using Model;
 using Backup;
 using RestaurantShareScene;
 using Evlalin;

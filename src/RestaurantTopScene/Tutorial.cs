@@ -1,6 +1,4 @@
 using Game;
-using GameDefine;
-using UI;
 using Game.Utility;
 using Evlalin;
 

@@ -1,7 +1,6 @@
 using Backup;
 using Game;
 using Game.Prefab;
-using Game.GameNetworkCommand;
 using static Game.Utility.DropdownListSort;
 using Evlalin;
 

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.IO;
-using Crypt;
 using Evlalin;
-using Sound;
 using Debug = Evlalin.Debug;
 
 namespace Table

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System;
 using System.IO;
-using Crypt;
 using Evlalin;
-using Sound;
 using Debug = Evlalin.Debug;
 
 namespace Table

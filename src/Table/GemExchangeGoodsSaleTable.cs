@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Crypt;
 using Evlalin;
-using Sound;
 using Debug = Evlalin.Debug;
 
 namespace Table

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Crypt;
 using Evlalin;
-using Sound;
 using Debug = Evlalin.Debug;
 
 namespace Table

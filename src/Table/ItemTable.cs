@@ -3,7 +3,6 @@ using Evlalin;
 using System;
 using System.Collections.Generic;
 using Game;
-using Game.UI;
 using Debug = Evlalin.Debug;
 
 namespace Table

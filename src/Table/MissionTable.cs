@@ -2,7 +2,6 @@ using UnityEngine;
 using Evlalin;
 using System.Collections.Generic;
 using Game;
-using Game.Mission;
 using Debug = Evlalin.Debug;
 
 namespace Table

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Shop;
-using Game.Shop;
 
 namespace Game.Prefab{
   /// <summary>

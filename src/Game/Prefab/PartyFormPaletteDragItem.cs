@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Evlalin;
 using Table;
-using Gui;
 
 namespace Game.Prefab
 {

@@ -1,11 +1,8 @@
 using System;
 using Table;
-using Master;
 using Backup;
-using Save;
 using UnityEngine;
 using Evlalin;
-using Gui;
 
 namespace Game.Prefab
 {

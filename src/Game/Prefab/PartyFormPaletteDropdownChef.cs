@@ -1,11 +1,8 @@
 using System;
-using Master;
 using Backup;
-using Save;
 using UnityEngine;
 using Evlalin;
 using Table;
-using Gui;
 
 namespace Game.Prefab
 {

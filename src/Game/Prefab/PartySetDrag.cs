@@ -1,6 +1,5 @@
 using UnityEngine;
 using Evlalin;
-using Message;
 using Debug = Evlalin.Debug;
 
 namespace Game.Prefab

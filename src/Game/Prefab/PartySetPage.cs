@@ -4,8 +4,6 @@ using Evlalin;
 using Table;
 using Backup;
 using static Network.NetworkCommand;
-using Message;
-using Effect;
 using Game.Utility;
 using Debug = Evlalin.Debug;
 

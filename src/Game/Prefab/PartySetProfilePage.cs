@@ -3,8 +3,6 @@ using Evlalin;
 using Table;
 using Backup;
 using static Network.NetworkCommand;
-using Message;
-using Effect;
 using Game.Utility;
 
 namespace Game.Prefab

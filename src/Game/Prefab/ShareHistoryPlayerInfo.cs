@@ -1,5 +1,4 @@
 using UnityEngine;
-using Message;
 using Evlalin;
 
 namespace Game.Prefab

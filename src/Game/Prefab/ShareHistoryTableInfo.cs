@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Message;
 using Evlalin;
 
 namespace Game.Prefab

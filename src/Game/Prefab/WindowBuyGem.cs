@@ -1,7 +1,6 @@
 using System;
 using Evlalin;
 using UnityEngine;
-using Game.Define;
 
 namespace Game.Prefab
 {

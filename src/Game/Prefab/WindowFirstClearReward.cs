@@ -1,6 +1,5 @@
 using UnityEngine;
 using Evlalin;
-using Evlalin.Settings;
 using Evlalin.Extensions;
 
 namespace Game.Prefab

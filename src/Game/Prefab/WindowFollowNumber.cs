@@ -1,8 +1,6 @@
 using UnityEngine;
 using Evlalin;
 using Game.Utility;
-using Protocol.Module;
-using GameType;
 
 namespace Game.Prefab
 {

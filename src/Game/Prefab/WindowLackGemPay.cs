@@ -1,6 +1,5 @@
 using UnityEngine;
 using Evlalin;
-using GameNetworkCommand;
 
 
 namespace Game.Prefab

@@ -1,7 +1,6 @@
 using Evlalin;
 using Table;
 using UnityEngine;
-using GameNetworkCommand;
 using GameNetworkManager = Game.GameNetworkManager;
 using GameNetworkRequestSet = Game.GameNetworkRequestSet;
 

@@ -2,10 +2,6 @@ using UnityEngine;
 
 using Evlalin;
 using static Network.NetworkCommand;
-using FormulaValue;
-using AttackStatusValue;
-using Meat.Parameter;
-using Card.Property;
 
 namespace Game.Prefab
 {

@@ -2,12 +2,6 @@ using UnityEngine;
 
 using Evlalin;
 using static Network.NetworkCommand;
-using FormulaValue;
-using AttackStatusValue;
-using Meat.Parameter;
-using Card.Property;
-using GameMaster.Exchanges;
-using GameMaster.Gachas;
 
 namespace Game.Prefab
 {

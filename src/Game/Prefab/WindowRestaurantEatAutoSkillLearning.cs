@@ -1,7 +1,6 @@
 using UnityEngine;
 using PlayData;
 using Evlalin;
-using Game.Pop;
 
 namespace Game.Prefab
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Evlalin;
 using Table;
 using Network;
-using Network.Recv;
 using LitJson;
 using Backup;
 using MinoType;

@@ -3,11 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Network;
-using GameNetworkCommand;
 using PlayData;
 using Evlalin;
-using DataTable;
-using Counter;
 
 namespace Game.Prefab
 {

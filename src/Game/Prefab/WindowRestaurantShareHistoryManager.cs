@@ -1,11 +1,8 @@
 using UnityEngine;
 using System;
 using Network;
-using GameNetworkCommand;
 using PlayData;
 using Evlalin;
-using DataTable;
-using Counter;
 
 namespace Game.Prefab
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using Evlalin;
-using DataTable;
 using Network;
-using GameNetworkCommand;
 
 namespace Game.Prefab
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Evlalin;
 using Table;
 using Backup;
-using SettingData;
 using PlayData;
 
 namespace Game.Utility

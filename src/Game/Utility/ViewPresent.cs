@@ -1,4 +1,3 @@
-using Prefab;
 using Evlalin;
 using Game.Prefab;
 using Table;
