@@ -7,7 +7,6 @@ using Game;
 using Game.Utility;
 using Ionic.Zip;
 using LitJson;
-using LitJson.Extensions;
 using Debug = Evlalin.Debug;
 
 namespace Table
