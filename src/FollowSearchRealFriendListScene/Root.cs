@@ -190,13 +190,13 @@ namespace FollowSearchRealFriendListScene
 				Debug.Log("[FollowSearchRealFriendList] Add Follow Num");
 
 				//	フォロー数 ローカル++
-				userInfo.SetFollowNum( userInfo.GetFollowNum() + 1 );
+				Backup.BackupData.userInfo.SetFollowNum( Backup.BackupData.userInfo.GetFollowNum() + 1 );
 				// The count is saved and copied into MenuData, because the follow-limit check in
 				// CloseWindowCallback reads MenuData rather than the server.
-				userInfo.Save();
+				Backup.BackupData.userInfo.Save();
 
 				MenuData.FollowInfo followInfo = MenuData.GetFollowInfo();
-				followInfo.followNum = userInfo.GetFollowNum();
+				followInfo.followNum = Backup.BackupData.userInfo.GetFollowNum();
 				MenuData.SetFollowInfo( followInfo );
 			}
 
@@ -213,7 +213,7 @@ namespace FollowSearchRealFriendListScene
 						// Checks the limit only for players not already followed, so re-following
 						// someone never hits the limit. With a rank limit of 10 and followNum 10,
 						// a new follow is refused.
-						if ( MenuData.GetFollowInfo().followNum >= Table.RestaurantRankTable.GetFollowNum( restaurantInfo.rank.value ) && !_componentUserList[_referenceUserInfoIndex].IsFollow() )
+						if ( MenuData.GetFollowInfo().followNum >= Table.RestaurantRankTable.GetFollowNum( Backup.BackupData.restaurantInfo.rank.value ) && !_componentUserList[_referenceUserInfoIndex].IsFollow() )
 						{
 							_isFollowMax = true;
 						}

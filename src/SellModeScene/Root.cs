@@ -483,7 +483,7 @@ public class Root : Game.RootMenuSceneRoot
 			}
 
 			// モンスターは1体は必ず残す
-			if (type == MinoType.IDType.Character && _selectedCharaCount + 1 == _masterCharas.Count) {
+			if (type == MinoType.IDType.CharaID && _selectedCharaCount + 1 == _masterCharas.Count) {
 				return false;
 			}
 		}
@@ -493,12 +493,12 @@ public class Root : Game.RootMenuSceneRoot
 		if (itemData.bSelected) {
 			_valueLocalTotalPP += itemData.premiumPoint;
 			_selectedCount				++;
-			_selectedCharaCount			= type == MinoType.IDType.Character ? _selectedCharaCount + 1 : _selectedCharaCount;
+			_selectedCharaCount			= type == MinoType.IDType.CharaID ? _selectedCharaCount + 1 : _selectedCharaCount;
 			Evlalin.SoundManager.PlaySE("SE_UICOMMON_SELECT_01");
 		} else {
 			_valueLocalTotalPP -= itemData.premiumPoint;
 			_selectedCount				--;
-			_selectedCharaCount			= type == MinoType.IDType.Character ? _selectedCharaCount - 1 : _selectedCharaCount;
+			_selectedCharaCount			= type == MinoType.IDType.CharaID ? _selectedCharaCount - 1 : _selectedCharaCount;
 			Evlalin.SoundManager.PlaySE("SE_UICOMMON_CANCEL_01");
 		}
 		// On reaching 99, only already selected items stay selectable so the palette greys out the

@@ -166,7 +166,7 @@ namespace Game.Prefab
 		[SerializeField]public GameObject _prefabEquipment = null;
 		[Tooltip("装備品アイコンの管理コンポーネント")]
 		[SerializeField]public CharaEquipments _componentCharaEquipments = null;
-		[NonSerializedAttribute]public IconEquipment[] _componentEquipmentTable = null;
+		[System.NonSerializedAttribute]public IconEquipment[] _componentEquipmentTable = null;
 		[Tooltip("装備品アイコンのオブジェクト")]
 		[SerializeField]public GameObject[] _objectEquipmentTbl = null;
 		[Tooltip("装備品アイコンのスケール")]
@@ -178,7 +178,7 @@ namespace Game.Prefab
 		[SerializeField]public GameObject _prefabAutoSkill = null;
 		[Tooltip("オートスキルアイコンの管理コンポーネント")]
 		[SerializeField]public CharaAutoSkills _componentCharaAutoSkills = null;
-		[NonSerializedAttribute]public IconCharaAutoSkill[] _componentAutoSkillTbl = null;
+		[System.NonSerializedAttribute]public IconCharaAutoSkill[] _componentAutoSkillTbl = null;
 		[Tooltip("オートスキルアイコンのオブジェクト")]
 		[SerializeField]public GameObject[] _objectAutoSkillTbl = null;
 
@@ -192,7 +192,7 @@ namespace Game.Prefab
 		// ズームレイヤー関連
 		public UIPanel PanelCharaZoom{ get; set; }
 
-		[NonSerializedAttribute]public Evlalin.WindowManager _windowManager = null;
+		[System.NonSerializedAttribute]public Evlalin.WindowManager _windowManager = null;
 
 		public bool _isLock;
 		public bool _isChangeBattleTab;

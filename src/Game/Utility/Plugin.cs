@@ -878,9 +878,9 @@ namespace Game.Utility
 
 		public static void RemoveLocalNotificationAll()
 		{
-			// This relies on the enum values running contiguously from UnFixedSolche up to MAX.
+			// This relies on the enum values running contiguously from UnFixedSolche up to Max.
 			for(MinoType.LocalNotificationType type = MinoType.LocalNotificationType.UnFixedSolche; 
-				type < MinoType.LocalNotificationType.MAX; 
+				type < MinoType.LocalNotificationType.Max; 
 				++type)
 			{
 				RemoveLocalNotification(type);

@@ -139,7 +139,7 @@ namespace Game.Utility
             // Runs on the previous icon too, when no new icon was built this call.
             if (_iconGameObject != null)
             {
-                _iconGameObject.SetParentHasChangeChildrenAll();
+                Evlalin.Utility.SetParentHasChangeChildrenAll(_iconGameObject);
             }
 
             //共通アイテムベースを表示
@@ -189,7 +189,7 @@ namespace Game.Utility
 
                 // Layers are copied to every child so the icon is drawn by the same camera as its
                 // parent.
-                charaObject.SetLayerChildrenAll(_gameObjectIconParentCharacter.layer);
+                Evlalin.Utility.SetLayerChildrenAll(charaObject, _gameObjectIconParentCharacter.layer);
 
                 if (this._prefabRarityStar != null)
                 {
@@ -204,7 +204,7 @@ namespace Game.Utility
                     rarityStar.transform.localPosition = localPos;
                     rarityStar.transform.localScale = Vector3.one;
 
-                    rarObject.SetLayerChildrenAll(_gameObjectIconParentCharacter.layer);
+                    Evlalin.Utility.SetLayerChildrenAll(rarObject, _gameObjectIconParentCharacter.layer);
                 }
 
                 _iconGameObject = charaObject;
@@ -247,7 +247,7 @@ namespace Game.Utility
                 // ドラッグスクロールビュー用ScrollView設定
                 iconIngredient.SetDragScrollView(_scrollViewDragTarget);
 
-                ingredObject.SetLayerChildrenAll(_gameObjectIconParentIngredient.layer);
+                Evlalin.Utility.SetLayerChildrenAll(ingredObject, _gameObjectIconParentIngredient.layer);
 
                 _iconGameObject = ingredObject;
             }
@@ -289,7 +289,7 @@ namespace Game.Utility
                 // ドラッグスクロールビュー用ScrollView設定
                 iconCookingWare.SetDragScrollView(_scrollViewDragTarget);
 
-                cookingWareObj.SetLayerChildrenAll(_gameObjectIconParentCookingWare.layer);
+                Evlalin.Utility.SetLayerChildrenAll(cookingWareObj, _gameObjectIconParentCookingWare.layer);
 
                 _iconGameObject = cookingWareObj;
             }
@@ -332,7 +332,7 @@ namespace Game.Utility
                 // ドラッグスクロールビュー用ScrollView設定
                 iconEquip.SetDragScrollView(_scrollViewDragTarget);
 
-                equipObject.SetLayerChildrenAll(_gameObjectIconParentEquipment.layer);
+                Evlalin.Utility.SetLayerChildrenAll(equipObject, _gameObjectIconParentEquipment.layer);
 
                 _iconGameObject = equipObject;
             }
@@ -374,7 +374,7 @@ namespace Game.Utility
                 // ドラッグスクロールビュー用ScrollView設定
                 iconGoods.SetDragScrollView(_scrollViewDragTarget);
 
-                goodsObject.SetLayerChildrenAll(_gameObjectIconParentGoods.layer);
+                Evlalin.Utility.SetLayerChildrenAll(goodsObject, _gameObjectIconParentGoods.layer);
 
                 _iconGameObject = goodsObject;
             }
