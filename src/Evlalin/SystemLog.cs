@@ -1,10 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Network.ClientToServer;
-using Network.ServerToClient;
-using Network.Protocol;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using LitJson;
 using Game;
 using P31RestKit;

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using LitJson;
 using P31RestKit;
 using Network;
-using Network.Protocol;
-using Network.ClientToServer;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using Game;
 
 namespace Evlalin

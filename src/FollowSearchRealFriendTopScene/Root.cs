@@ -3,7 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Game.GameNetworkCommand;
-using Network.NetworkCommand;
+using RequestUserFollowLocationRegist = Network.NetworkCommand.RequestUserFollowLocationRegist;
+using RequestUserFollowLocationSearch = Network.NetworkCommand.RequestUserFollowLocationSearch;
 using Game.Prefab;
 using Game;
 using Evlalin;
@@ -46,7 +47,7 @@ namespace FollowSearchRealFriendTopScene
 
 		[Header("●Object Property")]
 		[Tooltip("")][SerializeField] private WindowManager _windowManager;
-		[SerializeField][Tooltip("")]		private ProgramText _programTextCommonError;
+		[SerializeField][Tooltip("")]		private Evlalin.ProgramText _programTextCommonError;
 
 		[NonSerialized] private SceneState _sceneState;
 		[NonSerialized] private WindowType _windowType = WindowType.None;

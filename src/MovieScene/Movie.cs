@@ -5,7 +5,6 @@ using Evlalin;
 using Game;
 using Game.Prefab;
 using Game.Utility;
-using Game.Definition;
 
 namespace MovieScene
 {
@@ -31,7 +30,7 @@ namespace MovieScene
 	/// Copies the intro movie from an asset bundle to the temp cache once, plays it full screen,
 	/// then goes to the title or the main scene.
 	/// </summary>
-	public class Root : SceneRoot
+	public class Root : Game.SceneRoot
 	{
 		private enum State
 		{

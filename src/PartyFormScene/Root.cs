@@ -6,7 +6,7 @@ using Game;
 using Game.Prefab;
 using Game.Utility;
 using Game.GameNetworkCommand;
-using Game.TutorialRoot;
+using static Game.TutorialRoot;
 
 
 namespace PartyFormScene
@@ -19,7 +19,7 @@ namespace PartyFormScene
 		[SerializeField] protected DropdownListSort _dorpdownChara;
 		[SerializeField] private UILabel _labelPremiumPoint;
 		[SerializeField] private GameObject _profileEquipmentBalloon;
-		[SerializeField] protected ProgramText _programText;
+		[SerializeField] protected Evlalin.ProgramText _programText;
 		[SerializeField] private Tutorial _tutorial;
 
 		// 一時的：チュートリアル起動
@@ -229,19 +229,19 @@ namespace PartyFormScene
 		/// </summary>
 		protected void SetUpdateNetwork(PartySetPageBase curPage)
 		{
-			if(curPage.GetPageType() == PartySet.PageType.Party)
+			if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.Party)
 			{
 				_isUpdatePartySet = true;
 			}
-			else if(curPage.GetPageType() == PartySet.PageType.Profile)
+			else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.Profile)
 			{
 				_isUpdateProfile = true;
 			}
-			else if(curPage.GetPageType() == PartySet.PageType.RestaurantChef)
+			else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.RestaurantChef)
 			{
 				_isUpdateRestaurantChef = true;
 			}
-			else if(curPage.GetPageType() == PartySet.PageType.EatChara)
+			else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.EatChara)
 			{
 				_isUpdateEatChara = true;
 			}
@@ -287,7 +287,7 @@ namespace PartyFormScene
 
 			// Party pages hold PartyMyCharaNum characters. Every other page type (profile, chef,
 			// eater) holds a single character, so only slot 0 is read.
-			int charNum = curPage.GetPageType() == PartySet.PageType.Party ?  Game.Defines.PartyMyCharaNum : 1;
+			int charNum = curPage.GetPageType() == Game.Prefab.PartySet.PageType.Party ?  Game.Defines.PartyMyCharaNum : 1;
 
 			Character[] charDatas = new Character[charNum];
 			List<DropdownListSort.ItemData> charaItemDatas = new List<DropdownListSort.ItemData>();
@@ -334,7 +334,7 @@ namespace PartyFormScene
 		{
 			PartySetPageBase curPage = _partySet.GetCurrentPages();
 
-			int             charNum = curPage.GetPageType() == PartySet.PageType.Party ? Game.Defines.PartyMyCharaNum : 1;
+			int             charNum = curPage.GetPageType() == Game.Prefab.PartySet.PageType.Party ? Game.Defines.PartyMyCharaNum : 1;
 			Character[] charDatas = new Character[charNum];
 			for (int i = 0; i < charDatas.Length; i++)
 			{
@@ -464,20 +464,20 @@ namespace PartyFormScene
 			for(int i=0; i<partySetPages.Length; i++)
 			{
 				PartySetPageBase curPage = partySetPages[i];
-				if(curPage.GetPageType() == PartySet.PageType.Party)
+				if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.Party)
 				{
 					curPage.Set(i, this.GetPartySetData(partyNo));
 					partyNo++;
 				}
-				else if(curPage.GetPageType() == PartySet.PageType.Profile)
+				else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.Profile)
 				{
 					curPage.Set(i, this.GetProfileData());
 				}
-				else if(curPage.GetPageType() == PartySet.PageType.EatChara)
+				else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.EatChara)
 				{
 					curPage.Set(i, this.GetEatCharaData());
 				}
-				else if(curPage.GetPageType() == PartySet.PageType.RestaurantChef)
+				else if(curPage.GetPageType() == Game.Prefab.PartySet.PageType.RestaurantChef)
 				{
 					curPage.Set(i, this.GetRestaurantChefData());
 				}
@@ -836,7 +836,7 @@ namespace PartyFormScene
 			}
 			else
 			{
-				if(arg.item.type == PartyFormPaletteDragItem.Type.Charactor)
+				if(arg.item.type == PartyFormPaletteDragItem.Type.Chara)
 				{
 					// No-op
 				}
@@ -1014,7 +1014,7 @@ namespace PartyFormScene
 			}
 			else
 			{
-				if(arg.item.type == PartyFormPaletteDragItem.Type.Charactor)
+				if(arg.item.type == PartyFormPaletteDragItem.Type.Chara)
 				{
 					// The two characters are read before either slot is written, so the second
 					// SetPageChara still has the original occupant.

@@ -4,7 +4,7 @@ using Game.Counter;
 using Game.Prefab;
 using Game.Utility;
 using MinoType;
-using Network.NetworkCommand;
+using static Network.NetworkCommand;
 using PlayData;
 using System;
 using UnityEngine;
@@ -160,10 +160,10 @@ namespace RestaurantIngredientSelectScene
 		private UIButton _componentButtonCooking;
 
 		[SerializeField]
-		public ProgramText _componentProgramText;
+		public Evlalin.ProgramText _componentProgramText;
 
 		[SerializeField]
-		public ProgramText _componentErrorText;
+		public Evlalin.ProgramText _componentErrorText;
 
 		[SerializeField]
 		[Tooltip("チュートリアルコンポーネント")]
@@ -394,7 +394,7 @@ namespace RestaurantIngredientSelectScene
 			// Yes only marks the shop to be opened; Update opens it once the current window has
 			// fully closed.
 			case WindowType.CheckUseSpice:
-				if (btnIndex == WindowCommon.ButtonKind.YES)
+				if (btnIndex == WindowCommon.ButtonKind.Yes)
 				{
 					Evlalin.Debug.Log("CheckUseSpice:Yes");
 					_state = State.OpenShopWindow;
@@ -407,7 +407,7 @@ namespace RestaurantIngredientSelectScene
 				}
 				break;
 			case WindowType.CheckUseIngredientHQ:
-				if (btnIndex == WindowCommon.ButtonKind.YES)
+				if (btnIndex == WindowCommon.ButtonKind.Yes)
 				{
 					Evlalin.Debug.Log("CheckUseIngredientHQ:Yes");
 					SendCookInfo();

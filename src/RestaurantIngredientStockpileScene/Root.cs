@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Constant;
 using Game;
 using Game.Prefab;
 using RestaurantIngredientStockpileScene;
@@ -54,7 +53,7 @@ namespace RestaurantIngredientStockpileScene
     private UILabel     _labelEmptyMessage;
 
     [SerializeField]
-    private ProgramText _programText;
+    private Evlalin.ProgramText _programText;
 
     [SerializeField]
     private int _debugIngredientNum;

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Evlalin;
-using Network.NetworkCommand;
+using RequestUserShareFoodEat = Network.NetworkCommand.RequestUserShareFoodEat;
 using Game;
 using Game.GameNetworkCommand;
 using Game.Prefab;
@@ -243,8 +243,8 @@ namespace RestaurantShareScene
 		[SerializeField] WindowManager _balloonManager;
 		[SerializeField] GameObject _goNoneItem;
 		[SerializeField] EatCharaViewHelper _eatCharaViewHelper;
-		[SerializeField] ProgramText _programTextScene;
-		[SerializeField] ProgramText _programTextCommon;
+		[SerializeField] Evlalin.ProgramText _programTextScene;
+		[SerializeField] Evlalin.ProgramText _programTextCommon;
 		[SerializeField] Tutorial _tutorial;
 
 		[System.NonSerialized]
@@ -791,7 +791,7 @@ namespace RestaurantShareScene
 		{
 			_openWindowType = WindowType.WindowCharaInfo;
 			Window window = _windowManager.ShowWindow((int)_openWindowType);
-			CharaInfoController controller = window.GetComponent<CharaInfoController> ();
+			Game.Prefab.CharaInfoController controller = window.GetComponent<Game.Prefab.CharaInfoController> ();
 			controller.SetWindowCharaInfo (_eatCharaViewHelper.GetSelectChara ());
 		}
 

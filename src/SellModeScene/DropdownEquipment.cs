@@ -1,8 +1,7 @@
 using Backup;
 using Game;
 using Game.Prefab;
-using Game.GameNetworkCommand;
-using Game.Utility.DropdownListSort;
+using static Game.Utility.DropdownListSort;
 using Evlalin;
 
 namespace SellModeScene

@@ -1,5 +1,5 @@
 using Game.Prefab;
-using Game.Utility.DropdownListSort;
+using static Game.Utility.DropdownListSort;
 using UnityEngine;
 using Evlalin;
 using Debug = Evlalin.Debug;
@@ -28,7 +28,7 @@ namespace SellModeScene
         private ReleaseButton _releaseButton;
         
         [SerializeField]
-        private ProgramText _programText;
+        private Evlalin.ProgramText _programText;
 
         /// <summary>
         /// フレームのトゥイーン

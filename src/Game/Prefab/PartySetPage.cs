@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Evlalin;
 using Table;
 using Backup;
-using Network.NetworkCommand;
-using Message;
-using Effect;
+using static Network.NetworkCommand;
 using Game.Utility;
 using Debug = Evlalin.Debug;
 

@@ -2,9 +2,7 @@ using UnityEngine;
 using Evlalin;
 using Table;
 using Backup;
-using Network.NetworkCommand;
-using Message;
-using Effect;
+using static Network.NetworkCommand;
 using Game.Utility;
 
 namespace Game.Prefab

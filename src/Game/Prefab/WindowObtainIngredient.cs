@@ -1,11 +1,7 @@
 using UnityEngine;
 
 using Evlalin;
-using Network.NetworkCommand;
-using FormulaValue;
-using AttackStatusValue;
-using Meat.Parameter;
-using Card.Property;
+using static Network.NetworkCommand;
 
 namespace Game.Prefab
 {

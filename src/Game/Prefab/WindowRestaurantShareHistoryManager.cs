@@ -1,12 +1,8 @@
 using UnityEngine;
 using System;
 using Network;
-using GameNetworkCommand;
-using NetworkCommand;
 using PlayData;
 using Evlalin;
-using DataTable;
-using Counter;
 
 namespace Game.Prefab
 {
