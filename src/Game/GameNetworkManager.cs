@@ -1831,6 +1831,8 @@ namespace Game
 			Mask						= 0,
 			Plane						= 1,
 			None						= 2,
+			Normal						= Mask,
+			Off							= None,
 		}
 		public ConnectingWindowType _connectingWindowType;
 

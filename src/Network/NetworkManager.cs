@@ -237,7 +237,7 @@ namespace Network
             }
             else if (instance.ssKeyDone)
             {
-                return KeyConvert.ConvertKey(instance.ssKey);
+                return KeyConvert.b55cea838ff942d5aee6d96adee2b6b7(instance.ssKey);
             }
             else
             {

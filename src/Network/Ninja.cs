@@ -119,6 +119,121 @@ namespace Network{
 		}
 
 
+		// 通信ボディを暗号化する（UTF8 -> gzip圧縮 -> 暗号化 -> Base64）
+		public static unsafe string EncryptBody(string body, string key)
+		{
+			string resultString = string.Empty;
+
+			byte[] compressBytes = null;
+			try{
+				compressBytes = Ionic.Zlib.GZipStream.CompressBuffer(System.Text.Encoding.UTF8.GetBytes(body));
+			}
+			catch {
+				Debug.Log("exception Ionic.Zlib.GZipStream.CompressBuffer.");
+			}
+			if(compressBytes == null) {
+				return resultString;
+			}
+
+			AlgorithmResult result = new AlgorithmResult();
+			result.reset();
+			byte[] keyBytes = KeyBytes(key);
+			bool success;
+			fixed(byte* keyPtr = keyBytes) {
+				success = f4cd204eef21439eb29f99d340f98f23(compressBytes, compressBytes.Length, ref result, keyPtr);
+			}
+
+			byte[] encryptedBytes = ResultBytes(success, ref result);
+			if(encryptedBytes != null) {
+				resultString = Convert.ToBase64String(encryptedBytes);
+			}
+			return resultString;
+		}
+
+		// 通信ボディを復号する（Base64 -> 復号 -> gzip解凍 -> UTF8）
+		public static unsafe string DecryptBody(string body, string key)
+		{
+			byte[] encryptedBytes = FromBase64(body);
+			if(encryptedBytes == null || encryptedBytes.Length == 0) {
+				return string.Empty;
+			}
+
+			AlgorithmResult result = new AlgorithmResult();
+			result.reset();
+			byte[] keyBytes = KeyBytes(key);
+			bool success;
+			fixed(byte* dataPtr = encryptedBytes)
+			fixed(byte* keyPtr = keyBytes) {
+				success = f0297468f8ed440f9c71a8e9df0fb8f3(dataPtr, encryptedBytes.Length, ref result, keyPtr);
+			}
+
+			return Decompress(ResultBytes(success, ref result));
+		}
+
+		// gzip圧縮された通信ボディを解凍する（Base64 -> gzip解凍 -> UTF8）
+		public static string DecompressBody(string body)
+		{
+			return Decompress(FromBase64(body));
+		}
+
+		// 鍵はnull終端の文字列で渡す
+		private static byte[] KeyBytes(string key)
+		{
+			if(key == null) {
+				return null;
+			}
+			return System.Text.Encoding.UTF8.GetBytes(key + "\0");
+		}
+
+		// 暗号処理の結果を取り出し、ネイティブ側の領域を解放する
+		private static byte[] ResultBytes(bool success, ref AlgorithmResult result)
+		{
+			byte[] resultBytes = null;
+			if(success && result.m_resultCode == AlgorithmResultCode.E_ALGO_RESULT_SUCCESS && result.m_data != IntPtr.Zero) {
+				resultBytes = new byte[result.m_size];
+				Marshal.Copy(result.m_data, resultBytes, 0, result.m_size);
+			}
+			else {
+				Debug.Log("Ninja algorithm result " + result.m_resultCode.ToString());
+			}
+			if(result.m_data != IntPtr.Zero) {
+				df1a49a412164376b7aec5d77026f248(ref result);
+			}
+			return resultBytes;
+		}
+
+		private static byte[] FromBase64(string sourceText)
+		{
+			if(string.IsNullOrEmpty(sourceText)) {
+				return null;
+			}
+			try{
+				return Convert.FromBase64String(sourceText);
+			}
+			catch(FormatException ex) {
+				Debug.Log(ex.Message);
+			}
+			return null;
+		}
+
+		private static string Decompress(byte[] compressBytes)
+		{
+			if(compressBytes == null) {
+				return string.Empty;
+			}
+			try{
+				return System.Text.Encoding.UTF8.GetString(Ionic.Zlib.GZipStream.UncompressBuffer(compressBytes));
+			}
+			catch(Ionic.Zlib.ZlibException ex) {
+				Debug.Log(ex.Message);
+			}
+			catch {
+				Debug.Log("exception Ionic.Zlib.GZipStream.UncompressBuffer.");
+			}
+			return string.Empty;
+		}
+
+
 		//文字列をbyte配列に変換する
 		public static byte[] ToBytes(string data){
 			// Both null and an empty string give null, not an empty array.
