@@ -412,13 +412,6 @@ namespace Game
 
 		public static void GetHelperData(GameNetworkHandler.ResponseGetHelperDataCallback callback, Network.NetworkCommand.RequestUserHelperList request, GameNetworkManager.ConnectingWindowType connectingWindowType = GameNetworkManager.ConnectingWindowType.Mask, GameNetworkManager.EndGameNetworkCallback endGameNetworkCallback = null)
 		{
-			if(GameNetworkCacheData._getHelperDataCache.Exist())
-			{
-				var cacheData = GameNetworkCacheData._getHelperDataCache.Get();
-				CacheResponse(() => callback(cacheData), endGameNetworkCallback);
-				return;
-			}
-
 			GameNetworkManager instance = Entry(connectingWindowType, endGameNetworkCallback);
 			instance._gameNetworkHandler._responseGetHelperDataCallback = callback;
 			instance._reconnectData._requestUserHelperList.Set(request);
