@@ -229,10 +229,12 @@ namespace Game.GameNetworkCommand
 	public class ResponseUserBonusLoginLoginBonusData
 	{
 		public ValueUInt _loginBonusID;
+		public ValueInt _totalLoginDay;
 
 		public ResponseUserBonusLoginLoginBonusData(Network.NetworkCommand.ResponseUserBonusLoginLoginBonusData response)
 		{
 			_loginBonusID = new ValueUInt(response.loginBonusID);
+			_totalLoginDay = new ValueInt(response.totalLoginDay);
 		}
 	}
 
@@ -271,12 +273,17 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserCharaListDetailAutoSkillData
 	{
+		public ValueUInt _autoSkillID;
+		public ValueInt _level;
+
 		public ResponseUserCharaListDetailAutoSkillData()
 		{
 		}
 
 		public ResponseUserCharaListDetailAutoSkillData(Network.NetworkCommand.ResponseUserCharaListDetailAutoSkillData response)
 		{
+			_autoSkillID = new ValueUInt(response.autoSkillID);
+			_level = new ValueInt(response.level);
 		}
 	}
 
@@ -652,12 +659,15 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserEventListEventData
 	{
+		public ValueInt _point;
+
 		public ResponseUserEventListEventData()
 		{
 		}
 
 		public ResponseUserEventListEventData(Network.NetworkCommand.ResponseUserEventListEventData response)
 		{
+			_point = new ValueInt(response.point);
 		}
 	}
 
@@ -745,8 +755,11 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserFollower
 	{
+		public ValueInt _followerNum;
+
 		public ResponseUserFollower(Network.NetworkCommand.ResponseUserFollower response)
 		{
+			_followerNum = new ValueInt(response.followerNum);
 		}
 	}
 
@@ -1062,6 +1075,7 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserIngredientHarvestUpdateHarvestIngredientData
 	{
+		public ValueInt _slotNumber;
 		public ValueUInt _ingredientID;
 		public ValueInt _quantity;
 
@@ -1071,6 +1085,7 @@ namespace Game.GameNetworkCommand
 
 		public ResponseUserIngredientHarvestUpdateHarvestIngredientData(Network.NetworkCommand.ResponseUserIngredientHarvestUpdateHarvestIngredientData response)
 		{
+			_slotNumber = new ValueInt(response.slotNumber);
 			_ingredientID = new ValueUInt(response.ingredientID);
 			_quantity = new ValueInt(response.quantity);
 		}
@@ -1239,14 +1254,31 @@ namespace Game.GameNetworkCommand
 		}
 	}
 
+	public class ResponseUserPlayerAutoSkillData
+	{
+		public ValueUInt _autoSkillID;
+		public ValueInt _level;
+
+		public ResponseUserPlayerAutoSkillData(Network.NetworkCommand.ResponseUserPlayerAutoSkillData response)
+		{
+			_autoSkillID = new ValueUInt(response.autoSkillID);
+			_level = new ValueInt(response.level);
+		}
+	}
+
 	public class ResponseUserPlayerCharaData
 	{
+		public ValueInt _level;
 		public ResponseUserPlayerEquipmentData[] _equipmentDatas;
+		public ResponseUserPlayerAutoSkillData[] _autoSkillDatas;
 
 		public ResponseUserPlayerCharaData(Network.NetworkCommand.ResponseUserPlayerCharaData response)
 		{
+			_level = new ValueInt(response.level);
 			_equipmentDatas = new ResponseUserPlayerEquipmentData[response.equipmentDatas.Length];
 			for(int i = 0; i < _equipmentDatas.Length; i++) { _equipmentDatas[i] = new ResponseUserPlayerEquipmentData(response.equipmentDatas[i]); }
+			_autoSkillDatas = new ResponseUserPlayerAutoSkillData[response.autoSkillDatas.Length];
+			for(int i = 0; i < _autoSkillDatas.Length; i++) { _autoSkillDatas[i] = new ResponseUserPlayerAutoSkillData(response.autoSkillDatas[i]); }
 		}
 	}
 
@@ -1863,6 +1895,7 @@ namespace Game.GameNetworkCommand
 	public class ResponseUserShareFoodListShareFoodData
 	{
 		public ValueULong _playerID;
+		public string _playerName;
 		public bool _groupFlag;
 		public ValueUInt _MShareFoodID;
 		public ValueUInt _foodID;
@@ -1873,6 +1906,7 @@ namespace Game.GameNetworkCommand
 		public ResponseUserShareFoodListShareFoodData(Network.NetworkCommand.ResponseUserShareFoodListShareFoodData response)
 		{
 			_playerID = new ValueULong(response.playerID);
+			_playerName = response.playerName;
 			_groupFlag = response.groupFlag;
 			_MShareFoodID = new ValueUInt(response.MShareFoodID);
 			_foodID = new ValueUInt(response.foodID);
