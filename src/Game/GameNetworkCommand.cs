@@ -335,8 +335,24 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserCookwareList
 	{
+		public ResponseUserCookwareListCookwareData[] _cookwareDatas;
+
 		public ResponseUserCookwareList(Network.NetworkCommand.ResponseUserCookwareList response)
 		{
+			_cookwareDatas = new ResponseUserCookwareListCookwareData[response.cookwareDatas.Length];
+			for(int i = 0; i < _cookwareDatas.Length; i++) { _cookwareDatas[i] = new ResponseUserCookwareListCookwareData(response.cookwareDatas[i]); }
+		}
+	}
+
+	public class ResponseUserCookwareListCookwareData
+	{
+		public ValueUInt _cookwareID;
+		public ValueInt _count;
+
+		public ResponseUserCookwareListCookwareData(Network.NetworkCommand.ResponseUserCookwareListCookwareData response)
+		{
+			_cookwareID = new ValueUInt(response.cookwareID);
+			_count = new ValueInt(response.count);
 		}
 	}
 
@@ -347,7 +363,7 @@ namespace Game.GameNetworkCommand
 		public bool _firstAreaMasterFlag;
 		public ValueInt _gold;
 		public ValueInt _killMonsterNumConvertGold;
-		public string _lastUseTimeEscapeRing;
+		public DateTime _lastUseTimeEscapeRing;
 		public ResponseUserDungeonExitIngredientData[] _ingredientDatas;
 		public ResponseUserDungeonExitEquipmentData[] _equipmentDatas;
 		public ResponseUserDungeonExitCookwareData[] _cookwareDatas;
@@ -360,7 +376,7 @@ namespace Game.GameNetworkCommand
 			_firstAreaMasterFlag = response.firstAreaMasterFlag;
 			_gold = new ValueInt(response.gold);
 			_killMonsterNumConvertGold = new ValueInt(response.killMonsterNumConvertGold);
-			_lastUseTimeEscapeRing = response.lastUseTimeEscapeRing;
+			_lastUseTimeEscapeRing = string.IsNullOrEmpty(response.lastUseTimeEscapeRing) ? new DateTime() : DateTime.Parse(response.lastUseTimeEscapeRing);
 			_ingredientDatas = new ResponseUserDungeonExitIngredientData[response.ingredientDatas.Length];
 			for(int i = 0; i < _ingredientDatas.Length; i++) { _ingredientDatas[i] = new ResponseUserDungeonExitIngredientData(response.ingredientDatas[i]); }
 			_equipmentDatas = new ResponseUserDungeonExitEquipmentData[response.equipmentDatas.Length];
@@ -811,15 +827,44 @@ namespace Game.GameNetworkCommand
 		}
 	}
 
+	public class ResponseUserGachaGemTryAutoSkillData
+	{
+		public ValueUInt _autoSkillID;
+		public ValueInt _level;
+
+		public ResponseUserGachaGemTryAutoSkillData(Network.NetworkCommand.ResponseUserGachaGemTryAutoSkillData response)
+		{
+			_autoSkillID = new ValueUInt(response.autoSkillID);
+			_level = new ValueInt(response.level);
+		}
+	}
+
 	public class ResponseUserGachaGemTryCharaData
 	{
 		public ValueUInt _charaID;
 		public ValueUInt _MCharaID;
+		public ValueInt _level;
+		public ValueInt _rarity;
+		public bool _lockFlag;
+		public ValueInt _meat;
+		public ValueInt _fish;
+		public ValueInt _vegetable;
+		public ResponseUserGachaGemTryAutoSkillData[] _autoSkillDatas;
+		public ValueInt _cookingCount;
 
 		public ResponseUserGachaGemTryCharaData(Network.NetworkCommand.ResponseUserGachaGemTryCharaData response)
 		{
 			_charaID = new ValueUInt(response.charaID);
 			_MCharaID = new ValueUInt(response.MCharaID);
+			_level = new ValueInt(response.level);
+			_rarity = new ValueInt(response.rarity);
+			_lockFlag = response.lockFlag;
+			_meat = new ValueInt(response.meat);
+			_fish = new ValueInt(response.fish);
+			_vegetable = new ValueInt(response.vegetable);
+			_autoSkillDatas = new ResponseUserGachaGemTryAutoSkillData[response.autoSkillDatas.Length];
+			for(int i = 0; i < _autoSkillDatas.Length; i++) { _autoSkillDatas[i] = new ResponseUserGachaGemTryAutoSkillData(response.autoSkillDatas[i]); }
+			_cookingCount = new ValueInt(response.cookingCount);
 		}
 	}
 
@@ -898,15 +943,44 @@ namespace Game.GameNetworkCommand
 		}
 	}
 
+	public class ResponseUserGachaTicketTryAutoSkillData
+	{
+		public ValueUInt _autoSkillID;
+		public ValueInt _level;
+
+		public ResponseUserGachaTicketTryAutoSkillData(Network.NetworkCommand.ResponseUserGachaTicketTryAutoSkillData response)
+		{
+			_autoSkillID = new ValueUInt(response.autoSkillID);
+			_level = new ValueInt(response.level);
+		}
+	}
+
 	public class ResponseUserGachaTicketTryCharaData
 	{
 		public ValueUInt _charaID;
 		public ValueUInt _MCharaID;
+		public ValueInt _level;
+		public ValueInt _rarity;
+		public bool _lockFlag;
+		public ValueInt _meat;
+		public ValueInt _fish;
+		public ValueInt _vegetable;
+		public ResponseUserGachaTicketTryAutoSkillData[] _autoSkillDatas;
+		public ValueInt _cookingCount;
 
 		public ResponseUserGachaTicketTryCharaData(Network.NetworkCommand.ResponseUserGachaTicketTryCharaData response)
 		{
 			_charaID = new ValueUInt(response.charaID);
 			_MCharaID = new ValueUInt(response.MCharaID);
+			_level = new ValueInt(response.level);
+			_rarity = new ValueInt(response.rarity);
+			_lockFlag = response.lockFlag;
+			_meat = new ValueInt(response.meat);
+			_fish = new ValueInt(response.fish);
+			_vegetable = new ValueInt(response.vegetable);
+			_autoSkillDatas = new ResponseUserGachaTicketTryAutoSkillData[response.autoSkillDatas.Length];
+			for(int i = 0; i < _autoSkillDatas.Length; i++) { _autoSkillDatas[i] = new ResponseUserGachaTicketTryAutoSkillData(response.autoSkillDatas[i]); }
+			_cookingCount = new ValueInt(response.cookingCount);
 		}
 	}
 
@@ -1093,8 +1167,26 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserIngredientList
 	{
+		public ResponseUserIngredientListIngredientData[] _ingredientDatas;
+
 		public ResponseUserIngredientList(Network.NetworkCommand.ResponseUserIngredientList response)
 		{
+			_ingredientDatas = new ResponseUserIngredientListIngredientData[response.ingredientDatas.Length];
+			for(int i = 0; i < _ingredientDatas.Length; i++) { _ingredientDatas[i] = new ResponseUserIngredientListIngredientData(response.ingredientDatas[i]); }
+		}
+	}
+
+	public class ResponseUserIngredientListIngredientData
+	{
+		public ValueUInt _ingredientID;
+		public ValueInt _normalCount;
+		public ValueInt _specialCount;
+
+		public ResponseUserIngredientListIngredientData(Network.NetworkCommand.ResponseUserIngredientListIngredientData response)
+		{
+			_ingredientID = new ValueUInt(response.ingredientID);
+			_normalCount = new ValueInt(response.normalCount);
+			_specialCount = new ValueInt(response.specialCount);
 		}
 	}
 
@@ -1268,17 +1360,30 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserPlayerCharaData
 	{
+		public ValueUInt _charaID;
 		public ValueInt _level;
 		public ResponseUserPlayerEquipmentData[] _equipmentDatas;
 		public ResponseUserPlayerAutoSkillData[] _autoSkillDatas;
+		public ValueInt _meat;
+		public ValueInt _fish;
+		public ValueInt _vegetable;
+		public ValueInt[] _cookParameters;
+		public ValueInt _cookingCount;
 
 		public ResponseUserPlayerCharaData(Network.NetworkCommand.ResponseUserPlayerCharaData response)
 		{
+			_charaID = new ValueUInt(response.charaID);
 			_level = new ValueInt(response.level);
 			_equipmentDatas = new ResponseUserPlayerEquipmentData[response.equipmentDatas.Length];
 			for(int i = 0; i < _equipmentDatas.Length; i++) { _equipmentDatas[i] = new ResponseUserPlayerEquipmentData(response.equipmentDatas[i]); }
 			_autoSkillDatas = new ResponseUserPlayerAutoSkillData[response.autoSkillDatas.Length];
 			for(int i = 0; i < _autoSkillDatas.Length; i++) { _autoSkillDatas[i] = new ResponseUserPlayerAutoSkillData(response.autoSkillDatas[i]); }
+			_meat = new ValueInt(response.meat);
+			_fish = new ValueInt(response.fish);
+			_vegetable = new ValueInt(response.vegetable);
+			_cookParameters = new ValueInt[response.cookParameters.Length];
+			for(int i = 0; i < _cookParameters.Length; i++) { _cookParameters[i] = new ValueInt(response.cookParameters[i]); }
+			_cookingCount = new ValueInt(response.cookingCount);
 		}
 	}
 
@@ -1335,11 +1440,38 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserPresentBoxChara
 	{
+		public ValueUInt _charaID;
 		public ValueUInt _MCharaID;
+		public ValueInt _level;
+		public ValueInt _rarity;
+		public ValueInt _meat;
+		public ValueInt _fish;
+		public ValueInt _vegetable;
+		public ResponseUserPresentBoxCharaAutoSkillData[] _autoSkillDatas;
 
 		public ResponseUserPresentBoxChara(Network.NetworkCommand.ResponseUserPresentBoxChara response)
 		{
+			_charaID = new ValueUInt(response.charaID);
 			_MCharaID = new ValueUInt(response.MCharaID);
+			_level = new ValueInt(response.level);
+			_rarity = new ValueInt(response.rarity);
+			_meat = new ValueInt(response.meat);
+			_fish = new ValueInt(response.fish);
+			_vegetable = new ValueInt(response.vegetable);
+			_autoSkillDatas = new ResponseUserPresentBoxCharaAutoSkillData[response.autoSkillDatas.Length];
+			for(int i = 0; i < _autoSkillDatas.Length; i++) { _autoSkillDatas[i] = new ResponseUserPresentBoxCharaAutoSkillData(response.autoSkillDatas[i]); }
+		}
+	}
+
+	public class ResponseUserPresentBoxCharaAutoSkillData
+	{
+		public ValueUInt _autoSkillID;
+		public ValueInt _level;
+
+		public ResponseUserPresentBoxCharaAutoSkillData(Network.NetworkCommand.ResponseUserPresentBoxCharaAutoSkillData response)
+		{
+			_autoSkillID = new ValueUInt(response.autoSkillID);
+			_level = new ValueInt(response.level);
 		}
 	}
 
@@ -1357,11 +1489,15 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserPresentBoxEquipment
 	{
+		public ValueUInt _equipmentID;
 		public ValueUInt _MEquipmentID;
+		public ValueInt _correctionValue;
 
 		public ResponseUserPresentBoxEquipment(Network.NetworkCommand.ResponseUserPresentBoxEquipment response)
 		{
+			_equipmentID = new ValueUInt(response.equipmentID);
 			_MEquipmentID = new ValueUInt(response.MEquipmentID);
+			_correctionValue = new ValueInt(response.correctionValue);
 		}
 	}
 
@@ -1761,10 +1897,12 @@ namespace Game.GameNetworkCommand
 
 	public class ResponseUserRestaurantFoodEatCookCharaData
 	{
+		public ValueInt _cookNum;
 		public ValueInt[] _cookParameters;
 
 		public ResponseUserRestaurantFoodEatCookCharaData(Network.NetworkCommand.ResponseUserRestaurantFoodEatCookCharaData response)
 		{
+			_cookNum = new ValueInt(response.cookNum);
 			_cookParameters = new ValueInt[response.cookParameters.Length];
 			for(int i = 0; i < _cookParameters.Length; i++) { _cookParameters[i] = new ValueInt(response.cookParameters[i]); }
 		}

@@ -60,6 +60,7 @@ namespace Game
 			LoginSuccess				= 0,
 			UserUnRegistered			= 1,
 			CommunicationError			= 2,
+			Login						= LoginSuccess,
 		}
 		
 		#region ● エラー処理
