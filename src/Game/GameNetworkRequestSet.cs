@@ -28,23 +28,22 @@ namespace Game
 		}
 
 		/// <summary>
-		/// キャッシュの応答. 通信の応答と同じく、呼び出しの後(次のフレーム)にコールバックする.
+		/// キャッシュの応答. 通信の応答と同じ流れにする:
+		/// 次のフレームで応答済みにしてコールバックし、終了コールバックはGameNetworkManagerのEndで呼ばれる.
 		/// </summary>
 		private static void CacheResponse(Action response, GameNetworkManager.EndGameNetworkCallback endGameNetworkCallback)
 		{
-			SingletonMonoBehaviour<GameNetworkManager>.Instance.StartCoroutine(CacheResponseCoroutine(response, endGameNetworkCallback));
+			GameNetworkManager instance = Entry(GameNetworkManager.ConnectingWindowType.None, endGameNetworkCallback);
+			instance._status = GameNetworkManager.GameNetworkStatus.ConnectingWait;
+			instance.StartCoroutine(CacheResponseCoroutine(instance, response));
 		}
 
-		private static IEnumerator CacheResponseCoroutine(Action response, GameNetworkManager.EndGameNetworkCallback endGameNetworkCallback)
+		private static IEnumerator CacheResponseCoroutine(GameNetworkManager instance, Action response)
 		{
 			yield return null;
 
+			instance._status = GameNetworkManager.GameNetworkStatus.ResponseSuccess;
 			response();
-
-			if(endGameNetworkCallback != null)
-			{
-				endGameNetworkCallback();
-			}
 		}
 
 		public static void CancelSolcheRequest(GameNetworkHandler.ResponseIsSuccessCallback callback, Network.NetworkCommand.RequestUserSolcheRequestCancel request, GameNetworkManager.ConnectingWindowType connectingWindowType = GameNetworkManager.ConnectingWindowType.Mask, GameNetworkManager.EndGameNetworkCallback endGameNetworkCallback = null)
