@@ -60,6 +60,7 @@ namespace Game
 			LoginSuccess				= 0,
 			UserUnRegistered			= 1,
 			CommunicationError			= 2,
+			Login						= LoginSuccess,
 		}
 		
 		#region ● エラー処理
@@ -1831,6 +1832,8 @@ namespace Game
 			Mask						= 0,
 			Plane						= 1,
 			None						= 2,
+			Normal						= Mask,
+			Off							= None,
 		}
 		public ConnectingWindowType _connectingWindowType;
 
