@@ -298,6 +298,11 @@ namespace Backup
                 public string nextMaintenanceEndTime;
 
                 public bool? flgHelperListReversal;
+
+                public void Initialize()
+                {
+                    solcheRequestIDs = new uint[Defines.SolcheRequestNum];
+                }
             }
         }
 
