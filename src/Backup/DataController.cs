@@ -72,7 +72,7 @@ namespace Backup
 			}
 
 			//export
-			using (var fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))
+			using (var fs = new FileStream(filePath, FileMode.Create, System.IO.FileAccess.Write))
 			using (var bw = new BinaryWriter(fs))
 			{
 				//チェックサムの作成と保存（どちらのファイルが改変されたかチェックのため）
@@ -83,7 +83,7 @@ namespace Backup
 				// decode a file before it can compare it.
 				bw.Write(dataNew);
 			}
-			using (var fs = new FileStream(mirrorPath, FileMode.Create, FileAccess.Write))
+			using (var fs = new FileStream(mirrorPath, FileMode.Create, System.IO.FileAccess.Write))
 			using (var bw = new BinaryWriter(fs))
 			{
 				//バイナリファイルの書き込み
@@ -91,7 +91,7 @@ namespace Backup
 				bw.Write(dataNew);
 			}
 			//チェックサム量産（両方のファイルが書き換えられた場合）
-			using (var fs = new FileStream(sumPath, FileMode.Create, FileAccess.Write))
+			using (var fs = new FileStream(sumPath, FileMode.Create, System.IO.FileAccess.Write))
 			using (var bw = new BinaryWriter(fs))
 			{
 				// The sum is written last. A save that stops earlier leaves the old sum, and the
@@ -129,7 +129,7 @@ namespace Backup
 			//Data
 			if (File.Exists(filePath))
 			{
-				using (var fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+				using (var fs = new FileStream(filePath, FileMode.Open, System.IO.FileAccess.Read))
 				using (var br = new BinaryReader(fs))
 				{
 					int sizePoint = 0;
@@ -185,7 +185,7 @@ namespace Backup
 			//Mirror
 			if (File.Exists(mirrorPath))
 			{
-				using (var fs = new FileStream(mirrorPath, FileMode.Open, FileAccess.Read))
+				using (var fs = new FileStream(mirrorPath, FileMode.Open, System.IO.FileAccess.Read))
 				using (var br = new BinaryReader(fs))
 				{
 					int sizePoint = 0;
@@ -236,7 +236,7 @@ namespace Backup
 			//CkeckSum
 			if (File.Exists(sumPath))
 			{
-				using (var fs = new FileStream(sumPath, FileMode.Open, FileAccess.Read))
+				using (var fs = new FileStream(sumPath, FileMode.Open, System.IO.FileAccess.Read))
 				using (var br = new BinaryReader(fs))
 				{
 					// An MD5 hash is 16 bytes, so that is all that is read.
