@@ -184,7 +184,7 @@ namespace Backup
             //-----------------------------------------------
             // サーバーの所持食材一覧で置き換え.
             //-----------------------------------------------
-            public void UpdateMyIngredientFromResponseUserIngredientList(GameNetworkCommand.ResponseUserIngredientList response)
+            public void UpdateMyIngredientFromResponseUserIngredientList(Game.GameNetworkCommand.ResponseUserIngredientList response)
             {
                 for (int i = 0; i < response._ingredientDatas.Length; ++i)
                 {
@@ -200,7 +200,7 @@ namespace Backup
             //-----------------------------------------------
             // 収穫した食材(通常品)を加える.
             //-----------------------------------------------
-            public void UpdateMyIngredientFromResponseHarvestReward(GameNetworkCommand.ResponseUserIngredientHarvestReward response)
+            public void UpdateMyIngredientFromResponseHarvestReward(Game.GameNetworkCommand.ResponseUserIngredientHarvestReward response)
             {
                 for (int i = 0; i < response._harvestDatas.Length; ++i)
                 {
@@ -370,7 +370,7 @@ namespace Backup
             //-----------------------------------------------
             // サーバーの所持調理器具一覧で置き換え.
             //-----------------------------------------------
-            public void UpdateMyCookwareFromResponseUserCookwareList(GameNetworkCommand.ResponseUserCookwareList response)
+            public void UpdateMyCookwareFromResponseUserCookwareList(Game.GameNetworkCommand.ResponseUserCookwareList response)
             {
                 for (int i = 0; i < response._cookwareDatas.Length; ++i)
                 {

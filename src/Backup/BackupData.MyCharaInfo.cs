@@ -202,7 +202,7 @@ namespace Backup
                     autoSkillInfo[slot].level.value = level;
                 }
 
-                public void Initialize(GameNetworkCommand.ResponseUserCharaListDetailCharaData data)
+                public void Initialize(Game.GameNetworkCommand.ResponseUserCharaListDetailCharaData data)
                 {
                     InitializeCore(data._charaID.value, data._MCharaID.value, data._level.value, data._rarity.value, data._meat.value, data._fish.value, data._vegetable.value);
                     lockFlag = data._lockFlag;
@@ -215,7 +215,7 @@ namespace Backup
                     cookingArtsInfo.SetTechniques(data._cookParameters);
                 }
 
-                public void Initialize(GameNetworkCommand.ResponseUserPlayerCharaData data)
+                public void Initialize(Game.GameNetworkCommand.ResponseUserPlayerCharaData data)
                 {
                     InitializeCore(data._charaID.value, Defines.InvalidID, data._level.value, 0, data._meat.value, data._fish.value, data._vegetable.value);
                     newMark = false;
@@ -227,7 +227,7 @@ namespace Backup
                     cookingArtsInfo.SetTechniques(data._cookParameters);
                 }
 
-                public void Initialize(GameNetworkCommand.ResponseUserPresentBoxChara data)
+                public void Initialize(Game.GameNetworkCommand.ResponseUserPresentBoxChara data)
                 {
                     InitializeCore(data._charaID.value, data._MCharaID.value, data._level.value, data._rarity.value, data._meat.value, data._fish.value, data._vegetable.value);
                     for (int i = 0; i < data._autoSkillDatas.Length; ++i)
@@ -236,7 +236,7 @@ namespace Backup
                     }
                 }
 
-                public void Initialize(GameNetworkCommand.ResponseUserGachaGemTryCharaData data)
+                public void Initialize(Game.GameNetworkCommand.ResponseUserGachaGemTryCharaData data)
                 {
                     InitializeCore(data._charaID.value, data._MCharaID.value, data._level.value, data._rarity.value, data._meat.value, data._fish.value, data._vegetable.value);
                     lockFlag = data._lockFlag;
@@ -247,7 +247,7 @@ namespace Backup
                     cookingArtsInfo.cookingCount.value = data._cookingCount.value;
                 }
 
-                public void Initialize(GameNetworkCommand.ResponseUserGachaTicketTryCharaData data)
+                public void Initialize(Game.GameNetworkCommand.ResponseUserGachaTicketTryCharaData data)
                 {
                     InitializeCore(data._charaID.value, data._MCharaID.value, data._level.value, data._rarity.value, data._meat.value, data._fish.value, data._vegetable.value);
                     lockFlag = data._lockFlag;
@@ -423,7 +423,7 @@ namespace Backup
                 SetMyChara(managementCharaID, myChara);
             }
 
-            public void UpdateExperience(uint managementCharaID, int level, int meat, int fish, int vegetable, GameNetworkCommand.ResponseUserRestaurantFoodEatAutoSkillData[] autoSkillDatas)
+            public void UpdateExperience(uint managementCharaID, int level, int meat, int fish, int vegetable, Game.GameNetworkCommand.ResponseUserRestaurantFoodEatAutoSkillData[] autoSkillDatas)
             {
                 UpdateExperience(managementCharaID, level, meat, fish, vegetable, Defines.InvalidID, 0, 0);
                 if (autoSkillDatas == null)
@@ -445,7 +445,7 @@ namespace Backup
             //-----------------------------------------------
             // 調理後の料理回数、料理性質を反映.
             //-----------------------------------------------
-            public void UpdateCookParameter(uint managementCharaID, GameNetworkCommand.ResponseUserRestaurantFoodEatCookCharaData cookCharaData)
+            public void UpdateCookParameter(uint managementCharaID, Game.GameNetworkCommand.ResponseUserRestaurantFoodEatCookCharaData cookCharaData)
             {
                 MyChara myChara;
                 if (cookCharaData == null || !GetMyChara(managementCharaID, out myChara))

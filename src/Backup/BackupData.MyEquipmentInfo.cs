@@ -44,7 +44,7 @@ namespace Backup
                     newMark = true;
                 }
 
-                public void Initialize(GameNetworkCommand.ResponseUserPresentBoxEquipment data)
+                public void Initialize(Game.GameNetworkCommand.ResponseUserPresentBoxEquipment data)
                 {
                     Initialize();
                     equipmentID.value = data._equipmentID.value;
@@ -52,7 +52,7 @@ namespace Backup
                     qualityValue.value = data._correctionValue.value;
                 }
 
-                public void Initialize(GameNetworkCommand.ResponseUserEquipmentListDetailEquipmentData data)
+                public void Initialize(Game.GameNetworkCommand.ResponseUserEquipmentListDetailEquipmentData data)
                 {
                     Initialize();
                     equipmentID.value = data._equipmentID.value;

@@ -116,7 +116,7 @@ namespace Backup
             //-----------------------------------------------
             // 調理キャラ、食事キャラが居なければ、プロフィールと編成から選び直す.
             //-----------------------------------------------
-            public void AutoSettingCookAndEatChara(GameNetworkCommand.ResponseUserPartyList partyList, GameNetworkCommand.ResponseUserProfile profile)
+            public void AutoSettingCookAndEatChara(Game.GameNetworkCommand.ResponseUserPartyList partyList, Game.GameNetworkCommand.ResponseUserProfile profile)
             {
                 var myCharaInfo = BackupData.myCharaInfo;
                 List<uint> candidates = new List<uint>();
