@@ -650,6 +650,109 @@ namespace Backup
                     _countAttackPlayerTotalDamage.value = 0;
                 }
 
+                //-----------------------------------------------
+                // JSON用データ定義(辞書はキーと値の配列にする).
+                //-----------------------------------------------
+                public struct ForJSON
+                {
+                    public int[] floorNums;
+                    public double[] floorStayTimes;
+                    public bool[] floorComplates;
+                    public bool[] floorAchivedTacticalBonuses;
+                    public int[] floorResurrectionNums;
+                    public uint[] characterManagementIDs;
+                    public CharacterInfo[] characterInfos;
+                    public uint[] killMonsterIDs;
+                    public ValueInt[] killMonsterNums;
+                    public uint[] getCookWareIDs;
+                    public ValueInt[] getCookWareNums;
+                    public uint[] getEquipmentIDs;
+                    public ValueInt[] getEquipmentNums;
+                    public uint[] getIngredientIDs;
+                    public IngredientInfo[] getIngredientNums;
+                    public uint[] useItemIDs;
+                    public ValueInt[] useItemNums;
+                    public int countGetTotalGold;
+                    public int countGetTotalSoul;
+                    public int countAttackPlayerTotalDamage;
+                }
+
+                static void ExportDictionary<T>(Dictionary<ValueUInt, T> dictionary, out uint[] keys, out T[] values)
+                {
+                    keys = new uint[dictionary.Count];
+                    values = new T[dictionary.Count];
+                    int index = 0;
+                    foreach (var pair in dictionary)
+                    {
+                        keys[index] = pair.Key.value;
+                        values[index] = pair.Value;
+                        ++index;
+                    }
+                }
+
+                static Dictionary<ValueUInt, T> ImportDictionary<T>(uint[] keys, T[] values)
+                {
+                    var dictionary = new Dictionary<ValueUInt, T>();
+                    for (int i = 0; keys != null && i < keys.Length; ++i)
+                    {
+                        dictionary[new ValueUInt(keys[i])] = values[i];
+                    }
+                    return dictionary;
+                }
+
+                public ForJSON ExportJSON()
+                {
+                    ForJSON json = new ForJSON();
+                    json.floorNums = new int[_countFloorInfo.Count];
+                    json.floorStayTimes = new double[_countFloorInfo.Count];
+                    json.floorComplates = new bool[_countFloorInfo.Count];
+                    json.floorAchivedTacticalBonuses = new bool[_countFloorInfo.Count];
+                    json.floorResurrectionNums = new int[_countFloorInfo.Count];
+                    int index = 0;
+                    foreach (var pair in _countFloorInfo)
+                    {
+                        json.floorNums[index] = pair.Key.value;
+                        json.floorStayTimes[index] = pair.Value._stayTime.TotalSeconds;
+                        json.floorComplates[index] = pair.Value._floorComplate;
+                        json.floorAchivedTacticalBonuses[index] = pair.Value._achivedTacticalBonus;
+                        json.floorResurrectionNums[index] = pair.Value._resurrectionNum;
+                        ++index;
+                    }
+                    ExportDictionary(_countCharacterInfo, out json.characterManagementIDs, out json.characterInfos);
+                    ExportDictionary(_countKillMonster, out json.killMonsterIDs, out json.killMonsterNums);
+                    ExportDictionary(_countGetCookWare, out json.getCookWareIDs, out json.getCookWareNums);
+                    ExportDictionary(_countGetEquipment, out json.getEquipmentIDs, out json.getEquipmentNums);
+                    ExportDictionary(_countGetIngredient, out json.getIngredientIDs, out json.getIngredientNums);
+                    ExportDictionary(_countUseItem, out json.useItemIDs, out json.useItemNums);
+                    json.countGetTotalGold = _countGetTotalGold.value;
+                    json.countGetTotalSoul = _countGetTotalSoul.value;
+                    json.countAttackPlayerTotalDamage = _countAttackPlayerTotalDamage.value;
+                    return json;
+                }
+
+                public void ImportJSON(ForJSON json)
+                {
+                    Clear();
+                    for (int i = 0; json.floorNums != null && i < json.floorNums.Length; ++i)
+                    {
+                        var floor = new FloorInfo();
+                        floor._stayTime = System.TimeSpan.FromSeconds(json.floorStayTimes[i]);
+                        floor._floorComplate = json.floorComplates[i];
+                        floor._achivedTacticalBonus = json.floorAchivedTacticalBonuses[i];
+                        floor._resurrectionNum = json.floorResurrectionNums[i];
+                        _countFloorInfo[new ValueInt(json.floorNums[i])] = floor;
+                    }
+                    _countCharacterInfo = ImportDictionary(json.characterManagementIDs, json.characterInfos);
+                    _countKillMonster = ImportDictionary(json.killMonsterIDs, json.killMonsterNums);
+                    _countGetCookWare = ImportDictionary(json.getCookWareIDs, json.getCookWareNums);
+                    _countGetEquipment = ImportDictionary(json.getEquipmentIDs, json.getEquipmentNums);
+                    _countGetIngredient = ImportDictionary(json.getIngredientIDs, json.getIngredientNums);
+                    _countUseItem = ImportDictionary(json.useItemIDs, json.useItemNums);
+                    _countGetTotalGold.value = json.countGetTotalGold;
+                    _countGetTotalSoul.value = json.countGetTotalSoul;
+                    _countAttackPlayerTotalDamage.value = json.countAttackPlayerTotalDamage;
+                }
+
                 public Network.NetworkCommand.RequestUserDungeonPlay CreateSendData()
                 {
                     var floorInfo = BackupData.dungeonProcessInfo.floorInfo;
@@ -884,7 +987,7 @@ namespace Backup
             }
 
             //-----------------------------------------------
-            // JSON用データ定義(プレイログは次の送信までの集計なので保存しない).
+            // JSON用データ定義.
             //-----------------------------------------------
             public struct ForJSON
             {
@@ -904,6 +1007,7 @@ namespace Backup
                 public CharaInfo charaInfo;
                 public CounterInfo counterInfo;
                 public RewardInfo rewardInfo;
+                public PlayLogInfo.ForJSON playLogInfo;
             }
 
             public ForJSON ExportJSON()
@@ -925,6 +1029,7 @@ namespace Backup
                 json.charaInfo = charaInfo;
                 json.counterInfo = counterInfo;
                 json.rewardInfo = rewardInfo;
+                json.playLogInfo = playLogInfo.ExportJSON();
                 return json;
             }
 
@@ -946,6 +1051,7 @@ namespace Backup
                 charaInfo = json.charaInfo;
                 counterInfo = json.counterInfo;
                 rewardInfo = json.rewardInfo;
+                playLogInfo.ImportJSON(json.playLogInfo);
             }
 
             DataController<ForJSON> dataController;
