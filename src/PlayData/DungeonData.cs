@@ -223,7 +223,7 @@ namespace PlayData
 			for( int i = 0; i < missionNum; ++i )
 			{
 				// ダンジョンテーブルから取ってくる
-				Table.MissionTable.Param missionParam = Table.DungeonTable.GetMissionInfo(_dungeonID, i);
+				Table.DungeonTable.MissionInfo missionParam = Table.DungeonTable.GetMissionInfo(_dungeonID, i);
 
 				// ミッションテーブルから持ってくる
 				_missionDatas[i].SetMissionID(missionParam._missionID.value);

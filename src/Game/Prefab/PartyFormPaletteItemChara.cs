@@ -58,7 +58,7 @@ public class PartyFormPaletteItemChara : PartyFormPaletteItemBase
 
         if( _nutrientIcon != null)
         {
-            Table.CookCharaData cookData = Table.CharaTable.GetCookParameter(data.tableID);
+            Table.CharaTable.CookParameter cookData = Table.CharaTable.GetCookParameter(data.tableID);
             // The sprite name is built from the enum name, so a renamed nutrient type needs a
             // matching atlas sprite.
             _nutrientIcon.spriteName = "Nutrient_" + cookData._goodNutrientType.ToString();
