@@ -22,7 +22,7 @@ namespace PlayData
 		private static bool						_areaEpilogueFlag;				//! エピローグ系画面を表示するか
 		private static bool						_firstClearFlag;				//! 初回クリアフラグ
 		private static bool						_firstMasterClearFlag;			//! エリア初のマスタークリアフラグ
-		private static DungeonResult			_dungeonResult = DungeonResult.Success;	//! ダンジョンの結果
+		private static DungeonResult			_dungeonResult = DungeonResult.Clear;	//! ダンジョンの結果
 		private static int						_gold;							//! 獲得したゴールド
 		private static int						_soulConvertGold;				//! ソウル変換ゴールド
 		private static int						_killMonsterNumConvertGold;		//! 撃破モンスター数変換ゴールド
@@ -462,7 +462,7 @@ namespace PlayData
 				// Counters are only updated on success and only for the missions this dungeon
 				// defines. Every other slot reports false to the server, but its clear and
 				// firstClear values are left as they were.
-				if( (dungeonResult == DungeonResult.Success) && (i < missionNum) )
+				if( (dungeonResult == DungeonResult.Clear) && (i < missionNum) )
 				{
 					// リセットしてセット
 					_missionDatas[i].counter.ResetNowCount();

@@ -174,7 +174,7 @@ namespace PlayData {
 				}
 				// Counters advance on every victory or escape. On any other result, only counters
 				// whose type is DungeonPlay advance.
-				if (dungeonResult == Game.DungeonResult.Victory ||
+				if (dungeonResult == Game.DungeonResult.Clear ||
 					dungeonResult == Game.DungeonResult.Escape ||
 					Table.CounterTable.GetCounterType(_datas[i].counter.CounterID()) == MinoType.CounterType.DungeonPlay) {
 					_datas[i].counter.SetData(data, dungeonResult);
