@@ -9,9 +9,9 @@ using Debug = Evlalin.Debug;
 namespace Table
 {
 	/// <summary>
-	/// Static lookup of monster debuffs with their names, parameter types and invoke interrupts, loaded once
-	/// from a CSV table: 3 header columns, then 4 interrupt slots of 6 columns (source, timing,
-	/// 4 conditions).
+	/// Static lookup of monster debuffs with their names, parameter types, texts and invoke interrupts,
+	/// loaded once from a CSV table: 4 header columns (ID, name, parameter type, text), then 4 interrupt slots of 6
+	/// columns (source, timing, 4 conditions).
 	/// </summary>
 	public class MonsterDebuffTable
 	{
@@ -29,6 +29,7 @@ namespace Table
 		{
 			public string						_name;
 			public MinoType.BuffParameterType	_buffParameterType;
+			public string						_text;
 			public List<InterruptInfo>			_invokeInterruptInfos;
 		}
 
@@ -40,6 +41,7 @@ namespace Table
 		/// </summary>
 		public static string						GetName( uint monsterDebuffID )				{ return _datas[new ValueUInt( monsterDebuffID )]._name; }
 		public static MinoType.BuffParameterType	GetBuffParameterType( uint monsterDebuffID )	{ return _datas[new ValueUInt( monsterDebuffID )]._buffParameterType; }
+		public static string						GetText( uint monsterDebuffID )				{ return _datas[new ValueUInt( monsterDebuffID )]._text; }
 
 		public static int GetInvokeInterruptInfoNum( uint monsterDebuffID ) { return _datas[new ValueUInt( monsterDebuffID )]._invokeInterruptInfos.Count; }
 		public static InterruptInfo GetInvokeInterruptInfo( uint monsterDebuffID, int interruptIndex ) { return _datas[new ValueUInt( monsterDebuffID )]._invokeInterruptInfos[interruptIndex]; }
@@ -79,6 +81,7 @@ namespace Table
 				_id.value					= UInt32.Parse( list[i][s] );							s++;
 				_data._name					= list[i][s];											s++;
 				_data._buffParameterType	= MinoType.ConvertBuffParameterType.Convert( int.Parse( list[i][s] ) );	s++;
+				_data._text					= list[i][s];											s++;
 
 				_data._invokeInterruptInfos = new List<InterruptInfo>();
 				for( int x = 0; x < invokeInterruptInfoNum; x++ )

@@ -9,9 +9,9 @@ using Debug = Evlalin.Debug;
 namespace Table
 {
 	/// <summary>
-	/// Static lookup of party buffs with their names, parameter types and invoke interrupts, loaded once
-	/// from a CSV table: 4 header columns, then 4 interrupt slots of 6 columns (source, timing,
-	/// 4 conditions).
+	/// Static lookup of party buffs with their names, parameter types, texts and invoke interrupts,
+	/// loaded once from a CSV table: 5 header columns (ID, name, parameter type, overlap, text), then 4 interrupt slots of 6
+	/// columns (source, timing, 4 conditions).
 	/// </summary>
 	public class PartyBuffTable
 	{
@@ -30,6 +30,7 @@ namespace Table
 			public string						_name;
 			public MinoType.BuffParameterType	_buffParameterType;
 			public bool							_overlap;
+			public string						_text;
 			public List<InterruptInfo>			_invokeInterruptInfos;
 		}
 
@@ -41,6 +42,7 @@ namespace Table
 		/// </summary>
 		public static string						GetName( uint partyBuffID )				{ return _datas[new ValueUInt( partyBuffID )]._name; }
 		public static MinoType.BuffParameterType	GetBuffParameterType( uint partyBuffID )	{ return _datas[new ValueUInt( partyBuffID )]._buffParameterType; }
+		public static string						GetText( uint partyBuffID )				{ return _datas[new ValueUInt( partyBuffID )]._text; }
 		public static bool						IsOverlap( uint partyBuffID )				{ return _datas[new ValueUInt( partyBuffID )]._overlap; }
 
 		public static int GetInvokeInterruptNum( uint partyBuffID ) { return _datas[new ValueUInt( partyBuffID )]._invokeInterruptInfos.Count; }
@@ -83,6 +85,7 @@ namespace Table
 				_data._buffParameterType	= MinoType.ConvertBuffParameterType.Convert( int.Parse( list[i][s] ) );	s++;
 				// Only the exact text "1" counts as true.
 				_data._overlap				= ( list[i][s] == "1" ) ? true : false;					s++;
+				_data._text					= list[i][s];											s++;
 
 				_data._invokeInterruptInfos = new List<InterruptInfo>();
 				for( int x = 0; x < invokeInterruptInfoNum; x++ )
