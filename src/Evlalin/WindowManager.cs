@@ -55,6 +55,19 @@ namespace Evlalin
 		public const int				WindowTypeNone = -1;
 		public const int				WindowTreeDepth = 100;
 
+		/// <summary>
+		/// Windows of a scene's _windowPrefab, by index.
+		/// </summary>
+		public enum WindowType
+		{
+			WINDOW_COMMON,
+			WINDOW_NOTICE_DETAIL,
+			WINDOW_OBTAIN_INGREDIENT,
+			WINDOW_DUNGEON_STAGE_SELECT_REWARD,
+			WINDOW_DUNGEON_STAGE_SELECT_CHALLENGE_ARRIVAL_REWARD,
+			WINDOW_DUNGEON_STAGE_SELECT_DAILY_KEY,
+		}
+
 		public UnityEngine.GameObject windowTreeObject
 		{
 			get { return _windowTreeObject; }
@@ -302,6 +315,11 @@ namespace Evlalin
 			DontDestroyTreeObject();
 
 			return _window;
+		}
+
+		public Window ShowWindow( WindowType windowType )
+		{
+			return ShowWindow( (int)windowType );
 		}
 
 		public Window ShowWindow( string name )
