@@ -500,6 +500,13 @@ namespace CommonProgramText
             Max = 2,
         }
         
+        public enum Other
+        {
+            Txt20003 = 0,
+            Txt20010 = 1,
+            Max = 2,
+        }
+        
         public enum PartyFormSceneTutorial
         {
             Txt53600 = 0,
@@ -634,6 +641,21 @@ namespace CommonProgramText
         /// Txt16060. Sorting it into place would move it to 27 and shift the six keys after it down
         /// by one.
         /// </summary>
+        public enum SkillGrowthType
+        {
+            Low = 0,
+            High = 1,
+            S = 2,
+            A = 3,
+            Max = 4,
+        }
+        
+        public enum Unit
+        {
+            Gold = 0,
+            Max = 1,
+        }
+        
         public enum Window_Common
         {
             Txt01225 = 0,

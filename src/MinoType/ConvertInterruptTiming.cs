@@ -8,12 +8,12 @@ namespace MinoType
 	public class ConvertInterruptTiming
 	{
 		/// <summary>
-		/// Codes 0 to 112 are cast straight to the enum; 113 or above logs in red and returns None.
+		/// Codes 0 to 120 are cast straight to the enum; 121 or above logs in red and returns None.
 		/// </summary>
 		public static InterruptTiming Convert(int num)
 		{
-			// [誘因発動の発動タイミング]の定義は最大113。
-			if (num >= 113)
+			// [誘因発動の発動タイミング]の定義は最大121。
+			if (num >= 121)
 			{
 				Debug.LogFormat("<color=red>MinoType.ConvertInterruptTiming.Convert() " +
 					"[誘因発動の発動タイミング]の定義の変換に失敗しました。-> {0}</color>", num);

@@ -191,13 +191,21 @@ namespace MinoType {
 		AddPartyBuffParameterAfter = 108,				// パーティーバフパラメータ加算後
 		AddMonsterBuffParameterBefore = 109,			// モンスターバフパラメータ加算前
 		AddMonsterBuffParameterAfter = 110,				// モンスターバフパラメータ加算後
+		RelievePartyBuffParameterBefore = 113,			// パーティーバフパラメータ減算前
+		RelievePartyBuffParameterAfter = 114,			// パーティーバフパラメータ減算後
+		RelievePartyDebuffParameterBefore = 115,		// パーティーデバフパラメータ減算前
+		RelievePartyDebuffParameterAfter = 116,			// パーティーデバフパラメータ減算後
+		RelieveMonsterBuffParameterBefore = 117,		// モンスターバフパラメータ減算前
+		RelieveMonsterBuffParameterAfter = 118,			// モンスターバフパラメータ減算後
+		RelieveMonsterDebuffParameterBefore = 119,		// モンスターデバフパラメータ減算前
+		RelieveMonsterDebuffParameterAfter = 120,		// モンスターデバフパラメータ減算後
 		
 
 		/// <summary>
-		/// Max is set by hand to 113, one past MonsterAIEnd = 112. Together the members cover 0 to
-		/// 112 with no gaps and no duplicates, so a new member needs a free value and Max raised to
-		/// match.
+		/// Max is set by hand to 121, one past RelieveMonsterDebuffParameterAfter = 120. Together
+		/// the members cover 0 to 120 with no gaps and no duplicates, so a new member needs a free
+		/// value and Max raised to match.
 		/// </summary>
-		Max = 113,
+		Max = 121,
 	}
 }

@@ -205,7 +205,7 @@ namespace Table
 					}
 					// Every slot is read from the stream even when unused, keeping the reader
 					// aligned; slots with timing NONE are dropped.
-					if (MinoType.InterruptTiming.NONE != interruptInfo._interruptTiming)
+					if (MinoType.InterruptTiming.None != interruptInfo._interruptTiming)
 					{
 						recordVal._invokeInterruptInfos.Add(interruptInfo);
 					}
@@ -222,7 +222,7 @@ namespace Table
 					{
 						interruptInfo._interruptConditions[interruptConditionIndex] = MinoType.ConvertInterruptCondition.Convert(binaryReader.ReadInt32());
 					}
-					if (MinoType.InterruptTiming.NONE != interruptInfo._interruptTiming)
+					if (MinoType.InterruptTiming.None != interruptInfo._interruptTiming)
 					{
 						recordVal._endInterruptInfos.Add(interruptInfo);
 					}
