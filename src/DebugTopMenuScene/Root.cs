@@ -201,9 +201,9 @@ namespace DebugTopMenuScene
 		public void ButtonReactionFirstDungeonAfter()
 		{
 			MinoType.TutorialType type;
-			// Progress goes to Bomb while every end flag is still cleared, which is the state
-			// after the first dungeon.
-			Backup.BackupData.userInfo.SetTutorialProgress(MinoType.TutorialType.Bomb);
+			// Progress goes to SendDungeonResult while every end flag is still cleared, which is
+			// the state after the first dungeon.
+			Backup.BackupData.userInfo.SetTutorialProgress(MinoType.TutorialProgress.SendDungeonResult);
 			for (type = MinoType.TutorialType.First; type != MinoType.TutorialType.Max; ++type) {
 				Backup.BackupData.userInfo.SetTutorialEnd(type, false);
 			}
@@ -220,7 +220,7 @@ namespace DebugTopMenuScene
 		public void ButtonReactionSkipFirstTutorialMain()
 		{
 			MinoType.TutorialType type;
-			Backup.BackupData.userInfo.SetTutorialProgress(MinoType.TutorialType.Last);
+			Backup.BackupData.userInfo.SetTutorialProgress(MinoType.TutorialProgress.PlayGatha);
 			for (type = MinoType.TutorialType.First; type != MinoType.TutorialType.Max; ++type) {
 				Backup.BackupData.userInfo.SetTutorialEnd(type, false);
 			}
@@ -237,7 +237,7 @@ namespace DebugTopMenuScene
 		public void ButtonReactionSkipAllTutorialMain()
 		{
 			MinoType.TutorialType type;
-			Backup.BackupData.userInfo.SetTutorialProgress(MinoType.TutorialType.Last);
+			Backup.BackupData.userInfo.SetTutorialProgress(MinoType.TutorialProgress.PlayGatha);
 			for (type = MinoType.TutorialType.First; type != MinoType.TutorialType.Max; ++type) {
 				// Every tutorial is marked done, so the main scene starts with no tutorial left.
 				Backup.BackupData.userInfo.SetTutorialEnd(type, true);

@@ -21,7 +21,7 @@ namespace Game {
             switch(solcheType) {
             case (uint)SolcheType.Meat:     filePath = "Atlas/Solche_L/Solche_L_Meat_Atlas";    break;
             case (uint)SolcheType.Fish:     filePath = "Atlas/Solche_L/Solche_L_Fish_Atlas";    break;
-            case (uint)SolcheType.Vegetable:filePath = "Atlas/Solche_L/Solche_L_Vegetable_Atlas"; break;
+            case (uint)SolcheType.Vegeta:filePath = "Atlas/Solche_L/Solche_L_Vegetable_Atlas"; break;
             }
 
 

@@ -4,10 +4,11 @@ namespace MinoType {
 	/// </summary>
 	public enum BuffParameterType {
 		/// <summary>
-		/// Max is 2, the count of parameter kinds.
+		/// Max is 3, the count of parameter kinds.
 		/// </summary>
 		Count = 0,		// 回数.
 		VaryPower,		// 威力可変エフェクト.
+		EnemyHideTreasure,	// 敵不可視宝.
 		Max,			// MAX.
 	}
 }

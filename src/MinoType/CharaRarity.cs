@@ -14,5 +14,7 @@ namespace MinoType {
 		/// Max is 6; Rare1 is 0, so a rarity's value is one less than its display number.
 		/// </summary>
 		Max,			// MAX
+
+		Normal = Rare1,	// ノーマル
 	}
 }

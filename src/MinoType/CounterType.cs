@@ -4,8 +4,9 @@ namespace MinoType {
 	/// </summary>
 	public enum CounterType {
 		/// <summary>
-		/// Numbering starts at 1, so 0 is not a counter type.
+		/// The counter types are numbered from 1; 0 is PlayerNoun, a counter that counts nothing.
 		/// </summary>
+		PlayerNoun = 0,
 		KillMonster	= 1,			//! 倒したモンスター数：　上記の直後にフロアーの階数指定（９は９階もしくは９F）
 		KillTargetMonster,			//! 倒した指定モンスター数：　ここから現行はなし、すぐ下にキルカウントの超スピードカウント代用、直後にモンスターワーク指定
 		KillFloorAllMonster,		//! 最後に倒したモンスター全滅：　階数（仕様・カウント上限はない方向で、戻った際に突破した数だけいう）

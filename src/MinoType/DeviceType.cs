@@ -3,8 +3,9 @@ namespace MinoType {
 	public enum DeviceType
 	{
 		/// <summary>
-		/// Numbering starts at 1, so 0 is not a device.
+		/// The devices are numbered from 1; 0 is Mobile, any other device.
 		/// </summary>
+		Mobile=0,
 		iOS=1,
 		Android,
 		

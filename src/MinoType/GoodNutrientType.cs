@@ -9,5 +9,7 @@ namespace MinoType {
 		/// Max is 4; Balance is 3.
 		/// </summary>
 		Max,			// MAX.
+
+		Release = Max,	// 限界突破(いいとこどりなし、Maxの位置に並ぶ)
 	}
 }

@@ -79,5 +79,8 @@ namespace MinoType {
 		/// Max is 64, the number of ID kinds above it.
 		/// </summary>
 		Max,
+
+		Character = CharaID,				// キャラクター(CharaIDの別名)
+		Null = Max,							// 種類なし
 	}
 }

@@ -231,6 +231,7 @@ namespace MinoType {
 		TargetNotAttachedDebuffFever,				// 対象に異常：フィーバー１個もないか
 		PartyAttachedDebuffFever,					// パーティ上に​異常：フィーバー​１個でもあるか
 		PartyNotAttachedDebuffFever,				// パーティ上に異常：フィーバー１個もないか
+		NonMonsterPanelNoExist,						// モンスター出現以外のパネルが残っていない.
 
 	/// <summary>
 	/// Max is one past the last condition; every member above is implicit, so inserting one

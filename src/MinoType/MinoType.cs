@@ -46,12 +46,12 @@ namespace MinoType
 	public   class ConvertBuffParameterType
 	{
 		/// <summary>
-		/// Values of 2 or more fall back to BuffParameterType.Count, so callers receive Count for
+		/// Values of 3 or more fall back to BuffParameterType.Count, so callers receive Count for
 		/// bad data.
 		/// </summary>
 		public   static BuffParameterType Convert(int num)
 		{
-			if( num >= 2 )
+			if( num >= 3 )
 			{
 				Evlalin.Debug.LogFormat("<color=red>MinoType.ConvertBuffParameterType.Convert() [バフの効果値タイプ]の定義の変換に失敗しました。-> {0}</color>", num);
 				return BuffParameterType.Count;

@@ -10,6 +10,8 @@ namespace MinoType
 		/// <summary>
 		/// Max is 2; Stair is 0 and ReternCircle is 1.
 		/// </summary>
-		Max
+		Max,
+
+		NotFind = Max,	// 使っていない枠
 	}
 }

@@ -7,6 +7,10 @@ namespace MinoType
 	{
 		Empower,
 		ShorteningCharge,
-		Max
+		Max,
+
+		// 成長度の別名(表示上の区分)
+		Low = Empower,
+		S = Empower,
 	}
 }

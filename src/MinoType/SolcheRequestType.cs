@@ -8,6 +8,8 @@ namespace MinoType
 		Beginner,
 		Daily,
 		Event,
-		Max
+		Max,
+
+		Normal = Beginner,	// 通常の依頼
 	}
 }

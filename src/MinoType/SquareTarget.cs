@@ -1,7 +1,7 @@
 namespace MinoType
 {
 	/// <summary>
-	/// Fifteen members, All = 0 to FeverMonster = 14, so Max = 15.
+	/// Sixteen members, All = 0 to Keeping = 15, so Max = 16.
 	/// </summary>
 	public enum SquareTarget
 	{
@@ -20,6 +20,7 @@ namespace MinoType
 		Panel,
 		Empty,
 		FeverMonster,
+		Keeping,
 		Max
 	}
 }

@@ -880,7 +880,7 @@ namespace Game.Utility
 		{
 			// This relies on the enum values running contiguously from UnFixedSolche up to MAX.
 			for(MinoType.LocalNotificationType type = MinoType.LocalNotificationType.UnFixedSolche; 
-				type < MinoType.LocalNotificationType.MAX; 
+				type < MinoType.LocalNotificationType.Max; 
 				++type)
 			{
 				RemoveLocalNotification(type);
