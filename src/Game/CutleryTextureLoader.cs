@@ -2,6 +2,14 @@ namespace Game
 {
 	public class CutleryTextureLoader : TextureLoader<CutleryTextureLoader>
 	{
+		/// <summary>
+		/// 特別なカトラリーID
+		/// </summary>
+		public enum SpecialType : uint
+		{
+			SystemSeal1 = 4100008,		// 封じる(3つの枠にまたがる)
+		}
+
 		public CutleryTextureLoader()
 			: base()
 		{

@@ -321,5 +321,94 @@ namespace Game
         }
 
         #endregion
+
+        #region FoodInfo
+
+        /// <summary>料理の道具(カトラリー)</summary>
+        public static class FoodCookConstant
+        {
+            /// <summary>カトラリー枠の並び</summary>
+            public enum EquipType
+            {
+                Knife = 0,
+                Fork,
+                Spoon,
+                Max,
+            }
+        }
+
+        #endregion
+
+        #region DungeonPlay
+
+        /// <summary>ダメージの原因</summary>
+        public enum DamageType
+        {
+            None = 0,
+            NormalAttack,
+            Skill,
+            Item,
+            Buff,
+        }
+
+        /// <summary>ダメージ数値の色</summary>
+        public enum DamageColorType
+        {
+            None = 0,
+            Normal,
+            Poison,
+        }
+
+        /// <summary>マスにあるフロアオブジェクトの種類</summary>
+        public enum FloorObjectManagerType
+        {
+            None = 0,
+            Monster,
+            Stairs,
+            ReturnCircle,
+        }
+
+        /// <summary>ダンジョンのウィンドウ(ウィンドウマネージャーの番号)</summary>
+        public enum WindowType
+        {
+            Common = 0,
+            UseItem,
+            PlayerInfo,
+            SoulBoost,
+            ReturnCircle,
+            PlaySkill,
+            FloorChange,
+            MonumentInfo,
+            MonsterInfo,
+            CutInSettingHelp,
+            CharacterInfo,
+            Max,
+        }
+
+        /// <summary>ダンジョンの吹き出し(吹き出しマネージャーの番号)</summary>
+        public enum BalloonType
+        {
+            ItemInfo = 0,
+            IngredientInfo,
+            EquipmentInfo,
+            CookwareInfo,
+            BuffInfo,
+            Max,
+        }
+
+        /// <summary>
+        /// Where the party HP gauge and the kept item sit, in the effect layer's local space; the
+        /// effects aimed at them start there.
+        /// </summary>
+        public static UnityEngine.Vector3 playerHPPosition	{ get { return UnityEngine.Vector3.zero; } }
+        public static UnityEngine.Vector3 keepItemPosition	{ get { return UnityEngine.Vector3.zero; } }
+
+        /// <summary>弱点10倍の表示をするモンスター(なし)</summary>
+        public static uint[] week10ShowMonsterIDs			{ get { return new uint[] { }; } }
+
+        /// <summary>新しい設定のヘルプを出すエリア(最初のエリアを開いた後)</summary>
+        public static uint[] newSettingHelpAreaIDs			{ get { return new uint[] { AreaIDNormalAreaStart }; } }
+
+        #endregion
     }
 }

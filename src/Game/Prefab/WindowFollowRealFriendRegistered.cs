@@ -15,6 +15,12 @@ namespace Game.Prefab
 
 		private bool				_isPlaySE = false;
 	
+		public enum ReturnButtonIndex
+		{
+			OK,
+			Max
+		}
+
 		public void PushButtonOKCallback()
 		{
 			_manager.CloseWindow((int)ReturnButtonIndex.OK);

@@ -17,6 +17,12 @@ namespace Game.Prefab
 		private bool				_isPlaySE = false;
 		private int _addGemNum = 0;
 
+		public enum ReturnButtonIndex
+		{
+			OK,
+			Max
+		}
+
 		public void PushButtonOKCallback()
 		{
 			_manager.CloseWindow((int)ReturnButtonIndex.OK);

@@ -9,6 +9,24 @@ namespace Game.Prefab
 {
 	public class WindowFoodInfo : Window
 	{
+		/// <summary>
+		/// 吹き出しの種類(_balloonManager のウィンドウ番号)と、吹き出しを閉じる時の番号
+		/// </summary>
+		public enum BalloonKind
+		{
+			IngredientText,
+			Skill,
+			Release,
+		}
+
+		/// <summary>
+		/// ウィンドウを閉じたボタン
+		/// </summary>
+		public enum ButtonKind
+		{
+			ButtonClose,
+		}
+
 		[SerializeField, Header("●Object Property")]
 		private UILabel _labelFoodName = null;
 		[SerializeField]
