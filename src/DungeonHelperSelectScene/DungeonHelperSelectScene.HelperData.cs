@@ -87,14 +87,14 @@ namespace DungeonHelperSelectScene
 					this._helperInfo.autoSkillInfo[i].level.value = 0;
 				}
 			}
-			this._helperInfo.cookingArtsInfo.bake = helperData._cookParameters[(int)MinoData.Game.GameConstVariable.CookingTechnique.BAKE];
+			this._helperInfo.cookingArtsInfo.bake = helperData._cookParameters[(int)MinoType.CookingActionType.Bake];
 			// お吸い物→デバッグ時にお吸い物と表示されているが、本来「煮込み」です
-			this._helperInfo.cookingArtsInfo.boil = helperData._cookParameters[(int)MinoData.Game.GameConstVariable.CookingTechnique.BOIL];
-			this._helperInfo.cookingArtsInfo.fly = helperData._cookParameters[(int)MinoData.Game.GameConstVariable.CookingTechnique.FLY];
-			this._helperInfo.cookingArtsInfo.mix = helperData._cookParameters[(int)MinoData.Game.GameConstVariable.CookingTechnique.MIX];
-			this._helperInfo.cookingArtsInfo.setout = helperData._cookParameters[(int)MinoData.Game.GameConstVariable.CookingTechnique.SETOUT];
+			this._helperInfo.cookingArtsInfo.boil = helperData._cookParameters[(int)MinoType.CookingActionType.Boil];
+			this._helperInfo.cookingArtsInfo.fly = helperData._cookParameters[(int)MinoType.CookingActionType.Fly];
+			this._helperInfo.cookingArtsInfo.mix = helperData._cookParameters[(int)MinoType.CookingActionType.Mix];
+			this._helperInfo.cookingArtsInfo.setout = helperData._cookParameters[(int)MinoType.CookingActionType.Setout];
 			// お茶漬け→デバッグ時にお茶漬けと表示されているが、本来「煮つけ」です
-			this._helperInfo.cookingArtsInfo.simmer = helperData._cookParameters[(int)MinoData.Game.GameConstVariable.CookingTechnique.SIMMER];
+			this._helperInfo.cookingArtsInfo.simmer = helperData._cookParameters[(int)MinoType.CookingActionType.Simmer];
 			// Originality is not sent by the server; it comes from the character table by charaID.
 			this._helperInfo.cookingArtsInfo.originality = Table.CharaTable.GetCookParameter((uint)this._helperInfo.charaID.value)._originality;
 			// Must run after all technique values above are set, since it counts them.

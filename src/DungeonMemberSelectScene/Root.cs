@@ -371,7 +371,7 @@ namespace DungeonMemberSelectScene
 			// tutorial is unfinished and progress is at GetDungeon.
 			_isTutorial =  _isTutorial == true ? _isTutorial : ((isEndTutorial == false) && progress == TutorialProgress.GetDungeon) ? true : false;
 			_tutorial.SetActive(_isTutorial);
-			_tutorial.LoadScene(true, TutorialMode.FIRST);
+			_tutorial.LoadScene(true, 0);
 			_tutorial.SetCallbackAdvancedStep(AdvancedTutorialStepReaction);
 		}
 

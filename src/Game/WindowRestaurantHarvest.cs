@@ -69,6 +69,15 @@ namespace Game
             [NonSerialized]
             private bool _isEnableBackKey = false;
 
+            /// <summary>
+            /// 重ねて開くウィンドウ(_pileUpManager の番号)
+            /// </summary>
+            private enum WindowType
+            {
+                WindowType_RestaurantHarvestReceiveSingle = 0,
+                WindowType_RestaurantHarvestReceiveMultiple,
+            }
+
             private enum ContorollState
             {
                 WaitOpen,

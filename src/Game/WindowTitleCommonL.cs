@@ -19,6 +19,29 @@ namespace Game
 				WebView_Agreement,	//規約表示
 			}
 
+			//タイトル画面の手順ごとの表示(Typeの別名)
+			public static class MethodType
+			{
+				public const int DALTALORBridge				= ( int )Type.WebView_TakeOver_Continue;
+				public const int DALTALORBridge_TakeOver	= ( int )Type.WebView_TakeOver_Registration;
+				public const int OneLine					= ( int )Type.WebView_Agreement;
+				public const int Delete_Check				= ( int )Type.ConfirmationDelete;
+			}
+
+			//メニューから開く時の表示(Typeの別名)
+			public static class PrefabType
+			{
+				public const int TERMS		= ( int )Type.WebView_Agreement;
+				public const int ROLLBACK	= ( int )Type.WebView_TakeOver_Continue;
+			}
+
+			//デバッグメニューから開く時の表示(Typeの別名)
+			public static class WindowType
+			{
+				public const int Continue		= ( int )Type.WebView_TakeOver_Continue;
+				public const int Registration	= ( int )Type.WebView_TakeOver_Registration;
+			}
+
 			//ウェブビュー
 			public Evlalin.WebViewCtrlJALSATO _webViewCtrlTakeOver;
 			public Evlalin.WebViewCtrlJALSATO _webViewCtrlAgreement;

@@ -15,6 +15,20 @@ namespace Game
 				TakeOverBridge,	//引き継ぎボタン
 			}
 
+			//タイトル画面の手順ごとの表示(Typeの別名)
+			public static class MethodType
+			{
+				public const int Menu_First		= ( int )Type.StartDL_First;
+				public const int Menu_Update	= ( int )Type.StartDL_Update;
+				public const int TakeOver_Error	= ( int )Type.TakeOverBridge;
+			}
+
+			//メニューから開く時の表示(Typeの別名)
+			public static class PrefabType
+			{
+				public const int BACKUP_ROLLBACK_CHECK	= ( int )Type.TakeOverBridge;
+			}
+
 			public UILabel _labelDLSizeUpdate;
 			public UILabel _labelDLSizeFirst;
 

@@ -20,6 +20,25 @@ namespace Game
 				CompleteRegistration,	//個人情報同意確認
 			}
 
+			//タイトル画面の手順ごとの表示(Typeの別名)
+			public static class MethodType
+			{
+				public const int Copy						= ( int )Type.CompleteTakeover;		//引き継ぎ(データコピー)完了
+				public const int NewGame_Agreement_Error	= ( int )Type.ErrorNotAgree;
+				public const int Birth_Error				= ( int )Type.ErrorBirthday;
+				public const int Birth_Complete				= ( int )Type.CompleteBirthday;
+				public const int Kids						= ( int )Type.KidsSupport;
+				public const int Name_Long_Error			= ( int )Type.ErrorNameOver8;
+				public const int TakeOver_Complete			= ( int )Type.CompleteRegistration;	//引き継ぎ登録完了
+				public const int Delete_Complete			= ( int )Type.CompleteDalete;
+			}
+
+			//メニューから開く時の表示(Typeの別名)
+			public static class PrefabType
+			{
+				public const int BACKUP_ROLLBACK_COMPLETE	= ( int )Type.CompleteTakeover;
+			}
+
 			public UILabel _labelPlayerName;
 
 			private string _playerName;

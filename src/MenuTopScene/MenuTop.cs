@@ -110,14 +110,14 @@ namespace MenuTopScene
 				case WindowType.TermsWebView:
 					{
 						var	window = (WindowTitleCommonL)_windowManager.ShowWindow((int)_windowType);
-						window.SetWindowType(WindowCommonButtonListener.PrefabType.TERMS);
+						window.SetWindowType(WindowTitleCommonL.PrefabType.TERMS);
 						window.UseMask();
 					}
 					break;
 				case WindowType.RollbackWebView:
 					{
 						var	window = (WindowTitleCommonL)_windowManager.ShowWindow((int)_windowType);
-						window.SetWindowType(WindowCommonButtonListener.PrefabType.ROLLBACK);
+						window.SetWindowType(WindowTitleCommonL.PrefabType.ROLLBACK);
 						window.UseMask();
 					}
 					break;

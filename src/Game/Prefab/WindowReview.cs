@@ -8,6 +8,20 @@ namespace Game.Prefab
 	/// </summary>
 	public sealed class WindowReview : Evlalin.Window
 	{
+		/// <summary>
+		/// Text ids of _programText, in its order.
+		/// </summary>
+		public enum TextType
+		{
+			ButtonPositive = 0,
+			ButtonNutral,
+			ButtonNegative,
+			Title,
+			Message,
+
+			Max
+		}
+
 		private enum Sequence
 		{
 			ShowNativeWindow = 0,
