@@ -85,9 +85,9 @@ namespace SellModeScene
             // Passing None is assumed to clear the equipment category icon; the shown code does
             // not confirm this.
             SetParameterEquipmentIcon(MinoType.EquipmentCategory.None);
-            if (data.optionType == ItemType.OptionType.EHardQuest)
+            if (data.optionType == (int)PartyFormPaletteDropdownChara.ParameterType.LimitBroke)
             {
-                // The limit-broken marker is shown only for EHardQuest entries.
+                // The limit-broken marker is shown only while the list is sorted by limit break.
                 _limitBrokeParameter.SetActive(data.bLimitBroke);
             }
             else

@@ -15,6 +15,18 @@ namespace Game.Utility
 		public DateTimeToString(){}
 
 		/// <summary>
+		/// Text ids of the date display text table (CommonProgramText.DateDisplay) passed in.
+		/// </summary>
+		public static class TextType
+		{
+			public const uint COMMON_DATETIME_MINUTE		= 0;	// 分
+			public const uint COMMON_DATETIME_HOUR		= 1;	// 時間
+			public const uint COMMON_DATETIME_DAY			= 2;	// 日
+			public const uint COMMON_DATETIME_PAST		= 3;	// 前
+			public const uint COMMON_DATETIME_NATU_AFTER	= 4;	// あと
+		}
+
+		/// <summary>
 		/// 過去の時間を「◯分前」の様に文字列で取得
 		/// </summary>
 		/// <returns>The past relative string.</returns>
