@@ -15,6 +15,17 @@ namespace Evlalin
         /// </summary>
         public delegate void ResponseListWorkComplete();
         /// <summary>
+        /// ロード状況のログを出すか
+        /// </summary>
+        public static bool DEBUG_LOG_FLAG = false;
+        /// <summary>
+        /// 優先度の区切り: HIGH より前の優先度(Priority1〜3)が最優先のロード
+        /// </summary>
+        public static class PRIORITY
+        {
+            public const AssetBundleLoadTask.Priority HIGH = AssetBundleLoadTask.Priority.Priority4;
+        }
+        /// <summary>
         /// 実行中フラグ
         /// </summary>
         private Boolean _active = false;

@@ -7,6 +7,34 @@ namespace Evlalin {
 	[AddComponentMenu("Evlalin/ProgramText")]
 	public class ProgramText : MonoBehaviour {
 		/// <summary>
+		/// Text ids of the suffix text table (units after a number), read through SuffixTextID.
+		/// </summary>
+		public enum TextID {
+			HeadI = 0,
+			BottomAndU,
+			BottomI,
+			BottomA,
+			BottomOExtend,
+			BottomAOExtend,
+			BottomUExtend,
+			BottomOUExtend,
+			BottomN,
+			BottomNG,
+			Max,
+		}
+
+		/// <summary>
+		/// Text ids of the dungeon select's text table for the daily key windows.
+		/// </summary>
+		public enum AudioTextSetting {
+			strGetOnceDungeonKeyFailureWindow = 0,
+			strGetOnceDungeonKeyFailureWindowError,
+			strGetOnceDungeonKeyChangeDayMessage,
+			strGetOnceDungeonKeyChangeDayMessageError,
+			Max,
+		}
+
+		/// <summary>
 		/// Loads a binary table of UTF-16 strings on Awake; lookups before a successful load return
 		/// an empty string or 0.
 		/// </summary>
