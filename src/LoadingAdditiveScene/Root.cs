@@ -194,7 +194,7 @@ namespace LoadingAdditiveScene
         /// </summary>
         private bool ShowWindow(DispType dispType, TextType textType)
         {
-            if (dispType != DispType.Normal && dispType != DispType.Tips)
+            if (dispType != DispType.Mask && dispType != DispType.Tips)
             {
                 return false;
             }
@@ -221,7 +221,7 @@ namespace LoadingAdditiveScene
 
                 if (dispType == DispType.Tips)
                 {
-                    // Tips always maps to WindowConnectingPlane and Normal to
+                    // Tips always maps to WindowConnectingPlane and Mask to
                     // WindowConnectingMask; these casts throw if the manager's windows differ.
                     WindowConnectingPlane window = (WindowConnectingPlane)_window;
                     window.SetupAdditiveInformation(true);
@@ -305,7 +305,7 @@ namespace LoadingAdditiveScene
         /// </summary>
         private bool CloseWindow(DispType dispType, TextType textType)
         {
-            if (dispType != DispType.Normal && dispType != DispType.Tips)
+            if (dispType != DispType.Mask && dispType != DispType.Tips)
             {
                 return false;
             }
@@ -555,7 +555,7 @@ namespace LoadingAdditiveScene
                 return;
             }
 
-            if(_dispType != DispType.Normal)
+            if(_dispType != DispType.Mask)
             {
                 return;
             }
@@ -581,7 +581,7 @@ namespace LoadingAdditiveScene
                 return;
             }
 
-            if(_dispType != DispType.Normal)
+            if(_dispType != DispType.Mask)
             {
                 return;
             }

@@ -194,6 +194,18 @@ namespace Game.Prefab
 				UserOptionStart
 			}
 
+			/// <summary>
+			/// Indexes of the user options: a party slot gives { slot, level, page }, a palette
+			/// cell gives { page, index in page }.
+			/// </summary>
+			public enum UserOption
+			{
+				Slot = 0,
+				Page = 2,
+				NowinPage = 0,
+				CurrentSlot = 1,
+			}
+
 			public static int[] Generate(bool isNew, int[] userOptions = null)
 			{
 				// With null user options the result has only the new flag, e.g. Generate(true)

@@ -77,6 +77,15 @@ namespace Game.Prefab
 				UserOptionStart
 			}
 
+			/// <summary>
+			/// Indexes of the user options: a palette cell gives { page, index in page }.
+			/// </summary>
+			public enum UserOption
+			{
+				NowinPage = 0,
+				CurrentSlot = 1,
+			}
+
 			public static int[] Generate(bool isNew, int qualityValue, int[] userOptions = null)
 			{
 				int num = (userOptions != null) ? userOptions.Length : 0;

@@ -185,7 +185,7 @@ namespace Game.Prefab
 					_limitBrokeParameter.SetActive( false );
 				}
 			}
-			else if( optionParameter == (int)PartySetUtility.OptionParameter.Armor )
+			else if( optionParameter == (int)PartySetUtility.ParameterType.EquipmentArmor )
 			{
 				if( _optionParameter )
 				{
@@ -197,7 +197,7 @@ namespace Game.Prefab
 					_limitBrokeParameter.SetActive( false );
 				}
 			}
-			else if( optionParameter == (int)PartySetUtility.OptionParameter.Weapon )
+			else if( optionParameter == (int)PartySetUtility.ParameterType.EquipmentWeapon )
 			{
 				if( _optionParameter )
 				{
@@ -209,7 +209,7 @@ namespace Game.Prefab
 					_limitBrokeParameter.SetActive( false );
 				}
 			}
-			else if( optionParameter == (int)PartySetUtility.OptionParameter.LimiteBlokeIcon )
+			else if( optionParameter == (int)PartySetUtility.ParameterType.LimitBroke )
 			{
 				if( _optionParameter )
 				{
