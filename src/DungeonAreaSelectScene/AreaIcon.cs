@@ -187,7 +187,7 @@ public class AreaIcon : MonoBehaviour
 		_labelAreaName.text = Table.AreaTable.GetName(_areaID);
 
 		//フィールド種
-		if(Table.AreaTable.GetAreaType(_areaID) == Table.AreaTable.AreaType.NORMAL){
+		if(Table.AreaTable.GetAreaType(_areaID) == MinoType.AreaType.Normal){
 			_spriteNamePlate.spriteName = "area_select_area_name_base_normal";
 			// _colors needs at least two entries: index 0 for normal areas, 1 for every other
 			// type.

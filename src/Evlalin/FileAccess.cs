@@ -102,6 +102,13 @@ namespace Evlalin
             if (Directory.Exists(allPath))
                 Directory.Delete(allPath, true);
         }
+        /// <summary>
+        /// Whether the file at path, under the same root as the HTML files, is stored locally.
+        /// </summary>
+        public static bool IsExistsFileRoot(string path)
+        {
+            return File.Exists(GetFileRootPath() + "/" + path);
+        }
         private static string GetFileRootPath()
         {
             // "Mino" is appended with no separator, so "/data/app" becomes "/data/appMino".

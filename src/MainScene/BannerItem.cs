@@ -63,7 +63,7 @@ namespace MainScene {
         {
 	        // Opens the linked notice through Root, then plays the confirm sound; propaty is
 	        // ignored.
-	        _root.OnClickButtonBanner(_bannerID);
+	        _root.OnClickBanner(_bannerID);
 	        Evlalin.SoundManager.PlaySE("SE_UICOMMON_ENTER_01");
         }
     }

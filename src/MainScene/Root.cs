@@ -462,7 +462,7 @@ namespace MainScene
 				break;
 
 			case SceneStep.BackConfirm:
-				if( returnInt == (int)Game.Prefab.WindowCommon.ReturnIndex.Yes )
+				if( returnInt == (int)Game.Prefab.WindowCommon.ButtonKind.Yes )
 				{	// ロビーシーンに戻る
 					var rootMenuObject = Game.RootMenu.GetInstance().GetRootMenuObject();
 					if( rootMenuObject != null )
@@ -485,7 +485,7 @@ namespace MainScene
 
 			case SceneStep.PremiumPoint:
 			case SceneStep.ForcePremiumPoint:
-				if( returnInt == (int)Game.Prefab.WindowCommon.ReturnIndex.Yes )
+				if( returnInt == (int)Game.Prefab.WindowCommon.ButtonKind.Yes )
 				{
 					Evlalin.SceneManager.GetInstance().LoadNewScene( "SellModeScene", true, true );
 					// Both answers set this flag. On a later return to this screen, Update sees it
@@ -495,7 +495,7 @@ namespace MainScene
 					PlayData.MenuData.SetMainInfo( info );
 					_sceneStep = SceneStep.FadeOut;
 				}
-				else if( returnInt == (int)Game.Prefab.WindowCommon.ReturnIndex.No )
+				else if( returnInt == (int)Game.Prefab.WindowCommon.ButtonKind.No )
 				{
 					Evlalin.SceneManager.GetInstance().LoadNewScene( "PremiumPointExchangeScene", true, true );
 					var info = PlayData.MenuData.GetMainInfo();

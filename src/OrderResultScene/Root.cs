@@ -606,7 +606,7 @@ namespace OrderResultScene
 				return;
 			}
 
-			if ( gachaInfo.currentGachaDetaileType == PlayData.MenuData.GachaInfo.DetaileType.Standard )
+			if ( gachaInfo.currentGachaDetaileType == PlayData.MenuData.GachaInfo.DetaileType.Gem )
 			{
 				// A standard draw repeats as ten only when the last draw was exactly ten; anything
 				// else repeats as one.

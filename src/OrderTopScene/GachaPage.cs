@@ -304,7 +304,7 @@ namespace OrderTopScene
 					_labelEventEndSub.text	= str;
 				}
 			}	
-			else if(_package.type == GachaType.Normal)
+			else if(_package.type == GachaType.Star)
 			{
 				string str				= GetFormatedDateString(_package.dataGachaEnd);
 				_labelEventEndLogo.text	= str;

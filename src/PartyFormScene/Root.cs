@@ -836,7 +836,7 @@ namespace PartyFormScene
 			}
 			else
 			{
-				if(arg.item.type == PartyFormPaletteDragItem.Type.Charactor)
+				if(arg.item.type == PartyFormPaletteDragItem.Type.Chara)
 				{
 					// No-op
 				}
@@ -1014,7 +1014,7 @@ namespace PartyFormScene
 			}
 			else
 			{
-				if(arg.item.type == PartyFormPaletteDragItem.Type.Charactor)
+				if(arg.item.type == PartyFormPaletteDragItem.Type.Chara)
 				{
 					// The two characters are read before either slot is written, so the second
 					// SetPageChara still has the original occupant.

@@ -21,6 +21,13 @@ namespace PlayData
     // メニューデータを管理するクラス
     public static class MenuData
     {
+        // 脱出の輪の使用確認ウィンドウのボタン
+        public enum EscapeRingUseButton
+        {
+            Use = 0,        // 使う
+            Cancel,         // 使わない
+        }
+
         // アセットバンドル予備変数
         static AssetBundleCheckInfo _assetBundleCheckInfo;
         // 進捗管理用

@@ -2276,7 +2276,7 @@ namespace RankingTopScene
                 charaInfoWindow.GetComponent<Game.Prefab.WindowPlayerInfoConnect>();
 
             charaInfoWindowPrefab.SetParameter(
-                (objInfo.info.playerID != Backup.BackupData.userInfo.GetPlayerID()) ? Game.Prefab.WindowPlayerInfoConnect.Mode.Normal : Game.Prefab.WindowPlayerInfoConnect.Mode.Me,
+                (objInfo.info.playerID != Backup.BackupData.userInfo.GetPlayerID()) ? Game.Prefab.WindowPlayerInfoConnect.Mode.NativeInfo : Game.Prefab.WindowPlayerInfoConnect.Mode.Profile,
                 objInfo.info.playerID);
 
             this._openObjectInfo = objInfo;

@@ -1532,9 +1532,9 @@ namespace RestaurantEatScene
                     break;
             }
 
-            // Only meals started from the food ground fetch the player's current share. Other
+            // Only meals cooked from ingredients fetch the player's current share. Other
             // paths mark the fetch done at once.
-            if (MenuData.GetRestaurantInfo().eatPreSceneType == MenuData.RestaurantInfo.EatPreSceneType.FoodGround)
+            if (MenuData.GetRestaurantInfo().eatPreSceneType == MenuData.RestaurantInfo.EatPreSceneType.Ingredient)
             {
                 GameNetworkRequestSet.GetMyshareFoodData(ResponseGetMyshareFoodDataCallback, GameNetworkManager.ConnectingWindowType.Mask);
             }

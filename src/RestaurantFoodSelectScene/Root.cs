@@ -495,7 +495,7 @@ namespace RestaurantFoodSelectScene
 			{
 				case WindowType.WindowConfirmation:
 				{
-					if( value == (int)Evlalin.Window.CloseCode.OK )
+					if( value == (int)Game.Prefab.WindowCookConfirmation.ButtonKind.Cook )
 					{
 						// The awakening request sends the same character as both eater and cook.
 						// It lists the food's recipe ingredient IDs in table order.
@@ -529,7 +529,7 @@ namespace RestaurantFoodSelectScene
 				}
 				case WindowType.WindowIsAutoFood:
 				{
-					if( value == (int)Evlalin.Window.CloseCode.OK )
+					if( value == (int)Game.Prefab.WindowCookAutoConfirmation.ButtonKind.Yes )
 					{
 						SaveScrollValue();
 						// 次の画面の為に、料理IDを保存

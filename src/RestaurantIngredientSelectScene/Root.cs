@@ -394,7 +394,7 @@ namespace RestaurantIngredientSelectScene
 			// Yes only marks the shop to be opened; Update opens it once the current window has
 			// fully closed.
 			case WindowType.CheckUseSpice:
-				if (btnIndex == WindowCommon.ButtonKind.YES)
+				if (btnIndex == WindowCommon.ButtonKind.Yes)
 				{
 					Evlalin.Debug.Log("CheckUseSpice:Yes");
 					_state = State.OpenShopWindow;
@@ -407,7 +407,7 @@ namespace RestaurantIngredientSelectScene
 				}
 				break;
 			case WindowType.CheckUseIngredientHQ:
-				if (btnIndex == WindowCommon.ButtonKind.YES)
+				if (btnIndex == WindowCommon.ButtonKind.Yes)
 				{
 					Evlalin.Debug.Log("CheckUseIngredientHQ:Yes");
 					SendCookInfo();

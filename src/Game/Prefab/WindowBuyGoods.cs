@@ -60,6 +60,8 @@ namespace Game.Prefab
 				Ingredient,
 				Spice,
 				Max,
+
+				None = Recovery,	// 指定なし(最初のタブ)
 			}
 
 			public TmpGoodsType		_type;
