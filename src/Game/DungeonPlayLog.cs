@@ -26,6 +26,16 @@ namespace Game
 		/// directly from CommonGetProcess.
 		/// </summary>
 		public const int InvalidParameterNum = -1;
+
+		/// <summary>
+		/// How the auto play of this run was used: not cancelled, or cancelled after being used.
+		/// </summary>
+		public enum TypeAutoPlayMode
+		{
+			None = 0,
+			CancelAfterUse,
+		}
+		private TypeAutoPlayMode _autoPlayMode = TypeAutoPlayMode.None;
 		private Backup.BackupData.DungeonProcessInfo _dungeonProcessInfo;
 
 		public DungeonPlayLog()
@@ -40,6 +50,11 @@ namespace Game
 			// Reads the backup afresh instead of using the cached field, so it sends whatever
 			// record the backup holds now.
 			return Backup.BackupData.GetDungeonProcessInfo().playLogInfo.CreateSendData();
+		}
+
+		public void SetAutoPlayMode(TypeAutoPlayMode autoPlayMode)
+		{
+			_autoPlayMode = autoPlayMode;
 		}
 
 		public void Reset()

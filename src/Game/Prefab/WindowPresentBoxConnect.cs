@@ -182,7 +182,7 @@ namespace Game.Prefab
 			// two must stay in the same order.
 			this._closeStatus = (WindowPresentBox.CloseStatus)buttonIndex;
 
-			if (this._closeStatus == WindowPresentBox.CloseStatus.Close)
+			if (this._closeStatus == WindowPresentBox.CloseStatus.Cancel)
 			{
 				// A plain close refetches the list first, so the count passed on close is current.
 				this._sequence = Sequence.StartUpdateNetwork;
