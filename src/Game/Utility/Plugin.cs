@@ -459,6 +459,11 @@ namespace Game.Utility
 		public static float MYjqskvqcuU6mQrsgehzJrk5TY5eXQnS(float v){ return NativeDecryptFloat(v); }
 
 		/// <summary>
+		/// The file name under which an asset is stored and downloaded: its name as it is.
+		/// </summary>
+		public static string PzKLyEJdm6YcwBHARuevCVcxbre2DpRf(string v){ return v; }
+
+		/// <summary>
 		/// Always returns true. The Prepare and Release calls come in pairs around the byte
 		/// encryption calls.
 		/// </summary>
