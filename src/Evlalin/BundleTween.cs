@@ -55,7 +55,7 @@ namespace Evlalin
 			}
 		}
 
-		public void Stop(float factor)
+		public void Stop(float factor = 0f)
 		{
 			foreach (var tween in _tweens)
 			{

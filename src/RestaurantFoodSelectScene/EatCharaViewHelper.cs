@@ -91,7 +91,7 @@ namespace RestaurantFoodSelectScene
 				// アイコン
 				if( _iconChara ) 
 				{
-					var options = Game.Prefab.IconChara.Options.Generate( lockAvailable: false );
+					var options = Game.Prefab.IconChara.Options.Generate( false );
 					_iconChara.SetChara( charaID, character.managementCharaID, options );
 				}
 

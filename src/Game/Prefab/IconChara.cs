@@ -206,7 +206,7 @@ namespace Game.Prefab
 				CurrentSlot = 1,
 			}
 
-			public static int[] Generate(bool isNew, int[] userOptions = null)
+			public static int[] Generate(bool isNew = false, int[] userOptions = null)
 			{
 				// With null user options the result has only the new flag, e.g. Generate(true)
 				// gives [1].

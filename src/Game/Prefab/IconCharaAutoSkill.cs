@@ -27,6 +27,14 @@ namespace Game.Prefab
 			base.Start();
 		}
 
+		/// <summary>
+		/// Shows the skill without a level.
+		/// </summary>
+		public void SetParamater(uint tableID)
+		{
+			this.SetParamater(tableID, IconCharaAutoSkill.Options.Generate(0));
+		}
+
 		public void SetParamater(uint tableID, int[] options)
 		{
 			this.SetParamater(tableID, Defines.InvalidID, options);

@@ -141,7 +141,7 @@ namespace Game.Prefab
 			/// <summary>
 			/// A normal icon has a count of 0, so no count is shown.
 			/// </summary>
-			public static int[] GenerateNormal(bool isNew, int[] userOptions = null)
+			public static int[] GenerateNormal(bool isNew = false, int[] userOptions = null)
 			{
 				return IconCookingWare.Options.Generate(0, isNew, userOptions);
 			}
