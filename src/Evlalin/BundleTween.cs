@@ -55,7 +55,7 @@ namespace Evlalin
 			}
 		}
 
-		public void Stop(float factor = 0f)
+		public void Stop(float factor = 1f)
 		{
 			foreach (var tween in _tweens)
 			{
