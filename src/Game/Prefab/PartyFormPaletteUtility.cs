@@ -108,8 +108,7 @@ namespace Game.Prefab
         var pChara = (overwriteCharas == null) ? (itemDatas[0].chara) : (overwriteCharas[0]);
         charaInfo.SetWindowCharaInfo(pChara,
           true,
-          itemDatas[0].bLock,
-          bLookedListRefresh: false);
+          itemDatas[0].bLock);
 
       } else {
         var pOverrideCharas = new Character[itemDatas.Length];
@@ -134,8 +133,7 @@ namespace Game.Prefab
         charaInfo.SetWindowCharaInfo(pOverrideCharas,
           currentSlot,
           true,
-          bOverrideLocks,
-          bLookedListRefresh: false);
+          bOverrideLocks);
       }
     }
 

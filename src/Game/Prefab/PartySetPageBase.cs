@@ -91,7 +91,7 @@ namespace Game.Prefab
     }
 
     //Characterを元にキャラ表示
-    virtual public bool SetPageChara(int page, int slot, Character gameCharacter, bool bReCalcBattleParam, bool bReCountSettingNum)
+    virtual public bool SetPageChara(int page, int slot, Character gameCharacter, bool bReCalcBattleParam = false, bool bReCountSettingNum = true)
     {
       //小クラスで5と2の差があるのでその対策として追加
       Debug.Assert(_charaSlots != null);
