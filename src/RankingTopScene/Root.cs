@@ -1987,7 +1987,7 @@ namespace RankingTopScene
                 rankObj.objMark.GetComponent<UISprite>().color = new Color(1.0f, 1.0f, 1.0f);
 
 
-                rankObj.objInfo.SetDisp(scoreType, _programTextSuffix);
+                rankObj.objInfo.SetDisp(scoreType, _programTextSuffix, (this._entryInfo._mode == PlayData.MenuData.RankingInfo.Mode.Normal) ? this._activeRankingData._eventRankingData._eventID.value : this._eventRankingResult._eventID.value);
                 rankObj.objMark.SetDisp(rankObj.objInfo.info.ranks[scoreIndex]);
 
                 rankObj.objInfo.transform.localPosition = new Vector3(0, scoreInfo.positionInfos[posIndex].posYInfo, 0);

@@ -660,8 +660,8 @@ namespace RestaurantCookScene
 						{
 							int rank = _restaurantInfo.rank.value;
 							int actualRank = Backup.BackupData.restaurantInfo.GetRank();
-							uint restaurantBGID = Table.RestaurantRankTable.GetRestaurantBGID(rank);
-							uint actualRestaurantBGID = Table.RestaurantRankTable.GetRestaurantBGID(actualRank);
+							uint restaurantBGID = Table.RestaurantRankTable.GetRestaurantBGID(rank, 0);
+							uint actualRestaurantBGID = Table.RestaurantRankTable.GetRestaurantBGID(actualRank, 0);
 							if (restaurantBGID != actualRestaurantBGID)
 							{
 								// バックアップデータのランクを仮のランクに設定して、アセットバンドルをアンロードする

@@ -108,7 +108,7 @@ namespace RestaurantFoodSelectScene
 				if ( !_programText ) return;
 
 				// レベル
-				if( _labelCharaLevel ) _labelCharaLevel.ResetRestaurantDefColor();
+				if( _labelCharaLevel ) _labelCharaLevel.ResetRestaurantDefColor( string.Empty, string.Empty );
 
 				// 星数
 				if( _charaRarityStar ) _charaRarityStar.gameObject.SetActive( false );

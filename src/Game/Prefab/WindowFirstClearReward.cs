@@ -195,7 +195,7 @@ namespace Game.Prefab
                 _step = WindowStep.Out;
             }
             else {
-                _manager.CloseWindow();
+                _manager.CloseWindow(0);
             }
         }
 
