@@ -321,7 +321,7 @@ namespace DungeonAreaSelectScene
 			// again.
 			if( IsTutorial() && ! _isLoadedTutorial )
 			{
-				_tutorialContloller.LoadScene( is_root: true, root_state: (int)_tutorialMode );
+				_tutorialContloller.LoadScene( true, (int)_tutorialMode );
 				_isLoadedTutorial = true;
 			}
 

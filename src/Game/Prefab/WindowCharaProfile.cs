@@ -26,7 +26,7 @@ namespace Game.Prefab
         public void SetInfo(uint charaID)
         {
             // Replaces the whole label with the character table text for charaID.
-            _labelProfile.text = Table.CharaTable.GetText(charaID, true);
+            _labelProfile.text = Table.CharaTable.GetText(charaID);
         }
     }
 }
