@@ -635,7 +635,7 @@ namespace DungeonHelperSelectScene
 
 				// ウィンドウ表示
 				string outputText = string.Format( _programTextWindowCommon.GetText( 18 ), strTimeBeginTime );
-				Game.Prefab.WindowCommon window = ( Game.Prefab.WindowCommon )_windowManager.ShowWindow( (uint)WindowType.WindowCommon );
+				Game.Prefab.WindowCommon window = ( Game.Prefab.WindowCommon )_windowManager.ShowWindow( (int)WindowType.WindowCommon );
 				window.SetWindowParamater( Game.Prefab.WindowCommon.ButtonSetType.YesNo, _programTextWindowCommon.GetText( 17 ), outputText );
 			}else{
 				StartDungeon();
@@ -650,14 +650,14 @@ namespace DungeonHelperSelectScene
 		{
 			int quality = Game.Prefab.IconEquipment.Options.GetQualityValue( param._options );
 
-			var window = _balloonManager.ShowWindow( (uint)BalloonType.BalloonEquipment );
+			var window = _balloonManager.ShowWindow( (int)BalloonType.BalloonEquipment );
 			var balloon = window.GetComponent<Game.Prefab.BalloonEquipment>();
 			balloon.SetPosition( param._worldPosX,param._worldPosY );
 			balloon.SetParameter( param._tableID, quality );
 		}
 		private void CloseBalloonEquipment()
 		{
-			_balloonManager.CloseWindow((uint)BalloonType.BalloonEquipment);
+			_balloonManager.CloseWindow((int)BalloonType.BalloonEquipment);
 		}
 
 		/// <summary>
@@ -667,14 +667,14 @@ namespace DungeonHelperSelectScene
 		{
 			int level = Game.Prefab.IconCharaAutoSkill.Options.GetLevel( param._options );
 
-			var window = _balloonManager.ShowWindow( (uint)BalloonType.BalloonCharaAutoSkill );
+			var window = _balloonManager.ShowWindow( (int)BalloonType.BalloonCharaAutoSkill );
 			var balloon = window.GetComponent<Game.Prefab.BalloonCharaAutoSkill>();
 			balloon.SetPosition( param._worldPosX,param._worldPosY );
 			balloon.SetParameter( param._tableID, level );
 		}
 		private void CloseBalloonCharaAutoSkill()
 		{
-			_balloonManager.CloseWindow((uint)BalloonType.BalloonCharaAutoSkill);
+			_balloonManager.CloseWindow((int)BalloonType.BalloonCharaAutoSkill);
 		}
 
 		/// <summary>
@@ -685,7 +685,7 @@ namespace DungeonHelperSelectScene
 			Evlalin.Debug.Log("OpenCharaIndex = " + realIndex.ToString());
 
 			// ウィンドウを表示
-			Evlalin.Window popup = _windowManager.ShowWindow( (uint)WindowType.WindowCharaInfo );
+			Evlalin.Window popup = _windowManager.ShowWindow( (int)WindowType.WindowCharaInfo );
 			var ctrl = popup.GetComponent< Game.Prefab.CharaInfoController >();
 			// realIndex comes from the button property set in MakeItem, so it indexes the sorted
 			// list as currently shown.

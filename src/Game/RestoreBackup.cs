@@ -1021,7 +1021,7 @@ namespace Game
 				if (tutorialData._tutorialProgress.value == 15 && Game.Backup.BackupData.myCharaInfo.GetMyCharaNum() > (long)((ulong)Defines.FirstCharaNum))
 				{
 					Network.NetworkCommand.RequestUserTutorialProgressUpdate requestUserTutorialProgressUpdate = new Network.NetworkCommand.RequestUserTutorialProgressUpdate();
-					requestUserTutorialProgressUpdate.tutorialProgress = 16u;
+					requestUserTutorialProgressUpdate.tutorialProgress = 16;
 					GameNetworkRequestSet.SetTutorialProgress(new GameNetworkHandler.ResponseIsSuccessCallback(this.ResponseSetTutorialProgressCallback), requestUserTutorialProgressUpdate, this._connectingWindowType, null);
 				}
 				else

@@ -18,5 +18,12 @@ namespace MenuStoryScene
 			// The epilogue button shows only for areas whose epilogue is open.
 			_goEpilogueBtn.SetActive( _bOpenEpilogue );
 		}
+
+		// ストーリー項目名前設定(イベントのプロローグ: 名前を指定)
+		public void Set( uint eventID, string title )
+		{
+			_areaID = eventID;
+			_title.text = title;
+		}
 	}
 }

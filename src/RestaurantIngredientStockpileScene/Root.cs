@@ -167,7 +167,7 @@ namespace RestaurantIngredientStockpileScene
       GameObject obj = _gridChildList[index].gameObject;
       obj.SetActive(true);
       IconIngredient icon = obj.GetComponent<IconIngredient>();
-      int[] options = IconIngredient.Options.Generate(num, isSpecial, true, isNew, false, index);
+      int[] options = IconIngredient.Options.Generate(num, isSpecial, true, isNew, false, new int[] { index });
       icon.SetParamater(ingredientID, options);
     }
     //リストのセット. Gridを使い、ScrollViewのひも付けを行う.

@@ -57,20 +57,20 @@ namespace Game.Prefab {
         public void OnClickButtonExchangePoint() {
             // Closing with the button kind as the result lets the manager decide which screen to
             // open next.
-            _manager.CloseWindow((uint)ButtonKind.ExchangePoint);
+            _manager.CloseWindow((int)ButtonKind.ExchangePoint);
 		}
         /// <summary>
         /// リアクション：プレミアムポイント引き換え一覧
         /// </summary>
         public void OnClickButtonPremiumPointList() {
-            _manager.CloseWindow((uint)ButtonKind.PremiumPointList);
+            _manager.CloseWindow((int)ButtonKind.PremiumPointList);
 		}
 
         /// <summary>
         /// リアクション：閉じる
         /// </summary>
         public void OnClickButtonClose() {
-            _manager.CloseWindow((uint)ButtonKind.Close);
+            _manager.CloseWindow((int)ButtonKind.Close);
 		}
 
         /// <summary>

@@ -84,7 +84,7 @@ namespace Game.Prefab {
                 // A null response marks the error so the end callback also closes with
                 // ErrorOldData.
                 _isError = true;
-                _manager.CloseWindow((uint)ReactionType.ErrorOldData);
+                _manager.CloseWindow((int)ReactionType.ErrorOldData);
             } else {
                 // プレミアムポイントを引いた後の数置き換え
                 PlayData.MenuData.userPropertyInfo.SetPremiumPoint(PlayData.MenuData.userPropertyInfo.GetPremiumPoint() - premiumPointPrize._premiumPoint.value);
@@ -97,9 +97,9 @@ namespace Game.Prefab {
             // Runs after the response callback, so the error flag is already set when the request
             // failed.
             if (_isError) {
-                _manager.CloseWindow((uint)ReactionType.ErrorOldData);
+                _manager.CloseWindow((int)ReactionType.ErrorOldData);
             } else {
-				_manager.CloseWindow((uint)ReactionType.Yes);
+				_manager.CloseWindow((int)ReactionType.Yes);
             }
         }
         
@@ -111,7 +111,7 @@ namespace Game.Prefab {
             if (_isButtonSelected) return;
             _isButtonSelected = true;
 
-			_manager.CloseWindow((uint)ReactionType.No);
+			_manager.CloseWindow((int)ReactionType.No);
 		}
 
         /// <summary>
