@@ -17,7 +17,7 @@ namespace DungeonMemberSelectScene {
     [SerializeField] private GameObject _currentGroupRanking = null;
     [SerializeField] private GameObject _clearMark = null;
 
-    private PlayData.MenuData.SelectAreaDungeonInfo _areaDungeonInfo = null;
+    private PlayData.MenuData.SelectAreaDungeonInfo _areaDungeonInfo;
     private int _dungeonIndex = 0;
 
     private class DungeonInfo {

@@ -19,7 +19,7 @@ namespace DungeonMemberSelectScene {
     [SerializeField] private GameObject[] _missonClearMark = null;
     [SerializeField] private GameObject _clearMark = null;
 
-    private PlayData.MenuData.SelectAreaDungeonInfo _areaDungeonInfo = null;
+    private PlayData.MenuData.SelectAreaDungeonInfo _areaDungeonInfo;
 
     private string GetDungeonName() {
       return DungeonTable.GetName(_areaDungeonInfo.dungeonID);

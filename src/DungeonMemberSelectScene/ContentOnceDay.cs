@@ -13,7 +13,7 @@ namespace DungeonMemberSelectScene {
     [SerializeField] private UILabel _dungeonMessage = null;
     [SerializeField] private GameObject _clearMark = null;
 
-    private PlayData.MenuData.SelectAreaDungeonInfo _areaDungeonInfo = null;
+    private PlayData.MenuData.SelectAreaDungeonInfo _areaDungeonInfo;
     /// <summary>
     /// Entries are matched by their enum names, so a new area needs a member here whose name
     /// follows the same pattern.

@@ -63,7 +63,7 @@ namespace Evlalin
 		private float _currentDownloadProgress = 0;
 		private DownloadAssetBundle _currentDownload = null;
 
-		private MenuData.AssetBundleCheckInfo _assetBundleCheckInfo = null;
+		private MenuData.AssetBundleCheckInfo _assetBundleCheckInfo;
 		private ResponseNoticeNeedDownload _responseNoticeNeedDownload = null;
 
 		private bool _isComError = false;

@@ -456,7 +456,7 @@ namespace RestaurantCookScene
 		private int _spicesCount = 0;
 		private int _cookwareCount = 0;
 		private int _cookingCount = 0;
-		private PlayData.MenuData.RestaurantInfo _restaurantInfo = null;
+		private PlayData.MenuData.RestaurantInfo _restaurantInfo;
 
 		private uint[] _tableVoiceCharacterID = null;
 		private Game.Utility.CharaVoice.VoiceType[] _tableVoiceType = null;

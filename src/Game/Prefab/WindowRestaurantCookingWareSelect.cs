@@ -64,7 +64,7 @@ namespace Game.Prefab {
 		public int				_newMarkAddWidget	= 40;
 
 		/// <summary>プレイヤーの情報</summary>
-		private PlayData.MenuData.RestaurantInfo	_restaurantInfo	= null;
+		private PlayData.MenuData.RestaurantInfo	_restaurantInfo;
 
 		/// <summary>
 		/// Set when any new mark is cleared; the cookware backup is written once on close rather
