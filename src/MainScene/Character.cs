@@ -19,7 +19,7 @@ namespace MainScene
 		private uint _index;
 
 		// レアリティごとにフレームを変える
-		private string[] frameSpriteNameTable = new string[(int)CharaRarity.Max+1]{
+		private string[] frameSpriteNameTable = new string[(int)CharaRarity.Max]{
 			"Chara_Frame_Black",
 			"Chara_Frame_Black",
 
@@ -30,7 +30,7 @@ namespace MainScene
 			"Chara_Frame_Rainbow",
 		};
 
-		private string[] BGSpriteNameTable = new string[(int)CharaRarity.Max+1]{
+		private string[] BGSpriteNameTable = new string[(int)CharaRarity.Max]{
 			"Chara_BG_Black",
 			"Chara_BG_Black",
 
