@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 namespace Evlalin
 {
 	/// <summary>
-	/// Loads a scene once its asset bundle is loaded. Done when the scene is loaded, or when the
+	/// Loads a scene once its asset bundle is loaded. Done when the scene has loaded, or when the
 	/// bundle failed to load (the error is logged and no scene is loaded).
 	/// </summary>
 	public class AssetBundleLoadLevelOperation : AssetBundleLoadOperation
@@ -13,7 +13,7 @@ namespace Evlalin
 		protected string _levelName;
 		protected bool _isAdditive;
 		protected string _downloadingError;
-		protected bool _isLoaded = false;
+		protected AsyncOperation _request;
 
 		public AssetBundleLoadLevelOperation(string assetBundleName, string levelName, bool isAdditive)
 		{
@@ -25,14 +25,13 @@ namespace Evlalin
 		// Returns true if more Update calls are required.
 		public override bool FixedUpdate()
 		{
-			if (_isLoaded)
+			if (_request != null)
 				return false;
 
 			LoadedAssetBundle bundle = AssetBundleManager.GetLoadedAssetBundle(_assetBundleName, out _downloadingError);
 			if (bundle != null)
 			{
-				SceneManager.LoadScene(_levelName, _isAdditive ? LoadSceneMode.Additive : LoadSceneMode.Single);
-				_isLoaded = true;
+				_request = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_levelName, _isAdditive ? LoadSceneMode.Additive : LoadSceneMode.Single);
 				return false;
 			}
 			return true;
@@ -40,13 +39,13 @@ namespace Evlalin
 
 		public override bool IsDone()
 		{
-			if (_isLoaded == false && _downloadingError != null)
+			if (_request == null && _downloadingError != null)
 			{
 				Debug.LogWarning(_downloadingError);
 				return true;
 			}
 
-			return _isLoaded;
+			return _request != null && _request.isDone;
 		}
 
 		public override string GetAssetBundleName()

@@ -234,7 +234,7 @@ namespace Game
 			foreach( Character character in GetPartyCharacters( data ) )
 			{
 				if( character.equipmentInfos == null ) { continue; }
-				foreach( Backup.BackupData.EquipmentInfo equipmentInfo in character.equipmentInfos )
+				foreach( var equipmentInfo in character.equipmentInfos )
 				{
 					if( equipmentInfo != null && equipmentInfo.equipmentID.value != Defines.InvalidID )
 					{
