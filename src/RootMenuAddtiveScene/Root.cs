@@ -477,7 +477,7 @@ namespace RootMenuAddtiveScene
 			// Opening the gacha clears the paid gacha badge, but only once the tutorial has
 			// reached GUILD_GACHA. This happens right away, before any coroutine action has
 			// finished.
-			if (Backup.BackupData.userInfo.GetTutorialProgress() >= TutorialProgress.GUILD_GACHA)
+			if (Backup.BackupData.userInfo.GetTutorialProgress() >= MinoType.TutorialProgress.GUILD_GACHA)
 			{
 				MenuData.GachaInfo gachaInfo = MenuData.GetGachaInfo();
 				gachaInfo.SetPaidGachaBadge(false);
@@ -1088,7 +1088,7 @@ namespace RootMenuAddtiveScene
 				return;
 			}
 
-			if( Backup.BackupData.userInfo.GetTutorialProgress() >= TutorialProgress.GUILD_GACHA )
+			if( Backup.BackupData.userInfo.GetTutorialProgress() >= MinoType.TutorialProgress.GUILD_GACHA )
 			{
 				// While the daily limited gacha is showing, the sale mark replaces the paid badge.
 				// The two are never lit together.
@@ -1124,7 +1124,7 @@ namespace RootMenuAddtiveScene
 				return;
 			}
 
-			if( Backup.BackupData.userInfo.GetTutorialProgress() >= TutorialProgress.GUILD_GACHA )
+			if( Backup.BackupData.userInfo.GetTutorialProgress() >= MinoType.TutorialProgress.GUILD_GACHA )
 			{
 				if (MenuData.GetGachaInfo().IsShowDailyLimitedGacha() == true)
 				{
