@@ -66,8 +66,14 @@ namespace Table
 				return;
 			}
 
-			string[][] list = CSV.ReadCSV( text );
+			Load( CSV.ReadCSV( text ) );
+		}
 
+		/// <summary>
+		/// Reads the rows of the table's CSV; row 0 holds the version.
+		/// </summary>
+		internal static void Load( string[][] list )
+		{
 			Debug.LogFormat( "-> ver.{0}", new object[]{ list[0][0] } );
 
 			// Row 0 holds the version and is skipped; each later row is one record.
