@@ -179,9 +179,9 @@ namespace DebugTopMenuScene
 		public void ButtonReactionOpening()
 		{
 			MinoType.TutorialType type;
-			// Progress goes back to First and every tutorial flag is cleared, so the game replays
+			// Progress goes back to GameStart and every tutorial flag is cleared, so the game replays
 			// from the opening.
-			Backup.BackupData.userInfo.SetTutorialProgress(MinoType.TutorialType.First);
+			Backup.BackupData.userInfo.SetTutorialProgress(MinoType.TutorialProgress.GameStart);
 			// The loop walks every tutorial type from First up to, but not including, Max. This
 			// relies on the enum values being contiguous.
 			for (type = MinoType.TutorialType.First; type != MinoType.TutorialType.Max; ++type) {

@@ -236,7 +236,7 @@ namespace Game
 				if( character.equipmentInfos == null ) { continue; }
 				foreach( var equipmentInfo in character.equipmentInfos )
 				{
-					if( equipmentInfo != null && equipmentInfo.equipmentID.value != Defines.InvalidID )
+					if( equipmentInfo.equipmentID.value != Defines.InvalidID )
 					{
 						categorys.Add( Table.EquipmentTable.GetEquipmentCategory( equipmentInfo.equipmentID.value ) );
 					}

@@ -480,7 +480,7 @@ namespace LoginScene
                     // Tutorial progress below 6 means the server may have moved the player to the
                     // Solche step. The profile fetch checks this. 6 is also the value written in
                     // ProfileDataCallback and ResponseIsSuccessCallback.
-                    if (Backup.BackupData.userInfo.GetTutorialProgress() < 6)
+                    if (Backup.BackupData.userInfo.GetTutorialProgress() < MinoType.TutorialProgress.SolcheSelect)
                     {
                         // ソルチェ遺跡選択チュートリアル状態変更をチェックのためプロフィールデータを取得
                         Game.GameNetworkRequestSet.GetProfileData(ProfileDataCallback);

@@ -1,6 +1,6 @@
 using Evlalin;
 using Game;
-using Game.Counter;
+using static Game.Counter;
 using Game.Prefab;
 using Game.Utility;
 using MinoType;

@@ -51,6 +51,17 @@ namespace Game.Prefab
 		}
 
 		/// <summary>
+		/// 時間テキスト.
+		/// </summary>
+		public Evlalin.ProgramText textDateTime
+		{
+			get
+			{
+				return _textDateTime;
+			}
+		}
+
+		/// <summary>
 		/// アイコンのマスターオブジェクト.
 		/// </summary>
 		public GameObject masterIcon

@@ -113,7 +113,7 @@ namespace Game.Prefab
 				GameObject list1 = (GameObject)GameObject.Instantiate(this._masterPresentList);
 
 				PresentBoxUnit presentInfo = list1.GetComponent<PresentBoxUnit>();
-				presentInfo.Initialize(origin.idType, origin.networkData, origin.masterIcon);
+				presentInfo.Initialize(origin.idType, origin.networkData, origin.masterIcon, origin.textDateTime);
 				presentInfo.SetNew(origin.IsNew());
 
 				list1.SetActive(true);

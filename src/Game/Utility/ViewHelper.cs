@@ -141,7 +141,7 @@ namespace Game.Utility
             // character's maximum level.
             uint skillID = Table.CharaTable.GetCharaSkillID(charaID);
             _labelSkillName.text = Table.CharaSkillTable.GetName(skillID);
-            _labelSkillText.text = Evlalin.Utility.CutStringLine(_labelSkillText, Table.CharaSkillTable.GetText(skillID, helperData.level.value, Table.CharaTable.GetMaxLevel(charaID)), true);
+            _labelSkillText.text = Evlalin.Utility.CutStringLine(_labelSkillText, Table.CharaSkillTable.GetText(skillID, helperData.level.value, Table.CharaTable.GetMaxLevel(charaID), 0), true);
             _labelChargeCount.text = BackupCharacter.levelSkillChargeTime.ToString();
 
             //成長タイプ取得
