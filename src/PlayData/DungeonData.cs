@@ -223,7 +223,7 @@ namespace PlayData
 			for( int i = 0; i < missionNum; ++i )
 			{
 				// ダンジョンテーブルから取ってくる
-				Table.MissionTable.Param missionParam = Table.DungeonTable.GetMissionInfo(_dungeonID, i);
+				Table.DungeonTable.MissionInfo missionParam = Table.DungeonTable.GetMissionInfo(_dungeonID, i);
 
 				// ミッションテーブルから持ってくる
 				_missionDatas[i].SetMissionID(missionParam._missionID.value);
@@ -462,7 +462,7 @@ namespace PlayData
 				// Counters are only updated on success and only for the missions this dungeon
 				// defines. Every other slot reports false to the server, but its clear and
 				// firstClear values are left as they were.
-				if( (dungeonResult == DungeonResult.Success) && (i < missionNum) )
+				if( (dungeonResult == DungeonResult.Clear) && (i < missionNum) )
 				{
 					// リセットしてセット
 					_missionDatas[i].counter.ResetNowCount();

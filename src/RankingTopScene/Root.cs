@@ -1985,7 +1985,7 @@ namespace RankingTopScene
                 rankObj.objMark.GetComponent<UISprite>().color = new Color(1.0f, 1.0f, 1.0f);
 
 
-                rankObj.objInfo.SetDisp(scoreType, _programTextSuffix);
+                rankObj.objInfo.SetDisp(scoreType, _programTextSuffix, (this._entryInfo._mode == PlayData.MenuData.RankingInfo.Mode.Normal) ? this._activeRankingData._eventRankingData._eventID.value : this._eventRankingResult._eventID.value);
                 rankObj.objMark.SetDisp(rankObj.objInfo.info.ranks[scoreIndex]);
 
                 rankObj.objInfo.transform.localPosition = new Vector3(0, scoreInfo.positionInfos[posIndex].posYInfo, 0);
@@ -2274,7 +2274,7 @@ namespace RankingTopScene
                 charaInfoWindow.GetComponent<Game.Prefab.WindowPlayerInfoConnect>();
 
             charaInfoWindowPrefab.SetParameter(
-                (objInfo.info.playerID != Backup.BackupData.userInfo.GetPlayerID()) ? Game.Prefab.WindowPlayerInfoConnect.Mode.Normal : Game.Prefab.WindowPlayerInfoConnect.Mode.Me,
+                (objInfo.info.playerID != Backup.BackupData.userInfo.GetPlayerID()) ? Game.Prefab.WindowPlayerInfoConnect.Mode.NativeInfo : Game.Prefab.WindowPlayerInfoConnect.Mode.Profile,
                 objInfo.info.playerID);
 
             this._openObjectInfo = objInfo;

@@ -456,7 +456,7 @@ namespace RestaurantCookScene
 		private int _spicesCount = 0;
 		private int _cookwareCount = 0;
 		private int _cookingCount = 0;
-		private PlayData.MenuData.RestaurantInfo _restaurantInfo = null;
+		private PlayData.MenuData.RestaurantInfo _restaurantInfo;
 
 		private uint[] _tableVoiceCharacterID = null;
 		private Game.Utility.CharaVoice.VoiceType[] _tableVoiceType = null;
@@ -660,8 +660,8 @@ namespace RestaurantCookScene
 						{
 							int rank = _restaurantInfo.rank.value;
 							int actualRank = Backup.BackupData.restaurantInfo.GetRank();
-							uint restaurantBGID = Table.RestaurantRankTable.GetRestaurantBGID(rank);
-							uint actualRestaurantBGID = Table.RestaurantRankTable.GetRestaurantBGID(actualRank);
+							uint restaurantBGID = Table.RestaurantRankTable.GetRestaurantBGID(rank, 0);
+							uint actualRestaurantBGID = Table.RestaurantRankTable.GetRestaurantBGID(actualRank, 0);
 							if (restaurantBGID != actualRestaurantBGID)
 							{
 								// バックアップデータのランクを仮のランクに設定して、アセットバンドルをアンロードする

@@ -194,7 +194,7 @@ namespace Game.Prefab
                 _step = WindowStep.Out;
             }
             else {
-                _manager.CloseWindow();
+                _manager.CloseWindow(0);
             }
         }
 
