@@ -6,8 +6,6 @@ using Game;
 using MinoType;
 using Evlalin;
 using Table;
-using Resource;
-using Effect;
 
 namespace DungeonPlayScene
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using MinoType;
-using Mino;
 using Evlalin;
-using DataTable;
 
 namespace DungeonPlayScene
 {	// Buffの部品の基底クラス

@@ -1,8 +1,6 @@
 using UnityEngine;
 using MinoType;
-using Mino;
 using Evlalin;
-using DataTable;
 
 namespace DungeonPlayScene
 {	// キャラスキル部品

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MinoType;
-using Mino;
 using Evlalin;
-using DataTable;
 using Game;
 using Game.Utility;
 

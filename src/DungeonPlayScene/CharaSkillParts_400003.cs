@@ -1,8 +1,6 @@
 using UnityEngine;
 using MinoType;
-using Mino;
 using Evlalin;
-using DataTable;
 using Game;
 
 namespace DungeonPlayScene

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using DungeonPlayScene.MinoType;
+using MinoType;
 
 namespace DungeonPlayScene
 {

@@ -1,6 +1,6 @@
 using System;
 
-using DungeonPlayScene.MinoType;
+using MinoType;
 
 namespace DungeonPlayScene
 {

@@ -1,7 +1,3 @@
-using Action;
-using DungeonExternal;
-using EffectExternal;
-using SoundExternal;
 using Table;
 using UnityEngine;
 

@@ -1,6 +1,3 @@
-using Action;
-using EffectExternal;
-using SoundExternal;
 using Table;
 using UnityEngine;
 

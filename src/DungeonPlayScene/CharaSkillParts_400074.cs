@@ -2,7 +2,6 @@ using UnityEngine;
 
 using System;
 
-using XUPorterJSON;
 
 namespace DungeonPlayScene
 {

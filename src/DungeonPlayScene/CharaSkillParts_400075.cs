@@ -1,8 +1,6 @@
 using System;
-using Consts;
 using MinoType;
 
-using PlayerUnitStatus = Player.PlayerUnitStatus;
 
 namespace DungeonPlayScene
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MinoType;
 
-using PlayerUnitStatus = Player.PlayerUnitStatus;
 
 namespace DungeonPlayScene
 {

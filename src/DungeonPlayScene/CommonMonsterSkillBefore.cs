@@ -1,10 +1,6 @@
 using Evlalin;
-using DungeonSelect;
-using Bunits;
 using Game;
-using Master;
 using MinoType;
-using Monster;
 using PlayData;
 using UnityEngine;
 

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Action;
-using Dungeon;
-using Dungeon.SpaceObject;
 using Game;
-using Game.GameNetworkCommand;
+using static Network.NetworkCommand;
 using GameDefines = Game.Defines;
-using Tutorial;
 using UnityEngine;
 
 namespace DungeonPlayScene

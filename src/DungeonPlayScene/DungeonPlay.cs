@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Engine;
-using Engine.Draw;
 using Evlalin;
 
 namespace DungeonPlayScene

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using SkillDataTable;
-using SkillDataTable.Effect;
-using SkillPartsDataTable;
-using StatusDataTable;
 
 namespace DungeonPlayScene {
 ////──────────────────────────────

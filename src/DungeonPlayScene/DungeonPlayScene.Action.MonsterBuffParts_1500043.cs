@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using StatusDataTable;
-using SkillDataTable.Effect;
-using SkillPartsDataTable;
 
 
 namespace DungeonPlayScene {

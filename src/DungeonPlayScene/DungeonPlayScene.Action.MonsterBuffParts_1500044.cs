@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using StatusDataTable;
-using SkillDataTable.Effect;
-using SkillPartsDataTable;
 
 
 namespace DungeonPlayScene {

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using SkillDataTable;
-using SkillPartsDataTable;
-using StatusDataTable;
-using SkillDataTable.Effect;
 
 namespace DungeonPlayScene {
 	/// <summary>

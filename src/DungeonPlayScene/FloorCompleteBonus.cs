@@ -1,6 +1,5 @@
 using System;
 using MinoType;
-using GameDataTable;
 using Evlalin;
 
 namespace DungeonPlayScene

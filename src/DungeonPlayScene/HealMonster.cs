@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DungeonPlayText;
 using Evlalin;
 
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using Game;
 using MinoType;
 using PlayData;
-using Monster;
 using Evlalin;
 
 namespace DungeonPlayScene

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DungeonPlayScene;
 using Game;
-using Mino;
 using MinoType;
 
 namespace DungeonPlayScene

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using DungeonPlayScene;
 using Game;
-using Mino;
 using MinoType;
 
 namespace DungeonPlayScene

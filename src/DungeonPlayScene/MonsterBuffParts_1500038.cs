@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using DungeonPlayScene;
 using Game;
-using Mino;
 using MinoType;
 
 namespace DungeonPlayScene

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Enemy;
 using UnityEngine;
-using Debuff;
 
 /*
  * 配合モンスター変化

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Enemy;
 using UnityEngine;
-using Debuff;
 
 /*
  * 指定モンスター数に1～指定数のシャリ病付与

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Master;
 using Game.Prefab.WindowUtility;
 using Game.Prefab;
 using Game;

@@ -3,8 +3,6 @@ using UnityEngine;
 using Evlalin;
 using Game;
 using Game.Utility;
-using Transition;
-using Transition.Dungeon;
 
 namespace DungeonPlayScene
 {

@@ -1,6 +1,5 @@
 using System;
 using Evlalin;
-using DungeonPlayText;
 using UnityEngine;
 
 namespace DungeonPlayScene

@@ -1,6 +1,5 @@
 using System;
 using DungeonPlayScene;
-using DungeonUIParts;
 
 
 namespace DungeonPlayScene

@@ -1,9 +1,6 @@
 using UnityEngine;
 using MinoType;
 using Table;
-using ProjectParameter;
-using SkillEffectProperty;
-using CharacterProperty;
 
 namespace DungeonPlayScene
 {

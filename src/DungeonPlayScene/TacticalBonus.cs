@@ -1,7 +1,5 @@
 using UnityEngine;
 using MinoType;
-using CharacterProperty;
-using SkillEffectProperty;
 
 namespace DungeonPlayScene
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using MinoType;
 using Game;
-using GameDataTable;
 
 namespace DungeonPlayScene
 {
