@@ -281,7 +281,7 @@ namespace DungeonPlayScene
 				    lastDamage = (int)dmg;
 
 				    // 最低ダメージ1、最大値指定
-				    lastDamage = Parameter.MinMax(lastDamage, 1, damageMax);
+				    lastDamage = Evlalin.Parameter.MinMax(lastDamage, 1, damageMax);
 			    }
 
 			    return lastDamage;

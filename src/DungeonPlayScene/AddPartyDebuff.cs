@@ -62,8 +62,8 @@ namespace DungeonPlayScene
                     _state = State.AddBuff;
                     break;
                 case State.AddBuff:
-                    Bubble debuff = new PartyDebuff(_partyDebuffID, _parameter, Bubble.Type.Party);
-                    // AddDebuff can refuse the bubble. targetBuff is then left unset and no icon
+                    PartyDebuff debuff = new PartyDebuff(_partyDebuffID, _parameter, 2);
+                    // AddDebuff can refuse the debuff. targetBuff is then left unset and no icon
                     // is looked up.
                     if (core.player.AddDebuff(debuff, false))
                     {

@@ -70,7 +70,7 @@ namespace DungeonPlayScene
             // Rarity FIVE and above gets the dedicated five-star cut-in state, and everything else
             // uses the normal one. Normalized time 0 restarts the state even if it is already
             // playing.
-            if((uint)Table.CharaTable.GetCharaRarity(charaID) >= (uint)Table.CharaTable.CharaRarity.FIVE)
+            if((uint)Table.CharaTable.GetCharaRarity(charaID) >= (uint)MinoType.CharaRarity.Rare5)
             {
                 _cutInAnimator.Play("CutInSkill_FiveStar", -1, 0.0f);
             }

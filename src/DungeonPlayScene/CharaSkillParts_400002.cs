@@ -69,7 +69,7 @@ namespace DungeonPlayScene
 		}
 		// 初期化データを返す //
 		public static float[] GetParameters
-		( DataTable.Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum )
+		( Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum )
 		{
 			float[] parameters = new float[10];	// 10個分作成 //
 

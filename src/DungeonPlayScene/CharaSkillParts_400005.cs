@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using MinoType;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

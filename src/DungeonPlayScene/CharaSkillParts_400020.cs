@@ -2,6 +2,7 @@ using Game.Utility;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MinoType;
+using Defines = Game.Defines;
 
 
 namespace DungeonPlayScene

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Table;
+using Defines = Game.Defines;
 
 //攻撃力%ダメージスキル
 namespace DungeonPlayScene

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using MinoType;
+using Defines = Game.Defines;
 
 
 
@@ -174,7 +175,7 @@ namespace DungeonPlayScene
 				// into world space.
 				case State.SkillPartsEffect:
 					//何かエフェクト
-					dungeonCore.charaSkillEffectManager.Play(CharaSkillParts_400085.effectFileInfos[0], dungeonCore.charaSkillEffectManager.transform.TransformPoint(MinoType.Defines.keepItemPosition));
+					dungeonCore.charaSkillEffectManager.Play(CharaSkillParts_400085.effectFileInfos[0], dungeonCore.charaSkillEffectManager.transform.TransformPoint(Defines.keepItemPosition));
 					this._effectWait	= CharaSkillParts_400085.effectWait;
 					this._state			= State.SkillPartsEffectWait;
 					break;

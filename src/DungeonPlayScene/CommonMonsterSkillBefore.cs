@@ -21,7 +21,7 @@ namespace DungeonPlayScene
         protected State _state;
         protected bool _playCutIn;
 
-        public CommonMonsterSkillBefore(Monster.Monster owner, bool playCutIn) : base(owner)
+        public CommonMonsterSkillBefore(Monster owner, bool playCutIn) : base(owner)
         {
             _state = State.TargetSelect;
             _playCutIn = playCutIn;

@@ -1,4 +1,5 @@
 using System;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

@@ -30,7 +30,7 @@ namespace DungeonPlayScene
         /// <param name="floorData">フロア情報</param>
         /// <param name="fixedBlockPlace">固定ブロック配置</param>
         /// <param name="tutorialType">チュートリアルタイプ</param>
-        public static void SetupFloor (ResponseUserDungeonHierarchyFloorData floorData, FixedBlockPlace fixedBlockPlace, TutorialType tutorialType)
+        public static void SetupFloor (ResponseUserDungeonHierarchyFloorData floorData, FixedBlockPlace fixedBlockPlace, Tutorial.TutorialType tutorialType)
         {
             DungeonCore core = DungeonCore.Instance;
 
@@ -96,19 +96,19 @@ namespace DungeonPlayScene
             // Tutorial floors use hand-set coordinates instead of random placement, so the
             // tutorial script can point at known squares.
             switch (tutorialType) {
-            case TutorialType.Dungeon1_1:
+            case Tutorial.TutorialType.Dungeon1_1:
                 SetupFloorTutorial1_1 (floorData);
                 break;
 
-            case TutorialType.Dungeon1_2:
+            case Tutorial.TutorialType.Dungeon1_2:
                 SetupFloorTutorial1_2 (floorData);
                 break;
 
-            case TutorialType.Dungeon2_1:
+            case Tutorial.TutorialType.Dungeon2_1:
                 SetupFloorTutorial2_1 (floorData);
                 break;
 
-            case TutorialType.Dungeon2_2:
+            case Tutorial.TutorialType.Dungeon2_2:
                 SetupFloorTutorial2_2 (floorData);
                 break;
 
@@ -987,9 +987,9 @@ namespace DungeonPlayScene
         /// </summary>
         /// <param name="floorData">フロア情報</param>
         /// <returns></returns>
-        public static EffectResourceData[] GetMonsterSkillEffectResources (ResponseUserDungeonHierarchyFloorData floorData)
+        public static Action.EffectResourceData[] GetMonsterSkillEffectResources (ResponseUserDungeonHierarchyFloorData floorData)
         {
-            List<EffectResourceData> resourceList = new List<EffectResourceData> ();
+            List<Action.EffectResourceData> resourceList = new List<Action.EffectResourceData> ();
             
             // ボスモンスター.
             if (floorData._bossMonster != null && floorData._bossMonster._monsterID.value != GameDefines.InvalidID) {

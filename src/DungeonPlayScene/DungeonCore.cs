@@ -72,10 +72,10 @@ namespace DungeonPlayScene
 		private Tutorial _tutorial;
 
 		// プログラムテキスト
-		private ProgramText _programText;
-		private ProgramText _elementText;
-		private ProgramText _situationMessageText;
-		private ProgramText _exSituationMessageText;
+		private Evlalin.ProgramText _programText;
+		private Evlalin.ProgramText _elementText;
+		private Evlalin.ProgramText _situationMessageText;
+		private Evlalin.ProgramText _exSituationMessageText;
 
 		// BackUpデータ
 		private Game.GameNetworkCommand.ResponseUserPartyListPartySetData _partySetData;
@@ -2471,21 +2471,21 @@ namespace DungeonPlayScene
 		}
 
 		//テキスト
-		public ProgramText programText
+		public Evlalin.ProgramText programText
 		{
 			get { return this._programText; }
 		}
 		
-		public ProgramText elementText
+		public Evlalin.ProgramText elementText
 		{
 			get { return this._elementText; }
 		}
 
-		public ProgramText situationMessageText
+		public Evlalin.ProgramText situationMessageText
 		{
 			get { return this._situationMessageText; }
 		}
-		public ProgramText exSituationMessageText
+		public Evlalin.ProgramText exSituationMessageText
 		{
 			get { return this._exSituationMessageText; }
 		}
@@ -2597,10 +2597,10 @@ namespace DungeonPlayScene
 			public Tutorial _tutorial;
 			
 			//プログラムテキスト
-			public ProgramText _programText;
-			public ProgramText _elementText;
-			public ProgramText _situationMessageText;
-			public ProgramText _exSituationMessageText;
+			public Evlalin.ProgramText _programText;
+			public Evlalin.ProgramText _elementText;
+			public Evlalin.ProgramText _situationMessageText;
+			public Evlalin.ProgramText _exSituationMessageText;
 
 			//BackUpデータ
 			public Game.GameNetworkCommand.ResponseUserPartyListPartySetData _partySetData;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Evlalin;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

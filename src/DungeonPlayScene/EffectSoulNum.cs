@@ -20,7 +20,7 @@ namespace DungeonPlayScene
 			_comboSoulTween.enabled = combo;
 			// Only the default label goes through ConvertWidth; the combo label shows plain
 			// digits.
-			_defaultSoulLabel.text = Utility.ConvertWidth(soulNum.ToString());
+			_defaultSoulLabel.text = Evlalin.Utility.ConvertWidth(soulNum.ToString());
 			_comboSoulLabel.text = soulNum.ToString();
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Evlalin;
 
 namespace DungeonPlayScene
 {
@@ -30,14 +31,14 @@ namespace DungeonPlayScene
 		/// <summary>
 		/// フロアオブジェクト
 		/// </summary>
-		protected T[][] _floorObjects = new T[FloorInfo.MAX_ROW][];
+		protected T[][] _floorObjects = new T[SquareInfo.squareRowCount][];
 		#endregion
 
 		#region Unity Method
 		void Awake() {
 
-			for( int row = 0; row < FloorInfo.MAX_ROW; ++row ) {
-				_floorObjects[ row ] = new T[ FloorInfo.MAX_COL ];
+			for( int row = 0; row < SquareInfo.squareRowCount; ++row ) {
+				_floorObjects[ row ] = new T[ SquareInfo.squareColCount ];
 			}
 
 			// Every instance is created up front; Locate never instantiates, so at most _capacity
@@ -221,9 +222,9 @@ namespace DungeonPlayScene
 		/// </summary>
 		public void Clear() {
 
-			for( int row = 0; row < FloorInfo.MAX_ROW; ++row ) {
+			for( int row = 0; row < SquareInfo.squareRowCount; ++row ) {
 
-				for( int col = 0; col < FloorInfo.MAX_COL; ++col ) {
+				for( int col = 0; col < SquareInfo.squareColCount; ++col ) {
 
 					Remove( col, row );
 				}
@@ -350,7 +351,7 @@ namespace DungeonPlayScene
 			int rowStart = 0;
 
 			int colEnd = col;
-			int rowEnd = FloorInfo.MAX_ROW - 1;
+			int rowEnd = SquareInfo.squareRowCount - 1;
 
 			return ( GetObjects( colStart, colEnd, rowStart, rowEnd, check ) );
 		}
@@ -362,7 +363,7 @@ namespace DungeonPlayScene
 			int colStart = 0;
 			int rowStart = row;
 
-			int colEnd = FloorInfo.MAX_COL - 1;
+			int colEnd = SquareInfo.squareColCount - 1;
 			int rowEnd = row;
 
 			return ( GetObjects( colStart, colEnd, rowStart, rowEnd, check ) );
@@ -386,12 +387,12 @@ namespace DungeonPlayScene
 				rowStart = 0;
 			}
 
-			if ( colEnd >= FloorInfo.MAX_COL ) {
-				colEnd = FloorInfo.MAX_COL - 1;
+			if ( colEnd >= SquareInfo.squareColCount ) {
+				colEnd = SquareInfo.squareColCount - 1;
 			}
 
-			if ( rowEnd >= FloorInfo.MAX_ROW ) {
-				rowEnd = FloorInfo.MAX_ROW - 1;
+			if ( rowEnd >= SquareInfo.squareRowCount ) {
+				rowEnd = SquareInfo.squareRowCount - 1;
 			}
 
 			for( int row = rowStart; row <= rowEnd; ++row ) {

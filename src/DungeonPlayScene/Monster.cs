@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

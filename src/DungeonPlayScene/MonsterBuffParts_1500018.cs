@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Evlalin;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

@@ -37,7 +37,7 @@ namespace DungeonPlayScene
 
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[]
 		{
-			new Action.EffectResourceData("SkillTakingIndignation", Action.EffectType.Skill)
+			new Action.EffectResourceData("SkillTakingIndignation", 5)
 		};
 
 		private static readonly uint[] useBuffData = new uint[]

@@ -54,11 +54,11 @@ namespace DungeonPlayScene
 		/// <returns>エフェクトの情報</returns>
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[]
 		{
-			new Action.EffectResourceData("SkillEnemyAttackNormal01", MasterType.PriorityType.Middle),
-			new Action.EffectResourceData("SkillEnemyAttackFire01", MasterType.PriorityType.Middle),
-			new Action.EffectResourceData("SkillEnemyAttackThunder01", MasterType.PriorityType.Middle),
-			new Action.EffectResourceData("SkillEnemyAttackIce01", MasterType.PriorityType.Middle),
-			new Action.EffectResourceData("SkillEnemyAttackWind01", MasterType.PriorityType.Middle)
+			new Action.EffectResourceData("SkillEnemyAttackNormal01", 5),
+			new Action.EffectResourceData("SkillEnemyAttackFire01", 5),
+			new Action.EffectResourceData("SkillEnemyAttackThunder01", 5),
+			new Action.EffectResourceData("SkillEnemyAttackIce01", 5),
+			new Action.EffectResourceData("SkillEnemyAttackWind01", 5)
 			
 		};
 

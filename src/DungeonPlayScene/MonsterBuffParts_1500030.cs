@@ -57,7 +57,7 @@ namespace DungeonPlayScene
 		/// <returns>エフェクトの情報</returns>
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[]
 		{
-			new Action.EffectResourceData("SkillParalys", MasterType.PriorityType.Middle)	
+			new Action.EffectResourceData("SkillParalys", 5)	
 		};
 
 		public static Action.EffectResourceData[] GetEffectResourceData()

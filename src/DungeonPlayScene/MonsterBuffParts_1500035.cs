@@ -40,8 +40,8 @@ namespace DungeonPlayScene
 		/// <returns>エフェクトの情報</returns>
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[]
 		{
-			new Action.EffectResourceData("SkillTakeAir", MasterType.PriorityType.High),
-			new Action.EffectResourceData("SkillAddAir", MasterType.PriorityType.High)
+			new Action.EffectResourceData("SkillTakeAir", 5),
+			new Action.EffectResourceData("SkillAddAir", 5)
 		};
 
 		public static Action.EffectResourceData[] GetEffectResourceData()

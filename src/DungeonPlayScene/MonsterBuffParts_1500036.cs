@@ -40,7 +40,7 @@ namespace DungeonPlayScene
 		/// <returns>エフェクトの情報</returns>
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[]
 		{
-			new Action.EffectResourceData("SkillReduceAir", MasterType.PriorityType.High)
+			new Action.EffectResourceData("SkillReduceAir", 5)
 		};
 
 		public static Action.EffectResourceData[] GetEffectResourceData()

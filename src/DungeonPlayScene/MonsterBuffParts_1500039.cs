@@ -42,11 +42,11 @@ namespace DungeonPlayScene
 		/// <returns>エフェクトの情報</returns>
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[]
 		{
-			new Action.EffectResourceData("SkillAttackNormalPercentage01" , MasterType.PriorityType.Low),
-			new Action.EffectResourceData("SkillAttackFirePercentage01"   , MasterType.PriorityType.Low),
-			new Action.EffectResourceData("SkillAttackThunderPercentage01", MasterType.PriorityType.Low),
-			new Action.EffectResourceData("SkillAttackIcePercentage01"    , MasterType.PriorityType.Low),
-			new Action.EffectResourceData("SkillAttackWindPercentage01"   , MasterType.PriorityType.Low)
+			new Action.EffectResourceData("SkillAttackNormalPercentage01" , 5),
+			new Action.EffectResourceData("SkillAttackFirePercentage01"   , 5),
+			new Action.EffectResourceData("SkillAttackThunderPercentage01", 5),
+			new Action.EffectResourceData("SkillAttackIcePercentage01"    , 5),
+			new Action.EffectResourceData("SkillAttackWindPercentage01"   , 5)
 		};
 
 		public static Action.EffectResourceData[] GetEffectResourceData()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene {
 	//敵モンスターの足元に小よろこび食材を排出

@@ -14,7 +14,7 @@ namespace DungeonPlayScene {
 		
 		// エフェクトリソース
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[] {
-			new Action.EffectResourceData("SkillEscape", Consts.CHARACTER_RENDERQUEUE - 3),     // 脱走
+			new Action.EffectResourceData("SkillEscape", 5),     // 脱走
 		};
 
 		// エフェクト待機

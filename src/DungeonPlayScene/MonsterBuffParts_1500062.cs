@@ -18,7 +18,7 @@ namespace DungeonPlayScene {
 
 		// エフェクトリソース
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[] {
-			new Action.EffectResourceData("SkillAddSoul", Consts.CHARACTER_RENDERQUEUE - 4),	// ソウルゲット
+			new Action.EffectResourceData("SkillAddSoul", 5),	// ソウルゲット
 		};
 
 		// エフェクト待機

@@ -18,7 +18,7 @@ namespace DungeonPlayScene {
 
 		// エフェクトリソース
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[] {
-			new Action.EffectResourceData("SkillAddCharge", Consts.CHARACTER_RENDERQUEUE - 2),  // チャージ付加
+			new Action.EffectResourceData("SkillAddCharge", 5),  // チャージ付加
 		};
 
 		// エフェクト待機

@@ -17,7 +17,7 @@ namespace DungeonPlayScene {
 
 		// エフェクトリソース
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[] {
-			new Action.EffectResourceData("SkillTakingFever", Consts.CHARACTER_RENDERQUEUE - 7), // デバフ付加
+			new Action.EffectResourceData("SkillTakingFever", 5), // デバフ付加
 		};
 
 		// 使用バフデータ

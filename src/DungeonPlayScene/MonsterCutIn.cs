@@ -34,7 +34,7 @@ namespace DungeonPlayScene
 
 		private void Update()
 		{
-			if (!Utility.AnimatorIsPlaying(_cutInAnimator))
+			if (!Evlalin.Utility.AnimatorIsPlaying(_cutInAnimator))
 			{
 				gameObject.SetActive(false);
 			}

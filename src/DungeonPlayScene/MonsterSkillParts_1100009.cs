@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Evlalin;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

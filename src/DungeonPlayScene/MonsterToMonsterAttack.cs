@@ -1,4 +1,5 @@
 using UnityEngine;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

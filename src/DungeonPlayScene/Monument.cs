@@ -5,6 +5,7 @@ using UnityEngine;
 using Evlalin;
 using MinoType;
 using Table;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

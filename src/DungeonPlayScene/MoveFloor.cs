@@ -95,7 +95,7 @@ namespace DungeonPlayScene
                     // The empty message comes first and leaves a blank line in the log before the
                     // floor-change text.
                     PutSituationMessage( string.Empty );
-                    PutSituationMessage( DungeonPlayScene.CommonProgramText.LogMessage.Txt90019 );
+                    PutSituationMessage( CommonProgramText.LogMessage.Txt90019 );
                     _state = State.FadeOut;
                     break;
                 case State.FadeOut:

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Evlalin;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene {
 	/// <summary>

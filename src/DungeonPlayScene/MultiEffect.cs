@@ -79,7 +79,7 @@ namespace DungeonPlayScene
 			{
 				foreach (Animator animator in _animators)
 				{
-					if (Utility.AnimatorIsPlaying(animator))
+					if (Evlalin.Utility.AnimatorIsPlaying(animator))
 					{
 						return true;
 					}

@@ -1,6 +1,7 @@
 using System;
 using Evlalin;
 using UnityEngine;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

@@ -114,7 +114,7 @@ namespace DungeonPlayScene
 					Evlalin.Debug.Log("AssetBundleLoadList Error:" + path + " : " + error);
 				} else if (assetBundle != null) {
 					Evlalin.Debug.Log("AssetBundleLoadList load end:" + path + " : " + error);
-					TextAsset asset = Utility.Asset.Load<TextAsset>(this._fixedPanelFilePath, ".csv", out error);
+					TextAsset asset = Game.Utility.Asset.Load<TextAsset>(this._fixedPanelFilePath, ".csv", out error);
 					if (asset != null) {
 						this._fixedBlockPlace = new FixedBlockPlace();
 						this._fixedBlockPlace.Initialize(asset);

@@ -435,7 +435,7 @@ namespace DungeonPlayScene
 			clone.transform.parent = parent.transform;
 			clone.transform.localPosition = go.transform.localPosition;
 			clone.transform.localScale = go.transform.localScale;
-			Utility.SetLayerChildrenAll(clone, parent.layer);
+			Evlalin.Utility.SetLayerChildrenAll(clone, parent.layer);
 			return(clone);
 		}
 
