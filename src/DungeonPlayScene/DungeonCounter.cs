@@ -18,7 +18,7 @@ namespace DungeonPlayScene
         }
 
         //カウント
-        public static void AddPartyCharaID(int inPartyIndex, Character character)
+        public static void AddPartyCharaID(int inPartyIndex, Game.Character character)
         {
             // inPartyIndex must be a valid slot of partyCharaInfos; only IDs are stored, not the
             // Character object.
@@ -129,15 +129,15 @@ namespace DungeonPlayScene
                 {
                     FixedPartyTable.FixedPartyData fixedPartyData = FixedPartyTable.GetFixedPartyData(returnData.dungeonID);
                     // fixedPartyData._charaDatas must hold at least PartyMyCharaNum entries.
-                    returnData.characters.Add(Character.CreateFromDungeonProcess(i, fixedPartyData._charaDatas[i]));
+                    returnData.characters.Add(Game.Character.CreateFromDungeonProcess(i, fixedPartyData._charaDatas[i]));
                 }
                 else
                 {
-                    returnData.characters.Add(Character.CreateFromManagementChara(dungeonInfo.counterInfo.partyCharaInfos[i].managementCharaID.value, characterEquipmentIDs));
+                    returnData.characters.Add(Game.Character.CreateFromManagementChara(dungeonInfo.counterInfo.partyCharaInfos[i].managementCharaID.value, characterEquipmentIDs));
                 }
             }
             //ダンジョン内で顔見せさんを介助される事はないので適当な初期値設定
-            returnData.characters.Add(Character.CreateFromDungeonProcess(null, Defines.PartyCharacterHelperIndex)); //顔見せさん
+            returnData.characters.Add(Game.Character.CreateFromDungeonProcess(null, Defines.PartyCharacterHelperIndex)); //顔見せさん
 
             returnData.clearFloorIDs.AddRange(dungeonInfo.counterInfo.GetClearFloorList());
             returnData.killMonsterIDs.AddRange(dungeonInfo.counterInfo.GetKillMonsterList());

@@ -40,7 +40,7 @@ namespace DungeonPlayScene
 	{
 		public SoulBoostState[] _soulBoostState = new SoulBoostState[Defines.PartyCharaNum];
 
-		public Character[] _characters = new Character[Defines.PartyCharaNum];
+		public Game.Character[] _characters = new Game.Character[Defines.PartyCharaNum];
 
 		public void Initialize()
 		{
