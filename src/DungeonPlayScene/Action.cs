@@ -22,6 +22,7 @@ namespace DungeonPlayScene
 		    MonsterBuff,     //モンスターフェバリット
 		    Effect,     //エフェクト
 		    Utility,     //ユーティリティ
+		    Unknown,     //不明（アイテムのスキル）
 	    };
 
 	    public struct EffectResourceData
@@ -195,6 +196,7 @@ namespace DungeonPlayScene
 		    public float avoidanceRate;
 	        public ElementType attackElementType;
 	        public ValueFloat[] elementsResist = new ValueFloat[7];
+		    public int damageLimit = 9999;	// SetDamageで指定したダメージ上限
 
 		    // 最終ダメージ
 		    public int lastDamage { get; set; }
@@ -210,6 +212,15 @@ namespace DungeonPlayScene
 		    /// Calls the plain overload first because it replaces the resistance array entries;
 		    /// writing resistances before it would be overwritten back to 1.0.
 		    /// </summary>
+		    /// <summary>
+		    /// Also caps the damage GetDamage gives at damageLimit.
+		    /// </summary>
+		    public void SetDamage(int damage,ElementType attackElement,Monster monster,int damageLimit)
+		    {
+                SetDamage(damage, attackElement, monster);
+                this.damageLimit = damageLimit;
+		    }
+
 		    public void SetDamage(int damage,ElementType attackElement,Monster monster)
 		    {
                 SetDamage(damage, attackElement);
@@ -249,6 +260,12 @@ namespace DungeonPlayScene
 			    }
 
 			    lastDamage = 0;
+			    damageLimit = 9999;
+		    }
+
+		    public int GetDamage()
+		    {
+			    return GetDamage(false);
 		    }
 
 		    // 各パラメータを合わせてダメージを取得する
@@ -281,7 +298,7 @@ namespace DungeonPlayScene
 				    lastDamage = (int)dmg;
 
 				    // 最低ダメージ1、最大値指定
-				    lastDamage = Evlalin.Parameter.MinMax(lastDamage, 1, damageMax);
+				    lastDamage = Evlalin.Parameter.MinMax(lastDamage, 1, Mathf.Min(damageMax, damageLimit));
 			    }
 
 			    return lastDamage;
@@ -410,6 +427,10 @@ namespace DungeonPlayScene
 	    {
 		    DungeonCore core = DungeonCore.Instance;
 		    PutSituationMessage(core.exSituationMessageText.GetText((uint)messageIndex));
+	    }
+	    public void PutSituationMessage()
+	    {
+		    PutSituationMessage(0);
 	    }
 	    public void PutSituationMessage(int messageIndex)
 	    {
@@ -784,7 +805,7 @@ namespace DungeonPlayScene
 	    //-------------------------------------------
 
 	    // スキルターゲット範囲を取得する
-	    public static Character[] GetPartyTargetCharacters( PartyTarget partyTarget, Character playCharacter, CheckPartyTargetCallback check = null, bool removeInvalid = true )
+	    public static Character[] GetPartyTargetCharacters( PartyTarget partyTarget, Character playCharacter = null, CheckPartyTargetCallback check = null, bool removeInvalid = true )
 	    {
             DungeonCore core = DungeonCore.Instance;
 

@@ -58,7 +58,7 @@ namespace DungeonPlayScene
 		/// <summary>
 		/// The base only raises Deleting. The message flag is left to overrides.
 		/// </summary>
-		public virtual void		Delete(bool message)
+		public virtual void		Delete(bool message = false)
 		{
 			if (Deleting != null)
 				Deleting(this);

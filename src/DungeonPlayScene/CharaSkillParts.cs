@@ -10,6 +10,18 @@ namespace DungeonPlayScene
 	/// </summary>
 	public class CharaSkillParts : SkillParts
 	{
+		public const int	parameterLength = Table.CharaSkillTable.skillPartsParameterNum;	// パラメータ数 //
+
+		/// <summary>
+		/// 属性ダメージのログ文（通常、弱点、半減）: the situation message index.
+		/// </summary>
+		public enum SituationType { Normal, Good, Bad }
+
+		public void PutSituationMessage( SituationType situationType )
+		{
+			PutSituationMessage( (int)situationType );
+		}
+
 		protected ValueFloat[]		_parameters;		// パラメータ //
 		protected Table.CharaSkillTable.SkillPartsParameter[]	_parameterInfos = null;		// パラメータの情報 //
 

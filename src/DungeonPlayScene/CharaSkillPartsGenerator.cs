@@ -488,7 +488,7 @@ namespace DungeonPlayScene
 		/// Character, and every case must mirror the character switch: the same IDs, and the same
 		/// three types receiving parametersInfos. Unknown IDs and 400039 return null here too.
 		/// </summary>
-		public static CharaSkillParts Generate(uint charaSkillPartsID, float[] parameters, uint itemID, Table.CharaSkillTable.SkillPartsParameter[] parametersInfos)
+		public static CharaSkillParts Generate(uint charaSkillPartsID, float[] parameters, uint itemID, Table.CharaSkillTable.SkillPartsParameter[] parametersInfos = null)
 		{
 			CharaSkillParts skillParts = null;
 			switch (charaSkillPartsID)

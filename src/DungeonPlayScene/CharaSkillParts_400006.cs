@@ -5,6 +5,8 @@ namespace DungeonPlayScene
 {
 	public class CharaSkillParts_400006 : CharaSkillParts
 	{
+		protected enum PartyEffectParameterID { Percent, PartyTarget }
+
 		//==============================================================================
 		// フィールド.
 		//==============================================================================

@@ -5,6 +5,8 @@ namespace DungeonPlayScene
 	// コンボボーナス倍化
 	public class CharaSkillParts_400015 : CharaSkillParts
 	{
+		protected enum SITUATION_MESSAGE { BASE }
+
 		#region 変数
 
 		// 状態
@@ -68,7 +70,7 @@ namespace DungeonPlayScene
 		// パラメータの取得
 		public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
-			float[] parameters = new float[(int)SkillPartsBase.PARAM.TYPE_MAX];
+			float[] parameters = new float[CharaSkillParts.parameterLength];
 			// Interpolates linearly from the initial value at level 1 to the level-max value at
 			// maxLevel; a maxLevel of 1 divides by zero.
 			float rate = (float)(parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + (float)parametersInfo[0]._initial.value;
@@ -78,10 +80,10 @@ namespace DungeonPlayScene
 			rate = Mathf.Floor(rate * 100) / 100;
 
 			parameters[0] = rate;
-			for (int cnt = 0; cnt < (int)SkillPartsBase.PARAM.TYPE_MAX; ++cnt)
+			for (int cnt = 0; cnt < CharaSkillParts.parameterLength; ++cnt)
 			{
 				// Every slot, including unset zeros, is clamped to [0, boostMax] from the
-				// same-index table entry, so parametersInfo needs TYPE_MAX entries.
+				// same-index table entry, so parametersInfo needs parameterLength entries.
 				parameters[cnt] = Mathf.Clamp(parameters[cnt], 0, parametersInfo[cnt]._boostMax.value);
 			}
 

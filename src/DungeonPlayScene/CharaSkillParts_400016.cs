@@ -5,6 +5,8 @@ namespace DungeonPlayScene
 	// サブキャラスキル
 	public class CharaSkillParts_400016 : CharaSkillParts
 	{
+		protected enum SITUATION_MESSAGE { BASE }
+
 		#region 変数
 
 		// 状態
@@ -62,11 +64,11 @@ namespace DungeonPlayScene
 		// パラメータの取得
 		public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
-			float[] parameters = new float[(int)SkillPartsBase.PARAM.TYPE_MAX];
+			float[] parameters = new float[CharaSkillParts.parameterLength];
 			// Uses only the initial value; level and soul boost do not change this skill.
 			float rate = (float)parametersInfo[0]._initial.value;
 			parameters[0] = rate;
-			for (int cnt = 0; cnt < (int)SkillPartsBase.PARAM.TYPE_MAX; ++cnt)
+			for (int cnt = 0; cnt < CharaSkillParts.parameterLength; ++cnt)
 			{
 				parameters[cnt] = Mathf.Clamp(parameters[cnt], 0, parametersInfo[cnt]._boostMax.value);
 			}

@@ -6,6 +6,8 @@ namespace DungeonPlayScene
 	// マーキング
 	public class CharaSkillParts_400018 : CharaSkillParts
 	{
+		protected enum SITUATION_MESSAGE { BASE }
+
 		#region 変数
 
 		// 状態
@@ -76,7 +78,7 @@ namespace DungeonPlayScene
 		// パラメータの取得
 		public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
-			float[] parameters = new float[(int)SkillPartsBase.PARAM.TYPE_MAX];
+			float[] parameters = new float[CharaSkillParts.parameterLength];
 			// Interpolates linearly from the initial value at level 1 to the level-max value at
 			// maxLevel; a maxLevel of 1 divides by zero.
 			float rate = (float)(parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + (float)parametersInfo[0]._initial.value;
@@ -85,7 +87,7 @@ namespace DungeonPlayScene
 			rate = Mathf.Floor(rate);
 
 			parameters[0] = rate;
-			for (int cnt = 0; cnt < (int)SkillPartsBase.PARAM.TYPE_MAX; ++cnt)
+			for (int cnt = 0; cnt < CharaSkillParts.parameterLength; ++cnt)
 			{
 				parameters[cnt] = Mathf.Clamp(parameters[cnt], 0, parametersInfo[cnt]._boostMax.value);
 			}

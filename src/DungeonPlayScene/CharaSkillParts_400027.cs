@@ -9,6 +9,9 @@ namespace DungeonPlayScene
     /// </summary>
     public class CharaSkillParts_400027 : CharaSkillParts
     {
+        protected enum ParameterIndex { NUM = Table.CharaSkillTable.skillPartsParameterNum }
+        protected enum EffectResourceIndex { SPELL_EFFECT }
+
         /// <summary>
         /// The effect wait.
         /// </summary>

@@ -8,6 +8,9 @@ namespace DungeonPlayScene
     /// </summary>
     public class CharaSkillParts_400028 : CharaSkillParts
     {
+        protected enum ParameterIndex { DAMAGE, ELEMENT, NUM = Table.CharaSkillTable.skillPartsParameterNum }
+        protected enum EffectResourceIndex { SPELL_EFFECT }
+
         /// <summary>
         /// The effect wait.
         /// </summary>

@@ -8,6 +8,10 @@ namespace DungeonPlayScene
     /// </summary>
     public class CharaSkillParts_400031 : CharaSkillParts
     {
+        protected enum ParameterIndex { RATE, NUM = Table.CharaSkillTable.skillPartsParameterNum }
+        protected enum UseBuffIndex { SKILL }
+        protected enum EffectResourceIndex { SPELL_EFFECT }
+
         /// <summary>
         /// The state.
         /// </summary>

@@ -8,6 +8,9 @@ namespace DungeonPlayScene
     /// </summary>
     public class CharaSkillParts_400033 : CharaSkillParts
     {
+        protected enum ParameterIndex { RATE, NUM = Table.CharaSkillTable.skillPartsParameterNum }
+        protected enum UseBuffIndex { SKILL }
+
         /// <summary>
         /// The state.
         /// </summary>

@@ -198,8 +198,8 @@ namespace DungeonPlayScene
                         if (_addValues.Count > 0)
                         {
                             // One joint message is only used when more than one member lost the
-                            // same amount. IsSameValue writes that shared amount into addPowerUp.
-                            if (_addValues.Count > 1 && Action.IsSameValue(_addValues, out addPowerUp))
+                            // same amount. addPowerUp still holds the last amount, compared with all.
+                            if (_addValues.Count > 1 && Action.IsSameValue(_addValues, addPowerUp))
                             {
                                 PutSituationMessage(1); // 全員あわせて〜
                             }

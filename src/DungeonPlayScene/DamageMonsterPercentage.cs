@@ -42,7 +42,7 @@ namespace DungeonPlayScene
 		protected float						_effectWait;
 
 		public DamageMonsterPercentage( Action action, MinoType.MonsterTarget monsterTargetID, float damagePercentage, MinoType.ElementType elementType, int loopCount, int damageMax,
-				int messageIndex, Action.EffectResourceData[] effectFileInfos, bool charaEffect ) : base( action )
+				int messageIndex, Action.EffectResourceData[] effectFileInfos, bool charaEffect = false ) : base( action )
 		{
 			_state = State.Target;
 

@@ -60,6 +60,7 @@ namespace DungeonPlayScene
 		private Combo _combo;
 		private SoulGauge _soulGauge;
 		private AutoSoulBoost _autoSoulBoost;
+		private AutoPlayView _autoPlayView;
 		private WindowManager _windowManager;
 		private WindowManager _balloonManager;
 		private UISprite _bgSprite;
@@ -183,6 +184,7 @@ namespace DungeonPlayScene
 			core._combo = initData._combo;
 			core._soulGauge = initData._soulGauge;
 			core._autoSoulBoost = initData._autoSoulBoost;
+			core._autoPlayView = initData._autoPlayView;
 			core._windowManager = initData._windowManager;
 			core._balloonManager = initData._balloonManager;
 			core._bgSprite = initData._bgSprite;			
@@ -1698,6 +1700,9 @@ namespace DungeonPlayScene
 		/// <summary>
 		/// 吹き出しを閉じる
 		/// </summary>
+		public void CloseBalloon() {
+			CloseBalloon(0);
+		}
 		public void CloseBalloon(int reactionIndex) {
 			_balloonManager.CloseWindow(reactionIndex);
 		}
@@ -2450,6 +2455,11 @@ namespace DungeonPlayScene
 			get { return this._autoSoulBoost; }
 		}
 
+		public AutoPlayView autoPlayView
+		{
+			get { return this._autoPlayView; }
+		}
+
 		public SituationMessageLogView situationMessageLogView
 		{
 			get { return this._situationMessageLogView; }
@@ -2583,6 +2593,7 @@ namespace DungeonPlayScene
 			public Combo _combo;
 			public SoulGauge _soulGauge;
 			public AutoSoulBoost _autoSoulBoost;
+			public AutoPlayView _autoPlayView;
 			public WindowManager _windowManager;
 			public WindowManager _balloonManager;
 			public UISprite _bgSprite;

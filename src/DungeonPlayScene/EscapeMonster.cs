@@ -36,7 +36,7 @@ namespace DungeonPlayScene
         protected float _effectWait;
 
         protected bool _noEscapeOnStairs = true;
-        public EscapeMonster(Action action, bool noEscapeOnStairs, Action.EffectResourceData effectFileInfo, float effectWait, bool charaEffect) : base(action)
+        public EscapeMonster(Action action, bool noEscapeOnStairs, Action.EffectResourceData effectFileInfo, float effectWait, bool charaEffect = false) : base(action)
         {
             _state = State.Ready;
             _noEscapeOnStairs = noEscapeOnStairs;

@@ -10,6 +10,11 @@ namespace DungeonPlayScene
 	/// </summary>
 	public class EvolveAnotherMonster : UtilityActionBase {
 	
+		/// <summary>進化パラメータの値（ボイス、モーション、ひび割れ）: 0 turns each off.</summary>
+		public enum VoiceType { NO_VOICE }
+		public enum MotionType { NO_MOTION }
+		public enum CrackType { NO_CRACK, WITH_CRACK }
+
 		/// <summary>進化行動の状態</summary>
 		protected enum State
 		{
@@ -58,7 +63,7 @@ namespace DungeonPlayScene
 		protected float _effectWait;
 		
 		/// <summary>初期設定を行う。</summary>
-		public EvolveAnotherMonster(Action action, uint monsterID, int monsterLevelAdd, bool inheritBuff, bool inheritDebuff, bool resting, Action.EffectResourceData effectFileInfo, float effectWait, bool charaEffect) : base(action)
+		public EvolveAnotherMonster(Action action, uint monsterID, int monsterLevelAdd, bool inheritBuff, bool inheritDebuff, bool resting, Action.EffectResourceData effectFileInfo, float effectWait, bool charaEffect = false) : base(action)
 		{
 			// Every Update call advances at most one state; Update returns false only while a wait
 			// is still counting down, and IsEnd reports completion once State.End is reached.

@@ -188,7 +188,7 @@ namespace DungeonPlayScene
 		/// </summary>
 		/// <param name="floorObject">削除するフロアオブジェクト</param>
 		/// <returns>削除に成功したら true</returns>
-		public bool Remove( T floorObject ) {
+		public virtual bool Remove( T floorObject ) {
 
 			if ( floorObject == null ) return false;
 

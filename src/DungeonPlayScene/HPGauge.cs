@@ -61,7 +61,7 @@ namespace DungeonPlayScene
 
 		}
 
-		public virtual void Renew(int hp, int maxHp, float waitSec)
+		public virtual void Renew(int hp, int maxHp, float waitSec = 0.0f)
 		{
 			// maxHp must be above 0. For example, 30 of 120 gives 0.25.
 			_toRate = (float)hp / (float)maxHp;

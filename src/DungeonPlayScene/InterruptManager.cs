@@ -72,7 +72,7 @@ namespace DungeonPlayScene
 		/// </summary>
 		/// <param name="source">割り込み発生源.</param>
 		/// <param name="timing">タイミング.</param>
-		public static bool Interrupt( MinoType.InterruptSource source, MinoType.InterruptTiming timing, Action action )
+		public static bool Interrupt( MinoType.InterruptSource source, MinoType.InterruptTiming timing, Action action = null )
 		{
 			InterruptManager instance = SingletonMonoBehaviour<InterruptManager>.Instance;
 			// With no handler for this timing, false is returned and the caller carries on with

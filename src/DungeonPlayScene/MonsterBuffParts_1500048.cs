@@ -118,9 +118,9 @@ namespace DungeonPlayScene
 				genaratePanel.SetBeginning(false);
 				// Target mode 2 uses log message 1; every other mode uses message 0.
 				if ((int)_parameters[0].value == 2) {
-					PutSituationMessage((uint)1);
+					PutSituationMessage(1);
 				} else {
-					PutSituationMessage((uint)0);
+					PutSituationMessage(0);
 				}
 				_state = State.NextTarget;
 				break;

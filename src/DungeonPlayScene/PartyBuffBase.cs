@@ -104,7 +104,7 @@ namespace DungeonPlayScene
 		/// <summary>
 		/// 割り込みを全て外し、messageなら終了メッセージを出して削除する
 		/// </summary>
-		public override void	Delete(bool message)
+		public override void	Delete(bool message = false)
 		{
 			foreach (InterruptEntry entry in _interrupts) {
 				if (entry.handler != null)

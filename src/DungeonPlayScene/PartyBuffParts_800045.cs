@@ -60,7 +60,7 @@ public class PartyBuffParts_800045 : BuffPartsBase
 			// debuff.
 			if (!targetMonster.IsDebuffMax())
 			{
-				ActionManager.Add(new AddMonsterDebuff(this, 1400005u, _parameters[0].value, effectFileInfos[0], isBad: false, ownerPartyBuff.GetInterruptSource()));
+				ActionManager.Add(new AddMonsterDebuff(this, 1400005u, _parameters[0].value, effectFileInfos[0], charaEffect: false, ownerPartyBuff.GetInterruptSource()));
 				_state = State.AddBuffWait;
 			}
 			else

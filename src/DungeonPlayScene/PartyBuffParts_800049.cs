@@ -54,7 +54,7 @@ public class PartyBuffParts_800049 : BuffPartsBase
 		case State.SkillPartsEffect:
 			// The flag is set before the effect plays, so it holds even while the part is still
 			// waiting.
-			instance.SetClearComboBonus(isClear: false);
+			instance.SetClearComboBonus(clear: false);
 			_skillEffect = instance.floorSkillEffectManager.Play(effectFileInfos[0], Vector3.zero);
 			_effectWait = 0.01f;
 			_state = State.SkillPartsEffectWait;

@@ -44,7 +44,7 @@ public class PartyBuffParts_800050 : BuffPartsBase
 		case State.AddBuff:
 			// Parameters are used out of order: [2] is the target kind, [1] the count and [0] the
 			// debuff value. All affected monsters are handled at once, not one after another.
-			ActionManager.Add(new AddMonstersDebuff(this, (MinoType.MonsterTarget)_parameters[2].value, (int)_parameters[1].value, 1400002u, _parameters[0].value, effectFileInfos[0], isBad: false, isMessage: true, isSequentially: false, false));
+			ActionManager.Add(new AddMonstersDebuff(this, (MinoType.MonsterTarget)_parameters[2].value, (int)_parameters[1].value, 1400002u, _parameters[0].value, effectFileInfos[0], charaEffect: false, forceAddBuffParameter: true, excludeMimic: false, false));
 			_state = State.AddBuffWait;
 			break;
 		case State.AddBuffWait:

@@ -135,7 +135,7 @@ public class PartyBuffParts_800053 : BuffPartsBase
 			Panel panel = core.panelManager[_targetSquare.col, _targetSquare.row];
 			// The panel is read again from panelManager after the wait rather than held from the
 			// pick.
-			panel.SetTransparent(isTransparent: true);
+			panel.SetTransparent(transparent: true);
 			_state = State.Log;
 			break;
 		}

@@ -57,7 +57,7 @@ public class PartyBuffParts_800054 : BuffPartsBase
 		case State.AddBuff:
 			// The whole effect list is passed, and the buff is credited to this part's own
 			// interrupt source.
-			ActionManager.Add(new AddPartyBuff(this, 600004u, _parameters[0].value, effectFileInfos, isMessage: true, GetInterruptSource()));
+			ActionManager.Add(new AddPartyBuff(this, 600004u, _parameters[0].value, effectFileInfos, charaEffect: true, GetInterruptSource()));
 			_state = State.AddBuffWait;
 			break;
 		case State.AddBuffWait:

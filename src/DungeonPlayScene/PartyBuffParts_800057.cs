@@ -46,7 +46,7 @@ public class PartyBuffParts_800057 : BuffPartsBase
 		{
 		case State.SetPanel:
 			// Panels are placed one after another, and no message is logged.
-			ActionManager.Add(new LocatPanels(this, loopCount, (MinoType.SquareTarget)_parameters[1].value, effectFileInfos[0], isSequentially: true, isMessage: false));
+			ActionManager.Add(new LocatPanels(this, loopCount, (MinoType.SquareTarget)_parameters[1].value, effectFileInfos[0], charaEffect: true, waitOnlyLast: false));
 			_state = State.SetPanelWait;
 			break;
 		case State.SetPanelWait:

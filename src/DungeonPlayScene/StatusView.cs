@@ -169,6 +169,13 @@ namespace DungeonPlayScene
             _chefSprite.spriteName = chefSpriteName[(int)solcheType];
         }
 
+        /// <summary>
+        /// ソルシェフのスプライトの表示切替
+        /// </summary>
+        public void SetSolcheVisible(bool visible) {
+            _chefSprite.gameObject.SetActive(visible);
+        }
+
 		/// <summary>
 		/// ソルシェフのスキル発動時の呼び出しのために追加しました.
 		/// </summary>

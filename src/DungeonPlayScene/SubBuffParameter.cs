@@ -32,6 +32,11 @@ namespace DungeonPlayScene
         protected bool _putMessage;
 
         /// <summary>
+        /// 減少の取り消し（割り込みで立てる）
+        /// </summary>
+        public bool chancelParameterChange { get; set; }
+
+        /// <summary>
         /// コンストラクタ
         /// </summary>
         public SubBuffParameter(BuffBase buff, int relieveParameter, bool putMessage) :

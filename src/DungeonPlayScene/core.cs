@@ -11,6 +11,11 @@ namespace DungeonPlayScene
 	/// </summary>
 	public class Core: SystemActionBase
 	{
+		/// <summary>
+		/// 先に動かすモンスターデバフ（手懐け、発情）
+		/// </summary>
+		enum BuffPermanentID : uint { Tame = 1400004, Fever = 1400006 }
+
 		//------------------------------
 		// インスタンス
 		//------------------------------
