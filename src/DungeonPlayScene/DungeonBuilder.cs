@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Game;
-using static Network.NetworkCommand;
+using Game.GameNetworkCommand;
 using GameDefines = Game.Defines;
 using UnityEngine;
 

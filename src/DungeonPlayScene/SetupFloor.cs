@@ -27,7 +27,7 @@ namespace DungeonPlayScene
 		}
 
 		protected State _state;
-		protected GameNetworkCommand.ResponseUserDungeonHierarchyFloorData _floorData;
+		protected Game.GameNetworkCommand.ResponseUserDungeonHierarchyFloorData _floorData;
 		protected Tutorial.TutorialType _tutorialType;
 		protected float _waitTime;
 		protected bool _dungeonProgressing;
@@ -40,7 +40,7 @@ namespace DungeonPlayScene
 		/// <summary>
 		/// アクションを生成
 		/// </summary>
-		public SetupFloor(GameNetworkCommand.ResponseUserDungeonHierarchyFloorData floorData, Tutorial.TutorialType tutorialType, bool dungeonProgressing)
+		public SetupFloor(Game.GameNetworkCommand.ResponseUserDungeonHierarchyFloorData floorData, Tutorial.TutorialType tutorialType, bool dungeonProgressing)
 		{
 			this._state = State.LoadAssetIcon;
 			this._floorData = floorData;
