@@ -48,7 +48,7 @@ namespace DungeonPlayScene
 
             foreach (Animator animator in _animators)
             {
-                if (animator.AnimatorIsPlaying())
+                if (Evlalin.Utility.AnimatorIsPlaying(animator))
                 {
                     return true;
                 }

@@ -33,7 +33,7 @@ namespace DungeonPlayScene
         {
             // This deactivates itself once the animation ends. IsPlaying relies on this, because
             // activeSelf is the only signal it reads.
-            if (!_cutInAnimator.AnimatorIsPlaying())
+            if (!Evlalin.Utility.AnimatorIsPlaying(_cutInAnimator))
             {
                 gameObject.SetActive(false);
             }

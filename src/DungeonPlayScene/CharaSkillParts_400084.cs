@@ -1,3 +1,4 @@
+#define AppPackage
 using System.Collections.Generic;
 using Defines = Game.Defines;
 

@@ -1,3 +1,4 @@
+#define AppPackage
 namespace DungeonPlayScene
 {
 	//=============================================================

@@ -65,7 +65,7 @@ namespace DungeonPlayScene
                     if( core.GetWindowReaction() == 0 )
                     {
                         // はい
-                        DungeonPlayScene.Backup.BackupData.dungeonProcessInfo.autoPlay = false;
+                        Backup.BackupData.dungeonProcessInfo.autoPlay = false;
 
                         // オートボタンの表示を切り替える
                         core.autoPlayView.SetAuto(false);

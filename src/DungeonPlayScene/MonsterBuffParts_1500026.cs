@@ -47,7 +47,7 @@ namespace DungeonPlayScene
 
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[]
 		{
-			new Action.EffectResourceData("SkillReduceAttack", Action.EffectType.State)
+			new Action.EffectResourceData("SkillReduceAttack", 5)
 		};
 
 		private static readonly uint[] useBuffData = new uint[]

@@ -80,7 +80,7 @@ namespace DungeonPlayScene
 				}
 			}
 			// The sum is clamped to 0..PartyHPMax, so a large party total cannot go past the cap.
-			maxHP = maxHP.MinMax( 0, Defines.PartyHPMax );
+			maxHP = Evlalin.Parameter.MinMax( maxHP, 0, Defines.PartyHPMax );
 			return maxHP;
 		}
 		/// <summary>
@@ -99,7 +99,7 @@ namespace DungeonPlayScene
 					maxHP += character.GetCharacter().maxHPBase;
 				}
 			}
-			maxHP = maxHP.MinMax(0, Defines.PartyHPMax);
+			maxHP = Evlalin.Parameter.MinMax(maxHP, 0, Defines.PartyHPMax);
 			return maxHP;
 		}
 

@@ -51,7 +51,7 @@ namespace DungeonPlayScene
 		[SerializeField] private UISprite[] _spriteBalloonParameterAllow = new UISprite[parametersNum];
 		[SerializeField] private GameObject _prefabCharaIcon;
 		[SerializeField] private GameObject _prefabRarityStar;
-		[SerializeField] private ProgramText _programText;
+		[SerializeField] private Evlalin.ProgramText _programText;
 		[SerializeField] private HoldPress _holdPress;
 
 		private ParticleSystem[] _cursorParticleSystems;

@@ -32,8 +32,8 @@ namespace DungeonPlayScene
 		public UIProgressBar _progressBarCharge;
 		public UILabel _labelChargeText;
 		public UseBuffView _useBuffView;
-		public ProgramText _programText;
-		public ProgramText _programTextSkillGrowsType;
+		public Evlalin.ProgramText _programText;
+		public Evlalin.ProgramText _programTextSkillGrowsType;
 
 		/// <summary>
 		/// Indexed by the skill growth type cast to int, so each growth type needs an entry.
