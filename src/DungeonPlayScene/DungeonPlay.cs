@@ -863,7 +863,7 @@ namespace DungeonPlayScene
 					// fires at once can set the next state without being overwritten.
 					_state = State.SendTutorialProgressWait;
 					Network.NetworkCommand.RequestUserTutorialProgressUpdate param0 = new Network.NetworkCommand.RequestUserTutorialProgressUpdate();
-					param0.tutorialProgress = (uint)MinoType.TutorialProgress.NotReadyTimer;
+					param0.tutorialProgress = (int)MinoType.TutorialProgress.NotReadyTimer;
 					Game.GameNetworkRequestSet.SetTutorialProgress(ResponseTutorialIsSuccessCallback, param0, Game.GameNetworkManager.ConnectingWindowType.Mask, null);
 					break;
 
