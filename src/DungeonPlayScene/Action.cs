@@ -209,10 +209,6 @@ namespace DungeonPlayScene
 	        }
 
 		    /// <summary>
-		    /// Calls the plain overload first because it replaces the resistance array entries;
-		    /// writing resistances before it would be overwritten back to 1.0.
-		    /// </summary>
-		    /// <summary>
 		    /// Also caps the damage GetDamage gives at damageLimit.
 		    /// </summary>
 		    public void SetDamage(int damage,ElementType attackElement,Monster monster,int damageLimit)
@@ -221,6 +217,10 @@ namespace DungeonPlayScene
                 this.damageLimit = damageLimit;
 		    }
 
+		    /// <summary>
+		    /// Calls the plain overload first because it replaces the resistance array entries;
+		    /// writing resistances before it would be overwritten back to 1.0.
+		    /// </summary>
 		    public void SetDamage(int damage,ElementType attackElement,Monster monster)
 		    {
                 SetDamage(damage, attackElement);
