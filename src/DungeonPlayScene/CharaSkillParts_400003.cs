@@ -1,8 +1,6 @@
 using UnityEngine;
 using MinoType;
-using Mino;
 using Evlalin;
-using DataTable;
 using Game;
 
 namespace DungeonPlayScene
@@ -70,7 +68,7 @@ namespace DungeonPlayScene
 		}
 		// 初期化データを返す //
 		public static float[] GetParameters
-		( DataTable.Table.CharaSkillTable.SkillPartsParameter[] parameterInfos, int level, int maxLevel, int soulBoostNum )
+		( Table.CharaSkillTable.SkillPartsParameter[] parameterInfos, int level, int maxLevel, int soulBoostNum )
 		{
 			float[] parameters = new float[10];	// 10個分作成 //
 

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using DungeonPlayScene.MinoType;
+using MinoType;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

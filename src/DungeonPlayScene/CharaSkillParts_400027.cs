@@ -1,6 +1,3 @@
-using Action;
-using EffectExternal;
-using SoundExternal;
 using System.Collections.Generic;
 using Table;
 using UnityEngine;
@@ -12,6 +9,9 @@ namespace DungeonPlayScene
     /// </summary>
     public class CharaSkillParts_400027 : CharaSkillParts
     {
+        protected enum ParameterIndex { NUM = Table.CharaSkillTable.skillPartsParameterNum }
+        protected enum EffectResourceIndex { SPELL_EFFECT }
+
         /// <summary>
         /// The effect wait.
         /// </summary>

@@ -1,7 +1,3 @@
-using Action;
-using DungeonExternal;
-using EffectExternal;
-using SoundExternal;
 using Table;
 using UnityEngine;
 
@@ -12,6 +8,9 @@ namespace DungeonPlayScene
     /// </summary>
     public class CharaSkillParts_400028 : CharaSkillParts
     {
+        protected enum ParameterIndex { DAMAGE, ELEMENT, NUM = Table.CharaSkillTable.skillPartsParameterNum }
+        protected enum EffectResourceIndex { SPELL_EFFECT }
+
         /// <summary>
         /// The effect wait.
         /// </summary>

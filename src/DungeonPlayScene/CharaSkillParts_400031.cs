@@ -1,6 +1,3 @@
-using Action;
-using EffectExternal;
-using SoundExternal;
 using Table;
 using UnityEngine;
 
@@ -11,6 +8,10 @@ namespace DungeonPlayScene
     /// </summary>
     public class CharaSkillParts_400031 : CharaSkillParts
     {
+        protected enum ParameterIndex { RATE, NUM = Table.CharaSkillTable.skillPartsParameterNum }
+        protected enum UseBuffIndex { SKILL }
+        protected enum EffectResourceIndex { SPELL_EFFECT }
+
         /// <summary>
         /// The state.
         /// </summary>

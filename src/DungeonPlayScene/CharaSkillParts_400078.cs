@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MinoType;
+using Defines = Game.Defines;
 
-using PlayerUnitStatus = Player.PlayerUnitStatus;
 
 namespace DungeonPlayScene
 {

@@ -1,4 +1,6 @@
+#define AppPackage
 using System.Collections.Generic;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

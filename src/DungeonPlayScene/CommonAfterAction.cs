@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using StatusParams;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

@@ -1,10 +1,6 @@
 using Evlalin;
-using DungeonSelect;
-using Bunits;
 using Game;
-using Master;
 using MinoType;
-using Monster;
 using PlayData;
 using UnityEngine;
 
@@ -25,7 +21,7 @@ namespace DungeonPlayScene
         protected State _state;
         protected bool _playCutIn;
 
-        public CommonMonsterSkillBefore(Monster.Monster owner, bool playCutIn) : base(owner)
+        public CommonMonsterSkillBefore(Monster owner, bool playCutIn) : base(owner)
         {
             _state = State.TargetSelect;
             _playCutIn = playCutIn;

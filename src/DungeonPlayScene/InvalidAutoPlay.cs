@@ -1,4 +1,5 @@
 using UnityEngine;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {
@@ -64,7 +65,7 @@ namespace DungeonPlayScene
                     if( core.GetWindowReaction() == 0 )
                     {
                         // はい
-                        DungeonPlayScene.Backup.BackupData.dungeonProcessInfo.autoPlay = false;
+                        Backup.BackupData.dungeonProcessInfo.autoPlay = false;
 
                         // オートボタンの表示を切り替える
                         core.autoPlayView.SetAuto(false);

@@ -1,5 +1,5 @@
 using System;
-using Master;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene {
  

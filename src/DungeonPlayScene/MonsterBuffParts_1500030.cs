@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using DungeonPlayScene;
 using Game;
-using Mino;
 using MinoType;
 
 namespace DungeonPlayScene
@@ -58,7 +57,7 @@ namespace DungeonPlayScene
 		/// <returns>エフェクトの情報</returns>
 		private static readonly Action.EffectResourceData[] effectFileInfos = new Action.EffectResourceData[]
 		{
-			new Action.EffectResourceData("SkillParalys", MasterType.PriorityType.Middle)	
+			new Action.EffectResourceData("SkillParalys", 5)	
 		};
 
 		public static Action.EffectResourceData[] GetEffectResourceData()

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DungeonPlayText;
 using Evlalin;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene {
 	/// <summary>

@@ -1,7 +1,7 @@
 using System;
 using Evlalin;
-using DungeonPlayText;
 using UnityEngine;
+using Defines = Game.Defines;
 
 namespace DungeonPlayScene
 {

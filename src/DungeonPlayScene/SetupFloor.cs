@@ -27,7 +27,7 @@ namespace DungeonPlayScene
 		}
 
 		protected State _state;
-		protected GameNetworkCommand.ResponseUserDungeonHierarchyFloorData _floorData;
+		protected Game.GameNetworkCommand.ResponseUserDungeonHierarchyFloorData _floorData;
 		protected Tutorial.TutorialType _tutorialType;
 		protected float _waitTime;
 		protected bool _dungeonProgressing;
@@ -40,7 +40,7 @@ namespace DungeonPlayScene
 		/// <summary>
 		/// アクションを生成
 		/// </summary>
-		public SetupFloor(GameNetworkCommand.ResponseUserDungeonHierarchyFloorData floorData, Tutorial.TutorialType tutorialType, bool dungeonProgressing)
+		public SetupFloor(Game.GameNetworkCommand.ResponseUserDungeonHierarchyFloorData floorData, Tutorial.TutorialType tutorialType, bool dungeonProgressing)
 		{
 			this._state = State.LoadAssetIcon;
 			this._floorData = floorData;
@@ -114,7 +114,7 @@ namespace DungeonPlayScene
 					Evlalin.Debug.Log("AssetBundleLoadList Error:" + path + " : " + error);
 				} else if (assetBundle != null) {
 					Evlalin.Debug.Log("AssetBundleLoadList load end:" + path + " : " + error);
-					TextAsset asset = Utility.Asset.Load<TextAsset>(this._fixedPanelFilePath, ".csv", out error);
+					TextAsset asset = Game.Utility.Asset.Load<TextAsset>(this._fixedPanelFilePath, ".csv", out error);
 					if (asset != null) {
 						this._fixedBlockPlace = new FixedBlockPlace();
 						this._fixedBlockPlace.Initialize(asset);
