@@ -109,6 +109,7 @@ static public class NGUIMath
 /// <summary>Shows a label's text a character at a time; here the whole text is shown at once.</summary>
 public class TypewriterEffect : MonoBehaviour
 {
+	public int charsPerSecond = 20;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	static public TypewriterEffect current;
