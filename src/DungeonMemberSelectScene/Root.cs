@@ -12,6 +12,7 @@ namespace DungeonMemberSelectScene
 	using PlayData;
 	using UnityEngine;
 	using Debug = Evlalin.Debug;
+	using GameNetworkCommand = Game.GameNetworkCommand;
 
 	/// <summary>
 	/// ダンジョンメンバー選択シーンのルート

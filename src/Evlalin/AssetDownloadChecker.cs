@@ -4,6 +4,7 @@ using Backup;
 using Game;
 using Game.Utility;
 using PlayData;
+using GameNetworkCommand = Game.GameNetworkCommand;
 
 namespace Evlalin
 {

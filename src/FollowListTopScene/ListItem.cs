@@ -5,6 +5,7 @@ using PlayData;
 using MinoType;
 using Game;
 using Game.Utility;
+using GameNetworkCommand = Game.GameNetworkCommand;
 
 namespace FollowListTopScene
 {

@@ -8,6 +8,7 @@ using MinoType;
 using Table;
 using Game;
 using Game.Utility;
+using GameNetworkCommand = Game.GameNetworkCommand;
 
 namespace FollowListTopScene
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Evlalin;
 using Game;
+using GameNetworkCommand = Game.GameNetworkCommand;
 
 namespace MenuStoryScene
 {

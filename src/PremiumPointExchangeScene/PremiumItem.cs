@@ -6,6 +6,7 @@ using Game;
 using Game.Utility;
 using Game.Prefab;
 using Evlalin;
+using GameNetworkCommand = Game.GameNetworkCommand;
 
 namespace PremiumPointExchangeScene
 {

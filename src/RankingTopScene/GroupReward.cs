@@ -1,5 +1,6 @@
 using UnityEngine;
 using Game;
+using GameNetworkCommand = Game.GameNetworkCommand;
 
 namespace RankingTopScene
 {

@@ -6,6 +6,7 @@ using PlayData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using GameNetworkCommand = Game.GameNetworkCommand;
 
 namespace RestaurantEatScene
 {

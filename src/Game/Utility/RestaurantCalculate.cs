@@ -5,7 +5,7 @@ using Table;
 using Backup;
 using MinoType;
 using System;
-using GameNetworkCommand;
+using Game.GameNetworkCommand;
 
 
 using System.Text;
