@@ -3,7 +3,6 @@ using Evlalin;
 using Game;
 using Game.Prefab;
 using Game.Utility;
-using Game.Definition;
 
 namespace MenuTopScene
 {
