@@ -114,8 +114,8 @@ namespace Backup
                     public ValueInt level;
                     public ValueInt hp;
                     public ValueInt attackAppendValue;
-                    public ValueInt hitRateAppendValue;
-                    public ValueInt avoidRateAppendValue;
+                    public ValueFloat hitRateAppendValue;
+                    public ValueFloat avoidRateAppendValue;
                     public bool mimicking;
                     public bool summoned;
                     public ValueUInt dropRewardID;
@@ -325,6 +325,7 @@ namespace Backup
                         {
                             autoSkillInfo[i].autoSkillID.value = Defines.InvalidID;
                         }
+                        cookingArtsInfo = new MyCharaInfo.MyChara.CookingArtsInfo();
                         cookingArtsInfo.Initialize();
                         maxHPAppendValue.value = 0;
                         attackAppendValue.value = 0;

@@ -99,7 +99,7 @@ namespace Backup
                 //-----------------------------------------------
                 // 料理回数、料理性質.
                 //-----------------------------------------------
-                public struct CookingArtsInfo
+                public class CookingArtsInfo
                 {
                     public ValueInt cookingCount;
                     public ValueInt bake;
@@ -167,6 +167,7 @@ namespace Backup
                     newMark = true;
                     nutrientInfo = new NutrientInfo();
                     autoSkillInfo = new AutoSkillInfo[0];
+                    cookingArtsInfo = new CookingArtsInfo();
                     cookingArtsInfo.Initialize();
                 }
 
