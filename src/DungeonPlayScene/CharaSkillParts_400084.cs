@@ -1,4 +1,3 @@
-#define AppPackage
 using System.Collections.Generic;
 using Defines = Game.Defines;
 

@@ -1,4 +1,3 @@
-#define AppPackage
 namespace DungeonPlayScene
 {
 	//=============================================================
