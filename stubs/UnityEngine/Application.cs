@@ -10,8 +10,6 @@ namespace UnityEngine
 		WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
 	}
 
-	public enum SystemLanguage { Japanese = 22, English = 10, Unknown = 42 }
-
 	public sealed class Application
 	{
 		static string s_Repo;
@@ -86,7 +84,6 @@ namespace UnityEngine
 		public static bool isWebPlayer { get { return platform == RuntimePlatform.OSXWebPlayer || platform == RuntimePlatform.WindowsWebPlayer; } }
 		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 		public static bool isConsolePlatform { get { return false; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool runInBackground { get; set; }
 
@@ -101,7 +98,6 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 720;
 		public static int height { get; internal set; } = 1280;
-		public static float dpi { get { return 320f; } }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 		public static int sleepTimeout { get; set; }
 	}
@@ -127,12 +123,9 @@ namespace UnityEngine
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static LocationService location { get { return s_Location; } }
 	}

@@ -152,8 +152,6 @@ namespace UnityEngine
 		public static int depth { get; set; }
 		public static bool enabled { get; set; } = true;
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static void Label(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
 	}
 
 	public sealed class GUILayoutOption { }
@@ -161,11 +159,8 @@ namespace UnityEngine
 	public class GUILayout
 	{
 		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static void BeginArea(Rect screenRect) { }
 		public static void EndArea() { }
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 	}
 
 	public sealed class AudioClip : Object

@@ -125,7 +125,6 @@ namespace UnityEngine.SceneManagement
 			{
 				Engine.s_LoadingScene = 0;
 			}
-			if (mode == LoadSceneMode.Single) Time.s_LevelLoadTime = Time.time;
 			if (!first) Engine.SendToAll("OnLevelWasLoaded", ++s_Loaded);
 		}
 	}

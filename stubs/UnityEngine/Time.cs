@@ -13,14 +13,10 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return FrameLength * timeScale; } }
 		public static float unscaledDeltaTime { get { return FrameLength; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float time { get { return (float)s_Time; } }
-		public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
-		public static float unscaledTime { get { return (float)s_Unscaled; } }
 		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
 		public static int frameCount { get { return s_Frame; } }
-		internal static double s_LevelLoadTime;
 
 		internal static void Advance()
 		{
@@ -69,14 +65,6 @@ namespace UnityEngine
 		{
 			float t = value;
 			return min + (max - min) * t;
-		}
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
-				return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-			}
 		}
 	}
 }

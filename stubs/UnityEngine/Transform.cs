@@ -53,8 +53,6 @@ namespace UnityEngine
 			return new Vector3(Div(position.x, m_LocalScale.x), Div(position.y, m_LocalScale.y), Div(position.z, m_LocalScale.z));
 		}
 		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public Matrix4x4 localToWorldMatrix
