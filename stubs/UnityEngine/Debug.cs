@@ -26,13 +26,17 @@ namespace UnityEngine
 		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
 		public static void LogException(Exception exception)
 		{
+			// Where it was thrown, and the first place in the game's code if that is elsewhere.
 			string where = "";
 			if (exception.StackTrace != null)
 			{
 				foreach (string line in exception.StackTrace.Split('\n'))
 				{
 					string l = line.Trim();
-					if (l.Length > 0) { where = " " + l; break; }
+					if (l.Length == 0) continue;
+					bool engine = l.StartsWith("at UnityEngine.", StringComparison.Ordinal) || l.StartsWith("at System.", StringComparison.Ordinal);
+					if (where.Length == 0) where = " " + l;
+					if (!engine) { if (!where.EndsWith(l, StringComparison.Ordinal)) where += " / " + l; break; }
 				}
 			}
 			Write("Exception: ", exception.GetType().Name + ": " + exception.Message + where);

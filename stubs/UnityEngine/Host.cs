@@ -30,7 +30,7 @@ namespace UnityEngine.StandIn
 		}
 
 		/// <summary>Loads a scene at once (the first one, before any frame).</summary>
-		public static void LoadScene(string sceneName) { SceneManager.Load(sceneName, LoadSceneMode.Single, true); }
+		public static void LoadScene(string sceneName) { SceneManager.Load(sceneName, LoadSceneMode.Single, true, true); }
 		/// <summary>Runs one frame.</summary>
 		public static void RunFrame() { Engine.Frame(); }
 		public static int FrameCount { get { return Time.frameCount; } }

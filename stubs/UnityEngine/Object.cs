@@ -97,7 +97,10 @@ namespace UnityEngine
 				foreach (Component c in go.m_Components)
 					if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
 			}
-			return list.ToArray();
+			// The array is of the type asked for, so callers may cast it (as Camera[]).
+			Object[] typed = (Object[])Array.CreateInstance(type, list.Count);
+			list.CopyTo(typed);
+			return typed;
 		}
 	}
 }

@@ -56,9 +56,21 @@ namespace UnityEngine.SceneManagement
 			return true;
 		}
 
-		/// <summary>The scene is loaded at the end of this frame.</summary>
+		/// <summary>
+		/// The scene is loaded at the end of this frame. For Single, the objects there are now (all but
+		/// DontDestroyOnLoad ones) go at the end of this frame; objects made after this call stay, as the
+		/// callers expect (Evlalin.SceneChangeFade loads EmptyScene, then makes the next scene's loader).
+		/// </summary>
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { s_Pending.Add((sceneName, mode, null)); }
+		public static void LoadScene(string sceneName, LoadSceneMode mode)
+		{
+			if (mode == LoadSceneMode.Single)
+			{
+				foreach (GameObject go in Engine.Objects())
+					if (go.transform.parent == null && go.m_Scene != Engine.DontDestroyScene) Object.Destroy(go);
+			}
+			s_Pending.Add((sceneName, mode, null));
+		}
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
@@ -90,17 +102,17 @@ namespace UnityEngine.SceneManagement
 			while (s_Pending.Count > 0)
 			{
 				var p = s_Pending[0];
-				Load(p.name, p.mode);
+				Load(p.name, p.mode, false, p.op != null);
 				s_Pending.RemoveAt(0);
 			}
 		}
 
-		/// <summary>Loads a scene now: for Single, every object but DontDestroyOnLoad ones goes first.</summary>
-		internal static void Load(string sceneName, LoadSceneMode mode, bool first = false)
+		/// <summary>Loads a scene now: for Single (async), every object but DontDestroyOnLoad ones goes first.</summary>
+		internal static void Load(string sceneName, LoadSceneMode mode, bool first, bool clear)
 		{
 			if (mode == LoadSceneMode.Single)
 			{
-				Engine.DestroyScene(0);
+				if (clear) Engine.DestroyScene(0);
 				s_Names.Clear();
 			}
 			int handle = s_NextHandle++;
