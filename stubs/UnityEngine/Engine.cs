@@ -214,6 +214,7 @@ namespace UnityEngine
 
 		internal static void Frame()
 		{
+			WWW.WaitInFlight();
 			Time.Advance();
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 			{

@@ -13,6 +13,7 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient s_Client = new HttpClient();
+		static readonly List<Task> s_InFlight = new List<Task>();
 		readonly string m_Url;
 		Task m_Task;
 		byte[] m_Bytes = new byte[0];
@@ -65,6 +66,7 @@ namespace UnityEngine
 			if (lower.StartsWith("http://") || lower.StartsWith("https://"))
 			{
 				m_Task = Request(postData, headers);
+				lock (s_InFlight) s_InFlight.Add(m_Task);
 				return;
 			}
 			string path = m_Url;
@@ -76,6 +78,21 @@ namespace UnityEngine
 				m_Bytes = File.ReadAllBytes(path);
 			else
 				m_Error = "Couldn't open file " + path;
+		}
+
+		/// <summary>
+		/// Waits (up to 30 s) for the requests under way, so that a reply arrives on the next frame
+		/// whatever the server's speed, and runs repeat.
+		/// </summary>
+		internal static void WaitInFlight()
+		{
+			Task[] tasks;
+			lock (s_InFlight)
+			{
+				tasks = s_InFlight.ToArray();
+				s_InFlight.Clear();
+			}
+			if (tasks.Length > 0) Task.WaitAll(tasks, TimeSpan.FromSeconds(30));
 		}
 
 		static string LocalUrl(string url)
