@@ -87,7 +87,6 @@ namespace UnityEngine
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> list = new List<Object>();
@@ -98,14 +97,10 @@ namespace UnityEngine
 				foreach (Component c in go.m_Components)
 					if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
 			}
-			return list.ToArray();
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			Object[] all = FindObjectsOfType(typeof(T));
-			T[] r = new T[all.Length];
-			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
-			return r;
+			// The array is of the type asked for, so callers may cast it (as Camera[]).
+			Object[] typed = (Object[])Array.CreateInstance(type, list.Count);
+			list.CopyTo(typed);
+			return typed;
 		}
 	}
 }
