@@ -15,7 +15,7 @@ public class UICamera : MonoBehaviour
 		public int tapCount = 0;
 	}
 
-	/// <summary>What NGUI keeps for one mouse button or touch.</summary>
+	/// <summary>What NGUI keeps for one tracked touch; it is a Touch, as callers take GetTouch's result for one.</summary>
 	public class MouseOrTouch : Touch
 	{
 		public Vector2 pos;
