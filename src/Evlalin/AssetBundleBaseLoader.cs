@@ -13,8 +13,8 @@ namespace Evlalin
 		private bool _isLoadEnd = false;
 
 		/// <summary>
-		/// Starts the manager if it is not running yet and waits for its manifest; when it is
-		/// already running there is nothing to wait for.
+		/// Starts the manager if it is not running yet and waits until its manifest is loaded,
+		/// also when another caller started it.
 		/// </summary>
 		protected IEnumerator Initialize()
 		{
@@ -22,6 +22,10 @@ namespace Evlalin
 			if (request != null)
 			{
 				yield return StartCoroutine(request);
+			}
+			while (AssetBundleManager.IsInitialized() == false)
+			{
+				yield return null;
 			}
 		}
 
