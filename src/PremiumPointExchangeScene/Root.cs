@@ -236,6 +236,14 @@ namespace PremiumPointExchangeScene
             _labelHavePoint.text = string.Format( _programText.GetText(0, false), point.ToString() );
         }
 
+        /// <summary>
+        /// 商品(PremiumItem)の交換ボタンの当たり判定を、所持ポイントに合わせて更新する
+        /// </summary>
+        public void ButtonReactionChange(PremiumItem item)
+        {
+            item.UpdateExchangeButton();
+        }
+
         private void ExchangeButtonReaction(ListItem item)
         {
             _targetListItem = item;
