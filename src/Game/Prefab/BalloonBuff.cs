@@ -19,13 +19,18 @@ public class BalloonBuff : BalloonBase
 	/// </summary>
 	public UILabel _labelText;
 
+	/// <summary>
+	/// 効果値ラベル
+	/// </summary>
+	public UILabel _labelParameter;
+
 	#region 外部からのイベントメソッド
 
 	/// <summary>
 	/// パラメータ設定
 	/// </summary>
 	/// <param name='buffID'>バフID(パーティ/モンスターのバフ・デバフ、自動スキル、装備の力)</param>
-	/// <param name='parameter'>効果値(説明文の{0})</param>
+	/// <param name='parameter'>効果値</param>
 	public void SetParameter(uint buffID, float parameter)
 	{
 		string name = string.Empty;
@@ -61,7 +66,8 @@ public class BalloonBuff : BalloonBase
 		}
 
 		_labelName.text = name;
-		_labelText.text = string.Format(text, parameter);
+		_labelText.text = text;
+		_labelParameter.text = parameter.ToString();
 	}
 
 	#endregion
