@@ -36,6 +36,9 @@ static class Program
 			else scene = args[i];
 		}
 
+		// Without GAME_SERVER_ADDRESS the run answers its own requests: the server stand-in starts in-process.
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS")))
+			GameServer.Server.Start(GameServer.Server.DefaultAddress);
 		foreach (var entry in SceneTable) Host.SceneNamespaces[entry.scene] = entry.ns;
 		Host.Assemblies.Add(Assembly.Load("Game"));
 
