@@ -8,25 +8,27 @@ namespace Game.Tests
 	public class ServerStandInTests
 	{
 		[Fact]
-		public void ServiceInfoGoesThroughTheClientToItsCallback()
+		public void ASessionAndAnEncryptedCommandGoThroughTheClientToTheirCallbacks()
 		{
 			string address = "127.0.0.1:8917";
 			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
 			GameServer.Server server = GameServer.Server.Start(address);
 			try
 			{
-				NetworkCommand.ResponseResult result = null;
-				NetworkCommand.ResponseServiceInfo info = null;
+				NetworkCommand.ResponseUserSystemGet system = null;
 				NetworkManager.SetHostServer(address);
-				NetworkManager.RequestServiceInfo(new NetworkCommand.RequestServiceInfo(), (r, m) => { result = r; info = m; });
-				for (int i = 0; i < 600 && result == null; i++)
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-1", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserSystemGet(new NetworkCommand.RequestUserSystemGet(), (r4, m) => system = m))));
+				for (int i = 0; i < 1000 && system == null; i++)
 				{
 					Host.RunFrame();
 					System.Threading.Thread.Sleep(5);
 				}
-				Assert.True(result.success);
-				Assert.Equal("200", result.statusCode);
-				Assert.Equal("127.0.0.1:8900", info.hostAppServer);
+				Assert.NotNull(system);
+				Assert.Equal(1u, system.userID);
 			}
 			finally
 			{
