@@ -15,7 +15,7 @@ namespace DungeonPlayScene
 		/// One multicast delegate per InterruptTiming value; the size must cover the largest timing
 		/// index.
 		/// </summary>
-		InterruptEventHandler[]	_interruptEvents = new InterruptEventHandler[113];
+		InterruptEventHandler[]	_interruptEvents = new InterruptEventHandler[(int)MinoType.InterruptTiming.Max];
 		/// <summary>
 		/// インスタンスを作らせない
 		/// </summary>
@@ -61,7 +61,7 @@ namespace DungeonPlayScene
 		{
 			InterruptManager instance = SingletonMonoBehaviour<InterruptManager>.Instance;
 			// The count must match the array size above.
-			for( int i = 0; i < 113; ++i )
+			for( int i = 0; i < (int)MinoType.InterruptTiming.Max; ++i )
 			{
 				instance._interruptEvents[i] = null;
 			}
