@@ -1,0 +1,40 @@
+using System.Reflection;
+using Game.Prefab.WindowUtility;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class NguiClickTests
+	{
+		static T Wire<T>(SwipeChanger changer, string field, T value)
+		{
+			typeof(SwipeChanger).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(changer, value);
+			return value;
+		}
+
+		[Fact]
+		public void ATapOnAnArrowRunsTheCallbackThatSwipeChangerWiredOnceTheArrowsAreShown()
+		{
+			new GameObject("UI Root").AddComponent<UICamera>();
+			SwipeChanger changer = new SwipeChanger();
+			GameObject arrows = Wire(changer, "_rootButtonArrows", new GameObject("Arrows"));
+			UIButton right = Wire(changer, "_buttonArrowRight", new GameObject("Right").AddComponent<UIButton>());
+			UIButton left = Wire(changer, "_buttonArrowLeft", new GameObject("Left").AddComponent<UIButton>());
+			right.transform.parent = arrows.transform;
+			left.transform.parent = arrows.transform;
+			Wire(changer, "_tweenArrowRight", new GameObject("TweenRight").AddComponent<UIPlayTween>());
+			Wire(changer, "_tweenArrowLeft", new GameObject("TweenLeft").AddComponent<UIPlayTween>());
+			int forward = 0, reverse = 0;
+			changer.Initialize(() => forward++, () => reverse++);
+
+			UICamera.Tap(right.gameObject);
+			Assert.Equal(0, forward);
+
+			changer.SetEnable(true);
+			Assert.True(UICamera.Tap(right.gameObject));
+			Assert.Equal(1, forward);
+			Assert.Equal(0, reverse);
+		}
+	}
+}
