@@ -62,7 +62,7 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			Component c = Engine.CreateComponent(this, componentType);
-			Engine.Wake(c);
+			if (c != null) Engine.Wake(c);
 			return c;
 		}
 
