@@ -1834,6 +1834,8 @@ namespace Game
 			None						= 2,
 			Normal						= Mask,
 			Off							= None,
+			CONNECTING					= Normal,
+			CONNECTING_WINDOWOFF		= Off,
 		}
 		public ConnectingWindowType _connectingWindowType;
 

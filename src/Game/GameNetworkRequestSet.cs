@@ -82,6 +82,15 @@ namespace Game
 			instance.EntryRequest(NetworkAPI.UserRestaurantPermitfoodEat);
 		}
 
+		public static void CreateGemPurchase(GameNetworkHandler.ResponseCreateGemPurchaseCallback callback, Network.NetworkCommand.RequestCoinCreate request, GameNetworkManager.ConnectingWindowType connectingWindowType = GameNetworkManager.ConnectingWindowType.Mask, GameNetworkManager.EndGameNetworkCallback endGameNetworkCallback = null)
+		{
+			GameNetworkManager instance = Entry(connectingWindowType, endGameNetworkCallback);
+			instance._gameNetworkHandler._responseCreateGemPurchaseCallback = callback;
+			instance._reconnectData._requestCoinCreate.Set(request);
+			instance.CheckRequestSuccess(NetworkManager.RequestCoinCreate(request, new NetworkHandler.ResponseCoinCreate(instance.ResponseCoinCreate)));
+			instance.EntryRequest(NetworkAPI.CoinCreate);
+		}
+
 		public static void DungeonStart(GameNetworkHandler.ResponseIsSuccessCallback callback, Network.NetworkCommand.RequestUserDungeonStart request, GameNetworkManager.ConnectingWindowType connectingWindowType = GameNetworkManager.ConnectingWindowType.Mask, GameNetworkManager.EndGameNetworkCallback endGameNetworkCallback = null)
 		{
 			GameNetworkManager instance = Entry(connectingWindowType, endGameNetworkCallback);
@@ -1036,6 +1045,15 @@ namespace Game
 			instance._reconnectData._requestUserRestaurantAutoskillUpdate.Set(request);
 			instance.CheckRequestSuccess(NetworkManager.RequestUserRestaurantAutoskillUpdate(request, new NetworkHandler.ResponseUserRestaurantAutoskillUpdate(instance.ResponseUserRestaurantAutoskillUpdate)));
 			instance.EntryRequest(NetworkAPI.UserRestaurantAutoskillUpdate);
+		}
+
+		public static void UpdateGemPurchaseAndroid(GameNetworkHandler.ResponseIsSuccessCallback callback, Network.NetworkCommand.RequestCoinUpdateAndroid request, GameNetworkManager.ConnectingWindowType connectingWindowType = GameNetworkManager.ConnectingWindowType.Mask, GameNetworkManager.EndGameNetworkCallback endGameNetworkCallback = null)
+		{
+			GameNetworkManager instance = Entry(connectingWindowType, endGameNetworkCallback);
+			instance._gameNetworkHandler._responseIsSuccessCallback = callback;
+			instance._reconnectData._requestCoinUpdateAndroid.Set(request);
+			instance.CheckRequestSuccess(NetworkManager.RequestCoinUpdateAndroid(request, new NetworkHandler.ResponseCoinUpdateAndroid(instance.ResponseCoinUpdateAndroid)));
+			instance.EntryRequest(NetworkAPI.CoinUpdateAndroid);
 		}
 
 		public static void UpdateShareFood(GameNetworkHandler.ResponseIsSuccessCallback callback, GameNetworkManager.ConnectingWindowType connectingWindowType = GameNetworkManager.ConnectingWindowType.Mask, GameNetworkManager.EndGameNetworkCallback endGameNetworkCallback = null)

@@ -20,8 +20,9 @@ namespace Game.Store
 			GemPossessionLimit = UserCancel + 1,
 			MoneyCESALimit = GemPossessionLimit + 1,
 			ItemDeferred = MoneyCESALimit + 1,
+			NetworkError = ItemDeferred + 1,
 
-			Max = ItemDeferred + 1
+			Max = NetworkError + 1
 		}
 		protected ErrorCode _errorCode;
 

@@ -130,8 +130,8 @@ namespace Game.Store {
                     coinCreate.chargeProductID = chargeProductID;
                     // コールバック待ち
                     _bEndCallback = false;
-                    GameNetworkRequestSet.CreateGemPurchase((isSucces, coinId, bridgeTransId) => {
-                        CreateGemPurchaseCallback(isSucces, coinId, bridgeTransId);
+                    GameNetworkRequestSet.CreateGemPurchase((createData) => {
+                        CreateGemPurchaseCallback(createData);
                     }, coinCreate, _bConnectingWindowOffMode ? GameNetworkManager.ConnectingWindowType.CONNECTING_WINDOWOFF : GameNetworkManager.ConnectingWindowType.CONNECTING);
                     while(_bEndCallback == false) {
                         yield return null;
@@ -227,8 +227,8 @@ namespace Game.Store {
             coinCreate.chargeProductID = chargeProductID;
             // リクエキャラにて実行
             _bEndCallback = false;
-            GameNetworkRequestSet.CreateGemPurchase((isSucces, coinId, bridgeTransId) => {
-                CreateGemPurchaseCallback(isSucces, coinId, bridgeTransId);
+            GameNetworkRequestSet.CreateGemPurchase((createData) => {
+                CreateGemPurchaseCallback(createData);
             },coinCreate, _bConnectingWindowOffMode ? GameNetworkManager.ConnectingWindowType.CONNECTING_WINDOWOFF : GameNetworkManager.ConnectingWindowType.CONNECTING);
             while(_bEndCallback == false) {
                 yield return null;
