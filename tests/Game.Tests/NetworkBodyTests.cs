@@ -7,9 +7,6 @@ using Network;
 using UnityEngine.StandIn;
 using Xunit;
 
-// The tests share the engine's, the save data's and the network's static state and the server address setting.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Game.Tests
 {
 	public class NetworkBodyTests
