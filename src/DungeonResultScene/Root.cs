@@ -7,7 +7,6 @@ using Backup;
 using Table;
 using PlayData;
 using Game.Utility;
-using Debug = Evlalin.Debug;
 using GameNetworkCommand = Game.GameNetworkCommand;
 
 namespace DungeonResultScene
@@ -47,11 +46,11 @@ namespace DungeonResultScene
 
 		public Animator							_animatorMission;
 
-		public UILabel[]						_labelMissionNames = new UILabel[Defines.DungeonMissionNum];
+		public UILabel[]						_labelMissionNames;
 
-		public GameObject[]						_gameObjectMissionNew = new GameObject[Defines.DungeonMissionNum];
+		public GameObject[]						_gameObjectMissionNew;
 
-		public GameObject[]						_gameObjectMissionAlready = new GameObject[Defines.DungeonMissionNum];
+		public GameObject[]						_gameObjectMissionAlready;
 
 		public Animator							_animatorReward;
 
@@ -169,22 +168,9 @@ namespace DungeonResultScene
 			switch(_stepNow)
 			{
 			case StepStatus.Setuping:
-				// A saved game over (also when resumed from the title) wins over the play data,
-				// which a restart leaves at its default.
 				DungeonResult dungeonResult = DungeonData.GetDungeonResult();
-				if (processInfo.gameover || dungeonResult == DungeonResult.GameOver || dungeonResult == DungeonResult.GiveUp)
-				{
-					_gameStatus = GameStatus.GameOver;
-					_exitResult = (dungeonResult == DungeonResult.GiveUp) ? DungeonResult.GiveUp : DungeonResult.GameOver;
-				}
-				else if (dungeonResult == DungeonResult.Escape)
-				{
-					_gameStatus = GameStatus.Escape;
-				}
-				else
-				{
-					_gameStatus = GameStatus.Clear;
-				}
+				_gameStatus = ReadGameStatus(processInfo.gameover, dungeonResult);
+				_exitResult = (dungeonResult == DungeonResult.GiveUp) ? DungeonResult.GiveUp : DungeonResult.GameOver;
 
 				_resurrectionMax = DungeonParameterTable.GetResurrectionNostrumUseCount(DungeonTable.GetDungeonParamaterID(dungeonID));
 
@@ -567,6 +553,23 @@ namespace DungeonResultScene
 		}
 
 		/// <summary>
+		/// A saved game over (also when resumed from the title) wins over the play data, which a
+		/// restart leaves at its default; a give up is shown as a game over.
+		/// </summary>
+		internal static GameStatus ReadGameStatus(bool gameover, DungeonResult dungeonResult)
+		{
+			if (gameover || dungeonResult == DungeonResult.GameOver || dungeonResult == DungeonResult.GiveUp)
+			{
+				return GameStatus.GameOver;
+			}
+			if (dungeonResult == DungeonResult.Escape)
+			{
+				return GameStatus.Escape;
+			}
+			return GameStatus.Clear;
+		}
+
+		/// <summary>
 		/// Each mission of the dungeon is New when first cleared in this run, Already when it was
 		/// cleared before, and None otherwise. An escape or a game over clears none.
 		/// </summary>
@@ -579,12 +582,14 @@ namespace DungeonResultScene
 				_missionStatus[i] = MissionStatus.None;
 				if (i >= missionNum)
 				{
-					_labelMissionNames[i].text = string.Empty;
 					continue;
 				}
 
 				uint missionID = DungeonTable.GetMissionInfo(dungeonID, i)._missionID.value;
-				_labelMissionNames[i].text = MissionTable.GetName(missionID);
+				if (i < _labelMissionNames.Length)
+				{
+					_labelMissionNames[i].text = MissionTable.GetName(missionID);
+				}
 
 				if (_gameStatus != GameStatus.Clear)
 				{
@@ -610,7 +615,7 @@ namespace DungeonResultScene
 
 		void ShowMissionMark()
 		{
-			for (int i = 0; i < Defines.DungeonMissionNum; i++)
+			for (int i = 0; i < _gameObjectMissionNew.Length && i < _gameObjectMissionAlready.Length; i++)
 			{
 				_gameObjectMissionNew[i].SetActive(_missionStatus[i] == MissionStatus.New);
 				_gameObjectMissionAlready[i].SetActive(_missionStatus[i] == MissionStatus.Already);
@@ -908,7 +913,6 @@ namespace DungeonResultScene
 		{
 			BackupData.dungeonProcessInfo.progress = false;
 			BackupData.dungeonProcessInfo.gameover = false;
-			DungeonData.SetDungeonResult(_exitResult);
 			DungeonExit.SaveResponseData(dungeonResult);
 		}
 
