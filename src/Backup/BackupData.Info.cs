@@ -221,9 +221,7 @@ namespace Backup
         //-----------------------------------------------
         public static UserInfo GetUserInfo() { return userInfo; }
         public static void SetUserInfo(UserInfo info) { userInfo = info; }
-        public static AreaInfo GetAreaInfo() { return areaInfo; }
         public static void SetAreaInfo(AreaInfo info) { areaInfo = info; }
-        public static DungeonInfo GetDungeonInfo() { return dungeonInfo; }
         public static void SetDungeonInfo(DungeonInfo info) { dungeonInfo = info; }
         public static MyCharaInfo GetMyCharaInfo() { return myCharaInfo; }
         public static void SetMyCharaInfo(MyCharaInfo info) { myCharaInfo = info; }
@@ -231,9 +229,7 @@ namespace Backup
         public static void SetMyEquipmentInfo(MyEquipmentInfo info) { myEquipmentInfo = info; }
         public static MyIngredientInfo GetMyIngredientInfo() { return myIngredientInfo; }
         public static void SetMyIngredientInfo(MyIngredientInfo info) { myIngredientInfo = info; }
-        public static MyCookwareInfo GetMyCookwareInfo() { return myCookwareInfo; }
         public static void SetMyCookwareInfo(MyCookwareInfo info) { myCookwareInfo = info; }
-        public static FoodInfo GetFoodInfo() { return foodInfo; }
         public static void SetFoodInfo(FoodInfo info) { foodInfo = info; }
         public static DungeonProcessInfo GetDungeonProcessInfo() { return dungeonProcessInfo; }
         public static void SetDungeonProcessInfo(DungeonProcessInfo info) { dungeonProcessInfo = info; }

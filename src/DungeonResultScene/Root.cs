@@ -25,8 +25,6 @@ namespace DungeonResultScene
 
 		public Evlalin.ProgramText				_programText;				// このシーンのテキスト
 
-		public Evlalin.ProgramText				_programTextErrorCommon;	// サーバーエラーなど共通テキスト
-
 		public BoxCollider						_colliderSkip;
 
 		public Animator							_animatorBase;

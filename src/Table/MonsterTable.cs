@@ -89,11 +89,6 @@ namespace Table
 		private static bool _initialize = false;
 		private static Dictionary<ValueUInt, MonsterData> _datas = new Dictionary<ValueUInt, MonsterData>();
 
-		public static int GetSize()
-		{
-			return _datas.Count;
-		}
-
 		/// <summary>
 		/// Each getter throws if the ID is not in the table.
 		/// </summary>
