@@ -27,21 +27,12 @@ namespace UnityEngine
 			}
 			return default(ReturnType);
 		}
-		public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
 		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
-		public void Set<FieldType>(string fieldName, FieldType val) { }
-		public void SetStatic<FieldType>(string fieldName, FieldType val) { }
 		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) { }
-	}
-
-	public class AndroidJavaProxy
-	{
-		public readonly string javaInterface;
-		public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
 	}
 }

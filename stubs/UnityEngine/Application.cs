@@ -80,12 +80,10 @@ namespace UnityEngine
 			}
 		}
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static bool isWebPlayer { get { return platform == RuntimePlatform.OSXWebPlayer || platform == RuntimePlatform.WindowsWebPlayer; } }
 		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 		public static bool isConsolePlatform { get { return false; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { s_QuitRequested = true; }
@@ -99,7 +97,6 @@ namespace UnityEngine
 		public static int width { get; internal set; } = 720;
 		public static int height { get; internal set; } = 1280;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-		public static int sleepTimeout { get; set; }
 	}
 
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
@@ -126,7 +123,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static LocationService location { get { return s_Location; } }
 	}
 
@@ -142,7 +138,6 @@ namespace UnityEngine
 	public class LocationService
 	{
 		LocationServiceStatus m_Status = LocationServiceStatus.Stopped;
-		public bool isEnabledByUser { get { return false; } }
 		public LocationServiceStatus status { get { return m_Status; } }
 		public LocationInfo lastData { get { return new LocationInfo(); } }
 		public void Start() { m_Status = LocationServiceStatus.Failed; }
@@ -155,6 +150,5 @@ namespace UnityEngine
 	public sealed class Handheld
 	{
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return true; }
-		public static void Vibrate() { }
 	}
 }

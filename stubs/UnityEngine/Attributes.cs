@@ -12,7 +12,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 	public abstract class PropertyAttribute : Attribute
 	{
-		public int order { get; set; }
 	}
 
 	public sealed class TooltipAttribute : PropertyAttribute
@@ -32,7 +31,6 @@ namespace UnityEngine
 	public class SpaceAttribute : PropertyAttribute
 	{
 		public readonly float height;
-		public SpaceAttribute() { height = 8f; }
 		public SpaceAttribute(float height) { this.height = height; }
 	}
 
@@ -46,16 +44,7 @@ namespace UnityEngine
 	public sealed class ColorUsageAttribute : PropertyAttribute
 	{
 		public readonly bool showAlpha = true;
-		public readonly bool hdr;
 		public ColorUsageAttribute(bool showAlpha) { this.showAlpha = showAlpha; }
-		public ColorUsageAttribute(bool showAlpha, bool hdr, float minBrightness, float maxBrightness, float minExposureValue, float maxExposureValue) { this.showAlpha = showAlpha; this.hdr = hdr; }
-	}
-
-	public sealed class MultilineAttribute : PropertyAttribute
-	{
-		public readonly int lines;
-		public MultilineAttribute() { lines = 3; }
-		public MultilineAttribute(int lines) { this.lines = lines; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -71,10 +60,4 @@ namespace UnityEngine
 		public AddComponentMenu(string menuName) { componentMenu = menuName; }
 		public string componentMenu { get; private set; }
 	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-	public sealed class ExecuteInEditMode : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-	public sealed class DisallowMultipleComponent : Attribute { }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal static int s_LoadingScene;	// scene that new objects go into while a scene loads (0: the active one)
 
 		internal static IEnumerable<GameObject> Objects() { return s_Objects.ToArray(); }
-		internal static int ObjectCount { get { return s_Objects.Count; } }
 		internal static void Register(GameObject go) { s_Objects.Add(go); }
 		internal static int SceneForNewObject() { return s_LoadingScene != 0 ? s_LoadingScene : SceneManagement.SceneManager.s_Active; }
 
@@ -178,20 +177,12 @@ namespace UnityEngine
 		//------------------------------------------------------------------
 		// Invoke
 		//------------------------------------------------------------------
-		class Invocation { public MonoBehaviour target; public string method; public float at; public float repeat; }
+		class Invocation { public MonoBehaviour target; public string method; public float at; }
 		static readonly List<Invocation> s_Invokes = new List<Invocation>();
 
-		internal static void AddInvoke(MonoBehaviour b, string method, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour b, string method, float delay)
 		{
-			s_Invokes.Add(new Invocation { target = b, method = method, at = Time.time + delay, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour b, string method)
-		{
-			s_Invokes.RemoveAll(i => i.target == (object)b && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour b, string method)
-		{
-			return s_Invokes.Exists(i => i.target == (object)b && i.method == method);
+			s_Invokes.Add(new Invocation { target = b, method = method, at = Time.time + delay });
 		}
 		static void RunInvokes()
 		{
@@ -199,7 +190,7 @@ namespace UnityEngine
 			{
 				if (i.at > Time.time) continue;
 				if (i.target.m_Destroyed) { s_Invokes.Remove(i); continue; }
-				if (i.repeat > 0f) i.at += i.repeat; else s_Invokes.Remove(i);
+				s_Invokes.Remove(i);
 				if (!i.target.isActiveAndEnabled) continue;
 				MethodInfo m = Messages.Find(i.target.GetType(), i.method, 0);
 				if (m == null) Debug.LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.method + " couldn't be called.");
@@ -240,11 +231,6 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 				if (!b.m_Destroyed && b.m_Awoken && b.gameObject.activeInHierarchy) Message(b, message, arg, true);
-		}
-		internal static void SendToAllNoArg(string message)
-		{
-			foreach (MonoBehaviour b in s_Behaviours.ToArray())
-				if (!b.m_Destroyed && b.m_Awoken && b.gameObject.activeInHierarchy) Message(b, message);
 		}
 	}
 }

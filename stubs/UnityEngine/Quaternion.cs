@@ -80,7 +80,6 @@ namespace UnityEngine
 			float n = Mathf.Sqrt(Dot(q, q));
 			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return Lerp(a, b, t); }
 
 		public Vector3 eulerAngles
 		{
@@ -126,7 +125,6 @@ namespace UnityEngine
 
 		Matrix4x4(System.Numerics.Matrix4x4 m) { this.m = m; }
 
-		public static Matrix4x4 identity { get { return new Matrix4x4(System.Numerics.Matrix4x4.Identity); } }
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
 			return new Matrix4x4(
@@ -148,16 +146,6 @@ namespace UnityEngine
 			System.Numerics.Vector4 v = System.Numerics.Vector4.Transform(new System.Numerics.Vector4(point.x, point.y, point.z, 1f), m);
 			float w = v.W == 0f ? 1f : v.W;
 			return new Vector3(v.X / w, v.Y / w, v.Z / w);
-		}
-		public Vector3 MultiplyPoint3x4(Vector3 point)
-		{
-			System.Numerics.Vector3 v = System.Numerics.Vector3.Transform(new System.Numerics.Vector3(point.x, point.y, point.z), m);
-			return new Vector3(v.X, v.Y, v.Z);
-		}
-		public Vector3 MultiplyVector(Vector3 vector)
-		{
-			System.Numerics.Vector3 v = System.Numerics.Vector3.TransformNormal(new System.Numerics.Vector3(vector.x, vector.y, vector.z), m);
-			return new Vector3(v.X, v.Y, v.Z);
 		}
 	}
 }

@@ -14,11 +14,8 @@ namespace UnityEngine.SceneManagement
 		internal int m_Handle;
 		internal Scene(int handle) { m_Handle = handle; }
 
-		public int handle { get { return m_Handle; } }
 		public string name { get { string n; return SceneManager.s_Names.TryGetValue(m_Handle, out n) ? n : null; } }
 		public bool isLoaded { get { return SceneManager.s_Names.ContainsKey(m_Handle); } }
-		public bool IsValid() { return m_Handle != 0; }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
 		public GameObject[] GetRootGameObjects()
 		{
 			List<GameObject> l = new List<GameObject>();
@@ -42,18 +39,11 @@ namespace UnityEngine.SceneManagement
 
 		static SceneManager() { s_Names[1] = ""; }
 
-		public static int sceneCount { get { return s_Names.Count; } }
 		public static Scene GetActiveScene() { return new Scene(s_Active); }
 		public static Scene GetSceneByName(string name)
 		{
 			foreach (KeyValuePair<int, string> kv in s_Names) if (kv.Value == name) return new Scene(kv.Key);
 			return new Scene(0);
-		}
-		public static bool SetActiveScene(Scene scene)
-		{
-			if (!scene.isLoaded) return false;
-			s_Active = scene.m_Handle;
-			return true;
 		}
 
 		/// <summary>
@@ -71,7 +61,6 @@ namespace UnityEngine.SceneManagement
 			}
 			s_Pending.Add((sceneName, mode, null));
 		}
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
 			AsyncOperation op = new AsyncOperation();
@@ -90,11 +79,6 @@ namespace UnityEngine.SceneManagement
 				foreach (int h in s_Names.Keys) { s_Active = h; break; }
 			}
 			return true;
-		}
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			UnloadScene(sceneName);
-			return new AsyncOperation();
 		}
 
 		internal static void RunPendingLoads()

@@ -12,8 +12,6 @@ namespace UnityEngine
 
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return FrameLength * timeScale; } }
-		public static float unscaledDeltaTime { get { return FrameLength; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float time { get { return (float)s_Time; } }
 		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
 		public static int frameCount { get { return s_Frame; } }

@@ -30,14 +30,10 @@ namespace UnityEngine
 			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
 			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale
 		{
 			get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
 		}
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
@@ -52,7 +48,6 @@ namespace UnityEngine
 			position = Quaternion.Inverse(m_LocalRotation) * (position - m_LocalPosition);
 			return new Vector3(Div(position.x, m_LocalScale.x), Div(position.y, m_LocalScale.y), Div(position.z, m_LocalScale.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public Matrix4x4 localToWorldMatrix
@@ -66,9 +61,7 @@ namespace UnityEngine
 		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
 		public void Translate(Vector3 translation) { position = position + translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 eulerAngles) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
 		public Transform parent
 		{
@@ -114,17 +107,6 @@ namespace UnityEngine
 			List<Transform> l = m_Parent.m_Children;
 			l.Remove(this);
 			l.Insert(Math.Max(0, Math.Min(index, l.Count)), this);
-		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void DetachChildren()
-		{
-			foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true);
-		}
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent) if (t == parent) return true;
-			return false;
 		}
 
 		/// <summary>Finds a child by name or by a '/'-separated path, active or not.</summary>
