@@ -88,11 +88,9 @@ namespace UnityEngine
 	{
 		static string Folder { get { return Path.Combine(Application.dataPath, "Resources"); } }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type systemTypeInstance) { return Assets.Load(Folder, path, systemTypeInstance); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
@@ -107,7 +105,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 
 	public class ResourceRequest : AsyncOperation
@@ -122,7 +119,6 @@ namespace UnityEngine
 		readonly Object m_Asset;
 		internal AssetBundleRequest(Object asset) { m_Asset = asset; }
 		public Object asset { get { return m_Asset; } }
-		public Object[] allAssets { get { return m_Asset == null ? new Object[0] : new Object[] { m_Asset }; } }
 	}
 
 	public class AssetBundleCreateRequest : AsyncOperation
@@ -141,16 +137,13 @@ namespace UnityEngine
 		internal AssetBundle(string folder, string name) { m_Folder = folder; this.name = name; }
 
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public Object LoadAsset(string name, Type type)
 		{
 			if (type == typeof(AssetBundleManifest)) return new AssetBundleManifest(m_Folder);
 			return Assets.Load(m_Folder, name, type);
 		}
 		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
-		public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
 		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest(LoadAsset(name, type)); }
-		public bool Contains(string name) { return Assets.FindFile(m_Folder, name) != null; }
 		public string[] GetAllAssetNames()
 		{
 			if (m_Folder == null || !Directory.Exists(m_Folder)) return new string[0];
@@ -163,7 +156,6 @@ namespace UnityEngine
 
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(new AssetBundle(null, "")); }
 		public static AssetBundle LoadFromFile(string path) { return Directory.Exists(path) ? new AssetBundle(path, Path.GetFileName(path)) : null; }
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest(LoadFromFile(path)); }
 	}
 
 	/// <summary>
@@ -225,7 +217,6 @@ namespace UnityEngine
 	public sealed class Caching
 	{
 		public static bool ready { get { return true; } }
-		public static bool enabled { get; set; } = true;
 		public static bool CleanCache() { return true; }
 		public static bool IsVersionCached(string url, int version) { return false; }
 	}

@@ -32,14 +32,11 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 
-		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Task == null || m_Task.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
-		public int bytesDownloaded { get { return bytes.Length; } }
 		public string text
 		{
 			get
@@ -139,8 +136,5 @@ namespace UnityEngine
 				m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
 			}
 		}
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 	}
 }
