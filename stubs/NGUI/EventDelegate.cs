@@ -208,13 +208,6 @@ public class EventDelegate
 		return del;
 	}
 
-	static public void Set (List<EventDelegate> list, EventDelegate del)
-	{
-		if (list == null) return;
-		list.Clear();
-		list.Add(del);
-	}
-
 	static public EventDelegate Add (List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 
 	static public EventDelegate Add (List<EventDelegate> list, Callback callback, bool oneShot)
@@ -227,8 +220,6 @@ public class EventDelegate
 		list.Add(ed);
 		return ed;
 	}
-
-	static public void Add (List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
 
 	static public void Add (List<EventDelegate> list, EventDelegate ev, bool oneShot)
 	{
@@ -244,20 +235,5 @@ public class EventDelegate
 			for (int i = 0; i < ev.mParameters.Length; ++i) copy.mParameters[i] = ev.mParameters[i];
 		}
 		list.Add(copy);
-	}
-
-	static public bool Remove (List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; ++i)
-		{
-			EventDelegate del = list[i];
-			if (del != null && del.Equals(callback))
-			{
-				list.RemoveAt(i);
-				return true;
-			}
-		}
-		return false;
 	}
 }

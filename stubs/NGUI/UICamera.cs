@@ -245,25 +245,4 @@ public class UICamera : MonoBehaviour
 		currentTouchID = -100;
 		return true;
 	}
-
-	/// <summary>Stand-in entry like Tap: a touch goes down on the object, moves by delta (OnDragStart, OnDrag) and is let go.</summary>
-	static public bool Drag (GameObject go, Vector2 delta)
-	{
-		UICamera cam = first;
-		if (cam == null || !cam.useTouch) return false;
-		currentTouchID = 0;
-		currentTouch = GetTouch(0, true);
-		currentTouch.touchBegan = false;
-		currentTouch.delta = Vector2.zero;
-		currentTouch.current = go != null ? go : fallThrough;
-		ProcessTouch(true, false);
-		currentTouch.delta = delta;
-		ProcessTouch(false, false);
-		currentTouch.delta = Vector2.zero;
-		ProcessTouch(false, true);
-		RemoveTouch(0);
-		currentTouch = null;
-		currentTouchID = -100;
-		return true;
-	}
 }

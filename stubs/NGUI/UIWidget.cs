@@ -103,10 +103,6 @@ public class UISprite : UIBasicSprite
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 }
 
-public class UITexture : UIBasicSprite
-{
-}
-
 [System.Serializable]
 public class UISpriteData
 {
