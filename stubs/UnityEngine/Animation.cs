@@ -48,7 +48,6 @@ namespace UnityEngine
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
 
 		public void SetInteger(string name, int value) { m_Parameters[name] = value; }
-		public void SetFloat(string name, float value) { m_Parameters[name] = value; }
 
 		/// <summary>The CRC-32 of the name, as the engine hashes state and parameter names.</summary>
 		public static int StringToHash(string name)

@@ -155,7 +155,6 @@ namespace UnityEngine
 		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
 
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(new AssetBundle(null, "")); }
-		public static AssetBundle LoadFromFile(string path) { return Directory.Exists(path) ? new AssetBundle(path, Path.GetFileName(path)) : null; }
 	}
 
 	/// <summary>

@@ -10,14 +10,7 @@ namespace UnityEngine
 {
 	internal static class Cloner
 	{
-		internal static Transform TransformOf(Object o)
-		{
-			if (o is GameObject) return ((GameObject)o).transform;
-			if (o is Component) return ((Component)o).transform;
-			return null;
-		}
-
-		internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
+		internal static Object Clone(Object original)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject;
@@ -35,7 +28,6 @@ namespace UnityEngine
 			clone.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> kv in map)
 				if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
-			if (parent != null) clone.transform.SetParent(parent, worldPositionStays);
 			foreach (KeyValuePair<Object, Object> kv in map)
 				if (kv.Value is MonoBehaviour) Placeholders.Fill((Component)kv.Value, 1);
 			WakeTree(clone);

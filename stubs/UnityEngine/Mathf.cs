@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public const float Deg2Rad = 0.0174532924f;
 		public const float Rad2Deg = 57.29578f;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
@@ -29,7 +28,6 @@ namespace UnityEngine
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Clamp(float value, float min, float max)
 		{
 			if (value < min) value = min;
@@ -49,6 +47,5 @@ namespace UnityEngine
 			return value;
 		}
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
 	}
 }

@@ -26,12 +26,6 @@ namespace UnityEngine
 			Vector3 p = transform.position;
 			return new Vector3(p.x + (position.x - Screen.width / 2f) * unit, p.y + (position.y - Screen.height / 2f) * unit, p.z + position.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			float unit = 2f * orthographicSize / Screen.height;
-			Vector3 p = transform.position;
-			return new Vector3((position.x - p.x) / unit + Screen.width / 2f, (position.y - p.y) / unit + Screen.height / 2f, position.z - p.z);
-		}
 	}
 
 	public class Material : Object

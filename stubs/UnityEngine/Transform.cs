@@ -60,9 +60,6 @@ namespace UnityEngine
 		}
 		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
-		public void Translate(Vector3 translation) { position = position + translation; }
-		public void Rotate(Vector3 eulerAngles) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles); }
-
 		public Transform parent
 		{
 			get { return m_Parent; }
