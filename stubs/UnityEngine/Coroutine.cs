@@ -27,7 +27,6 @@ namespace UnityEngine
 	{
 		internal Func<bool> m_Done;
 		internal AsyncOperation() { }
-		internal AsyncOperation(Func<bool> done) { m_Done = done; }
 		public bool isDone { get { return m_Done == null || m_Done(); } }
 	}
 

@@ -22,7 +22,6 @@ namespace UnityEngine
 		AssetBundle m_Bundle;
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			m_Url = url;

@@ -30,13 +30,6 @@ namespace Prime31
 		public string productId { get; private set; }
 		public string title { get; private set; }
 		public string description { get; private set; }
-
-		public GoogleSkuInfo (string productId, string title, string description)
-		{
-			this.productId = productId;
-			this.title = title;
-			this.description = description;
-		}
 	}
 
 	public static class GoogleIABManager
