@@ -45,7 +45,6 @@ public class EventDelegate
 	ParameterInfo[] mParameterInfos;
 	bool mCached = false;
 
-	public EventDelegate () { }
 	public EventDelegate (Callback call) { Set(call); }
 	public EventDelegate (MonoBehaviour target, string methodName) { Set(target, methodName); }
 
