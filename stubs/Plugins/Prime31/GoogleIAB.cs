@@ -1,6 +1,6 @@
 // Stand-in for the Prime31 Google In-App Billing plugin (GoogleIAB, GoogleIABManager, GooglePurchase, GoogleSkuInfo).
-// There is no store here: billing binds, the inventory holds nothing, and a purchase fails unless a test has
-// called GoogleIAB.setPurchaseResultForTest; results arrive through GoogleIABManager's events, as from the plugin.
+// There is no store here: billing binds, the inventory holds nothing, and every purchase fails (unpaid);
+// results arrive through GoogleIABManager's events, as from the plugin.
 using System;
 using System.Collections.Generic;
 
@@ -47,9 +47,7 @@ namespace Prime31
 		internal static void BillingSupported () { if (billingSupportedEvent != null) billingSupportedEvent(); }
 		internal static void QueryInventoryFailed (string error) { if (queryInventoryFailedEvent != null) queryInventoryFailedEvent(error); }
 		internal static void QueryInventorySucceeded (List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus); }
-		internal static void PurchaseSucceeded (GooglePurchase purchase) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase); }
 		internal static void PurchaseFailed (string error, int response) { if (purchaseFailedEvent != null) purchaseFailedEvent(error, response); }
-		internal static void ConsumePurchaseSucceeded (GooglePurchase purchase) { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(purchase); }
 		internal static void ConsumePurchaseFailed (string error) { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(error); }
 	}
 
@@ -59,11 +57,6 @@ namespace Prime31
 		const int BillingResponseItemUnavailable = 4;
 
 		static bool _bound = false;
-		static readonly List<GooglePurchase> _owned = new List<GooglePurchase>();
-		static GooglePurchase _testPurchase = null;
-
-		/// <summary>Test use only: the next purchase of that product succeeds with this purchase.</summary>
-		public static void setPurchaseResultForTest (GooglePurchase purchase) { _testPurchase = purchase; }
 
 		public static void enableLogging (bool shouldEnable) { }
 
@@ -78,7 +71,7 @@ namespace Prime31
 
 		public static void unbindService () { _bound = false; }
 
-		/// <summary>Reports the owned purchases (unconsumed) and the store's listings of the skus: there is no store, so none.</summary>
+		/// <summary>Reports the owned purchases and the store's listings of the skus: there is no store, so none.</summary>
 		public static void queryInventory (string[] skus)
 		{
 			if (!_bound)
@@ -86,36 +79,18 @@ namespace Prime31
 				GoogleIABManager.QueryInventoryFailed("billing service not bound");
 				return;
 			}
-			GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(_owned), new List<GoogleSkuInfo>());
+			GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(), new List<GoogleSkuInfo>());
 		}
 
-		/// <summary>Buys a product: it fails (item unavailable) unless a test set this product's purchase.</summary>
+		/// <summary>Buys a product: there is no store, so it fails (item unavailable).</summary>
 		public static void purchaseProduct (string sku)
 		{
-			if (_bound && _testPurchase != null && _testPurchase.productId == sku)
-			{
-				GooglePurchase purchase = _testPurchase;
-				_testPurchase = null;
-				_owned.Add(purchase);
-				GoogleIABManager.PurchaseSucceeded(purchase);
-				return;
-			}
 			GoogleIABManager.PurchaseFailed("Unable to buy item: " + sku, BillingResponseItemUnavailable);
 		}
 
-		/// <summary>Consumes an owned product; one that is not owned fails.</summary>
+		/// <summary>Consumes an owned product: nothing is ever owned, so it fails.</summary>
 		public static void consumeProduct (string sku)
 		{
-			for (int i = 0; i < _owned.Count; ++i)
-			{
-				if (_owned[i].productId == sku)
-				{
-					GooglePurchase purchase = _owned[i];
-					_owned.RemoveAt(i);
-					GoogleIABManager.ConsumePurchaseSucceeded(purchase);
-					return;
-				}
-			}
 			GoogleIABManager.ConsumePurchaseFailed("Item not owned: " + sku);
 		}
 	}
