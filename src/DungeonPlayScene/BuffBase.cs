@@ -56,27 +56,94 @@ namespace DungeonPlayScene
 		}
 		
 		/// <summary>
-		/// The base only raises Deleting. The message flag is left to overrides.
+		/// One interrupt of the table row: cast, count-down or end.
 		/// </summary>
-		public virtual void		Delete(bool message = false)
+		protected enum InterruptKind { Cast, CountDown, End }
+
+		protected class InterruptEntry
 		{
-			if (Deleting != null)
-				Deleting(this);
+			public InterruptKind						kind;
+			public MinoType.InterruptSource				source;
+			public MinoType.InterruptTiming				timing;
+			public MinoType.InterruptCondition[]		conditions;
+			public InterruptManager.InterruptEventHandler	handler;
 		}
-		
+
+		private List<InterruptEntry>	_interrupts = new List<InterruptEntry>();
+
+		/// <summary>
+		/// 割り込みを登録する. A timing is added to InterruptManager once per kind, however many
+		/// entries share it.
+		/// </summary>
+		protected void	AddInterrupt(InterruptKind kind, MinoType.InterruptSource source, MinoType.InterruptTiming timing, MinoType.InterruptCondition[] conditions)
+		{
+			InterruptEntry	entry = new InterruptEntry();
+			entry.kind = kind;
+			entry.source = source;
+			entry.timing = timing;
+			entry.conditions = conditions;
+			if (_interrupts.Find((e) => e.kind == kind && e.timing == timing) == null) {
+				switch (kind) {
+				case InterruptKind.Cast:		entry.handler = CastInterruptCallBack;		break;
+				case InterruptKind.CountDown:	entry.handler = CountDownInterruptCallBack;	break;
+				default:						entry.handler = EndInterruptCallBack;		break;
+				}
+				InterruptManager.AddEvent(timing, entry.handler);
+			}
+			_interrupts.Add(entry);
+		}
+
+		/// <summary>
+		/// 割り込みに該当するか（発生源が一致するかAll、かつ条件を全て満たす）
+		/// </summary>
+		protected bool	IsInterrupt(InterruptKind kind, MinoType.InterruptSource source, MinoType.InterruptTiming timing, Action interruptedAction)
+		{
+			foreach (InterruptEntry entry in _interrupts) {
+				if (entry.kind == kind && entry.timing == timing &&
+					(entry.source == MinoType.InterruptSource.All || entry.source == source) &&
+					CheckConditions(entry.conditions, interruptedAction))
+					return true;
+			}
+			return false;
+		}
+
 		#region Interrupt
 		protected virtual void	CastInterruptCallBack(MinoType.InterruptSource source, MinoType.InterruptTiming timing, Action interruptedAction)
 		{
+			if (IsInterrupt(InterruptKind.Cast, source, timing, interruptedAction))
+				PlayBuff(interruptedAction);
 		}
 
 		protected virtual void	CountDownInterruptCallBack(MinoType.InterruptSource source, MinoType.InterruptTiming timing, Action interruptedAction)
 		{
+			if (IsInterrupt(InterruptKind.CountDown, source, timing, interruptedAction)) {
+				endCount--;
+				if (endCount <= 0)
+					Delete(true);
+			}
 		}
 
 		protected virtual void	EndInterruptCallBack(MinoType.InterruptSource source, MinoType.InterruptTiming timing, Action interruptedAction)
 		{
+			if (IsInterrupt(InterruptKind.End, source, timing, interruptedAction))
+				Delete(true);
 		}
 		#endregion Interrupt
+
+		/// <summary>
+		/// The base removes the buff's interrupts and raises Deleting. The message flag is left to overrides.
+		/// </summary>
+		public virtual void		Delete(bool message = false)
+		{
+			foreach (InterruptEntry entry in _interrupts) {
+				if (entry.handler != null)
+					InterruptManager.RemoveEvent(entry.timing, entry.handler);
+			}
+			_interrupts.Clear();
+			if (Deleting != null)
+				Deleting(this);
+		}
+
 		
 		public virtual bool		PlayBuff(Action interruptedAction)
 		{
