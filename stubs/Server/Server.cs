@@ -1,15 +1,18 @@
 // Stand-in for the game's server (a game's server is not rebuilt): a small HTTP server on 127.0.0.1 that answers
-// the commands of src/Network from a data file (NewPlayer.json: a new player's state) and keeps the changes the
-// client's own requests make in a state file beside the client's saved data. Bodies go through the client's own
-// codec (Network.Ninja over the native stand-ins); the session key is sent as KeyConvert reads it.
+// the commands of src/Network from its data files (NewPlayer*.json: a new player's state, one file an area of the
+// game) and keeps the changes the client's own requests make in a state file beside the client's saved data. Bodies
+// go through the client's own codec (Network.Ninja over the native stand-ins); the session key is sent as KeyConvert
+// reads it. A command whose answer is worked out from the request and the state is a [Command] method of an area's
+// partial class file (Server.<Area>.cs); it returns the body (null: the entry's own) and may change the state.
 //
-// NewPlayer.json maps each command's path (after /app/api/v1/) to its answer:
+// Each data file maps each command's path (after /app/api/v1/) to its answer:
 //   "status": the HTTP status the client expects, "body": the JSON that the command's Response* class parses,
 //   "store": the path whose body takes the request's fields (e.g. the name typed goes to "user/info"),
 //   "then": { path: status } statuses set once the command has run (e.g. the account exists after create).
 using System;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
@@ -34,15 +37,21 @@ namespace GameServer
 		public string StatePath { get; private set; }
 
 		/// <summary>Listens on ADDRESS (host:port); the state is read from GAME_SERVER_STATE, else server.json in the
-		/// client's persistent data folder, else NewPlayer.json.</summary>
+		/// client's persistent data folder, else the data files NewPlayer*.json.</summary>
 		public static Server Start(string address)
 		{
 			Server server = new Server();
 			server.Address = address;
 			string state = Environment.GetEnvironmentVariable("GAME_SERVER_STATE");
 			server.StatePath = string.IsNullOrEmpty(state) ? Path.Combine(UnityEngine.Application.persistentDataPath, "server.json") : state;
-			string file = File.Exists(server.StatePath) ? server.StatePath : Path.Combine(AppContext.BaseDirectory, "NewPlayer.json");
-			server.m_State = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+			if (File.Exists(server.StatePath))
+				server.m_State = JsonNode.Parse(File.ReadAllText(server.StatePath)).AsObject();
+			else
+			{
+				server.m_State = new JsonObject();
+				foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "NewPlayer*.json"))
+					foreach (var entry in JsonNode.Parse(File.ReadAllText(file)).AsObject()) server.m_State[entry.Key] = entry.Value.DeepClone();
+			}
 			server.m_Listener.Prefixes.Add("http://" + address + "/");
 			server.m_Listener.Start();
 			Thread thread = new Thread(server.Serve);
@@ -107,6 +116,13 @@ namespace GameServer
 			}
 			else if (path == "session/update")
 				response.AppendHeader("Set-Cookie", "session=" + m_SessionId);
+			MethodInfo command = Array.Find(typeof(Server).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic), m => m.GetCustomAttribute<CommandAttribute>()?.Path == path);
+			if (command != null)
+			{
+				JsonObject fields = body.Length > 1 ? JsonNode.Parse(body).AsObject() : new JsonObject();
+				answer = (JsonNode)command.Invoke(this, new object[] { fields }) ?? answer;
+				File.WriteAllText(StatePath, m_State.ToJsonString());
+			}
 
 			if (entry["store"] != null && body.Length > 1)
 			{
@@ -120,6 +136,9 @@ namespace GameServer
 
 			Reply(response, request, (int)entry["status"], answer == null ? null : answer.ToJsonString(), key);
 		}
+
+		/// <summary>The state's answer body of a command path.</summary>
+		JsonObject Body(string path) { return (JsonObject)m_State[path]["body"]; }
 
 		static void Reply(HttpListenerResponse response, HttpListenerRequest request, int status, string json, string key)
 		{
@@ -166,5 +185,13 @@ namespace GameServer
 		static extern bool Transform(byte[] array1, int array1Length, byte[] array2);
 
 		static void Hash(byte[] array1, byte[] array2, byte[] hash) { Hash(array1, array1.Length, array2, array2.Length, hash, hash.Length); }
+	}
+
+	/// <summary>Marks a method JsonNode M(JsonObject request) that answers the command of that path.</summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	class CommandAttribute : Attribute
+	{
+		public readonly string Path;
+		public CommandAttribute(string path) { Path = path; }
 	}
 }
