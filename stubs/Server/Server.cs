@@ -22,7 +22,7 @@ using Network;
 
 namespace GameServer
 {
-	public class Server
+	public partial class Server
 	{
 		public const string DefaultAddress = "127.0.0.1:8900";
 		const string ApiPath = "/app/api/v1/";
