@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Animator and ParticleSystem. Nothing plays: a state that was played reports
-// itself finished (normalizedTime 1), so waits on animations end.
+// itself finished (normalizedTime 1), so waits on animations end; an animation event that the wiring names for a
+// state is sent in the next frame after that state is played.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -35,7 +36,25 @@ namespace UnityEngine
 
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
-		public void Play(string stateName, int layer, float normalizedTime) { m_States[layer < 0 ? 0 : layer] = stateName; }
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			m_States[layer < 0 ? 0 : layer] = stateName;
+			for (int i = 0; i < m_EventStates.Count; i++)
+				if (m_EventStates[i] == stateName) s_Events.Add((m_EventTargets[i], m_EventMethods[i]));
+		}
+
+		// The wiring's animation events: state, object, message.
+		internal List<string> m_EventStates = new List<string>();
+		internal List<GameObject> m_EventTargets = new List<GameObject>();
+		internal List<string> m_EventMethods = new List<string>();
+		static readonly List<(GameObject target, string method)> s_Events = new List<(GameObject, string)>();
+
+		internal static void SendEvents()
+		{
+			var events = s_Events.ToArray();
+			s_Events.Clear();
+			foreach (var e in events) if (e.target) e.target.SendMessage(e.method, SendMessageOptions.DontRequireReceiver);
+		}
 		public void Update(float deltaTime) { }
 		public void Stop() { }
 

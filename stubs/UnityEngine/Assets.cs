@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: assets (TextAsset, Resources, AssetBundle) read from the repo's Assets folder.
-// Other asset types (prefabs, textures, clips) are blank placeholders: the art is not part of the repo.
+// A prefab is built from its wiring file (Wiring.cs); other asset types (textures, clips) are blank placeholders:
+// the art is not part of the repo.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,6 +79,9 @@ namespace UnityEngine
 				string f = FindFile(folder, name);
 				return f == null ? null : new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f));
 			}
+			string prefab = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? FindFile(folder, name.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase) ? name : name + ".prefab") : null;
+			GameObject wired = prefab == null ? null : Wiring.LoadPrefab(prefab);
+			if (wired != null) return type == typeof(GameObject) ? wired : wired.GetComponent(type);
 			string shortName = name.Replace('\\', '/');
 			shortName = Path.GetFileNameWithoutExtension(shortName.Substring(shortName.LastIndexOf('/') + 1));
 			return Blank(type, shortName);

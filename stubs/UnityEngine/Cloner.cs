@@ -52,6 +52,8 @@ namespace UnityEngine
 				Component copy = Engine.CreateComponent(go, c.GetType());
 				if (copy == null) continue;
 				if (c is Behaviour) ((Behaviour)copy).m_Enabled = ((Behaviour)c).m_Enabled;
+				HashSet<string> wired;
+				if (Placeholders.s_Wired.TryGetValue(c, out wired)) Placeholders.s_Wired.AddOrUpdate(copy, wired);
 				map[c] = copy;
 			}
 			foreach (Transform child in source.transform.m_Children)

@@ -218,6 +218,7 @@ namespace UnityEngine
 			MonoBehaviour[] all = s_Behaviours.ToArray();
 			foreach (MonoBehaviour b in all) if (b.m_Started && Live(b)) Message(b, "FixedUpdate");
 			Coroutines.Step(Coroutines.Phase.FixedUpdate);
+			Animator.SendEvents();
 			foreach (MonoBehaviour b in all) if (b.m_Started && Live(b)) Message(b, "Update");
 			Coroutines.Step(Coroutines.Phase.Update);
 			RunInvokes();

@@ -1,16 +1,19 @@
-// Stand-in for the Unity engine: the wiring a scene or prefab file would hold. Each null public or
-// [SerializeField] field of an engine object type gets a blank placeholder, two levels deep; null arrays and
-// lists become empty ones, as the engine's deserializer leaves them.
+// Stand-in for the Unity engine: what no wiring line (Wiring.cs) names. Each null public or [SerializeField]
+// field of an engine object type gets a blank placeholder, two levels deep; null arrays and lists become empty
+// ones, as the engine's deserializer leaves them; a TextAsset field stays null, as an unassigned one does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
 	internal static class Placeholders
 	{
 		const int Depth = 2;
+		/// <summary>The fields of a component that its wiring names, which keep what the wiring gave them.</summary>
+		internal static readonly ConditionalWeakTable<Component, HashSet<string>> s_Wired = new ConditionalWeakTable<Component, HashSet<string>>();
 
 		/// <summary>The fields the engine would serialize on a script: public ones and [SerializeField] ones.</summary>
 		internal static List<FieldInfo> SerializedFields(Type type)
@@ -29,8 +32,11 @@ namespace UnityEngine
 
 		internal static void Fill(Component owner, int level)
 		{
+			HashSet<string> wired;
+			s_Wired.TryGetValue(owner, out wired);
 			foreach (FieldInfo f in SerializedFields(owner.GetType()))
 			{
+				if (wired != null && wired.Contains(f.Name)) continue;
 				Type ft = f.FieldType;
 				object value = f.GetValue(owner);
 				if (value != null && !(value is Object && !(Object)value)) continue;
@@ -49,7 +55,7 @@ namespace UnityEngine
 					f.SetValue(owner, "");
 					continue;
 				}
-				if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract && ft != typeof(Object)) continue;
+				if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract && ft != typeof(Object) || ft == typeof(TextAsset)) continue;
 				f.SetValue(owner, Make(owner, f.Name, ft, level));
 			}
 		}

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine: scenes. No scene file is read: loading a scene creates a GameObject named after
-// it holding the scene's root component (the class Root in the namespace of that name, or the one the Player's
-// table names), with blank placeholders in its serialized reference fields.
+// Stand-in for the Unity engine: scenes. Loading a scene builds it from its wiring file (Wiring.cs); a scene
+// without one is a GameObject named after it holding the scene's root component (the class Root in the namespace
+// of that name, or the one the Player's table names), with blank placeholders in its serialized reference fields.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -105,15 +105,20 @@ namespace UnityEngine.SceneManagement
 			Engine.s_LoadingScene = handle;
 			try
 			{
-				GameObject root = new GameObject(sceneName);
-				Type rootType = StandIn.Host.RootType(sceneName);
-				if (rootType != null)
+				string wiring = Wiring.SceneFile(sceneName);
+				if (wiring != null) Wiring.BuildScene(wiring);
+				else
 				{
-					Component c = Engine.CreateComponent(root, rootType);
-					if (c != null)
+					GameObject root = new GameObject(sceneName);
+					Type rootType = StandIn.Host.RootType(sceneName);
+					if (rootType != null)
 					{
-						Placeholders.Fill(c, 1);
-						Engine.Wake(c);
+						Component c = Engine.CreateComponent(root, rootType);
+						if (c != null)
+						{
+							Placeholders.Fill(c, 1);
+							Engine.Wake(c);
+						}
 					}
 				}
 			}
