@@ -1,6 +1,6 @@
 // The program's start, a stand-in for the Unity player: loads the first scene through the engine stand-in and
 // runs frames. Lines on standard input are the user's actions:
-//   tap NAME          the active object of that name gets the OnClick message
+//   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick
 //   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
 //   wait N            runs N frames before the next action
 //   scene             prints the active scene and its active objects (with UILabel texts)
@@ -105,7 +105,8 @@ static class Program
 	static void Tap(string name)
 	{
 		GameObject go = Find(name);
-		if (go != null) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		// A finger goes down and up on it (OnPress, then OnClick) where a UICamera takes touches.
+		if (go != null && !UICamera.Tap(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	static void Type(string name, string text)

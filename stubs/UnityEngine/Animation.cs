@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Animator and ParticleSystem. Nothing plays: a state that was played reports
 // itself finished (normalizedTime 1), so waits on animations end; an animation event that the wiring names for a
-// state is sent in the next frame after that state is played.
+// state is sent in the next frame after that state is played; a transition the wiring names at a state's exit is
+// taken at once.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -38,10 +39,18 @@ namespace UnityEngine
 		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
-			m_States[layer < 0 ? 0 : layer] = stateName;
-			for (int i = 0; i < m_EventStates.Count; i++)
-				if (m_EventStates[i] == stateName) s_Events.Add((m_EventTargets[i], m_EventMethods[i]));
+			for (int hops = 0; stateName != null && hops < 8; hops++)
+			{
+				m_States[layer < 0 ? 0 : layer] = stateName;
+				for (int i = 0; i < m_EventStates.Count; i++)
+					if (m_EventStates[i] == stateName) s_Events.Add((m_EventTargets[i], m_EventMethods[i]));
+				// The state has ended at once: the controller's transition at its exit is taken.
+				m_Next.TryGetValue(stateName, out stateName);
+			}
 		}
+
+		// The wiring's transitions at a state's exit: state, next state.
+		internal Dictionary<string, string> m_Next = new Dictionary<string, string>();
 
 		// The wiring's animation events: state, object, message.
 		internal List<string> m_EventStates = new List<string>();

@@ -101,6 +101,14 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(Remap(item, map));
 				return copy;
 			}
+			if (value != null && Placeholders.Nested(value.GetType()))
+			{
+				// A [Serializable] class or struct is copied with the script, its references remapped.
+				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+				foreach (FieldInfo f in Placeholders.SerializedFields(value.GetType()))
+					if (!f.IsInitOnly) f.SetValue(copy, Remap(f.GetValue(value), map));
+				return copy;
+			}
 			return value;
 		}
 

@@ -34,30 +34,52 @@ namespace UnityEngine
 		{
 			HashSet<string> wired;
 			s_Wired.TryGetValue(owner, out wired);
-			foreach (FieldInfo f in SerializedFields(owner.GetType()))
+			Fill(owner, owner, "", wired, level);
+		}
+
+		/// <summary>The fields of a script, or of a [Serializable] class or struct held in one (named "field.sub" in
+		/// the wiring), which the deserializer always makes.</summary>
+		static void Fill(object target, Component owner, string prefix, HashSet<string> wired, int level)
+		{
+			foreach (FieldInfo f in SerializedFields(target.GetType()))
 			{
-				if (wired != null && wired.Contains(f.Name)) continue;
+				if (wired != null && wired.Contains(prefix + f.Name)) continue;
 				Type ft = f.FieldType;
-				object value = f.GetValue(owner);
+				object value = f.GetValue(target);
+				if (Nested(ft) && level < Depth)
+				{
+					if (value == null) value = Activator.CreateInstance(ft);
+					Fill(value, owner, prefix + f.Name + ".", wired, level + 1);
+					f.SetValue(target, value);
+					continue;
+				}
 				if (value != null && !(value is Object && !(Object)value)) continue;
 				if (ft.IsArray)
 				{
-					if (value == null && ft.GetArrayRank() == 1) f.SetValue(owner, Array.CreateInstance(ft.GetElementType(), 0));
+					if (value == null && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
 					continue;
 				}
 				if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
 				{
-					if (value == null) f.SetValue(owner, Activator.CreateInstance(ft));
+					if (value == null) f.SetValue(target, Activator.CreateInstance(ft));
 					continue;
 				}
 				if (ft == typeof(string))
 				{
-					f.SetValue(owner, "");
+					f.SetValue(target, "");
 					continue;
 				}
 				if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract && ft != typeof(Object) || ft == typeof(TextAsset)) continue;
-				f.SetValue(owner, Make(owner, f.Name, ft, level));
+				f.SetValue(target, Make(owner, f.Name, ft, level));
 			}
+		}
+
+		/// <summary>A [Serializable] class or struct of the game's own, which the deserializer makes in place.</summary>
+		internal static bool Nested(Type t)
+		{
+			if (!t.IsDefined(typeof(SerializableAttribute), false) || t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsArray || t.IsGenericType) return false;
+			if (typeof(Object).IsAssignableFrom(t) || t.Assembly == typeof(Object).Assembly || t.Assembly == typeof(object).Assembly) return false;
+			return t.IsValueType || !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null;
 		}
 
 		static Object Make(Component owner, string name, Type type, int level)

@@ -1,0 +1,274 @@
+// Stand-in for the game's server: the dungeon, from the area list through a run to its exit, answered from the
+// dungeon master ("master/dungeon": the areas in order, their dungeons, each dungeon's hierarchies and floors with
+// what stands on them, as the tables lay them out) and the player's own progress. The run in play is kept in
+// "state/dungeon/run"; the areas and dungeons met and cleared in the bodies of user/area/list and user/dungeon/list.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		const uint DungeonResurrectionGoodsID = 3600002;	// GDS00002, MenuData's resurrection goods
+
+		JsonObject DungeonMaster { get { return (JsonObject)m_State["master/dungeon"]; } }
+		JsonObject DungeonRun { get { return Body("state/dungeon/run"); } }
+
+		JsonObject DungeonAreaMaster(uint areaID)
+		{
+			return ((JsonArray)DungeonMaster["areas"]).OfType<JsonObject>().FirstOrDefault(a => (uint)a["areaID"] == areaID);
+		}
+
+		JsonObject DungeonOfMaster(uint dungeonID)
+		{
+			return DungeonMaster["dungeons"][dungeonID.ToString()] as JsonObject;
+		}
+
+		/// <summary>The player's record of an area (null: not open yet); opening makes it with the new mark.</summary>
+		JsonObject DungeonAreaRecord(uint areaID, bool open)
+		{
+			JsonArray areas = (JsonArray)Body("user/area/list")["areaDatas"];
+			JsonObject area = areas.OfType<JsonObject>().FirstOrDefault(a => (uint)a["areaID"] == areaID);
+			if (area == null && open)
+			{
+				area = new JsonObject { ["areaID"] = areaID, ["newMark"] = true, ["clearFlag"] = false, ["masterFlag"] = false, ["prologueFlag"] = false, ["epilogueFlag"] = false };
+				areas.Add(area);
+			}
+			return area;
+		}
+
+		/// <summary>The player's record of a dungeon (null: never reached).</summary>
+		JsonObject DungeonRecord(uint dungeonID, bool open)
+		{
+			JsonObject list = Body("user/dungeon/list");
+			JsonArray dungeons = list["dungeonDatas"] as JsonArray;
+			if (dungeons == null) list["dungeonDatas"] = dungeons = new JsonArray();
+			JsonObject dungeon = dungeons.OfType<JsonObject>().FirstOrDefault(d => (uint)d["dungeonID"] == dungeonID);
+			if (dungeon == null && open)
+			{
+				JsonArray missions = new JsonArray();
+				for (int i = 0; i < (int)DungeonOfMaster(dungeonID)["missionNum"]; i++) missions.Add(new JsonObject { ["clearFlag"] = false });
+				dungeon = new JsonObject { ["dungeonID"] = dungeonID, ["newMark"] = true, ["clearFlag"] = false, ["missionDatas"] = missions };
+				dungeons.Add(dungeon);
+			}
+			return dungeon;
+		}
+
+		/// <summary>The open areas: a new player has the first one of the master.</summary>
+		[Command("user/area/list")]
+		JsonNode DungeonAreaList(JsonObject request)
+		{
+			JsonObject first = (JsonObject)((JsonArray)DungeonMaster["areas"])[0];
+			DungeonAreaRecord((uint)first["areaID"], true);
+			return Body("user/area/list").DeepClone();
+		}
+
+		/// <summary>The prologue of an area seen.</summary>
+		[Command("user/area/prologue/update")]
+		JsonNode DungeonAreaPrologue(JsonObject request)
+		{
+			JsonObject area = DungeonAreaRecord((uint)request["areaID"], false);
+			if (area == null) throw new InvalidOperationException("area not open");
+			area["prologueFlag"] = (bool)request["prologueFlag"];
+			return null;
+		}
+
+		/// <summary>The dungeons of an open area that the player has reached: the first, and each one after a
+		/// cleared one.</summary>
+		[Command("user/dungeon/list")]
+		JsonNode DungeonList(JsonObject request)
+		{
+			JsonArray found = new JsonArray();
+			JsonObject area = DungeonAreaMaster((uint)request["areaID"]);
+			if (area != null && DungeonAreaRecord((uint)area["areaID"], false) != null)
+				foreach (JsonNode id in (JsonArray)area["dungeons"])
+				{
+					JsonObject dungeon = DungeonRecord((uint)id, true);
+					found.Add(dungeon.DeepClone());
+					if (!(bool)dungeon["clearFlag"]) break;
+				}
+			return new JsonObject { ["dungeonDatas"] = found };
+		}
+
+		/// <summary>A run begins: the dungeon must have been reached; the goods taken in are used up.</summary>
+		[Command("user/dungeon/start")]
+		JsonNode DungeonStart(JsonObject request)
+		{
+			uint dungeonID = (uint)request["dungeonID"];
+			JsonObject dungeon = DungeonRecord(dungeonID, false);
+			if (dungeon == null || DungeonOfMaster(dungeonID) == null) throw new InvalidOperationException("dungeon not reached");
+			dungeon["newMark"] = false;
+			JsonObject area = DungeonAreaRecord((uint)request["areaID"], false);
+			if (area != null) area["newMark"] = false;
+			if (request["useGoodsIDs"] is JsonArray goods)
+				foreach (JsonNode id in goods)
+					if (id != null && (uint)id != 0) DungeonAddGoods((uint)id, -1);
+			JsonObject run = DungeonRun;
+			run.Clear();
+			run["areaID"] = (uint)request["areaID"];
+			run["dungeonID"] = dungeonID;
+			run["partySetNumber"] = request["selectPartySetNumber"]?.DeepClone();
+			run["helper"] = request["selectHelperData"]?.DeepClone();
+			run["retryNum"] = 0;
+			return null;
+		}
+
+		/// <summary>The floors of a hierarchy of the run's dungeon (0: its first), laid out from the master.</summary>
+		[Command("user/dungeon/hierarchy")]
+		JsonNode DungeonHierarchy(JsonObject request)
+		{
+			JsonObject dungeon = DungeonOfMaster((uint)request["dungeonID"]);
+			if (dungeon == null || DungeonRun["dungeonID"] == null || (uint)DungeonRun["dungeonID"] != (uint)request["dungeonID"])
+				throw new InvalidOperationException("no run in this dungeon");
+			uint hierarchyID = (uint)request["hierarchyID"];
+			JsonArray hierarchies = (JsonArray)dungeon["hierarchies"];
+			JsonObject hierarchy = hierarchies.OfType<JsonObject>().FirstOrDefault(h => hierarchyID == 0 || (uint)h["hierarchyID"] == hierarchyID);
+			if (hierarchy == null) throw new InvalidOperationException("no hierarchy " + hierarchyID);
+			JsonArray floors = new JsonArray();
+			foreach (JsonObject floor in ((JsonArray)hierarchy["floors"]).OfType<JsonObject>())
+			{
+				JsonArray monsters = new JsonArray();
+				foreach (JsonObject monster in ((JsonArray)floor["monsters"]).OfType<JsonObject>()) monsters.Add(DungeonMonster(monster));
+				JsonArray golds = new JsonArray(), items = new JsonArray(), ingredients = new JsonArray();
+				foreach (JsonNode price in (JsonArray)floor["golds"]) golds.Add(new JsonObject { ["price"] = (int)price });
+				foreach (JsonNode item in (JsonArray)floor["items"]) items.Add(new JsonObject { ["itemID"] = (uint)item });
+				foreach (JsonNode ingredient in (JsonArray)floor["ingredients"]) ingredients.Add(new JsonObject { ["ingredientID"] = (uint)ingredient, ["specialIngredientFlag"] = false });
+				floors.Add(new JsonObject
+				{
+					["floorID"] = floor["floorID"].DeepClone(), ["floorType"] = floor["floorType"].DeepClone(), ["fixedBlockPlaceID"] = floor["fixedBlockPlaceID"].DeepClone(),
+					["monsters"] = monsters, ["bossMonster"] = floor["boss"] is JsonObject boss ? DungeonMonster(boss) : null,
+					["items"] = items, ["ingredients"] = ingredients, ["cookwares"] = new JsonArray(), ["golds"] = golds, ["equipments"] = new JsonArray(),
+					["floorMoveObjects"] = new JsonArray(new JsonObject { ["floorMoveObjectType"] = (int)floor["exit"] }),
+				});
+			}
+			DungeonRun["hierarchyID"] = hierarchy["hierarchyID"].DeepClone();
+			return new JsonObject { ["floorDatas"] = floors };
+		}
+
+		static JsonObject DungeonMonster(JsonObject monster)
+		{
+			return new JsonObject
+			{
+				["monsterID"] = monster["monsterID"].DeepClone(), ["level"] = monster["level"].DeepClone(),
+				["dropIngredientID"] = monster["dropIngredientID"].DeepClone(), ["specialIngredientFlag"] = false, ["dropRewardID"] = 0,
+			};
+		}
+
+		/// <summary>The play log of a run, kept with the run.</summary>
+		[Command("user/dungeon/play")]
+		JsonNode DungeonPlayLog(JsonObject request)
+		{
+			DungeonRun["playLog"] = request.DeepClone();
+			return null;
+		}
+
+		/// <summary>A game over taken back: one resurrection goods is used and the run's retries count up.</summary>
+		[Command("user/dungeon/retry")]
+		JsonNode DungeonRetry(JsonObject request)
+		{
+			if (DungeonRun["dungeonID"] == null) throw new InvalidOperationException("no run");
+			int left = DungeonAddGoods(DungeonResurrectionGoodsID, -1);
+			int retry = (int)DungeonRun["retryNum"] + 1;
+			DungeonRun["retryNum"] = retry;
+			return new JsonObject { ["revivalDragNum"] = left, ["retryNum"] = retry };
+		}
+
+		/// <summary>The run ends. On a clear or an escape the gold and the ingredients found are the player's, with
+		/// the gold for the monsters beaten; a clear adds the dungeon's gold, marks the dungeon and the missions met,
+		/// opens the next dungeon or area, and the first clear gives the dungeon's first clear goods.</summary>
+		[Command("user/dungeon/exit")]
+		JsonNode DungeonExit(JsonObject request)
+		{
+			JsonObject run = DungeonRun;
+			if (run["dungeonID"] == null) throw new InvalidOperationException("no run");
+			uint dungeonID = (uint)run["dungeonID"], areaID = (uint)run["areaID"];
+			JsonObject master = DungeonOfMaster(dungeonID);
+			bool clear = (bool)request["dungeonClear"], escape = (bool)request["dungeonReturn"];
+			JsonObject reward = request["rewardData"] as JsonObject;
+			int killGold = 0, gold = 0;
+			JsonArray ingredients = new JsonArray();
+			if ((clear || escape) && reward != null)
+			{
+				killGold = (int)reward["killMonsterNum"] * (int)master["monsterKillGold"];
+				gold = (int)reward["gold"] + killGold + (clear ? (int)master["gold"] : 0);
+				if (reward["ingredientDatas"] is JsonArray found)
+					foreach (JsonObject ingredient in found.OfType<JsonObject>())
+						ingredients.Add(DungeonAddIngredient((uint)ingredient["ingredientID"], (int)ingredient["normalNum"], (int)ingredient["specialNum"]));
+				JsonObject account = Body("user/account");
+				account["gold"] = (int)account["gold"] + gold;
+			}
+			bool firstClear = false, areaEpilogue = false, firstMaster = false;
+			JsonArray missions = new JsonArray();
+			JsonObject dungeon = DungeonRecord(dungeonID, true);
+			JsonArray requestMissions = request["missionDatas"] as JsonArray;
+			for (int i = 0; i < ((JsonArray)dungeon["missionDatas"]).Count; i++)
+			{
+				JsonObject mission = (JsonObject)dungeon["missionDatas"][i];
+				if (clear && requestMissions != null && i < requestMissions.Count && (bool)requestMissions[i]["clearFlag"]) mission["clearFlag"] = true;
+				missions.Add(new JsonObject { ["clearFlag"] = mission["clearFlag"].DeepClone() });
+			}
+			if (clear)
+			{
+				firstClear = !(bool)dungeon["clearFlag"];
+				dungeon["clearFlag"] = true;
+				if (firstClear && (uint)master["firstClearGoodsID"] != 0) DungeonAddGoods((uint)master["firstClearGoodsID"], 1);
+				JsonObject area = DungeonAreaMaster(areaID);
+				JsonArray ids = (JsonArray)area["dungeons"];
+				int index = ids.Select(id => (uint)id).ToList().IndexOf(dungeonID);
+				if (index + 1 < ids.Count) DungeonRecord((uint)ids[index + 1], true);
+				else
+				{
+					JsonObject areaRecord = DungeonAreaRecord(areaID, true);
+					areaEpilogue = !(bool)areaRecord["clearFlag"];
+					areaRecord["clearFlag"] = true;
+					if ((uint)area["nextAreaID"] != 0) DungeonAreaRecord((uint)area["nextAreaID"], true);
+				}
+				JsonObject record = DungeonAreaRecord(areaID, true);
+				bool mastered = ids.All(id => DungeonRecord((uint)id, false) is JsonObject d && ((JsonArray)d["missionDatas"]).All(m => (bool)m["clearFlag"]));
+				firstMaster = mastered && !(bool)record["masterFlag"];
+				if (mastered) record["masterFlag"] = true;
+			}
+			run.Clear();
+			return new JsonObject
+			{
+				["areaEpilogueFlag"] = areaEpilogue, ["firstClearFlag"] = firstClear, ["firstAreaMasterFlag"] = firstMaster,
+				["gold"] = gold, ["killMonsterNumConvertGold"] = killGold, ["lastUseTimeEscapeRing"] = "",
+				["missionDatas"] = missions, ["ingredientDatas"] = ingredients, ["equipmentDatas"] = new JsonArray(),
+				["cookwareDatas"] = new JsonArray(), ["eventDatas"] = new JsonArray(),
+			};
+		}
+
+		/// <summary>The daily dungeon's key used.</summary>
+		[Command("user/onceday/dungeon/unlock")]
+		JsonNode DungeonOncedayUnlock(JsonObject request)
+		{
+			Body("user/profile")["onceDayDungeonPlayFlag"] = false;
+			return null;
+		}
+
+		/// <summary>Adds to (or takes from) a goods' count; the count left.</summary>
+		int DungeonAddGoods(uint goodsID, int add)
+		{
+			JsonArray goods = (JsonArray)Body("user/goods/list")["goodsDatas"];
+			JsonObject entry = goods.OfType<JsonObject>().FirstOrDefault(g => (uint)g["goodsID"] == goodsID);
+			int count = entry == null ? 0 : (int)entry["count"];
+			if (count + add < 0) throw new InvalidOperationException("too few goods " + goodsID);
+			if (entry == null) goods.Add(entry = new JsonObject { ["goodsID"] = goodsID });
+			entry["count"] = count + add;
+			return count + add;
+		}
+
+		/// <summary>Adds ingredients found; the totals held, as the exit answers them.</summary>
+		JsonObject DungeonAddIngredient(uint ingredientID, int normal, int special)
+		{
+			JsonArray list = (JsonArray)Body("user/ingredient/list")["ingredientDatas"];
+			JsonObject entry = list.OfType<JsonObject>().FirstOrDefault(i => (uint)i["ingredientID"] == ingredientID);
+			if (entry == null) list.Add(entry = new JsonObject { ["ingredientID"] = ingredientID, ["normalCount"] = 0, ["specialCount"] = 0 });
+			entry["normalCount"] = (int)entry["normalCount"] + normal;
+			entry["specialCount"] = (int)entry["specialCount"] + special;
+			return new JsonObject { ["ingredientID"] = ingredientID, ["normalNum"] = entry["normalCount"].DeepClone(), ["specialNum"] = entry["specialCount"].DeepClone() };
+		}
+	}
+}
