@@ -1,6 +1,8 @@
 // The program's start, a stand-in for the Unity player: loads the first scene through the engine stand-in and
 // runs frames. Lines on standard input are the user's actions:
 //   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick
+//   tap NAME#N        the same for the Nth active object of that name (from 0, in the order `scene` lists them),
+//                     where clones share a name (the board's panels, the monsters on a floor)
 //   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
 //   wait N            runs N frames before the next action
 //   scene             prints the active scene and its active objects (with UILabel texts)
@@ -97,7 +99,15 @@ static class Program
 
 	static GameObject Find(string name)
 	{
-		GameObject go = Host.FindActive(name);
+		int hash = name.LastIndexOf('#'), nth;
+		GameObject go = null;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+		{
+			name = name.Substring(0, hash);
+			foreach (GameObject each in Host.ActiveObjects())
+				if (each.name == name && nth-- == 0) { go = each; break; }
+		}
+		else go = Host.FindActive(name);
 		if (go == null) Console.WriteLine("no active object named " + name);
 		return go;
 	}

@@ -11,7 +11,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		const uint DungeonResurrectionGoodsID = 3600002;	// GDS00002, MenuData's resurrection goods
+		const uint DungeonResurrectionGoodsID = 4400002;	// GDS00002, MenuData's resurrection goods
 
 		JsonObject DungeonMaster { get { return (JsonObject)m_State["master/dungeon"]; } }
 		JsonObject DungeonRun { get { return Body("state/dungeon/run"); } }
@@ -138,7 +138,7 @@ namespace GameServer
 				floors.Add(new JsonObject
 				{
 					["floorID"] = floor["floorID"].DeepClone(), ["floorType"] = floor["floorType"].DeepClone(), ["fixedBlockPlaceID"] = floor["fixedBlockPlaceID"].DeepClone(),
-					["monsters"] = monsters, ["bossMonster"] = floor["boss"] is JsonObject boss ? DungeonMonster(boss) : null,
+					["monsters"] = monsters, ["bossMonster"] = DungeonMonster(floor["boss"] as JsonObject ?? new JsonObject { ["monsterID"] = 0, ["level"] = 0, ["dropIngredientID"] = 0 }),
 					["items"] = items, ["ingredients"] = ingredients, ["cookwares"] = new JsonArray(), ["golds"] = golds, ["equipments"] = new JsonArray(),
 					["floorMoveObjects"] = new JsonArray(new JsonObject { ["floorMoveObjectType"] = (int)floor["exit"] }),
 				});
