@@ -58,5 +58,60 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void AFirstClearPaysTheGoldFoundKilledAndOfTheDungeonOpensTheNextAndItsGoodsPayARetry()
+		{
+			string address = "127.0.0.1:8919";
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.ResponseUserDungeonExit exit = null;
+				NetworkCommand.ResponseUserDungeonList next = null;
+				NetworkCommand.ResponseUserDungeonRetry retry = null;
+				NetworkCommand.RequestUserDungeonStart first = new NetworkCommand.RequestUserDungeonStart { areaID = 1600001, dungeonID = 1700001 };
+				NetworkCommand.RequestUserDungeonExit cleared = new NetworkCommand.RequestUserDungeonExit
+				{
+					dungeonClear = true, floorNum = 2,
+					rewardData = new NetworkCommand.RequestUserDungeonExitRewardData { killMonsterNum = 4, gold = 80, ingredientDatas = new NetworkCommand.RequestUserDungeonExitIngredientData[0] },
+				};
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-2", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserAreaList((r4, a) =>
+								NetworkManager.RequestUserDungeonList(new NetworkCommand.RequestUserDungeonList { areaID = 1600001 }, (r5, d) =>
+									NetworkManager.RequestUserDungeonStart(first, r6 =>
+										NetworkManager.RequestUserDungeonExit(cleared, (r7, e) =>
+										{
+											exit = e;
+											NetworkManager.RequestUserDungeonList(new NetworkCommand.RequestUserDungeonList { areaID = 1600001 }, (r8, l) =>
+											{
+												next = l;
+												NetworkManager.RequestUserDungeonStart(new NetworkCommand.RequestUserDungeonStart { areaID = 1600001, dungeonID = 1700002 }, r9 =>
+													NetworkManager.RequestUserDungeonRetry((r10, t) => retry = t));
+											});
+										})))))));
+				for (int i = 0; i < 3000 && retry == null; i++)
+				{
+					Host.RunFrame();
+					System.Threading.Thread.Sleep(5);
+				}
+				// 80 found, 4 kills at the dungeon's 5 gold each, and the dungeon's own 100 gold.
+				Assert.True(exit.firstClearFlag);
+				Assert.Equal(200, exit.gold);
+				Assert.Equal(20, exit.killMonsterNumConvertGold);
+				Assert.Equal(2, next.dungeonDatas.Length);
+				// The first clear's goods is the player's one resurrection, which the retry uses.
+				Assert.Equal(0, retry.revivalDragNum);
+				Assert.Equal(1, retry.retryNum);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
