@@ -154,7 +154,7 @@ namespace UnityEngine
 		}
 		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
 
-		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(new AssetBundle(null, "")); }
+		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(MemoryBundle.Load(binary)); }
 	}
 
 	/// <summary>
