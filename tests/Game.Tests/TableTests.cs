@@ -1,3 +1,5 @@
+using System.IO;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -14,6 +16,32 @@ namespace Game.Tests
 			Assert.Equal("TIP00002", Table.ConvertID.ToString(tipsID));
 			Assert.Equal("Second, more", Table.TipsTable.GetTitle(tipsID));
 			Assert.Equal(2, Table.TipsTable.GetNoValue(tipsID));
+		}
+
+		[Fact]
+		public void RowsOfTheTableCsvsComeBackFromTheBundleThatTheLoginSceneLoads()
+		{
+			// As LoginScene.Root.LoadTable: the manager, then the table bundle, then every table.
+			Evlalin.AssetBundleManager.Initialize();
+			for (int i = 0; i < 600 && !Evlalin.AssetBundleManager.IsInitialized(); i++) Host.RunFrame();
+			Evlalin.AssetBundleManager.StartLoadingAssetBundle("assets/resources/_crypt/table");
+			string error = null;
+			for (int i = 0; i < 600 && Evlalin.AssetBundleManager.GetLoadedAssetBundle("assets/resources/_crypt/table", out error) == null; i++) Host.RunFrame();
+			Assert.Null(error);
+			Game.Utility.TableLoad.LoadAllTable(true);
+			Evlalin.AssetBundleManager.UnloadAssetBundle("assets/resources/_crypt/table");
+
+			// A table its reader parses as CSV, and one it reads as binary that the build made from a CSV.
+			string[] lucky = FirstRow("LuckyBonusTable");
+			Assert.Equal(lucky[1], Table.LuckyBonusTable.GetText(uint.Parse(lucky[0])));
+			string[] chara = FirstRow("CharaTable");
+			Assert.Equal(chara[1], Table.CharaTable.GetName(uint.Parse(chara[0])));
+			Assert.Equal(int.Parse(chara[7]), Table.CharaTable.GetMaxLevel(uint.Parse(chara[0])));
+		}
+
+		static string[] FirstRow(string table)
+		{
+			return File.ReadAllLines(Path.Combine(UnityEngine.Application.dataPath, "Tables", table + ".csv"))[1].Split(',');
 		}
 	}
 }
