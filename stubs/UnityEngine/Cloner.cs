@@ -52,6 +52,8 @@ namespace UnityEngine
 				Component copy = Engine.CreateComponent(go, c.GetType());
 				if (copy == null) continue;
 				if (c is Behaviour) ((Behaviour)copy).m_Enabled = ((Behaviour)c).m_Enabled;
+				HashSet<string> wired;
+				if (Placeholders.s_Wired.TryGetValue(c, out wired)) Placeholders.s_Wired.AddOrUpdate(copy, wired);
 				map[c] = copy;
 			}
 			foreach (Transform child in source.transform.m_Children)
@@ -97,6 +99,14 @@ namespace UnityEngine
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list) copy.Add(Remap(item, map));
+				return copy;
+			}
+			if (value != null && Placeholders.Nested(value.GetType()))
+			{
+				// A [Serializable] class or struct is copied with the script, its references remapped.
+				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+				foreach (FieldInfo f in Placeholders.SerializedFields(value.GetType()))
+					if (!f.IsInitOnly) f.SetValue(copy, Remap(f.GetValue(value), map));
 				return copy;
 			}
 			return value;
