@@ -151,6 +151,7 @@ namespace GameServer
 			JsonArray book = (JsonArray)Body("user/chara/book")["charaIDs"];
 			uint next = 1;
 			foreach (JsonNode id in ids) next = Math.Max(next, (uint)id + 1);
+			foreach (JsonNode d in details) next = Math.Max(next, (uint)d["MCharaID"] + 1);
 			JsonArray charas = new JsonArray();
 			for (int i = 0; i < count; i++)
 			{
