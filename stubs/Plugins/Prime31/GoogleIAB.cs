@@ -1,6 +1,6 @@
 // Stand-in for the Prime31 Google In-App Billing plugin (GoogleIAB, GoogleIABManager, GooglePurchase, GoogleSkuInfo).
-// There is no store here: billing binds, the inventory holds nothing, and every purchase fails (unpaid);
-// results arrive through GoogleIABManager's events, as from the plugin.
+// There is no store here: billing binds, the products asked for are listed but nothing is owned, and every purchase
+// fails (unpaid); results arrive through GoogleIABManager's events, as from the plugin.
 using System;
 using System.Collections.Generic;
 
@@ -30,6 +30,13 @@ namespace Prime31
 		public string productId { get; private set; }
 		public string title { get; private set; }
 		public string description { get; private set; }
+
+		internal GoogleSkuInfo (string productId)
+		{
+			this.productId = productId;
+			title = productId;
+			description = "";
+		}
 	}
 
 	public static class GoogleIABManager
@@ -71,7 +78,8 @@ namespace Prime31
 
 		public static void unbindService () { _bound = false; }
 
-		/// <summary>Reports the owned purchases and the store's listings of the skus: there is no store, so none.</summary>
+		/// <summary>Reports the owned purchases (none: nothing is ever bought) and a listing of each sku asked for,
+		/// titled by its product ID; buying one still fails.</summary>
 		public static void queryInventory (string[] skus)
 		{
 			if (!_bound)
@@ -79,7 +87,9 @@ namespace Prime31
 				GoogleIABManager.QueryInventoryFailed("billing service not bound");
 				return;
 			}
-			GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(), new List<GoogleSkuInfo>());
+			List<GoogleSkuInfo> listings = new List<GoogleSkuInfo>();
+			foreach (string sku in skus) listings.Add(new GoogleSkuInfo(sku));
+			GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(), listings);
 		}
 
 		/// <summary>Buys a product: there is no store, so it fails (item unavailable).</summary>
