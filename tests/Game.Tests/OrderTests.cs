@@ -1,0 +1,109 @@
+using System;
+using Network;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class OrderTests
+	{
+		const string Address = "127.0.0.1:8945";
+
+		static GameServer.Server StartServer()
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", Address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+			GameServer.Server server = GameServer.Server.Start(Address);
+			NetworkManager.SetHostServer(Address);
+			bool open = false;
+			NetworkManager.RequestSessionCreate(r1 => NetworkManager.RequestSessionGateway("uuid-1", r2 => NetworkManager.RequestSessionUpdate(r3 => open = true)));
+			Run(() => open);
+			return server;
+		}
+
+		static void Run(Func<bool> done)
+		{
+			for (int i = 0; i < 2000 && !done(); i++)
+			{
+				Host.RunFrame();
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.True(done());
+		}
+
+		[Fact]
+		public void AnOrderPaidInGemsAnswersCharactersOfTheDrawKeptInThePlayersListAndTakesItsPrice()
+		{
+			GameServer.Server server = StartServer();
+			try
+			{
+				NetworkCommand.ResponseUserGachaList list = null;
+				NetworkManager.RequestUserGachaList((r, m) => list = m);
+				Run(() => list != null);
+				NetworkCommand.ResponseUserGachaListGachaData gacha = list.gachaDatas[0];
+
+				NetworkCommand.ResponseUserGachaGemTry draw = null;
+				NetworkCommand.RequestUserGachaGemTry one = new NetworkCommand.RequestUserGachaGemTry { gachaID = gacha.gachaID, price = gacha.singleNormalPrice };
+				NetworkManager.RequestUserGachaGemTry(one, (r, m) => draw = m);
+				Run(() => draw != null);
+				Assert.Single(draw.charaDatas);
+				Assert.Contains(draw.charaDatas[0].charaID, new uint[] { 100501, 100502, 100503 });
+				Assert.Equal(100 - gacha.singleNormalPrice, draw.gem);
+				Assert.Equal(gacha.singleBonusPremiumPoint, draw.premiumPoint);
+
+				NetworkCommand.ResponseUserCharaList charas = null;
+				NetworkManager.RequestUserCharaList((r, m) => charas = m);
+				Run(() => charas != null);
+				Assert.Contains(draw.charaDatas[0].MCharaID, charas.MCharaIDs);
+
+				// Ten cost more than the gems left: the server refuses, and nothing is taken.
+				NetworkCommand.ResponseResult refused = null;
+				NetworkCommand.RequestUserGachaGemTry ten = new NetworkCommand.RequestUserGachaGemTry { gachaID = gacha.gachaID, multiFlag = true, price = gacha.multiNormalPrice };
+				NetworkManager.RequestUserGachaGemTry(ten, (r, m) => refused = r);
+				Run(() => refused != null);
+				Assert.False(refused.success);
+				NetworkCommand.ResponseCoinSummary coins = null;
+				NetworkManager.RequestCoinSummary((r, m) => coins = m);
+				Run(() => coins != null);
+				Assert.Equal(draw.gem, coins.hasCoins);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void ADrawnCharacterSellsForItsPriceAndThePointsBuyAPrize()
+		{
+			GameServer.Server server = StartServer();
+			try
+			{
+				NetworkCommand.ResponseUserGachaGemTry draw = null;
+				NetworkManager.RequestUserGachaGemTry(new NetworkCommand.RequestUserGachaGemTry { gachaID = 3300001, price = 50 }, (r, m) => draw = m);
+				Run(() => draw != null);
+				NetworkCommand.ResponseUserGachaGemTryCharaData chara = draw.charaDatas[0];
+
+				NetworkCommand.ResponseUserCharaSale sale = null;
+				NetworkManager.RequestUserCharaSale(new NetworkCommand.RequestUserCharaSale { MCharaIDs = new[] { chara.MCharaID } }, (r, m) => sale = m);
+				Run(() => sale != null);
+				int price = chara.charaID == 100501 ? 30 : chara.charaID == 100502 ? 80 : 10;
+				Assert.Equal(draw.premiumPoint + price, sale.premiumPoint);
+
+				NetworkCommand.ResponseUserPremiumPointExchange exchange = null;
+				NetworkManager.RequestUserPremiumPointExchange(new NetworkCommand.RequestUserPremiumPointExchange { premiumPointPrizeID = 6500001 }, (r, m) => exchange = m);
+				Run(() => exchange != null);
+				// The answer is the points paid, which the client takes from its own count.
+				Assert.Equal(10, exchange.premiumPoint);
+				NetworkCommand.ResponseUserPremiumPointList prizes = null;
+				NetworkManager.RequestUserPremiumPointList((r, m) => prizes = m);
+				Run(() => prizes != null);
+				Assert.Equal(2, prizes.prizeDatas[0].exchangeNum);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+	}
+}
