@@ -6,9 +6,13 @@
 //   scene             prints the active scene and its active objects (with UILabel texts)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
-// Usage: Player [SceneName] [--frames N]
+// NAME#N names the Nth active object of that name (the rows of a list made from one prefab share a name).
+// Usage: Player [SceneName] [--frames N] [--boot]
+//   --boot: ApplicationScene runs first (the application's start: bundles, sound, the loading scene, the network
+//   manager), and the named scene loads in place of LoginScene, the scene that start goes on to.
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -30,10 +34,17 @@ static class Program
 	{
 		string scene = "ApplicationScene";
 		int frames = 3000;
+		bool boot = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i]);
+			else if (args[i] == "--boot") boot = true;
 			else scene = args[i];
+		}
+		if (boot && scene != "ApplicationScene")
+		{
+			Host.SceneInPlaceOf["LoginScene"] = scene;
+			scene = "ApplicationScene";
 		}
 
 		// Without GAME_SERVER_ADDRESS the run answers its own requests: the server stand-in starts in-process.
@@ -97,7 +108,11 @@ static class Program
 
 	static GameObject Find(string name)
 	{
-		GameObject go = Host.FindActive(name);
+		// NAME#N: the Nth active object of that name (the rows of a list made from one prefab share a name).
+		int hash = name.LastIndexOf('#'), n;
+		GameObject go = hash > 0 && int.TryParse(name.Substring(hash + 1), out n)
+			? Host.ActiveObjects().FindAll(o => o.name == name.Substring(0, hash)).ElementAtOrDefault(n - 1)
+			: Host.FindActive(name);
 		if (go == null) Console.WriteLine("no active object named " + name);
 		return go;
 	}

@@ -10,6 +10,8 @@ namespace UnityEngine.StandIn
 	{
 		/// <summary>Scene names whose root class sits in a namespace spelled otherwise; null: no root class (an empty GameObject).</summary>
 		public static readonly Dictionary<string, string> SceneNamespaces = new Dictionary<string, string>();
+		/// <summary>A scene loaded once in place of another (the Player's --boot: the named scene comes where the application's start goes on).</summary>
+		public static readonly Dictionary<string, string> SceneInPlaceOf = new Dictionary<string, string>();
 		/// <summary>Assemblies searched for scene root classes.</summary>
 		public static readonly List<Assembly> Assemblies = new List<Assembly>();
 

@@ -94,6 +94,12 @@ namespace UnityEngine.SceneManagement
 		/// <summary>Loads a scene now: for Single (async), every object but DontDestroyOnLoad ones goes first.</summary>
 		internal static void Load(string sceneName, LoadSceneMode mode, bool first, bool clear)
 		{
+			string instead;
+			if (StandIn.Host.SceneInPlaceOf.TryGetValue(sceneName, out instead))
+			{
+				StandIn.Host.SceneInPlaceOf.Remove(sceneName);
+				sceneName = instead;
+			}
 			if (mode == LoadSceneMode.Single)
 			{
 				if (clear) Engine.DestroyScene(0);
