@@ -1,0 +1,44 @@
+using System;
+using Network;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class MenuTests
+	{
+		[Fact]
+		public void ANameChangedOnTheServerComesBackWithTheUserInfo()
+		{
+			string address = "127.0.0.1:8928";
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.ResponseResult updated = null;
+				NetworkCommand.ResponseUserInfo info = null;
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-menu", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserInfoUpdate(new NetworkCommand.RequestUserInfoUpdate { playerName = "Renamed" }, r4 =>
+							{
+								updated = r4;
+								NetworkManager.RequestUserInfo((r5, i) => info = i);
+							}))));
+				for (int i = 0; i < 2000 && info == null; i++)
+				{
+					Host.RunFrame();
+					System.Threading.Thread.Sleep(5);
+				}
+				Assert.Equal("202", updated.statusCode);
+				Assert.Equal("Renamed", info.playerName);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+	}
+}
