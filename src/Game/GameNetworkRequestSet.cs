@@ -21,6 +21,13 @@ namespace Game
 		{
 			GameNetworkManager instance = SingletonMonoBehaviour<GameNetworkManager>.Instance;
 
+			// A request sent before the one answered has closed its connecting window (from its callback or the
+			// next frame) takes that window over; one of another type closes it, as the one answered would have.
+			bool answered = instance._status == GameNetworkManager.GameNetworkStatus.ResponseSuccess || instance._status == GameNetworkManager.GameNetworkStatus.NextConnectingWait;
+			if(answered && instance._connectingWindowType != connectingWindowType && instance._connectingWindowType != GameNetworkManager.ConnectingWindowType.None)
+			{
+				SceneManager.GetInstance().GetLoadingClass().CloseConnecting(instance._connectingWindowType == GameNetworkManager.ConnectingWindowType.Plane ? LoadingAdditiveScene.DispType.Tips : LoadingAdditiveScene.DispType.Mask);
+			}
 			instance._connectingWindowType = connectingWindowType;
 			instance._endGameNetworkCallback = endGameNetworkCallback;
 

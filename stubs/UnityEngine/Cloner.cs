@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -90,7 +91,7 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				if (a.Rank == 1 && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+				if (a.Rank == 1 && !a.GetType().GetElementType().IsValueType)
 					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
@@ -99,6 +100,14 @@ namespace UnityEngine
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list) copy.Add(Remap(item, map));
+				return copy;
+			}
+			// A serializable class (NGUI's EventDelegate and its parameters) is copied by value, as the engine does.
+			if (value != null && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().Assembly != typeof(object).Assembly)
+			{
+				Type t = value.GetType();
+				object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+				foreach (FieldInfo f in Placeholders.SerializedFields(t)) f.SetValue(copy, Remap(f.GetValue(value), map));
 				return copy;
 			}
 			return value;
