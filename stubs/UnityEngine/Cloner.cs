@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -91,7 +90,7 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				if (a.Rank == 1 && !a.GetType().GetElementType().IsValueType)
+				if (a.Rank == 1 && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
 					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
@@ -102,12 +101,12 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(Remap(item, map));
 				return copy;
 			}
-			// A serializable class (NGUI's EventDelegate and its parameters) is copied by value, as the engine does.
-			if (value != null && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().Assembly != typeof(object).Assembly)
+			if (value != null && Placeholders.Nested(value.GetType()))
 			{
-				Type t = value.GetType();
-				object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
-				foreach (FieldInfo f in Placeholders.SerializedFields(t)) f.SetValue(copy, Remap(f.GetValue(value), map));
+				// A [Serializable] class or struct is copied with the script, its references remapped.
+				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+				foreach (FieldInfo f in Placeholders.SerializedFields(value.GetType()))
+					if (!f.IsInitOnly) f.SetValue(copy, Remap(f.GetValue(value), map));
 				return copy;
 			}
 			return value;
