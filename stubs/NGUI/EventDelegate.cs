@@ -45,6 +45,7 @@ public class EventDelegate
 	ParameterInfo[] mParameterInfos;
 	bool mCached = false;
 
+	public EventDelegate () { }
 	public EventDelegate (Callback call) { Set(call); }
 	public EventDelegate (MonoBehaviour target, string methodName) { Set(target, methodName); }
 
