@@ -90,7 +90,7 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				if (a.Rank == 1 && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+				if (a.Rank == 1 && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || a.GetType().GetElementType().IsSerializable && !a.GetType().GetElementType().IsValueType))
 					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
@@ -99,6 +99,15 @@ namespace UnityEngine
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list) copy.Add(Remap(item, map));
+				return copy;
+			}
+			Type type = value == null ? null : value.GetType();
+			if (type != null && type.IsClass && type.IsSerializable && type.Assembly != typeof(object).Assembly && !(value is Delegate))
+			{
+				// A [Serializable] class (a slot list's entry, a button's EventDelegate): a copy of its serialized
+				// fields, whose references inside the clone point at the clone.
+				object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+				foreach (FieldInfo f in Placeholders.SerializedFields(type)) f.SetValue(copy, Remap(f.GetValue(value), map));
 				return copy;
 			}
 			return value;
