@@ -90,7 +90,7 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				if (a.Rank == 1 && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || a.GetType().GetElementType().IsSerializable && !a.GetType().GetElementType().IsValueType))
+				if (a.Rank == 1 && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || a.GetType().GetElementType().IsDefined(typeof(SerializableAttribute), false) && !a.GetType().GetElementType().IsValueType))
 					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
@@ -102,7 +102,7 @@ namespace UnityEngine
 				return copy;
 			}
 			Type type = value == null ? null : value.GetType();
-			if (type != null && type.IsClass && type.IsSerializable && type.Assembly != typeof(object).Assembly && !(value is Delegate))
+			if (type != null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !(value is Delegate))
 			{
 				// A [Serializable] class (a slot list's entry, a button's EventDelegate): a copy of its serialized
 				// fields, whose references inside the clone point at the clone.
