@@ -225,6 +225,42 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Stand-in entries for whoever drives the input (the player program): a touch held down over frames. Press puts
+	/// it down on the object (OnPress(true)); Drag moves it onto another object, which becomes the hovered one
+	/// (OnDragStart, OnDrag to what the touch drags, which a press-and-hold drag item hands to its clone); Release
+	/// lifts it (OnPress(false), then OnDragEnd after a drag or OnClick on the object pressed).
+	/// </summary>
+	static public void Press (GameObject go)
+	{
+		hoveredObject = go;
+		StepTouch(true, false, Vector2.zero);
+	}
+
+	static public void Drag (GameObject over)
+	{
+		hoveredObject = over;
+		StepTouch(false, false, new Vector2(0f, 2f * dragThreshold));
+	}
+
+	static public void Release ()
+	{
+		StepTouch(false, true, Vector2.zero);
+		RemoveTouch(0);
+	}
+
+	static void StepTouch (bool pressed, bool released, Vector2 delta)
+	{
+		currentTouchID = 0;
+		currentTouch = GetTouch(0, true);
+		currentTouch.touchBegan = false;
+		currentTouch.delta = delta;
+		currentTouch.current = mHover != null ? mHover : fallThrough;
+		ProcessTouch(pressed, released);
+		currentTouch = null;
+		currentTouchID = -100;
+	}
+
+	/// <summary>
 	/// Stand-in entry for whoever drives the input (the player program, a test): a touch goes down on the object
 	/// and up again, so it gets OnPress(true), OnPress(false) and OnClick, as far as a UICamera takes touches.
 	/// Returns whether the touch was taken.

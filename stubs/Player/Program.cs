@@ -3,6 +3,8 @@
 //   tap NAME          the active object of that name gets the OnClick message
 //   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
 //   wait N            runs N frames before the next action
+//   hold NAME [N]     a touch held down on that object for N frames (default 40), then lifted (a long press)
+//   drag NAME TARGET  a touch held down on that object, then moved onto TARGET and lifted there (drag and drop)
 //   scene             prints the active scene and its active objects (with UILabel texts)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
@@ -46,10 +48,18 @@ static class Program
 		Host.LoadScene(scene);
 		int waitUntil = 0;
 		bool inputOpen = true;
+		Action pending = null;
 		while (Host.FrameCount < frames && !Host.QuitRequested)
 		{
 			while (inputOpen && Host.FrameCount >= waitUntil)
 			{
+				if (pending != null)
+				{
+					Action step = pending;
+					pending = null;
+					step();
+					continue;
+				}
 				string line = next();
 				if (line == null) { if (Console.IsInputRedirected) inputOpen = false; break; }
 				line = line.Trim();
@@ -67,6 +77,23 @@ static class Program
 							waitUntil = Host.FrameCount + n;
 							frames = Math.Max(frames, waitUntil);
 						}
+						break;
+					case "hold":
+					case "drag":
+						GameObject pressed = words.Length > 1 ? Find(words[1]) : null;
+						GameObject target = words[0] == "drag" && words.Length > 2 ? Find(words[2].Trim()) : null;
+						int hold;
+						if (words[0] == "hold" && words.Length > 2 && int.TryParse(words[2], out hold)) { }
+						else hold = 40;
+						if (pressed == null || words[0] == "drag" && target == null) break;
+						Touch("Press", pressed);
+						waitUntil = Host.FrameCount + hold;
+						frames = Math.Max(frames, waitUntil);
+						pending = () =>
+						{
+							if (target != null) Touch("Drag", target);
+							Touch("Release", null);
+						};
 						break;
 					case "scene": PrintScene(); break;
 					case "pause": Host.SendApplicationPause(true); break;
@@ -106,6 +133,14 @@ static class Program
 	{
 		GameObject go = Find(name);
 		if (go != null) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>A step of a touch held over frames, through NGUI's UICamera (Press, Drag, Release).</summary>
+	static void Touch(string step, GameObject go)
+	{
+		System.Type camera = System.Type.GetType("UICamera, NGUI");
+		MethodInfo m = camera.GetMethod(step, BindingFlags.Static | BindingFlags.Public);
+		m.Invoke(null, m.GetParameters().Length == 0 ? null : new object[] { go });
 	}
 
 	static void Type(string name, string text)
