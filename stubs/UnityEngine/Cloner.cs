@@ -90,7 +90,7 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				if (a.Rank == 1 && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || a.GetType().GetElementType().IsDefined(typeof(SerializableAttribute), false) && !a.GetType().GetElementType().IsValueType))
+				if (a.Rank == 1 && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || Placeholders.Nested(a.GetType().GetElementType())))
 					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
@@ -101,12 +101,20 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(Remap(item, map));
 				return copy;
 			}
-			Type type = value == null ? null : value.GetType();
-			if (type != null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !(value is Delegate))
+			if (value != null && Placeholders.Nested(value.GetType()))
 			{
-				// A [Serializable] class (a slot list's entry, a button's EventDelegate): a copy of its serialized
-				// fields, whose references inside the clone point at the clone.
-				object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+				// A [Serializable] class or struct is copied with the script, its references remapped.
+				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+				foreach (FieldInfo f in Placeholders.SerializedFields(value.GetType()))
+					if (!f.IsInitOnly) f.SetValue(copy, Remap(f.GetValue(value), map));
+				return copy;
+			}
+			Type type = value == null ? null : value.GetType();
+			if (type != null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(Object).Assembly && !(value is Delegate))
+			{
+				// A [Serializable] class without a constructor of no arguments (NGUI's EventDelegate): its serialized
+				// fields, so that a cloned button calls the clone's script.
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 				foreach (FieldInfo f in Placeholders.SerializedFields(type)) f.SetValue(copy, Remap(f.GetValue(value), map));
 				return copy;
 			}
