@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Game.Utility;
 using Network;
 using UnityEngine.StandIn;
 using Xunit;
@@ -80,6 +82,55 @@ namespace Game.Tests
 			Assert.False(afterOpening.solcheFirstChangedFlag);
 			Assert.Equal(2, afterChange.solcheType);
 			Assert.True(afterChange.solcheFirstChangedFlag);
+		}
+		[Fact]
+		public void AutoOrderPutsTheOwnedCharactersIntoAnEmptyPartyAndEachEquipmentOnACharacterOfItsCategory()
+		{
+			// The tables as LoginScene loads them, and the new player's characters and equipment as the restore keeps them.
+			Evlalin.AssetBundleManager.Initialize();
+			for (int i = 0; i < 600 && !Evlalin.AssetBundleManager.IsInitialized(); i++) Host.RunFrame();
+			Evlalin.AssetBundleManager.StartLoadingAssetBundle("assets/resources/_crypt/table");
+			string error;
+			for (int i = 0; i < 600 && Evlalin.AssetBundleManager.GetLoadedAssetBundle("assets/resources/_crypt/table", out error) == null; i++) Host.RunFrame();
+			TableLoad.LoadAllTable(true);
+			Backup.BackupData.recordInfo = new Backup.BackupData.RecordInfo();
+			Backup.BackupData.recordInfo.Initialize();
+			Backup.BackupData.SetMyCharaInfo(new Backup.BackupData.MyCharaInfo());
+			Backup.BackupData.myCharaInfo.Initialize();
+			Backup.BackupData.SetMyEquipmentInfo(new Backup.BackupData.MyEquipmentInfo());
+			Backup.BackupData.myEquipmentInfo.Initialize();
+			List<DropdownListSort.ItemData> charas = new List<DropdownListSort.ItemData>();
+			List<DropdownListSort.ItemData> equipments = new List<DropdownListSort.ItemData>();
+			foreach (uint[] c in new[] { new uint[] { 1001, 100001 }, new uint[] { 1002, 100002 }, new uint[] { 1003, 100003 } })
+			{
+				Backup.BackupData.MyCharaInfo.MyChara chara = new Backup.BackupData.MyCharaInfo.MyChara();
+				chara.Initialize(new GameNetworkCommand.ResponseUserCharaListDetailCharaData(new NetworkCommand.ResponseUserCharaListDetailCharaData
+					{ MCharaID = c[0], charaID = c[1], level = 1, autoSkillDatas = new NetworkCommand.ResponseUserCharaListDetailAutoSkillData[0], cookParameters = new int[6] }));
+				Backup.BackupData.myCharaInfo.AddMyChara(c[0], chara);
+				charas.Add(new DropdownListSort.ItemData(chara));
+			}
+			foreach (uint[] e in new[] { new uint[] { 2001, 2200001 }, new uint[] { 2002, 2200002 } })
+			{
+				Backup.BackupData.MyEquipmentInfo.MyEquipment equipment = new Backup.BackupData.MyEquipmentInfo.MyEquipment();
+				equipment.Initialize(new GameNetworkCommand.ResponseUserEquipmentListDetailEquipmentData(new NetworkCommand.ResponseUserEquipmentListDetailEquipmentData
+					{ MEquipmentID = e[0], equipmentID = e[1] }));
+				Backup.BackupData.myEquipmentInfo.AddMyEquipment(e[0], equipment);
+				equipments.Add(new DropdownListSort.ItemData(equipment));
+			}
+			Character[] party = new Character[Defines.PartyMyCharaNum];
+			for (int i = 0; i < party.Length; i++) party[i] = Character.CreateFromManagementChara(Defines.InvalidID, CharaEquipments.CreateEmptyEquipmets());
+
+			List<DropdownListSort.ItemData> usedCharas = new List<DropdownListSort.ItemData>(), usedEquipments = new List<DropdownListSort.ItemData>();
+			party = Game.Prefab.PartyFormPaletteUtility.AutoOrder.Get(charas, equipments, party, ref usedCharas, ref usedEquipments);
+
+			Dictionary<uint, uint[]> placed = new Dictionary<uint, uint[]>();
+			foreach (Character c in party)
+				if (c.managementCharaID != Defines.InvalidID) placed.Add(c.managementCharaID, c.managementEquipmentIDs);
+			Assert.Equal(new uint[] { 1001, 1002, 1003 }, new SortedSet<uint>(placed.Keys));
+			// Alma holds a sword and a shield, Bram a wand and clothes: the sword goes to Alma, the tunic to Bram.
+			Assert.Equal(new uint[] { 2001, 0 }, placed[1001]);
+			Assert.Equal(new uint[] { 0, 2002 }, placed[1002]);
+			Assert.Equal(2, usedEquipments.Count);
 		}
 	}
 }

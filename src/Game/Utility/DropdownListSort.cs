@@ -31,7 +31,7 @@ public abstract class DropdownListSort : DropdownList
 		bool _bLimitBroke;
 
 		Character _chara;
-		Backup.BackupData.MyCharaInfo.MyChara.CookingArtsInfo _cookingArtsInfo;
+		Backup.BackupData.MyCharaInfo.MyChara.CookingArtsInfo _cookingArtsInfo = new Backup.BackupData.MyCharaInfo.MyChara.CookingArtsInfo();
 
 		ValueUInt _tableID	= new ValueUInt( Defines.InvalidID );
 		ValueUInt _managementID	= new ValueUInt( Defines.InvalidID );
