@@ -107,7 +107,7 @@ namespace GameServer
 			if (chara["autoSkillDatas"] == null) chara["autoSkillDatas"] = new JsonArray();
 			JsonArray slots = (JsonArray)chara["autoSkillDatas"];
 			int slotNum = (int)RestaurantMaster["autoSkillSlotNum"];
-			while (slots.Count < slotNum) slots.Add(new JsonObject { ["autoSkillID"] = 0, ["level"] = 0 });
+			while (slots.Count < slotNum) slots.Add(new JsonObject { ["autoSkillID"] = 0u, ["level"] = 0 });
 			for (int i = 0; i < slots.Count; i++)
 			{
 				if ((uint)slots[i]["autoSkillID"] != skillID) continue;

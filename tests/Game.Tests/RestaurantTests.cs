@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Network;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class RestaurantTests
+	{
+		/// <summary>A new player's state (the server's data files) with one character and a few ingredients.</summary>
+		static string PlayerState()
+		{
+			JsonObject state = new JsonObject();
+			foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "NewPlayer*.json"))
+				foreach (var entry in JsonNode.Parse(File.ReadAllText(file)).AsObject()) state[entry.Key] = entry.Value.DeepClone();
+			state["user/chara/list/detail"]["body"]["charaDatas"] = JsonNode.Parse("[{\"charaID\": 101, \"MCharaID\": 1001, \"level\": 1, \"rarity\": 1, \"lockFlag\": false, \"meat\": 0, \"fish\": 0, \"vegetable\": 0, \"autoSkillDatas\": [], \"cookingCount\": 0, \"cookParameters\": [0, 0, 0, 0, 0, 0]}]");
+			state["user/ingredient/list"]["body"]["ingredientDatas"] = JsonNode.Parse("[{\"ingredientID\": 2700001, \"normalCount\": 4, \"specialCount\": 0}, {\"ingredientID\": 2700003, \"normalCount\": 2, \"specialCount\": 0}]");
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+			File.WriteAllText(path, state.ToJsonString());
+			return path;
+		}
+
+		static void RunUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 1000 && !done(); i++)
+			{
+				Host.RunFrame();
+				System.Threading.Thread.Sleep(5);
+			}
+		}
+
+		[Fact]
+		public void CookingTwoDishesFeedsTheEaterAndRaisesTheRestaurantRankAndTooFewIngredientsAreRefused()
+		{
+			string address = "127.0.0.1:8918";
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", PlayerState());
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.RequestUserRestaurantFoodEat request = new NetworkCommand.RequestUserRestaurantFoodEat
+				{
+					foodID = 2600001, cookingNum = 2, cookMCharaID = 1001, eatMCharaID = 1001,
+					ingredientDatas = new[] { new NetworkCommand.RequestUserRestaurantFoodEatIngredientData { ingredientID = 2700001 }, new NetworkCommand.RequestUserRestaurantFoodEatIngredientData { ingredientID = 2700003 } },
+					solcheRequestDatas = new NetworkCommand.RequestUserRestaurantFoodEatSolcheRequestData[0],
+				};
+				NetworkCommand.ResponseResult first = null, second = null;
+				NetworkCommand.ResponseUserRestaurantFoodEat eaten = null;
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-restaurant", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserRestaurantFoodEat(request, (r4, m) =>
+							{
+								first = r4;
+								eaten = m;
+								// The same two dishes again: the stock is used up now.
+								NetworkManager.RequestUserRestaurantFoodEat(request, (r5, m5) => second = r5);
+							}))));
+				RunUntil(() => second != null);
+
+				Assert.True(first.success);
+				Assert.Equal("202", first.statusCode);
+				Assert.Equal(2, eaten.foodDatas.Length);
+				Assert.Equal(20 + 2 * 4, eaten.foodDatas[0].quality);
+				Assert.Equal(40, eaten.eatCharaData.meat);
+				Assert.Equal(8, eaten.eatCharaData.fish);
+				Assert.Equal(100, eaten.restaurantEXP);
+				Assert.Equal(2, eaten.restaurantRank);
+				Assert.False(second.success);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+	}
+}
