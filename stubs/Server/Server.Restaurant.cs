@@ -489,7 +489,7 @@ namespace GameServer
 			return new JsonObject { ["harvestDatas"] = received };
 		}
 
-		/// <summary>Sells ingredients for the master's price each (a special one for twice that).</summary>
+		/// <summary>Sells ingredients, normal or special, for the master's price each (IngredientTable's buy price).</summary>
 		[Command("user/ingredient/sale")]
 		JsonNode SellIngredient(JsonObject request)
 		{
@@ -500,7 +500,7 @@ namespace GameServer
 			string field = special ? "specialCount" : "normalCount";
 			if (stock == null || num < 1 || (int)stock[field] < num) throw new InvalidOperationException("too few ingredients");
 			stock[field] = (int)stock[field] - num;
-			int gold = (int)RestaurantMaster["ingredientPrice"][ingredientID.ToString()] * num * (special ? 2 : 1);
+			int gold = (int)RestaurantMaster["ingredientPrice"][ingredientID.ToString()] * num;
 			AddGold(gold);
 			return new JsonObject { ["gold"] = gold };
 		}
