@@ -13,7 +13,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		const string TimeFormat = "yyyy/MM/dd HH:mm:ss";
+		const string RestaurantTimeFormat = "yyyy/MM/dd HH:mm:ss";
 		const int HarvestSlotNum = 6;
 
 		JsonObject RestaurantMaster { get { return (JsonObject)m_State["restaurant/master"]; } }
@@ -26,12 +26,12 @@ namespace GameServer
 			return (JsonObject)m_State[key];
 		}
 
-		static string Now() { return DateTime.Now.ToString(TimeFormat, CultureInfo.InvariantCulture); }
+		static string Now() { return DateTime.Now.ToString(RestaurantTimeFormat, CultureInfo.InvariantCulture); }
 
 		static DateTime ParseTime(JsonNode node)
 		{
 			DateTime time;
-			return node != null && DateTime.TryParseExact((string)node, TimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out time) ? time : DateTime.MinValue;
+			return node != null && DateTime.TryParseExact((string)node, RestaurantTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out time) ? time : DateTime.MinValue;
 		}
 
 		JsonObject Food(uint foodID) { return (JsonObject)RestaurantMaster["foods"][foodID.ToString()]; }
@@ -360,7 +360,7 @@ namespace GameServer
 					bool thanked = ((JsonArray)food["thanked"]).Any(p => (ulong)p == (ulong)guest["playerID"]);
 					eaters.Add(new JsonObject
 					{
-						["eatTime"] = eatTime.ToString(TimeFormat, CultureInfo.InvariantCulture), ["playerID"] = guest["playerID"].DeepClone(), ["playerName"] = guest["playerName"].DeepClone(),
+						["eatTime"] = eatTime.ToString(RestaurantTimeFormat, CultureInfo.InvariantCulture), ["playerID"] = guest["playerID"].DeepClone(), ["playerName"] = guest["playerName"].DeepClone(),
 						["groupFlag"] = false, ["charaData"] = new JsonObject { ["charaID"] = guest["charaID"].DeepClone() }, ["acceptanceFlag"] = thanked,
 					});
 				}
@@ -404,7 +404,7 @@ namespace GameServer
 				{
 					["playerID"] = guest["playerID"].DeepClone(), ["playerName"] = guest["playerName"].DeepClone(), ["groupFlag"] = false,
 					["MShareFoodID"] = ate ? 0 : (uint)guest["MShareFoodID"], ["foodID"] = guest["foodID"].DeepClone(),
-					["eatNum"] = (int)guest["eatNum"] + (ate ? 1 : 0), ["quality"] = guest["quality"].DeepClone(), ["publicTime"] = DateTime.Now.AddMinutes(-(int)guest["minutes"]).ToString(TimeFormat, CultureInfo.InvariantCulture),
+					["eatNum"] = (int)guest["eatNum"] + (ate ? 1 : 0), ["quality"] = guest["quality"].DeepClone(), ["publicTime"] = DateTime.Now.AddMinutes(-(int)guest["minutes"]).ToString(RestaurantTimeFormat, CultureInfo.InvariantCulture),
 				});
 			}
 			return new JsonObject { ["shareFoodDatas"] = list, ["currentTime"] = Now() };
@@ -466,7 +466,7 @@ namespace GameServer
 				});
 			}
 			if (next == DateTime.MaxValue) next = DateTime.Now.AddHours((int)RestaurantMaster["harvestHours"]);
-			return new JsonObject { ["ingredientDatas"] = list, ["nextHarvestTime"] = next.ToString(TimeFormat, CultureInfo.InvariantCulture) };
+			return new JsonObject { ["ingredientDatas"] = list, ["nextHarvestTime"] = next.ToString(RestaurantTimeFormat, CultureInfo.InvariantCulture) };
 		}
 
 		[Command("user/ingredient/harvest/reward")]
@@ -484,7 +484,7 @@ namespace GameServer
 				stock["normalCount"] = (int)stock["normalCount"] + (int)crop[1];
 				received.Add(new JsonObject { ["ingredientID"] = crop[0].DeepClone(), ["quantity"] = crop[1].DeepClone() });
 				slot["crop"] = (int)slot["crop"] + HarvestSlotNum;
-				slot["readyTime"] = DateTime.Now.AddHours((int)RestaurantMaster["harvestHours"]).ToString(TimeFormat, CultureInfo.InvariantCulture);
+				slot["readyTime"] = DateTime.Now.AddHours((int)RestaurantMaster["harvestHours"]).ToString(RestaurantTimeFormat, CultureInfo.InvariantCulture);
 			}
 			return new JsonObject { ["harvestDatas"] = received };
 		}
