@@ -25,6 +25,8 @@ namespace AvantScene
 
             // シーンの遷移が始まっていたらreturn
             if (_isChangeScene) { return; }
+            // The change is refused while the fade into this scene still runs, so it waits for that.
+            if (Evlalin.SceneManager.GetInstance().IsSceneChangeFade()) { return; }
             
             // アニメーションの再生が終わっていなかったらreturn
             if(Evlalin.Utility.AnimatorIsPlaying(_animator1, 1f) 
