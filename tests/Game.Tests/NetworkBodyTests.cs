@@ -37,7 +37,7 @@ namespace Game.Tests
 			Assert.Equal(string.Empty, KeyConvert.b55cea838ff942d5aee6d96adee2b6b7("%%%%"));
 		}
 
-		[Fact(Skip = "GameNetworkManager.Awake stops in WindowManager.Initialize: the WindowTree prefab loads as a blank placeholder, without its Panel")]
+		[Fact]
 		public void ARequestSetSendsThroughGameNetworkManagerAndTheReplyReachesTheCallback()
 		{
 			string address = "127.0.0.1:8918";
@@ -48,6 +48,7 @@ namespace Game.Tests
 			{
 				// The start scene builds GameNetworkManager once its bundles are in; it is held there, before the next scene.
 				Host.SceneNamespaces["TouchEffectScene"] = null;
+				if (!Host.Assemblies.Contains(typeof(GameNetworkManager).Assembly)) Host.Assemblies.Add(typeof(GameNetworkManager).Assembly);
 				Host.LoadScene("ApplicationScene");
 				for (int i = 0; i < 3000 && UnityEngine.GameObject.Find("Game.GameNetworkManager") == null; i++) Host.RunFrame();
 				UnityEngine.GameObject.Find("ApplicationScene").GetComponent<ApplicationScene.Root>().StopAllCoroutines();
