@@ -120,7 +120,12 @@ namespace GameServer
 			if (command != null)
 			{
 				JsonObject fields = body.Length > 1 ? JsonNode.Parse(body).AsObject() : new JsonObject();
-				answer = (JsonNode)command.Invoke(this, new object[] { fields }) ?? answer;
+				try { answer = (JsonNode)command.Invoke(this, new object[] { fields }) ?? answer; }
+				catch (TargetInvocationException e) when (e.InnerException is Refusal refusal)
+				{
+					Reply(response, request, refusal.Status, "{\"errorCode\":\"" + refusal.Code + "\"}", null);
+					return;
+				}
 				File.WriteAllText(StatePath, m_State.ToJsonString());
 			}
 
@@ -185,6 +190,14 @@ namespace GameServer
 		static extern bool Transform(byte[] array1, int array1Length, byte[] array2);
 
 		static void Hash(byte[] array1, byte[] array2, byte[] hash) { Hash(array1, array1.Length, array2, array2.Length, hash, hash.Length); }
+	}
+
+	/// <summary>Thrown by a [Command] method that refuses the request: the reply is that status with {"errorCode": code}.</summary>
+	class Refusal : Exception
+	{
+		public readonly int Status;
+		public readonly string Code;
+		public Refusal(int status, string code) : base(code) { Status = status; Code = code; }
 	}
 
 	/// <summary>Marks a method JsonNode M(JsonObject request) that answers the command of that path.</summary>
