@@ -1,7 +1,9 @@
-// Stand-in for the game's server: the follow area. Other players are the entries of "players" (NewPlayer.Follow.json);
+// Stand-in for the game's server: the follow area. Other players are the entries of "follow/players" (NewPlayer.Follow.json);
 // the player's own follow list is the state of "user/follow/list", changed by follow add and delete; a player whose
 // "followsMe" is set is a follower. A player looked up by an ID that nobody holds is refused with the code that the
-// error code list reads as "search ID none".
+// error code list reads as "search ID none". The home screen's login bonus and present box are answered here too:
+// the day's login bonus ("follow/loginbonus") is granted once a day, its reward going to the present box; a present
+// received leaves the box and is added to what the player holds.
 using System;
 using System.Text.Json.Nodes;
 
@@ -9,58 +11,58 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		const string SearchIDNone = "E0601";
+		const string FollowSearchIDNone = "E0601";
 
-		static string Now() { return DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); }
+		static string FollowNow() { return DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); }
 
-		JsonArray Players() { return (JsonArray)Body("players")["playerDatas"]; }
+		JsonArray FollowPlayers() { return (JsonArray)Body("follow/players")["playerDatas"]; }
 
-		JsonArray FollowList() { return (JsonArray)Body("user/follow/list")["userDatas"]; }
+		JsonArray FollowEntries() { return (JsonArray)Body("user/follow/list")["userDatas"]; }
 
-		JsonObject Player(ulong playerID)
+		JsonObject FollowPlayer(ulong playerID)
 		{
-			foreach (JsonNode player in Players())
+			foreach (JsonNode player in FollowPlayers())
 				if ((ulong)player["playerID"] == playerID) return (JsonObject)player;
 			return null;
 		}
 
-		JsonObject Followed(ulong playerID)
+		JsonObject FollowEntry(ulong playerID)
 		{
-			foreach (JsonNode entry in FollowList())
+			foreach (JsonNode entry in FollowEntries())
 				if ((ulong)entry["playerID"] == playerID) return (JsonObject)entry;
 			return null;
 		}
 
-		int FollowerNum(JsonObject player)
+		int FollowerNumOf(JsonObject player)
 		{
-			return (int)player["followerNum"] + (Followed((ulong)player["playerID"]) != null ? 1 : 0);
+			return (int)player["followerNum"] + (FollowEntry((ulong)player["playerID"]) != null ? 1 : 0);
 		}
 
 		[Command("user/player")]
-		JsonNode UserPlayer(JsonObject request)
+		JsonNode FollowUserPlayer(JsonObject request)
 		{
 			ulong playerID = (ulong)request["playerID"];
-			if (playerID == (ulong)Body("user/info")["playerID"]) return MyPlayer();
-			JsonObject player = Player(playerID);
-			if (player == null) throw new Refusal(404, SearchIDNone);
-			JsonObject followed = Followed(playerID);
+			if (playerID == (ulong)Body("user/info")["playerID"]) return FollowMyPlayer();
+			JsonObject player = FollowPlayer(playerID);
+			if (player == null) throw new Refusal(404, FollowSearchIDNone);
+			JsonObject followed = FollowEntry(playerID);
 			JsonObject body = (JsonObject)player.DeepClone();
 			body.Remove("followsMe");
 			body.Remove("followedMeDate");
 			body["followFlag"] = followed != null;
 			body["realFriendFlag"] = followed != null && (bool)followed["realFriendFlag"];
 			body["followerFlag"] = (bool)player["followsMe"];
-			body["followerNum"] = FollowerNum(player);
+			body["followerNum"] = FollowerNumOf(player);
 			return body;
 		}
 
-		static JsonObject NoEquipment() { return new JsonObject { ["equipmentID"] = 0, ["correctionValue"] = 0 }; }
+		static JsonObject FollowNoEquipment() { return new JsonObject { ["equipmentID"] = 0, ["correctionValue"] = 0 }; }
 
 		/// <summary>The player's own profile, from the state of the start's commands.</summary>
-		JsonNode MyPlayer()
+		JsonNode FollowMyPlayer()
 		{
 			JsonObject info = Body("user/info"), profile = Body("user/profile");
-			JsonObject chara = new JsonObject { ["charaID"] = 0, ["level"] = 1, ["equipmentDatas"] = new JsonArray(NoEquipment(), NoEquipment()), ["autoSkillDatas"] = new JsonArray(), ["cookParameters"] = new JsonArray() };
+			JsonObject chara = new JsonObject { ["charaID"] = 0, ["level"] = 1, ["equipmentDatas"] = new JsonArray(FollowNoEquipment(), FollowNoEquipment()), ["autoSkillDatas"] = new JsonArray(), ["cookParameters"] = new JsonArray() };
 			foreach (JsonNode c in (JsonArray)Body("user/chara/list/detail")["charaDatas"])
 				if ((uint)c["MCharaID"] == (uint)profile["MCharaID"])
 				{
@@ -68,11 +70,11 @@ namespace GameServer
 					chara["level"] = (int)c["level"];
 				}
 			int followers = 0;
-			foreach (JsonNode player in Players()) if ((bool)player["followsMe"]) followers++;
+			foreach (JsonNode player in FollowPlayers()) if ((bool)player["followsMe"]) followers++;
 			return new JsonObject
 			{
 				["playerID"] = (ulong)info["playerID"], ["playerName"] = (string)info["playerName"], ["solcheType"] = (int)profile["solcheType"],
-				["profileCharaData"] = chara, ["partyCharaDatas"] = new JsonArray(), ["lastLoginTime"] = Now(),
+				["profileCharaData"] = chara, ["partyCharaDatas"] = new JsonArray(), ["lastLoginTime"] = FollowNow(),
 				["restaurantRank"] = (uint)Body("user/restaurant")["rank"], ["followerNum"] = followers,
 			};
 		}
@@ -81,15 +83,15 @@ namespace GameServer
 		JsonNode FollowAdd(JsonObject request)
 		{
 			ulong playerID = (ulong)request["playerID"];
-			JsonObject player = Player(playerID);
-			if (player == null) throw new Refusal(404, SearchIDNone);
-			if (Followed(playerID) == null)
+			JsonObject player = FollowPlayer(playerID);
+			if (player == null) throw new Refusal(404, FollowSearchIDNone);
+			if (FollowEntry(playerID) == null)
 			{
 				JsonObject chara = (JsonObject)player["profileCharaData"];
-				FollowList().Add(new JsonObject
+				FollowEntries().Add(new JsonObject
 				{
 					["playerID"] = playerID, ["playerName"] = (string)player["playerName"], ["realFriendFlag"] = (bool)request["realFriendFlag"],
-					["solcheType"] = (int)player["solcheType"], ["registDate"] = Now(), ["lastLoginTime"] = (string)player["lastLoginTime"],
+					["solcheType"] = (int)player["solcheType"], ["registDate"] = FollowNow(), ["lastLoginTime"] = (string)player["lastLoginTime"],
 					["charaID"] = (uint)chara["charaID"], ["charaLevel"] = (int)chara["level"],
 				});
 			}
@@ -100,27 +102,27 @@ namespace GameServer
 		[Command("user/follow/delete")]
 		JsonNode FollowDelete(JsonObject request)
 		{
-			JsonObject followed = Followed((ulong)request["playerID"]);
-			if (followed != null) FollowList().Remove(followed);
+			JsonObject followed = FollowEntry((ulong)request["playerID"]);
+			if (followed != null) FollowEntries().Remove(followed);
 			return null;
 		}
 
 		[Command("user/follower")]
-		JsonNode Follower(JsonObject request)
+		JsonNode FollowFollowerNum(JsonObject request)
 		{
 			int num = 0;
-			foreach (JsonNode player in Players()) if ((bool)player["followsMe"]) num++;
+			foreach (JsonNode player in FollowPlayers()) if ((bool)player["followsMe"]) num++;
 			return new JsonObject { ["followerNum"] = num };
 		}
 
 		[Command("user/follower/list")]
-		JsonNode FollowerList(JsonObject request)
+		JsonNode FollowFollowerList(JsonObject request)
 		{
 			int start = request["startIndex"] != null ? (int)request["startIndex"] : 0;
 			int count = request["count"] != null ? (int)request["count"] : int.MaxValue;
 			JsonArray list = new JsonArray();
 			int index = 0;
-			foreach (JsonNode player in Players())
+			foreach (JsonNode player in FollowPlayers())
 			{
 				if (!(bool)player["followsMe"]) continue;
 				if (index++ < start || list.Count >= count) continue;
@@ -133,6 +135,80 @@ namespace GameServer
 				});
 			}
 			return new JsonObject { ["userDatas"] = list };
+		}
+			/// <summary>The day's login bonus: the first request of a day advances the bonus's day count (looping after its
+		/// last day) and puts that day's reward in the present box; later requests of the same day answer no bonus.</summary>
+		[Command("user/bonus/login")]
+		JsonNode FollowBonusLogin(JsonObject request)
+		{
+			JsonObject bonus = Body("follow/loginbonus");
+			string today = DateTime.Now.ToString("yyyy/MM/dd");
+			if ((string)bonus["lastDate"] == today) return new JsonObject { ["loginBonusDatas"] = new JsonArray() };
+			JsonArray rewards = (JsonArray)bonus["rewards"];
+			int day = (int)bonus["totalLoginDay"] % rewards.Count + 1;
+			bonus["totalLoginDay"] = day;
+			bonus["lastDate"] = today;
+			JsonObject reward = (JsonObject)rewards[day - 1];
+			FollowPresent((uint)reward["presentID"], (int)reward["count"], (int)MinoType.PresentBoxCategory.LoginBonus, (string)reward["message"]);
+			return new JsonObject { ["loginBonusDatas"] = new JsonArray(new JsonObject { ["loginBonusID"] = (uint)bonus["loginBonusID"], ["totalLoginDay"] = day }) };
+		}
+
+		JsonArray FollowPresents() { return (JsonArray)Body("user/presentbox/list")["presentDatas"]; }
+
+		void FollowPresent(uint presentID, int count, int category, string message)
+		{
+			uint id = 1;
+			foreach (JsonNode node in FollowPresents()) id = Math.Max(id, (uint)node["MPresentID"] + 1);
+			FollowPresents().Add(new JsonObject
+			{
+				["MPresentID"] = id, ["presentID"] = presentID, ["count"] = count, ["stateValues"] = new JsonArray(0, 0, 0, 0, 0, 0),
+				["presentCategory"] = category, ["presentMessage"] = message, ["presentTime"] = FollowNow(),
+			});
+		}
+
+		/// <summary>Takes a present out of the box; a present that is not there is refused.</summary>
+		JsonObject FollowTakePresent(JsonNode mPresentID)
+		{
+			foreach (JsonNode node in FollowPresents())
+				if ((uint)node["MPresentID"] == (uint)mPresentID)
+				{
+					FollowPresents().Remove(node);
+					return (JsonObject)node;
+				}
+			throw new Refusal(404, "L0004");
+		}
+
+		[Command("user/presentbox/gold")]
+		JsonNode FollowPresentGold(JsonObject request)
+		{
+			JsonObject present = FollowTakePresent(request["MPresentID"]);
+			JsonObject account = Body("user/account");
+			account["gold"] = (int)account["gold"] + (int)present["count"];
+			return new JsonObject { ["gold"] = (int)account["gold"] };
+		}
+
+		[Command("user/presentbox/gem")]
+		JsonNode FollowPresentGem(JsonObject request)
+		{
+			int gem = 0;
+			foreach (JsonNode id in (JsonArray)request["MPresentIDs"]) gem += (int)FollowTakePresent(id)["count"];
+			JsonObject coins = Body("coin/summary");
+			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
+			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
+			return new JsonObject { ["gem"] = gem };
+		}
+
+		[Command("user/presentbox/goods")]
+		JsonNode FollowPresentGoods(JsonObject request)
+		{
+			JsonObject present = FollowTakePresent(request["MPresentID"]);
+			uint goodsID = (uint)present["presentID"];
+			JsonArray goods = (JsonArray)Body("user/goods/list")["goodsDatas"];
+			JsonObject held = null;
+			foreach (JsonNode node in goods) if ((uint)node["goodsID"] == goodsID) held = (JsonObject)node;
+			if (held == null) goods.Add(held = new JsonObject { ["goodsID"] = goodsID, ["count"] = 0 });
+			held["count"] = (int)held["count"] + (int)present["count"];
+			return new JsonObject { ["goodsID"] = goodsID, ["count"] = (int)present["count"] };
 		}
 	}
 }
