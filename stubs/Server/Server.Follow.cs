@@ -136,7 +136,60 @@ namespace GameServer
 			}
 			return new JsonObject { ["userDatas"] = list };
 		}
-			/// <summary>The day's login bonus: the first request of a day advances the bonus's day count (looping after its
+			/// <summary>The ranking's lists: the player is in the group of "follow/ranking"; the event ranking stays as the
+		/// state has it (no event).</summary>
+		[Command("user/ranking/list")]
+		JsonNode FollowRankingList(JsonObject request)
+		{
+			JsonObject ranking = Body("follow/ranking");
+			JsonObject body = (JsonObject)Body("user/ranking/list").DeepClone();
+			body["normalRankingData"] = new JsonObject { ["MGroupID"] = (uint)ranking["MGroupID"], ["targetDungeonID"] = (uint)ranking["targetDungeonID"] };
+			return body;
+		}
+
+		/// <summary>A group's ranking: its members, the players the player follows (outside the group), and the player's
+		/// own scores from the state: the challenge dungeon's floor and the ingredients held.</summary>
+		[Command("user/ranking/normal")]
+		JsonNode FollowRankingNormal(JsonObject request)
+		{
+			JsonObject ranking = Body("follow/ranking");
+			if ((uint)request["MGroupID"] != (uint)ranking["MGroupID"]) throw new Refusal(404, "L0004");
+			JsonArray players = new JsonArray();
+			foreach (JsonNode member in (JsonArray)ranking["members"])
+			{
+				JsonObject entry = (JsonObject)member.DeepClone();
+				entry["groupFlag"] = true;
+				players.Add(entry);
+			}
+			foreach (JsonNode followed in FollowEntries())
+			{
+				JsonObject player = FollowPlayer((ulong)followed["playerID"]);
+				if (player == null) continue;
+				players.Add(new JsonObject
+				{
+					["playerID"] = (ulong)player["playerID"], ["playerName"] = (string)player["playerName"], ["solcheType"] = (int)player["solcheType"], ["groupFlag"] = false,
+					["charaData"] = new JsonObject { ["charaID"] = (uint)player["profileCharaData"]["charaID"], ["level"] = (int)player["profileCharaData"]["level"] },
+					["shareFoodPopularity"] = (int)player["shareFoodPopularity"], ["challengeDungeonClearFloor"] = (int)player["challengeDungeonClearFloor"], ["getIngredientNum"] = (int)player["getIngredientNum"],
+				});
+			}
+			int ingredients = 0;
+			foreach (JsonNode node in (JsonArray)Body("user/ingredient/list")["ingredientDatas"])
+				ingredients += (int)node["normalCount"] + (int)node["specialCount"];
+			return new JsonObject
+			{
+				["areaRate"] = (int)ranking["areaRate"],
+				["myData"] = new JsonObject
+				{
+					// No command of the stand-in counts the popularity of the player's shared dishes yet.
+					["shareFoodPopularity"] = 0,
+					["challengeDungeonClearFloor"] = (int)Body("user/profile")["challengeDungeonReachingFloor"],
+					["getIngredientNum"] = ingredients,
+				},
+				["playerDatas"] = players, ["beginDateTime"] = (string)ranking["beginDateTime"], ["endDateTime"] = (string)ranking["endDateTime"],
+			};
+		}
+
+		/// <summary>The day's login bonus: the first request of a day advances the bonus's day count (looping after its
 		/// last day) and puts that day's reward in the present box; later requests of the same day answer no bonus.</summary>
 		[Command("user/bonus/login")]
 		JsonNode FollowBonusLogin(JsonObject request)

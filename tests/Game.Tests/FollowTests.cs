@@ -121,5 +121,32 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+			[Fact]
+		public void TheGroupRankingListsTheGroupAndThePlayersFollowed()
+		{
+			GameServer.Server server = Start();
+			try
+			{
+				NetworkCommand.ResponseUserRankingList list = null;
+				NetworkCommand.ResponseUserRankingNormal ranking = null;
+				Session(() =>
+					NetworkManager.RequestUserFollowAdd(new NetworkCommand.RequestUserFollowAdd { playerID = 100000004 }, (r1, a) =>
+						NetworkManager.RequestUserRankingList((r2, l) =>
+						{
+							list = l;
+							NetworkManager.RequestUserRankingNormal(new NetworkCommand.RequestUserRankingNormal { MGroupID = l.normalRankingData.MGroupID }, (r3, n) => ranking = n);
+						})));
+				RunUntil(() => ranking != null);
+				Assert.NotEqual(0u, list.normalRankingData.MGroupID);
+				Assert.Equal(3, Array.FindAll(ranking.playerDatas, p => p.groupFlag).Length);
+				NetworkCommand.ResponseUserRankingNormalPlayerData followed = Array.Find(ranking.playerDatas, p => !p.groupFlag);
+				Assert.Equal(100000004ul, followed.playerID);
+				Assert.Equal(610, followed.getIngredientNum);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
