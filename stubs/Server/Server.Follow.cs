@@ -13,6 +13,9 @@ namespace GameServer
 	{
 		const string FollowSearchIDNone = "E0601";
 
+		/// <summary>The answer that refuses a request with that error code.</summary>
+		static JsonObject FollowRefuse(string errorCode) { return new JsonObject { ["errorCode"] = errorCode }; }
+
 		static string FollowNow() { return DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); }
 
 		JsonArray FollowPlayers() { return (JsonArray)Body("follow/players")["playerDatas"]; }
@@ -44,7 +47,7 @@ namespace GameServer
 			ulong playerID = (ulong)request["playerID"];
 			if (playerID == (ulong)Body("user/info")["playerID"]) return FollowMyPlayer();
 			JsonObject player = FollowPlayer(playerID);
-			if (player == null) throw new Refusal(404, FollowSearchIDNone);
+			if (player == null) return FollowRefuse(FollowSearchIDNone);
 			JsonObject followed = FollowEntry(playerID);
 			JsonObject body = (JsonObject)player.DeepClone();
 			body.Remove("followsMe");
@@ -84,7 +87,7 @@ namespace GameServer
 		{
 			ulong playerID = (ulong)request["playerID"];
 			JsonObject player = FollowPlayer(playerID);
-			if (player == null) throw new Refusal(404, FollowSearchIDNone);
+			if (player == null) return FollowRefuse(FollowSearchIDNone);
 			if (FollowEntry(playerID) == null)
 			{
 				JsonObject chara = (JsonObject)player["profileCharaData"];
@@ -153,7 +156,7 @@ namespace GameServer
 		JsonNode FollowRankingNormal(JsonObject request)
 		{
 			JsonObject ranking = Body("follow/ranking");
-			if ((uint)request["MGroupID"] != (uint)ranking["MGroupID"]) throw new Refusal(404, "L0004");
+			if ((uint)request["MGroupID"] != (uint)ranking["MGroupID"]) return FollowRefuse("L0004");
 			JsonArray players = new JsonArray();
 			foreach (JsonNode member in (JsonArray)ranking["members"])
 			{
@@ -219,7 +222,7 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>Takes a present out of the box; a present that is not there is refused.</summary>
+		/// <summary>Takes a present out of the box; null where it is not there.</summary>
 		JsonObject FollowTakePresent(JsonNode mPresentID)
 		{
 			foreach (JsonNode node in FollowPresents())
@@ -228,13 +231,14 @@ namespace GameServer
 					FollowPresents().Remove(node);
 					return (JsonObject)node;
 				}
-			throw new Refusal(404, "L0004");
+			return null;
 		}
 
 		[Command("user/presentbox/gold")]
 		JsonNode FollowPresentGold(JsonObject request)
 		{
 			JsonObject present = FollowTakePresent(request["MPresentID"]);
+			if (present == null) return FollowRefuse("L0004");
 			JsonObject account = Body("user/account");
 			account["gold"] = (int)account["gold"] + (int)present["count"];
 			return new JsonObject { ["gold"] = (int)account["gold"] };
@@ -244,7 +248,12 @@ namespace GameServer
 		JsonNode FollowPresentGem(JsonObject request)
 		{
 			int gem = 0;
-			foreach (JsonNode id in (JsonArray)request["MPresentIDs"]) gem += (int)FollowTakePresent(id)["count"];
+			foreach (JsonNode id in (JsonArray)request["MPresentIDs"])
+			{
+				JsonObject present = FollowTakePresent(id);
+				if (present == null) return FollowRefuse("L0004");
+				gem += (int)present["count"];
+			}
 			JsonObject coins = Body("coin/summary");
 			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
 			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
@@ -255,6 +264,7 @@ namespace GameServer
 		JsonNode FollowPresentGoods(JsonObject request)
 		{
 			JsonObject present = FollowTakePresent(request["MPresentID"]);
+			if (present == null) return FollowRefuse("L0004");
 			uint goodsID = (uint)present["presentID"];
 			JsonArray goods = (JsonArray)Body("user/goods/list")["goodsDatas"];
 			JsonObject held = null;

@@ -3,7 +3,8 @@
 // game) and keeps the changes the client's own requests make in a state file beside the client's saved data. Bodies
 // go through the client's own codec (Network.Ninja over the native stand-ins); the session key is sent as KeyConvert
 // reads it. A command whose answer is worked out from the request and the state is a [Command] method of an area's
-// partial class file (Server.<Area>.cs); it returns the body (null: the entry's own) and may change the state.
+// partial class file (Server.<Area>.cs); it returns the body (null: the entry's own; {"errorCode": …}: the request
+// is refused with status 400) and may change the state.
 //
 // Each data file maps each command's path (after /app/api/v1/) to its answer:
 //   "status": the HTTP status the client expects, "body": the JSON that the command's Response* class parses,
@@ -120,13 +121,14 @@ namespace GameServer
 			if (command != null)
 			{
 				JsonObject fields = body.Length > 1 ? JsonNode.Parse(body).AsObject() : new JsonObject();
-				try { answer = (JsonNode)command.Invoke(this, new object[] { fields }) ?? answer; }
-				catch (TargetInvocationException e) when (e.InnerException is Refusal refusal)
+				answer = (JsonNode)command.Invoke(this, new object[] { fields }) ?? answer;
+				File.WriteAllText(StatePath, m_State.ToJsonString());
+				// A command that refuses the request answers {"errorCode": …}: nothing is stored.
+				if (answer is JsonObject refused && refused["errorCode"] != null)
 				{
-					Reply(response, request, refusal.Status, "{\"errorCode\":\"" + refusal.Code + "\"}", null);
+					Reply(response, request, 400, answer.ToJsonString(), null);
 					return;
 				}
-				File.WriteAllText(StatePath, m_State.ToJsonString());
 			}
 
 			if (entry["store"] != null && body.Length > 1)
@@ -190,14 +192,6 @@ namespace GameServer
 		static extern bool Transform(byte[] array1, int array1Length, byte[] array2);
 
 		static void Hash(byte[] array1, byte[] array2, byte[] hash) { Hash(array1, array1.Length, array2, array2.Length, hash, hash.Length); }
-	}
-
-	/// <summary>Thrown by a [Command] method that refuses the request: the reply is that status with {"errorCode": code}.</summary>
-	class Refusal : Exception
-	{
-		public readonly int Status;
-		public readonly string Code;
-		public Refusal(int status, string code) : base(code) { Status = status; Code = code; }
 	}
 
 	/// <summary>Marks a method JsonNode M(JsonObject request) that answers the command of that path.</summary>

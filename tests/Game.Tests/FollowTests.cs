@@ -63,7 +63,7 @@ namespace Game.Tests
 				RunUntil(() => again != null);
 				Assert.Equal("Tobin", found.playerName);
 				Assert.False(found.followFlag);
-				Assert.Equal("404", missing.statusCode);
+				Assert.Equal("400", missing.statusCode);
 				Assert.Equal("E0601", missing.errorCode);
 				Assert.Equal("202", added.statusCode);
 				Assert.Single(list.userDatas);
