@@ -192,6 +192,32 @@ namespace GameServer
 			};
 		}
 
+		/// <summary>The notices of "follow/notices", newest first, a page as the request asks; an entry without its body.</summary>
+		[Command("info/list")]
+		JsonNode FollowInfoList(JsonObject request)
+		{
+			JsonArray notices = (JsonArray)Body("follow/notices")["entry"];
+			int start = request["startIndex"] != null ? (int)request["startIndex"] : 0;
+			int count = request["count"] != null ? (int)request["count"] : notices.Count;
+			JsonArray page = new JsonArray();
+			for (int i = notices.Count - 1 - start; i >= 0 && page.Count < count; i--)
+			{
+				JsonObject entry = (JsonObject)notices[i].DeepClone();
+				entry.Remove("infoBody");
+				page.Add(entry);
+			}
+			return new JsonObject { ["entry"] = page, ["startIndex"] = start, ["itemsPerPage"] = page.Count, ["totalResults"] = notices.Count.ToString() };
+		}
+
+		/// <summary>A notice with its body; one that is not there is refused.</summary>
+		[Command("info/detail")]
+		JsonNode FollowInfoDetail(JsonObject request)
+		{
+			foreach (JsonNode notice in (JsonArray)Body("follow/notices")["entry"])
+				if ((int)notice["infoId"] == (int)request["infoId"]) return notice.DeepClone();
+			return FollowRefuse("L0004");
+		}
+
 		/// <summary>The day's login bonus: the first request of a day advances the bonus's day count (looping after its
 		/// last day) and puts that day's reward in the present box; later requests of the same day answer no bonus.</summary>
 		[Command("user/bonus/login")]
