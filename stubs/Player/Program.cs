@@ -3,12 +3,18 @@
 //   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick
 //   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
 //   wait N            runs N frames before the next action
+//   hold NAME [N]     a touch held down on that object for N frames (default 40), then lifted (a long press)
+//   drag NAME TARGET  a touch held down on that object, then moved onto TARGET and lifted there (drag and drop)
 //   scene             prints the active scene and its active objects (with UILabel texts)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
-// Usage: Player [SceneName] [--frames N]
+// NAME#N names the Nth active object of that name (the rows of a list made from one prefab share a name).
+// Usage: Player [SceneName] [--frames N] [--boot]
+//   --boot: ApplicationScene runs first (the application's start: bundles, sound, the loading scene, the network
+//   manager), and the named scene loads in place of LoginScene, the scene that start goes on to.
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -30,10 +36,17 @@ static class Program
 	{
 		string scene = "ApplicationScene";
 		int frames = 3000;
+		bool boot = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i]);
+			else if (args[i] == "--boot") boot = true;
 			else scene = args[i];
+		}
+		if (boot && scene != "ApplicationScene")
+		{
+			Host.SceneInPlaceOf["LoginScene"] = scene;
+			scene = "ApplicationScene";
 		}
 
 		// Without GAME_SERVER_ADDRESS the run answers its own requests: the server stand-in starts in-process.
@@ -46,10 +59,18 @@ static class Program
 		Host.LoadScene(scene);
 		int waitUntil = 0;
 		bool inputOpen = true;
+		Action pending = null;
 		while (Host.FrameCount < frames && !Host.QuitRequested)
 		{
 			while (inputOpen && Host.FrameCount >= waitUntil)
 			{
+				if (pending != null)
+				{
+					Action step = pending;
+					pending = null;
+					step();
+					continue;
+				}
 				string line = next();
 				if (line == null) { if (Console.IsInputRedirected) inputOpen = false; break; }
 				line = line.Trim();
@@ -67,6 +88,23 @@ static class Program
 							waitUntil = Host.FrameCount + n;
 							frames = Math.Max(frames, waitUntil);
 						}
+						break;
+					case "hold":
+					case "drag":
+						GameObject pressed = words.Length > 1 ? Find(words[1]) : null;
+						GameObject target = words[0] == "drag" && words.Length > 2 ? Find(words[2].Trim()) : null;
+						int hold;
+						if (words[0] == "hold" && words.Length > 2 && int.TryParse(words[2], out hold)) { }
+						else hold = 40;
+						if (pressed == null || words[0] == "drag" && target == null) break;
+						Touch("Press", pressed);
+						waitUntil = Host.FrameCount + hold;
+						frames = Math.Max(frames, waitUntil);
+						pending = () =>
+						{
+							if (target != null) Touch("Drag", target);
+							Touch("Release", null);
+						};
 						break;
 					case "scene": PrintScene(); break;
 					case "pause": Host.SendApplicationPause(true); break;
@@ -97,7 +135,11 @@ static class Program
 
 	static GameObject Find(string name)
 	{
-		GameObject go = Host.FindActive(name);
+		// NAME#N: the Nth active object of that name (the rows of a list made from one prefab share a name).
+		int hash = name.LastIndexOf('#'), n;
+		GameObject go = hash > 0 && int.TryParse(name.Substring(hash + 1), out n)
+			? Host.ActiveObjects().FindAll(o => o.name == name.Substring(0, hash)).ElementAtOrDefault(n - 1)
+			: Host.FindActive(name);
 		if (go == null) Console.WriteLine("no active object named " + name);
 		return go;
 	}
@@ -107,6 +149,14 @@ static class Program
 		GameObject go = Find(name);
 		// A finger goes down and up on it (OnPress, then OnClick) where a UICamera takes touches.
 		if (go != null && !UICamera.Tap(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>A step of a touch held over frames, through NGUI's UICamera (Press, Drag, Release).</summary>
+	static void Touch(string step, GameObject go)
+	{
+		System.Type camera = System.Type.GetType("UICamera, NGUI");
+		MethodInfo m = camera.GetMethod(step, BindingFlags.Static | BindingFlags.Public);
+		m.Invoke(null, m.GetParameters().Length == 0 ? null : new object[] { go });
 	}
 
 	static void Type(string name, string text)
