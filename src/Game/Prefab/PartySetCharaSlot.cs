@@ -173,7 +173,7 @@ namespace Game.Prefab
 		{
 			// Option values share one int with raw stat values: known enum codes select an
 			// overlay, any other number is shown as text.
-			if( optionParameter == (int)PartySetUtility.OptionParameter.None )
+			if( optionParameter == (int)PartySetUtility.ParameterType.Invalid )
 			{
 				if( _optionParameter )
 				{
