@@ -36,7 +36,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material[] m_Materials = new Material[0];
+		Material[] m_Materials = { new Material() };
 		public Material material
 		{
 			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
