@@ -24,11 +24,16 @@ public class EventDelegate
 				if (mValue != null) return mValue;
 				if (obj == null) return null;
 				if (string.IsNullOrEmpty(@field)) return obj;
-				Type t = obj.GetType();
+				// A member of a script on that object, where the object itself has none of that name.
+				UnityEngine.Object target = obj;
+				if (obj is UnityEngine.GameObject && obj.GetType().GetField(@field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null && obj.GetType().GetProperty(@field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+					foreach (UnityEngine.Component c in ((UnityEngine.GameObject)obj).GetComponents<UnityEngine.Component>())
+						if (c.GetType().GetField(@field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) { target = c; break; }
+				Type t = target.GetType();
 				FieldInfo fi = t.GetField(@field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (fi != null) return fi.GetValue(obj);
+				if (fi != null) return fi.GetValue(target);
 				PropertyInfo pi = t.GetProperty(@field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				return pi != null ? pi.GetValue(obj, null) : null;
+				return pi != null ? pi.GetValue(target, null) : null;
 			}
 			set { mValue = value; }
 		}
