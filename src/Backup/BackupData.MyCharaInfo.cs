@@ -184,7 +184,8 @@ namespace Backup
                     nutrientInfo.vegetable.value = vegetable;
                     cookingArtsInfo.Initialize(Table.CharaTable.GetCookParameter(charaID));
 
-                    int slotNum = Table.CharaTable.GetAutoSkillSlotNum(charaID);
+                    // Every character holds all the slots (the views read each one); the table's count says how many are open.
+                    int slotNum = Defines.CharacterAutoSkillSlotNum;
                     autoSkillInfo = new AutoSkillInfo[slotNum];
                     for (int i = 0; i < slotNum; ++i)
                     {
