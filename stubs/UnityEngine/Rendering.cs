@@ -39,7 +39,9 @@ namespace UnityEngine
 		Material[] m_Materials = new Material[0];
 		public Material material
 		{
-			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+			// A renderer always draws with a material: missing art, a blank one (made on first use, as Unity makes the
+			// renderer's own instance).
+			get { if (m_Materials.Length == 0) m_Materials = new Material[] { new Material() }; return m_Materials[0]; }
 			set { m_Materials = new Material[] { value }; }
 		}
 		public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
