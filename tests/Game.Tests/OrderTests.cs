@@ -105,5 +105,43 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void AnEquipmentSoldFetchesItsBuyPriceAndLeavesThePlayersList()
+		{
+			GameServer.Server server = StartServer();
+			try
+			{
+				NetworkCommand.ResponseUserEquipmentList owned = null;
+				NetworkManager.RequestUserEquipmentList((r, m) => owned = m);
+				Run(() => owned != null);
+				NetworkCommand.ResponseUserEquipmentListDetail before = null;
+				NetworkManager.RequestUserEquipmentListDetail(new NetworkCommand.RequestUserEquipmentListDetail { MEquipmentIDs = owned.MEquipmentIDs }, (r, m) => before = m);
+				Run(() => before != null);
+				NetworkCommand.ResponseUserEquipmentListDetailEquipmentData sold = before.equipmentDatas[0];
+
+				NetworkCommand.ResponseUserCharaSale sale = null;
+				NetworkManager.RequestUserCharaSale(new NetworkCommand.RequestUserCharaSale { MEquipmentIDs = new[] { sold.MEquipmentID } }, (r, m) => sale = m);
+				Run(() => sale != null);
+				// The points are the equipment's buy price (EquipmentTable), as the sale screen adds them up.
+				Assert.Equal(100, sale.premiumPoint);
+
+				NetworkCommand.ResponseUserEquipmentList after = null;
+				NetworkManager.RequestUserEquipmentList((r, m) => after = m);
+				Run(() => after != null);
+				Assert.DoesNotContain(sold.MEquipmentID, after.MEquipmentIDs);
+				Assert.Equal(owned.MEquipmentIDs.Length - 1, after.MEquipmentIDs.Length);
+
+				// What is no longer owned cannot be sold again.
+				NetworkCommand.ResponseResult refused = null;
+				NetworkManager.RequestUserCharaSale(new NetworkCommand.RequestUserCharaSale { MEquipmentIDs = new[] { sold.MEquipmentID } }, (r, m) => refused = r);
+				Run(() => refused != null);
+				Assert.False(refused.success);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
