@@ -43,9 +43,12 @@ namespace Game.Tests
 				NetworkCommand.ResponseUserGachaListGachaData gacha = list.gachaDatas[0];
 
 				NetworkCommand.ResponseUserGachaGemTry draw = null;
+				NetworkCommand.ResponseResult drawn = null;
 				NetworkCommand.RequestUserGachaGemTry one = new NetworkCommand.RequestUserGachaGemTry { gachaID = gacha.gachaID, price = gacha.singleNormalPrice };
-				NetworkManager.RequestUserGachaGemTry(one, (r, m) => draw = m);
+				NetworkManager.RequestUserGachaGemTry(one, (r, m) => { drawn = r; draw = m; });
 				Run(() => draw != null);
+				// GameNetworkManager takes a draw as done on 202 Accepted only.
+				Assert.Equal("202", drawn.statusCode);
 				Assert.Single(draw.charaDatas);
 				Assert.Contains(draw.charaDatas[0].charaID, new uint[] { 100501, 100502, 100503 });
 				Assert.Equal(100 - gacha.singleNormalPrice, draw.gem);
