@@ -43,9 +43,12 @@ namespace Game.Tests
 				NetworkCommand.ResponseUserGachaListGachaData gacha = list.gachaDatas[0];
 
 				NetworkCommand.ResponseUserGachaGemTry draw = null;
+				NetworkCommand.ResponseResult drawn = null;
 				NetworkCommand.RequestUserGachaGemTry one = new NetworkCommand.RequestUserGachaGemTry { gachaID = gacha.gachaID, price = gacha.singleNormalPrice };
-				NetworkManager.RequestUserGachaGemTry(one, (r, m) => draw = m);
+				NetworkManager.RequestUserGachaGemTry(one, (r, m) => { drawn = r; draw = m; });
 				Run(() => draw != null);
+				// GameNetworkManager takes a draw as done on 202 Accepted only.
+				Assert.Equal("202", drawn.statusCode);
 				Assert.Single(draw.charaDatas);
 				Assert.Contains(draw.charaDatas[0].charaID, new uint[] { 100501, 100502, 100503 });
 				Assert.Equal(100 - gacha.singleNormalPrice, draw.gem);
@@ -99,6 +102,44 @@ namespace Game.Tests
 				NetworkManager.RequestUserPremiumPointList((r, m) => prizes = m);
 				Run(() => prizes != null);
 				Assert.Equal(2, prizes.prizeDatas[0].exchangeNum);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AnEquipmentSoldFetchesItsBuyPriceAndLeavesThePlayersList()
+		{
+			GameServer.Server server = StartServer();
+			try
+			{
+				NetworkCommand.ResponseUserEquipmentList owned = null;
+				NetworkManager.RequestUserEquipmentList((r, m) => owned = m);
+				Run(() => owned != null);
+				NetworkCommand.ResponseUserEquipmentListDetail before = null;
+				NetworkManager.RequestUserEquipmentListDetail(new NetworkCommand.RequestUserEquipmentListDetail { MEquipmentIDs = owned.MEquipmentIDs }, (r, m) => before = m);
+				Run(() => before != null);
+				NetworkCommand.ResponseUserEquipmentListDetailEquipmentData sold = before.equipmentDatas[0];
+
+				NetworkCommand.ResponseUserCharaSale sale = null;
+				NetworkManager.RequestUserCharaSale(new NetworkCommand.RequestUserCharaSale { MEquipmentIDs = new[] { sold.MEquipmentID } }, (r, m) => sale = m);
+				Run(() => sale != null);
+				// The points are the equipment's buy price (EquipmentTable), as the sale screen adds them up.
+				Assert.Equal(100, sale.premiumPoint);
+
+				NetworkCommand.ResponseUserEquipmentList after = null;
+				NetworkManager.RequestUserEquipmentList((r, m) => after = m);
+				Run(() => after != null);
+				Assert.DoesNotContain(sold.MEquipmentID, after.MEquipmentIDs);
+				Assert.Equal(owned.MEquipmentIDs.Length - 1, after.MEquipmentIDs.Length);
+
+				// What is no longer owned cannot be sold again.
+				NetworkCommand.ResponseResult refused = null;
+				NetworkManager.RequestUserCharaSale(new NetworkCommand.RequestUserCharaSale { MEquipmentIDs = new[] { sold.MEquipmentID } }, (r, m) => refused = r);
+				Run(() => refused != null);
+				Assert.False(refused.success);
 			}
 			finally
 			{
