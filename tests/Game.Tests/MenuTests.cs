@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using Backup;
 using Network;
+using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -39,6 +42,27 @@ namespace Game.Tests
 			{
 				server.Stop();
 			}
+		}
+
+		[Fact]
+		public void AVolumeLoweredInTheSettingsIsStillSetOnceTheSaveDataIsReadAgain()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar);
+			BackupData.Initialize();
+			BackupData.Save();
+
+			Host.LoadScene("MenuConfigScene");
+			Host.RunFrame();
+			GameObject.Find("ControlBGM").GetComponent<MenuConfigScene.ControlSlider>().OnClickMinus();
+			float lowered = GameObject.Find("Slider").GetComponent<UISlider>().value;
+			Assert.True(lowered < 1.0f);
+			// Leaving the scene saves the user info.
+			Host.LoadScene("DebugPluginSaveClient");
+			Host.RunFrame();
+
+			BackupData.Initialize();
+			BackupData.Load();
+			Assert.Equal(lowered, BackupData.userInfo.volumeBGM);
 		}
 	}
 }
