@@ -3,7 +3,8 @@
 //   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick
 //   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
 //   wait N            runs N frames before the next action
-//   scene             prints the active scene and its active objects (with UILabel texts)
+//   scene             prints the active scene and its active objects (with UILabel texts; "(off)": its collider is
+//                     off, so a tap does not reach it)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
 // NAME#N names the Nth active object of that name (the rows of a list made from one prefab share a name).
@@ -120,6 +121,13 @@ static class Program
 	static void Tap(string name)
 	{
 		GameObject go = Find(name);
+		// A collider turned off takes no touch (a button the code has disabled).
+		Collider col = go != null ? go.GetComponent<Collider>() : null;
+		if (col != null && !col.enabled)
+		{
+			Console.WriteLine(name + " is off: the touch does not reach it");
+			return;
+		}
 		// A finger goes down and up on it (OnPress, then OnClick) where a UICamera takes touches.
 		if (go != null && !UICamera.Tap(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
@@ -159,6 +167,8 @@ static class Program
 			Component label = ComponentNamed(go, "UILabel");
 			PropertyInfo text = label == null ? null : label.GetType().GetProperty("text");
 			if (text != null) line += " \"" + text.GetValue(label) + "\"";
+			Collider col = go.GetComponent<Collider>();
+			if (col != null && !col.enabled) line += " (off)";
 			Console.WriteLine(line);
 		}
 	}
