@@ -3,8 +3,7 @@
 //   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick
 //   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
 //   wait N            runs N frames before the next action
-//   scene             prints the active scene and its active objects (with UILabel texts; "(off)": its collider is
-//                     off, so a tap does not reach it)
+//   scene             prints the active scene and its active objects (with UILabel texts)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
 // NAME#N names the Nth active object of that name (the rows of a list made from one prefab share a name).
@@ -158,6 +157,7 @@ static class Program
 		return null;
 	}
 
+	/// <summary>The active objects, with UILabel texts; "(off)": its collider is off, so a tap does not reach it.</summary>
 	static void PrintScene()
 	{
 		Console.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " (frame " + Host.FrameCount + ")");
