@@ -9,7 +9,8 @@
 // NAME#N names the Nth active object of that name (the rows of a list made from one prefab share a name).
 // Usage: Player [SceneName] [--frames N] [--boot]
 //   --boot: ApplicationScene runs first (the application's start: bundles, sound, the loading scene, the network
-//   manager), and the named scene loads in place of LoginScene, the scene that start goes on to.
+//   manager) and LoginScene (the save data, the tables, the session), and the named scene loads in place of
+//   TitleScene, the scene that the login goes on to.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -43,7 +44,7 @@ static class Program
 		}
 		if (boot && scene != "ApplicationScene")
 		{
-			Host.SceneInPlaceOf["LoginScene"] = scene;
+			Host.SceneInPlaceOf["TitleScene"] = scene;
 			scene = "ApplicationScene";
 		}
 
