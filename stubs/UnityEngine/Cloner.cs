@@ -90,7 +90,7 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				if (a.Rank == 1 && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+				if (a.Rank == 1 && !a.GetType().GetElementType().IsValueType)
 					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
