@@ -1,0 +1,303 @@
+// Stand-in for the game's server: the follow area. Other players are the entries of "follow/players" (NewPlayer.Follow.json);
+// the player's own follow list is the state of "user/follow/list", changed by follow add and delete; a player whose
+// "followsMe" is set is a follower. A player looked up by an ID that nobody holds is refused with the code that the
+// error code list reads as "search ID none". The home screen's login bonus and present box are answered here too:
+// the day's login bonus ("follow/loginbonus") is granted once a day, its reward going to the present box; a present
+// received leaves the box and is added to what the player holds.
+using System;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		const string FollowSearchIDNone = "E0601";
+
+		/// <summary>The answer that refuses a request with that error code.</summary>
+		static JsonObject FollowRefuse(string errorCode) { return new JsonObject { ["errorCode"] = errorCode }; }
+
+		static string FollowNow() { return DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); }
+
+		JsonArray FollowPlayers() { return (JsonArray)Body("follow/players")["playerDatas"]; }
+
+		JsonArray FollowEntries() { return (JsonArray)Body("user/follow/list")["userDatas"]; }
+
+		JsonObject FollowPlayer(ulong playerID)
+		{
+			foreach (JsonNode player in FollowPlayers())
+				if ((ulong)player["playerID"] == playerID) return (JsonObject)player;
+			return null;
+		}
+
+		JsonObject FollowEntry(ulong playerID)
+		{
+			foreach (JsonNode entry in FollowEntries())
+				if ((ulong)entry["playerID"] == playerID) return (JsonObject)entry;
+			return null;
+		}
+
+		int FollowerNumOf(JsonObject player)
+		{
+			return (int)player["followerNum"] + (FollowEntry((ulong)player["playerID"]) != null ? 1 : 0);
+		}
+
+		[Command("user/player")]
+		JsonNode FollowUserPlayer(JsonObject request)
+		{
+			ulong playerID = (ulong)request["playerID"];
+			if (playerID == (ulong)Body("user/info")["playerID"]) return FollowMyPlayer();
+			JsonObject player = FollowPlayer(playerID);
+			if (player == null) return FollowRefuse(FollowSearchIDNone);
+			JsonObject followed = FollowEntry(playerID);
+			JsonObject body = (JsonObject)player.DeepClone();
+			body.Remove("followsMe");
+			body.Remove("followedMeDate");
+			body["followFlag"] = followed != null;
+			body["realFriendFlag"] = followed != null && (bool)followed["realFriendFlag"];
+			body["followerFlag"] = (bool)player["followsMe"];
+			body["followerNum"] = FollowerNumOf(player);
+			return body;
+		}
+
+		static JsonObject FollowNoEquipment() { return new JsonObject { ["equipmentID"] = 0, ["correctionValue"] = 0 }; }
+
+		/// <summary>The player's own profile, from the state of the start's commands.</summary>
+		JsonNode FollowMyPlayer()
+		{
+			JsonObject info = Body("user/info"), profile = Body("user/profile");
+			JsonObject chara = new JsonObject { ["charaID"] = 0, ["level"] = 1, ["equipmentDatas"] = new JsonArray(FollowNoEquipment(), FollowNoEquipment()), ["autoSkillDatas"] = new JsonArray(), ["cookParameters"] = new JsonArray() };
+			foreach (JsonNode c in (JsonArray)Body("user/chara/list/detail")["charaDatas"])
+				if ((uint)c["MCharaID"] == (uint)profile["MCharaID"])
+				{
+					chara["charaID"] = (uint)c["charaID"];
+					chara["level"] = (int)c["level"];
+				}
+			int followers = 0;
+			foreach (JsonNode player in FollowPlayers()) if ((bool)player["followsMe"]) followers++;
+			return new JsonObject
+			{
+				["playerID"] = (ulong)info["playerID"], ["playerName"] = (string)info["playerName"], ["solcheType"] = (int)profile["solcheType"],
+				["profileCharaData"] = chara, ["partyCharaDatas"] = new JsonArray(), ["lastLoginTime"] = FollowNow(),
+				["restaurantRank"] = (uint)Body("user/restaurant")["rank"], ["followerNum"] = followers,
+			};
+		}
+
+		[Command("user/follow/add")]
+		JsonNode FollowAdd(JsonObject request)
+		{
+			ulong playerID = (ulong)request["playerID"];
+			JsonObject player = FollowPlayer(playerID);
+			if (player == null) return FollowRefuse(FollowSearchIDNone);
+			if (FollowEntry(playerID) == null)
+			{
+				JsonObject chara = (JsonObject)player["profileCharaData"];
+				FollowEntries().Add(new JsonObject
+				{
+					["playerID"] = playerID, ["playerName"] = (string)player["playerName"], ["realFriendFlag"] = (bool)request["realFriendFlag"],
+					["solcheType"] = (int)player["solcheType"], ["registDate"] = FollowNow(), ["lastLoginTime"] = (string)player["lastLoginTime"],
+					["charaID"] = (uint)chara["charaID"], ["charaLevel"] = (int)chara["level"],
+				});
+			}
+			// Real-friend rewards are not offered by this stand-in's data: no goods, no limits.
+			return new JsonObject { ["rewardGoodsID"] = 0, ["rewardNum"] = 0, ["registered"] = false, ["rewardLimitReaching"] = false, ["rewardLimitMax"] = false };
+		}
+
+		[Command("user/follow/delete")]
+		JsonNode FollowDelete(JsonObject request)
+		{
+			JsonObject followed = FollowEntry((ulong)request["playerID"]);
+			if (followed != null) FollowEntries().Remove(followed);
+			return null;
+		}
+
+		[Command("user/follower")]
+		JsonNode FollowFollowerNum(JsonObject request)
+		{
+			int num = 0;
+			foreach (JsonNode player in FollowPlayers()) if ((bool)player["followsMe"]) num++;
+			return new JsonObject { ["followerNum"] = num };
+		}
+
+		[Command("user/follower/list")]
+		JsonNode FollowFollowerList(JsonObject request)
+		{
+			int start = request["startIndex"] != null ? (int)request["startIndex"] : 0;
+			int count = request["count"] != null ? (int)request["count"] : int.MaxValue;
+			JsonArray list = new JsonArray();
+			int index = 0;
+			foreach (JsonNode player in FollowPlayers())
+			{
+				if (!(bool)player["followsMe"]) continue;
+				if (index++ < start || list.Count >= count) continue;
+				JsonObject chara = (JsonObject)player["profileCharaData"];
+				list.Add(new JsonObject
+				{
+					["playerID"] = (ulong)player["playerID"], ["playerName"] = (string)player["playerName"], ["solcheType"] = (int)player["solcheType"],
+					["registDate"] = (string)player["followedMeDate"], ["lastLoginTime"] = (string)player["lastLoginTime"],
+					["charaID"] = (uint)chara["charaID"], ["charaLevel"] = (int)chara["level"],
+				});
+			}
+			return new JsonObject { ["userDatas"] = list };
+		}
+			/// <summary>The ranking's lists: the player is in the group of "follow/ranking"; the event ranking stays as the
+		/// state has it (no event).</summary>
+		[Command("user/ranking/list")]
+		JsonNode FollowRankingList(JsonObject request)
+		{
+			JsonObject ranking = Body("follow/ranking");
+			JsonObject body = (JsonObject)Body("user/ranking/list").DeepClone();
+			body["normalRankingData"] = new JsonObject { ["MGroupID"] = (uint)ranking["MGroupID"], ["targetDungeonID"] = (uint)ranking["targetDungeonID"] };
+			return body;
+		}
+
+		/// <summary>A group's ranking: its members, the players the player follows (outside the group), and the player's
+		/// own scores from the state: the challenge dungeon's floor and the ingredients held.</summary>
+		[Command("user/ranking/normal")]
+		JsonNode FollowRankingNormal(JsonObject request)
+		{
+			JsonObject ranking = Body("follow/ranking");
+			if ((uint)request["MGroupID"] != (uint)ranking["MGroupID"]) return FollowRefuse("L0004");
+			JsonArray players = new JsonArray();
+			foreach (JsonNode member in (JsonArray)ranking["members"])
+			{
+				JsonObject entry = (JsonObject)member.DeepClone();
+				entry["groupFlag"] = true;
+				players.Add(entry);
+			}
+			foreach (JsonNode followed in FollowEntries())
+			{
+				JsonObject player = FollowPlayer((ulong)followed["playerID"]);
+				if (player == null) continue;
+				players.Add(new JsonObject
+				{
+					["playerID"] = (ulong)player["playerID"], ["playerName"] = (string)player["playerName"], ["solcheType"] = (int)player["solcheType"], ["groupFlag"] = false,
+					["charaData"] = new JsonObject { ["charaID"] = (uint)player["profileCharaData"]["charaID"], ["level"] = (int)player["profileCharaData"]["level"] },
+					["shareFoodPopularity"] = (int)player["shareFoodPopularity"], ["challengeDungeonClearFloor"] = (int)player["challengeDungeonClearFloor"], ["getIngredientNum"] = (int)player["getIngredientNum"],
+				});
+			}
+			int ingredients = 0;
+			foreach (JsonNode node in (JsonArray)Body("user/ingredient/list")["ingredientDatas"])
+				ingredients += (int)node["normalCount"] + (int)node["specialCount"];
+			return new JsonObject
+			{
+				["areaRate"] = (int)ranking["areaRate"],
+				["myData"] = new JsonObject
+				{
+					// No command of the stand-in counts the popularity of the player's shared dishes yet.
+					["shareFoodPopularity"] = 0,
+					["challengeDungeonClearFloor"] = (int)Body("user/profile")["challengeDungeonReachingFloor"],
+					["getIngredientNum"] = ingredients,
+				},
+				["playerDatas"] = players, ["beginDateTime"] = (string)ranking["beginDateTime"], ["endDateTime"] = (string)ranking["endDateTime"],
+			};
+		}
+
+		/// <summary>The notices of "follow/notices", newest first, a page as the request asks; an entry without its body.</summary>
+		[Command("info/list")]
+		JsonNode FollowInfoList(JsonObject request)
+		{
+			JsonArray notices = (JsonArray)Body("follow/notices")["entry"];
+			int start = request["startIndex"] != null ? (int)request["startIndex"] : 0;
+			int count = request["count"] != null ? (int)request["count"] : notices.Count;
+			JsonArray page = new JsonArray();
+			for (int i = notices.Count - 1 - start; i >= 0 && page.Count < count; i--)
+			{
+				JsonObject entry = (JsonObject)notices[i].DeepClone();
+				entry.Remove("infoBody");
+				page.Add(entry);
+			}
+			return new JsonObject { ["entry"] = page, ["startIndex"] = start, ["itemsPerPage"] = page.Count, ["totalResults"] = notices.Count.ToString() };
+		}
+
+		/// <summary>A notice with its body; one that is not there is refused.</summary>
+		[Command("info/detail")]
+		JsonNode FollowInfoDetail(JsonObject request)
+		{
+			foreach (JsonNode notice in (JsonArray)Body("follow/notices")["entry"])
+				if ((int)notice["infoId"] == (int)request["infoId"]) return notice.DeepClone();
+			return FollowRefuse("L0004");
+		}
+
+		/// <summary>The day's login bonus: the first request of a day advances the bonus's day count (looping after its
+		/// last day) and puts that day's reward in the present box; later requests of the same day answer no bonus.</summary>
+		[Command("user/bonus/login")]
+		JsonNode FollowBonusLogin(JsonObject request)
+		{
+			JsonObject bonus = Body("follow/loginbonus");
+			string today = DateTime.Now.ToString("yyyy/MM/dd");
+			if ((string)bonus["lastDate"] == today) return new JsonObject { ["loginBonusDatas"] = new JsonArray() };
+			JsonArray rewards = (JsonArray)bonus["rewards"];
+			int day = (int)bonus["totalLoginDay"] % rewards.Count + 1;
+			bonus["totalLoginDay"] = day;
+			bonus["lastDate"] = today;
+			JsonObject reward = (JsonObject)rewards[day - 1];
+			FollowPresent((uint)reward["presentID"], (int)reward["count"], (int)MinoType.PresentBoxCategory.LoginBonus, (string)reward["message"]);
+			return new JsonObject { ["loginBonusDatas"] = new JsonArray(new JsonObject { ["loginBonusID"] = (uint)bonus["loginBonusID"], ["totalLoginDay"] = day }) };
+		}
+
+		JsonArray FollowPresents() { return (JsonArray)Body("user/presentbox/list")["presentDatas"]; }
+
+		void FollowPresent(uint presentID, int count, int category, string message)
+		{
+			uint id = 1;
+			foreach (JsonNode node in FollowPresents()) id = Math.Max(id, (uint)node["MPresentID"] + 1);
+			FollowPresents().Add(new JsonObject
+			{
+				["MPresentID"] = id, ["presentID"] = presentID, ["count"] = count, ["stateValues"] = new JsonArray(0, 0, 0, 0, 0, 0),
+				["presentCategory"] = category, ["presentMessage"] = message, ["presentTime"] = FollowNow(),
+			});
+		}
+
+		/// <summary>Takes a present out of the box; null where it is not there.</summary>
+		JsonObject FollowTakePresent(JsonNode mPresentID)
+		{
+			foreach (JsonNode node in FollowPresents())
+				if ((uint)node["MPresentID"] == (uint)mPresentID)
+				{
+					FollowPresents().Remove(node);
+					return (JsonObject)node;
+				}
+			return null;
+		}
+
+		[Command("user/presentbox/gold")]
+		JsonNode FollowPresentGold(JsonObject request)
+		{
+			JsonObject present = FollowTakePresent(request["MPresentID"]);
+			if (present == null) return FollowRefuse("L0004");
+			JsonObject account = Body("user/account");
+			account["gold"] = (int)account["gold"] + (int)present["count"];
+			return new JsonObject { ["gold"] = (int)account["gold"] };
+		}
+
+		[Command("user/presentbox/gem")]
+		JsonNode FollowPresentGem(JsonObject request)
+		{
+			int gem = 0;
+			foreach (JsonNode id in (JsonArray)request["MPresentIDs"])
+			{
+				JsonObject present = FollowTakePresent(id);
+				if (present == null) return FollowRefuse("L0004");
+				gem += (int)present["count"];
+			}
+			JsonObject coins = Body("coin/summary");
+			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
+			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
+			return new JsonObject { ["gem"] = gem };
+		}
+
+		[Command("user/presentbox/goods")]
+		JsonNode FollowPresentGoods(JsonObject request)
+		{
+			JsonObject present = FollowTakePresent(request["MPresentID"]);
+			if (present == null) return FollowRefuse("L0004");
+			uint goodsID = (uint)present["presentID"];
+			JsonArray goods = (JsonArray)Body("user/goods/list")["goodsDatas"];
+			JsonObject held = null;
+			foreach (JsonNode node in goods) if ((uint)node["goodsID"] == goodsID) held = (JsonObject)node;
+			if (held == null) goods.Add(held = new JsonObject { ["goodsID"] = goodsID, ["count"] = 0 });
+			held["count"] = (int)held["count"] + (int)present["count"];
+			return new JsonObject { ["goodsID"] = goodsID, ["count"] = (int)present["count"] };
+		}
+	}
+}
