@@ -64,5 +64,28 @@ namespace Game.Tests
 			BackupData.Load();
 			Assert.Equal(lowered, BackupData.userInfo.volumeBGM);
 		}
+
+		[Fact]
+		public void TheNameChangeButtonIsOffWhileTheNameIsEmptyOrUnchanged()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar);
+			BackupData.Initialize();
+			BackupData.userInfo.SetPlayerName("Alice");
+
+			Host.LoadScene("MenuPlayerNameChangeScene");
+			Host.RunFrame();
+			UIInput input = GameObject.Find("Input").GetComponent<UIInput>();
+			BoxCollider button = GameObject.Find("ButtonReactionChange").GetComponent<BoxCollider>();
+			Assert.Equal("Alice", input.value);
+			Assert.False(button.enabled);
+
+			input.value = "";
+			Host.RunFrame();
+			Assert.False(button.enabled);
+
+			input.value = "Bob";
+			Host.RunFrame();
+			Assert.True(button.enabled);
+		}
 	}
 }
