@@ -310,6 +310,17 @@ public class UIProgressBar : UIWidgetContainer
 		set { Set(value); }
 	}
 
+	/// <summary>As NGUI does at start: onChange runs once with the value the bar starts with.</summary>
+	protected virtual void Start ()
+	{
+		if (current == null && EventDelegate.IsValid(onChange))
+		{
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = null;
+		}
+	}
+
 	/// <summary>Sets the value (0..1); a change runs onChange with current set.</summary>
 	protected void Set (float input, bool notify = true)
 	{
