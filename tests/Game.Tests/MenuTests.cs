@@ -45,7 +45,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AVolumeLoweredInTheSettingsIsStillSetOnceTheSaveDataIsReadAgain()
+		public void AFrameRateChosenInTheSettingsIsStillSetOnceTheSaveDataIsReadAgain()
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar);
 			BackupData.Initialize();
@@ -53,16 +53,15 @@ namespace Game.Tests
 
 			Host.LoadScene("MenuConfigScene");
 			Host.RunFrame();
-			GameObject.Find("ControlBGM").GetComponent<MenuConfigScene.ControlSlider>().OnClickMinus();
-			float lowered = GameObject.Find("Slider").GetComponent<UISlider>().value;
-			Assert.True(lowered < 1.0f);
+			Assert.Equal(60, BackupData.userInfo.framerate);
+			GameObject.Find("Fps30").SendMessage("OnClick");
 			// Leaving the scene saves the user info.
 			Host.LoadScene("DebugPluginSaveClient");
 			Host.RunFrame();
 
 			BackupData.Initialize();
 			BackupData.Load();
-			Assert.Equal(lowered, BackupData.userInfo.volumeBGM);
+			Assert.Equal(30, BackupData.userInfo.framerate);
 		}
 
 		[Fact]
