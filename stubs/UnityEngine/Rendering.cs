@@ -36,7 +36,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material[] m_Materials = { new Material() };
+		Material[] m_Materials = new Material[0];
 		public Material material
 		{
 			// A renderer always draws with a material: missing art, a blank one (made on first use, as Unity makes the
