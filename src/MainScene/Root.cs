@@ -208,6 +208,7 @@ namespace MainScene
 				SetupPartyList();
 				SetupProfile();
 				SetupAreaList();
+				_setupedAfterConnects[(int)Network.RequestType.GroupRanking] = _network.IsConnectEnd( Network.RequestType.GroupRanking );
 
 				// すべてのネットワークが終了しているならメインシーケンスへ移行
 				if( _setupedAfterConnects[(int)Network.RequestType.LoginBonus] &&

@@ -7,7 +7,7 @@ namespace Game.Tests
 {
 	public class FollowTests
 	{
-		const string Address = "127.0.0.1:8907";
+		const string Address = "127.0.0.1:8927";
 
 		static GameServer.Server Start()
 		{
