@@ -59,13 +59,15 @@ namespace GameServer
 			return body;
 		}
 
+		static JsonObject FollowNoAutoSkill() { return new JsonObject { ["autoSkillID"] = 0, ["level"] = 0 }; }
+
 		static JsonObject FollowNoEquipment() { return new JsonObject { ["equipmentID"] = 0, ["correctionValue"] = 0 }; }
 
 		/// <summary>The player's own profile, from the state of the start's commands.</summary>
 		JsonNode FollowMyPlayer()
 		{
 			JsonObject info = Body("user/info"), profile = Body("user/profile");
-			JsonObject chara = new JsonObject { ["charaID"] = 0, ["level"] = 1, ["equipmentDatas"] = new JsonArray(FollowNoEquipment(), FollowNoEquipment()), ["autoSkillDatas"] = new JsonArray(), ["cookParameters"] = new JsonArray() };
+			JsonObject chara = new JsonObject { ["charaID"] = 0, ["level"] = 1, ["equipmentDatas"] = new JsonArray(FollowNoEquipment(), FollowNoEquipment()), ["autoSkillDatas"] = new JsonArray(FollowNoAutoSkill(), FollowNoAutoSkill(), FollowNoAutoSkill()), ["cookParameters"] = new JsonArray() };
 			foreach (JsonNode c in (JsonArray)Body("user/chara/list/detail")["charaDatas"])
 				if ((uint)c["MCharaID"] == (uint)profile["MCharaID"])
 				{
