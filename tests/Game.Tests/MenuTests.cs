@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using Backup;
 using Network;
+using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -39,6 +42,49 @@ namespace Game.Tests
 			{
 				server.Stop();
 			}
+		}
+
+		[Fact]
+		public void AFrameRateChosenInTheSettingsIsStillSetOnceTheSaveDataIsReadAgain()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar);
+			BackupData.Initialize();
+			BackupData.Save();
+
+			Host.LoadScene("MenuConfigScene");
+			Host.RunFrame();
+			Assert.Equal(60, BackupData.userInfo.framerate);
+			GameObject.Find("Fps30").SendMessage("OnClick");
+			// Leaving the scene saves the user info.
+			Host.LoadScene("DebugPluginSaveClient");
+			Host.RunFrame();
+
+			BackupData.Initialize();
+			BackupData.Load();
+			Assert.Equal(30, BackupData.userInfo.framerate);
+		}
+
+		[Fact]
+		public void TheNameChangeButtonIsOffWhileTheNameIsEmptyOrUnchanged()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar);
+			BackupData.Initialize();
+			BackupData.userInfo.SetPlayerName("Alice");
+
+			Host.LoadScene("MenuPlayerNameChangeScene");
+			Host.RunFrame();
+			UIInput input = GameObject.Find("Input").GetComponent<UIInput>();
+			BoxCollider button = GameObject.Find("ButtonReactionChange").GetComponent<BoxCollider>();
+			Assert.Equal("Alice", input.value);
+			Assert.False(button.enabled);
+
+			input.value = "";
+			Host.RunFrame();
+			Assert.False(button.enabled);
+
+			input.value = "Bob";
+			Host.RunFrame();
+			Assert.True(button.enabled);
 		}
 	}
 }
