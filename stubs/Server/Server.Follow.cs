@@ -5,6 +5,7 @@
 // the day's login bonus ("follow/loginbonus") is granted once a day, its reward going to the present box; a present
 // received leaves the box and is added to what the player holds.
 using System;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -152,7 +153,7 @@ namespace GameServer
 			return body;
 		}
 
-		/// <summary>A group's ranking: its members, the players the player follows (outside the group), and the player's
+		/// <summary>A group's ranking: its members (players of "follow/players"), the players the player follows outside the group, and the player's
 		/// own scores from the state: the challenge dungeon's floor and the ingredients held.</summary>
 		[Command("user/ranking/normal")]
 		JsonNode FollowRankingNormal(JsonObject request)
@@ -160,22 +161,11 @@ namespace GameServer
 			JsonObject ranking = Body("follow/ranking");
 			if ((uint)request["MGroupID"] != (uint)ranking["MGroupID"]) return FollowRefuse("L0004");
 			JsonArray players = new JsonArray();
-			foreach (JsonNode member in (JsonArray)ranking["members"])
-			{
-				JsonObject entry = (JsonObject)member.DeepClone();
-				entry["groupFlag"] = true;
-				players.Add(entry);
-			}
+			foreach (JsonNode id in (JsonArray)ranking["memberIDs"]) players.Add(FollowRankingEntry(FollowPlayer((ulong)id), true));
 			foreach (JsonNode followed in FollowEntries())
 			{
 				JsonObject player = FollowPlayer((ulong)followed["playerID"]);
-				if (player == null) continue;
-				players.Add(new JsonObject
-				{
-					["playerID"] = (ulong)player["playerID"], ["playerName"] = (string)player["playerName"], ["solcheType"] = (int)player["solcheType"], ["groupFlag"] = false,
-					["charaData"] = new JsonObject { ["charaID"] = (uint)player["profileCharaData"]["charaID"], ["level"] = (int)player["profileCharaData"]["level"] },
-					["shareFoodPopularity"] = (int)player["shareFoodPopularity"], ["challengeDungeonClearFloor"] = (int)player["challengeDungeonClearFloor"], ["getIngredientNum"] = (int)player["getIngredientNum"],
-				});
+				if (player != null && !((JsonArray)ranking["memberIDs"]).Any(id => (ulong)id == (ulong)player["playerID"])) players.Add(FollowRankingEntry(player, false));
 			}
 			int ingredients = 0;
 			foreach (JsonNode node in (JsonArray)Body("user/ingredient/list")["ingredientDatas"])
@@ -218,6 +208,17 @@ namespace GameServer
 			foreach (JsonNode notice in (JsonArray)Body("follow/notices")["entry"])
 				if ((int)notice["infoId"] == (int)request["infoId"]) return notice.DeepClone();
 			return FollowRefuse("L0004");
+		}
+
+		/// <summary>A player's line of a group ranking: the player's profile character and three scores.</summary>
+		static JsonObject FollowRankingEntry(JsonObject player, bool member)
+		{
+			return new JsonObject
+			{
+				["playerID"] = (ulong)player["playerID"], ["playerName"] = (string)player["playerName"], ["solcheType"] = (int)player["solcheType"], ["groupFlag"] = member,
+				["charaData"] = new JsonObject { ["charaID"] = (uint)player["profileCharaData"]["charaID"], ["level"] = (int)player["profileCharaData"]["level"] },
+				["shareFoodPopularity"] = (int)player["shareFoodPopularity"], ["challengeDungeonClearFloor"] = (int)player["challengeDungeonClearFloor"], ["getIngredientNum"] = (int)player["getIngredientNum"],
+			};
 		}
 
 		/// <summary>The day's login bonus: the first request of a day advances the bonus's day count (looping after its
