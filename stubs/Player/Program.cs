@@ -1,16 +1,21 @@
 // The program's start, a stand-in for the Unity player: loads the first scene through the engine stand-in and
 // runs frames. Lines on standard input are the user's actions:
 //   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick
-//   tap NAME#N        the same for the Nth active object of that name (from 0, in the order `scene` lists them),
-//                     where clones share a name (the board's panels, the monsters on a floor)
 //   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
 //   wait N            runs N frames before the next action
+//   hold NAME [N]     a touch held down on that object for N frames (default 40), then lifted (a long press)
+//   drag NAME TARGET  a touch held down on that object, then moved onto TARGET and lifted there (drag and drop)
 //   scene             prints the active scene and its active objects (with UILabel texts)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
-// Usage: Player [SceneName] [--frames N]
+// NAME#N names the Nth active object of that name (the rows of a list made from one prefab share a name).
+// Usage: Player [SceneName] [--frames N] [--boot]
+//   --boot: ApplicationScene runs first (the application's start: bundles, sound, the loading scene, the network
+//   manager) and LoginScene (the save data, the tables, the session), and the named scene loads in place of
+//   TitleScene, the scene that the login goes on to.
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -32,10 +37,17 @@ static class Program
 	{
 		string scene = "ApplicationScene";
 		int frames = 3000;
+		bool boot = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i]);
+			else if (args[i] == "--boot") boot = true;
 			else scene = args[i];
+		}
+		if (boot && scene != "ApplicationScene")
+		{
+			Host.SceneInPlaceOf["TitleScene"] = scene;
+			scene = "ApplicationScene";
 		}
 
 		// Without GAME_SERVER_ADDRESS the run answers its own requests: the server stand-in starts in-process.
@@ -48,10 +60,18 @@ static class Program
 		Host.LoadScene(scene);
 		int waitUntil = 0;
 		bool inputOpen = true;
+		Action pending = null;
 		while (Host.FrameCount < frames && !Host.QuitRequested)
 		{
 			while (inputOpen && Host.FrameCount >= waitUntil)
 			{
+				if (pending != null)
+				{
+					Action step = pending;
+					pending = null;
+					step();
+					continue;
+				}
 				string line = next();
 				if (line == null) { if (Console.IsInputRedirected) inputOpen = false; break; }
 				line = line.Trim();
@@ -69,6 +89,23 @@ static class Program
 							waitUntil = Host.FrameCount + n;
 							frames = Math.Max(frames, waitUntil);
 						}
+						break;
+					case "hold":
+					case "drag":
+						GameObject pressed = words.Length > 1 ? Find(words[1]) : null;
+						GameObject target = words[0] == "drag" && words.Length > 2 ? Find(words[2].Trim()) : null;
+						int hold;
+						if (words[0] == "hold" && words.Length > 2 && int.TryParse(words[2], out hold)) { }
+						else hold = 40;
+						if (pressed == null || words[0] == "drag" && target == null) break;
+						Touch("Press", pressed);
+						waitUntil = Host.FrameCount + hold;
+						frames = Math.Max(frames, waitUntil);
+						pending = () =>
+						{
+							if (target != null) Touch("Drag", target);
+							Touch("Release", null);
+						};
 						break;
 					case "scene": PrintScene(); break;
 					case "pause": Host.SendApplicationPause(true); break;
@@ -99,15 +136,11 @@ static class Program
 
 	static GameObject Find(string name)
 	{
-		int hash = name.LastIndexOf('#'), nth;
-		GameObject go = null;
-		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
-		{
-			name = name.Substring(0, hash);
-			foreach (GameObject each in Host.ActiveObjects())
-				if (each.name == name && nth-- == 0) { go = each; break; }
-		}
-		else go = Host.FindActive(name);
+		// NAME#N: the Nth active object of that name (the rows of a list made from one prefab share a name).
+		int hash = name.LastIndexOf('#'), n;
+		GameObject go = hash > 0 && int.TryParse(name.Substring(hash + 1), out n)
+			? Host.ActiveObjects().FindAll(o => o.name == name.Substring(0, hash)).ElementAtOrDefault(n - 1)
+			: Host.FindActive(name);
 		if (go == null) Console.WriteLine("no active object named " + name);
 		return go;
 	}
@@ -115,8 +148,23 @@ static class Program
 	static void Tap(string name)
 	{
 		GameObject go = Find(name);
+		// A collider turned off takes no touch (a button the code has disabled).
+		Collider col = go != null ? go.GetComponent<Collider>() : null;
+		if (col != null && !col.enabled)
+		{
+			Console.WriteLine(name + " is off: the touch does not reach it");
+			return;
+		}
 		// A finger goes down and up on it (OnPress, then OnClick) where a UICamera takes touches.
 		if (go != null && !UICamera.Tap(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>A step of a touch held over frames, through NGUI's UICamera (Press, Drag, Release).</summary>
+	static void Touch(string step, GameObject go)
+	{
+		System.Type camera = System.Type.GetType("UICamera, NGUI");
+		MethodInfo m = camera.GetMethod(step, BindingFlags.Static | BindingFlags.Public);
+		m.Invoke(null, m.GetParameters().Length == 0 ? null : new object[] { go });
 	}
 
 	static void Type(string name, string text)
@@ -145,6 +193,7 @@ static class Program
 		return null;
 	}
 
+	/// <summary>The active objects, with UILabel texts; "(off)": its collider is off, so a tap does not reach it.</summary>
 	static void PrintScene()
 	{
 		Console.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " (frame " + Host.FrameCount + ")");
@@ -154,6 +203,8 @@ static class Program
 			Component label = ComponentNamed(go, "UILabel");
 			PropertyInfo text = label == null ? null : label.GetType().GetProperty("text");
 			if (text != null) line += " \"" + text.GetValue(label) + "\"";
+			Collider col = go.GetComponent<Collider>();
+			if (col != null && !col.enabled) line += " (off)";
 			Console.WriteLine(line);
 		}
 	}

@@ -90,7 +90,7 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				if (a.Rank == 1 && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+				if (a.Rank == 1 && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || Placeholders.Nested(a.GetType().GetElementType())))
 					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
@@ -107,6 +107,15 @@ namespace UnityEngine
 				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
 				foreach (FieldInfo f in Placeholders.SerializedFields(value.GetType()))
 					if (!f.IsInitOnly) f.SetValue(copy, Remap(f.GetValue(value), map));
+				return copy;
+			}
+			Type type = value == null ? null : value.GetType();
+			if (type != null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(Object).Assembly && !(value is Delegate))
+			{
+				// A [Serializable] class without a constructor of no arguments (NGUI's EventDelegate): its serialized
+				// fields, so that a cloned button calls the clone's script.
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+				foreach (FieldInfo f in Placeholders.SerializedFields(type)) f.SetValue(copy, Remap(f.GetValue(value), map));
 				return copy;
 			}
 			return value;
