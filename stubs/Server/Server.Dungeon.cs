@@ -56,12 +56,13 @@ namespace GameServer
 			return dungeon;
 		}
 
-		/// <summary>The open areas: a new player has the first one of the master.</summary>
+		/// <summary>The open areas: a new player has those of the master open from the start (the first area, and the
+		/// challenge area, which the area select always looks up).</summary>
 		[Command("user/area/list")]
 		JsonNode DungeonAreaList(JsonObject request)
 		{
-			JsonObject first = (JsonObject)((JsonArray)DungeonMaster["areas"])[0];
-			DungeonAreaRecord((uint)first["areaID"], true);
+			foreach (JsonObject area in ((JsonArray)DungeonMaster["areas"]).OfType<JsonObject>())
+				if (area["openFromStart"] is JsonNode open && (bool)open) DungeonAreaRecord((uint)area["areaID"], true);
 			return Body("user/area/list").DeepClone();
 		}
 
