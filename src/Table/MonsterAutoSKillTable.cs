@@ -52,6 +52,11 @@ namespace Table
 		/// </summary>
 		private static Dictionary<ValueUInt, MonsterAutoSkillData> _datas = new Dictionary<ValueUInt, MonsterAutoSkillData>();
 
+		static MonsterAutoSkillTable()
+		{
+			_initialize = false;
+		}
+
 		public static int GetSize()
 		{
 			return _datas.Count;
