@@ -150,7 +150,7 @@ namespace DungeonPlayScene
 									
 								case DungeonState.GameState.Wait:
 									// Input is unlocked only once no locatable monster is moving.
-									if( core.inputController.GetMode() != InputController.InputMode.Noting )
+									if( core.inputController.GetMode() == InputController.InputMode.Noting )
 									{
 										// モンスターのアクション確認
 										Monster[] monsters = core.monsterManager.GetLocatableObjects( (monster)=>{
