@@ -79,7 +79,8 @@ namespace GameServer
 			account["premiumPoint"] = (int)account["premiumPoint"] - cost;
 			if (prize != null && (int)prize["exchangeNum"] > 0) prize["exchangeNum"] = (int)prize["exchangeNum"] - 1;
 
-			// The prize goes to the present box as a reward, its item and count as the reward says.
+			// The prize goes to the present box as a reward, its item and count as the reward says; its six state values
+			// (the present box reads the first) are zero, as the client's own present data starts.
 			JsonObject reward = (JsonObject)m_State["user/premiumpoint/exchange"]["rewards"][rewardID.ToString()];
 			JsonArray presents = (JsonArray)Body("user/presentbox/list")["presentDatas"];
 			uint presentID = 1;
@@ -87,7 +88,7 @@ namespace GameServer
 			presents.Add(new JsonObject
 			{
 				["MPresentID"] = presentID, ["presentID"] = (uint)reward["targetID"], ["count"] = (int)reward["num"],
-				["stateValues"] = new JsonArray(), ["presentCategory"] = (int)MinoType.PresentBoxCategory.Reward,
+				["stateValues"] = new JsonArray(0, 0, 0, 0, 0, 0), ["presentCategory"] = (int)MinoType.PresentBoxCategory.Reward,
 				["presentMessage"] = "", ["presentTime"] = DateTime.Now.ToString(TimeFormat),
 			});
 			// The client takes the points paid from its own count.
