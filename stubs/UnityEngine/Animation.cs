@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Animator and ParticleSystem. Nothing plays: a state that was played reports
 // itself finished (normalizedTime 1), so waits on animations end; an animation event that the wiring names for a
 // state is sent in the next frame after that state is played; a transition the wiring names at a state's exit is
-// taken at once.
+// taken once the state has been current for a whole frame (a clip plays for a frame at least).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -39,15 +39,14 @@ namespace UnityEngine
 		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
-			for (int hops = 0; stateName != null && hops < 8; hops++)
-			{
-				m_States[layer < 0 ? 0 : layer] = stateName;
-				for (int i = 0; i < m_EventStates.Count; i++)
-					if (m_EventStates[i] == stateName) s_Events.Add((m_EventTargets[i], m_EventMethods[i]));
-				// The state has ended at once: the controller's transition at its exit is taken.
-				m_Next.TryGetValue(stateName, out stateName);
-			}
+			if (stateName == null) return;
+			m_States[layer < 0 ? 0 : layer] = stateName;
+			for (int i = 0; i < m_EventStates.Count; i++)
+				if (m_EventStates[i] == stateName) s_Events.Add((m_EventTargets[i], m_EventMethods[i]));
+			// The state plays through one whole frame: the controller's transition at its exit is taken after it.
+			if (m_Next.ContainsKey(stateName)) s_Exits.Add((this, layer < 0 ? 0 : layer, stateName, Time.frameCount));
 		}
+		static readonly List<(Animator animator, int layer, string state, int frame)> s_Exits = new List<(Animator, int, string, int)>();
 
 		// The wiring's transitions at a state's exit: state, next state.
 		internal Dictionary<string, string> m_Next = new Dictionary<string, string>();
@@ -60,6 +59,13 @@ namespace UnityEngine
 
 		internal static void SendEvents()
 		{
+			var exits = s_Exits.FindAll(x => Time.frameCount - x.frame >= 2);
+			s_Exits.RemoveAll(x => Time.frameCount - x.frame >= 2);
+			foreach (var x in exits)
+			{
+				string now;
+				if (x.animator && x.animator.m_States.TryGetValue(x.layer, out now) && now == x.state) x.animator.Play(x.animator.m_Next[x.state], x.layer);
+			}
 			var events = s_Events.ToArray();
 			s_Events.Clear();
 			foreach (var e in events) if (e.target) e.target.SendMessage(e.method, SendMessageOptions.DontRequireReceiver);
