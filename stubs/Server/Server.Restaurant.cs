@@ -94,8 +94,7 @@ namespace GameServer
 				int add = nutrient == "balance" || nutrient == name ? main : side;
 				chara[name] = (int)chara[name] + add;
 			}
-			// A level once reached stays (a character may start above what its nutrients alone give).
-			chara["level"] = Math.Max(chara["level"] == null ? 1 : (int)chara["level"], CharaLevel(chara));
+			chara["level"] = CharaLevel(chara);
 			return new JsonObject { ["level"] = chara["level"].DeepClone(), ["meat"] = chara["meat"].DeepClone(), ["fish"] = chara["fish"].DeepClone(), ["vegetable"] = chara["vegetable"].DeepClone() };
 		}
 
