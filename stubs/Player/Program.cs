@@ -11,7 +11,8 @@
 // NAME#N names the Nth active object of that name (the rows of a list made from one prefab share a name).
 // Usage: Player [SceneName] [--frames N] [--boot]
 //   --boot: ApplicationScene runs first (the application's start: bundles, sound, the loading scene, the network
-//   manager), and the named scene loads in place of LoginScene, the scene that start goes on to.
+//   manager) and LoginScene (the save data, the tables, the session), and the named scene loads in place of
+//   TitleScene, the scene that the login goes on to.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -45,7 +46,7 @@ static class Program
 		}
 		if (boot && scene != "ApplicationScene")
 		{
-			Host.SceneInPlaceOf["LoginScene"] = scene;
+			Host.SceneInPlaceOf["TitleScene"] = scene;
 			scene = "ApplicationScene";
 		}
 
@@ -147,6 +148,13 @@ static class Program
 	static void Tap(string name)
 	{
 		GameObject go = Find(name);
+		// A collider turned off takes no touch (a button the code has disabled).
+		Collider col = go != null ? go.GetComponent<Collider>() : null;
+		if (col != null && !col.enabled)
+		{
+			Console.WriteLine(name + " is off: the touch does not reach it");
+			return;
+		}
 		// A finger goes down and up on it (OnPress, then OnClick) where a UICamera takes touches.
 		if (go != null && !UICamera.Tap(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
@@ -185,6 +193,7 @@ static class Program
 		return null;
 	}
 
+	/// <summary>The active objects, with UILabel texts; "(off)": its collider is off, so a tap does not reach it.</summary>
 	static void PrintScene()
 	{
 		Console.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " (frame " + Host.FrameCount + ")");
@@ -194,6 +203,8 @@ static class Program
 			Component label = ComponentNamed(go, "UILabel");
 			PropertyInfo text = label == null ? null : label.GetType().GetProperty("text");
 			if (text != null) line += " \"" + text.GetValue(label) + "\"";
+			Collider col = go.GetComponent<Collider>();
+			if (col != null && !col.enabled) line += " (off)";
 			Console.WriteLine(line);
 		}
 	}
