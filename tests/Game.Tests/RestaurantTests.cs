@@ -67,6 +67,8 @@ namespace Game.Tests
 				Assert.Equal(20 + 2 * 4, eaten.foodDatas[0].quality);
 				Assert.Equal(40, eaten.eatCharaData.meat);
 				Assert.Equal(8, eaten.eatCharaData.fish);
+				// 40, 8 and 8 reach no level total of the growth table (level 2 wants 100 of each).
+				Assert.Equal(1, eaten.eatCharaData.level);
 				Assert.Equal(100, eaten.restaurantEXP);
 				Assert.Equal(2, eaten.restaurantRank);
 				Assert.False(second.success);
