@@ -388,7 +388,8 @@ namespace GameServer
 				gold += (int)Food((uint)food["foodID"])["thanksGold"];
 			}
 			AddGold(gold);
-			return new JsonObject { ["gold"] = gold };
+			// The player's gold after the sale (the client shows the difference from the gold it held).
+			return new JsonObject { ["gold"] = Body("user/account")["gold"].DeepClone() };
 		}
 
 		/// <summary>The other players' shared dishes; one the player has eaten comes without its share ID.</summary>
@@ -502,7 +503,8 @@ namespace GameServer
 			stock[field] = (int)stock[field] - num;
 			int gold = (int)RestaurantMaster["ingredientPrice"][ingredientID.ToString()] * num;
 			AddGold(gold);
-			return new JsonObject { ["gold"] = gold };
+			// The player's gold after the sale (the client shows the difference from the gold it held).
+			return new JsonObject { ["gold"] = Body("user/account")["gold"].DeepClone() };
 		}
 	}
 }
