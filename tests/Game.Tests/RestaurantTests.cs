@@ -16,7 +16,7 @@ namespace Game.Tests
 			foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "NewPlayer*.json"))
 				foreach (var entry in JsonNode.Parse(File.ReadAllText(file)).AsObject()) state[entry.Key] = entry.Value.DeepClone();
 			state["user/chara/list/detail"]["body"]["charaDatas"] = JsonNode.Parse("[{\"charaID\": 101, \"MCharaID\": 1001, \"level\": 1, \"rarity\": 1, \"lockFlag\": false, \"meat\": 0, \"fish\": 0, \"vegetable\": 0, \"autoSkillDatas\": [], \"cookingCount\": 0, \"cookParameters\": [0, 0, 0, 0, 0, 0]}]");
-			state["user/ingredient/list"]["body"]["ingredientDatas"] = JsonNode.Parse("[{\"ingredientID\": 2700001, \"normalCount\": 4, \"specialCount\": 0}, {\"ingredientID\": 2700003, \"normalCount\": 2, \"specialCount\": 0}]");
+			state["user/ingredient/list"]["body"]["ingredientDatas"] = JsonNode.Parse("[{\"ingredientID\": 2700001, \"normalCount\": 4, \"specialCount\": 0}, {\"ingredientID\": 2700003, \"normalCount\": 3, \"specialCount\": 0}]");
 			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 			File.WriteAllText(path, state.ToJsonString());
 			return path;
@@ -32,7 +32,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CookingTwoDishesFeedsTheEaterAndRaisesTheRestaurantRankAndTooFewIngredientsAreRefused()
+		public void SellingAnIngredientPaysItsPriceAndCookingTwoDishesFeedsTheEaterAndRaisesTheRankAndTooFewIngredientsAreRefused()
 		{
 			string address = "127.0.0.1:8918";
 			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
@@ -48,19 +48,26 @@ namespace Game.Tests
 				};
 				NetworkCommand.ResponseResult first = null, second = null;
 				NetworkCommand.ResponseUserRestaurantFoodEat eaten = null;
+				NetworkCommand.ResponseUserIngredientSale sold = null;
 				NetworkManager.SetHostServer(address);
 				NetworkManager.RequestSessionCreate(r1 =>
 					NetworkManager.RequestSessionGateway("uuid-restaurant", r2 =>
 						NetworkManager.RequestSessionUpdate(r3 =>
-							NetworkManager.RequestUserRestaurantFoodEat(request, (r4, m) =>
+							NetworkManager.RequestUserIngredientSale(new NetworkCommand.RequestUserIngredientSale { ingredientID = 2700003, saleNum = 1 }, (rs, ms) =>
 							{
-								first = r4;
-								eaten = m;
-								// The same two dishes again: the stock is used up now.
-								NetworkManager.RequestUserRestaurantFoodEat(request, (r5, m5) => second = r5);
+								sold = ms;
+								NetworkManager.RequestUserRestaurantFoodEat(request, (r4, m) =>
+								{
+									first = r4;
+									eaten = m;
+									// The same two dishes again: the stock is used up now.
+									NetworkManager.RequestUserRestaurantFoodEat(request, (r5, m5) => second = r5);
+								});
 							}))));
 				RunUntil(() => second != null);
 
+				// A sale answers the player's gold after it: 1000 and one cabbage's price, 8.
+				Assert.Equal(1008, sold.gold);
 				Assert.True(first.success);
 				Assert.Equal("202", first.statusCode);
 				Assert.Equal(2, eaten.foodDatas.Length);
