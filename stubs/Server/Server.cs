@@ -79,7 +79,7 @@ namespace GameServer
 				}
 				catch (Exception e)
 				{
-					Console.WriteLine("[server] " + context.Request.Url.AbsolutePath + ": " + e.Message);
+					Console.WriteLine("[server] " + context.Request.Url.AbsolutePath + ": " + (e.InnerException ?? e).Message);
 					context.Response.StatusCode = 500;
 				}
 				context.Response.Close();
