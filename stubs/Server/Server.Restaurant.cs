@@ -169,8 +169,8 @@ namespace GameServer
 			if (cookwareNum > 0)
 			{
 				JsonObject ware = ((JsonArray)Body("user/cookware/list")["cookwareDatas"]).OfType<JsonObject>().FirstOrDefault(w => (uint)w["cookwareID"] == (uint)request["useCookwareID"]);
-				if (ware == null || (int)ware["number"] < cookwareNum) throw new InvalidOperationException("too few cookware");
-				ware["number"] = (int)ware["number"] - cookwareNum;
+				if (ware == null || (int)ware["count"] < cookwareNum) throw new InvalidOperationException("too few cookware");
+				ware["count"] = (int)ware["count"] - cookwareNum;
 				cookwarePower = (int)RestaurantMaster["cookwarePower"][(string)RestaurantMaster["cookwares"][request["useCookwareID"].ToString()]];
 			}
 			int spiceNum = (uint)request["useTasteSpiceID"] == 0 ? 0 : (int)request["useTasteSpiceNum"];
