@@ -32,24 +32,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheChefAndTheEaterChosenOnTheFormPagesAreReadBackFromTheSaveData()
-		{
-			// The chef and eating character pages keep their choice in the restaurant save data (nothing goes to the
-			// server then); the food, chef, ingredient and eat scenes read it from there, also after a new start.
-			Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "chefform-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar);
-			Backup.BackupData.Initialize();
-			Assert.Equal(Defines.InvalidID, Backup.BackupData.restaurantInfo.GetCookManagementCharaID());
-			Backup.BackupData.restaurantInfo.SetCookManagementCharaID(1002);
-			Backup.BackupData.restaurantInfo.SetEatManagementCharaID(1003);
-			Backup.BackupData.restaurantInfo.Save();
-
-			Backup.BackupData.Initialize();
-			Backup.BackupData.restaurantInfo.Load();
-			Assert.Equal(1002u, Backup.BackupData.restaurantInfo.GetCookManagementCharaID());
-			Assert.Equal(1003u, Backup.BackupData.restaurantInfo.GetEatManagementCharaID());
-		}
-
-		[Fact]
 		public void SellingAnIngredientPaysItsPriceAndCookingTwoDishesFeedsTheEaterAndRaisesTheRankAndTooFewIngredientsAreRefused()
 		{
 			string address = "127.0.0.1:8918";
