@@ -167,6 +167,8 @@ public class UICamera : MonoBehaviour
 		for (int i = 0; i < count; ++i)
 		{
 			Touch touch = GetInputTouch(i);
+			// Touch 0 is the Player's: with no raycast to find what it lands on, it comes through Tap/Press/Drag/Release.
+			if (touch.fingerId == 0) continue;
 			currentTouchID = touch.fingerId;
 			currentTouch = GetTouch(currentTouchID, true);
 			bool pressed = (touch.phase == TouchPhase.Began) || currentTouch.touchBegan;

@@ -1,6 +1,7 @@
 // The program's start, a stand-in for the Unity player: loads the first scene through the engine stand-in and
 // runs frames. Lines on standard input are the user's actions:
-//   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick
+//   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick (and Input
+//                     reports the touch: down on the next frame, up on the one after; hold and drag likewise)
 //   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
 //   wait N            runs N frames before the next action
 //   hold NAME [N]     a touch held down on that object for N frames (default 40), then lifted (a long press)
@@ -61,7 +62,8 @@ static class Program
 		int waitUntil = 0;
 		bool inputOpen = true;
 		Action pending = null;
-		while (Host.FrameCount < frames && !Host.QuitRequested)
+		// The actions due are run before the frame limit is checked, so those after a wait that ends at the last frame run too.
+		while (!Host.QuitRequested)
 		{
 			while (inputOpen && Host.FrameCount >= waitUntil)
 			{
@@ -99,12 +101,15 @@ static class Program
 						else hold = 40;
 						if (pressed == null || words[0] == "drag" && target == null) break;
 						Touch("Press", pressed);
+						Host.Touch(TouchPhase.Began);
 						waitUntil = Host.FrameCount + hold;
 						frames = Math.Max(frames, waitUntil);
 						pending = () =>
 						{
 							if (target != null) Touch("Drag", target);
+							if (target != null) Host.Touch(TouchPhase.Moved);
 							Touch("Release", null);
+							Host.Touch(TouchPhase.Ended);
 						};
 						break;
 					case "scene": PrintScene(); break;
@@ -114,6 +119,7 @@ static class Program
 					default: Console.WriteLine("unknown action: " + words[0]); break;
 				}
 			}
+			if (Host.FrameCount >= frames) break;
 			Host.RunFrame();
 		}
 		return 0;
@@ -148,15 +154,19 @@ static class Program
 	static void Tap(string name)
 	{
 		GameObject go = Find(name);
+		if (go == null) return;
+		// Input reports the finger down on the next frame and up on the one after.
+		Host.Touch(TouchPhase.Began);
+		Host.Touch(TouchPhase.Ended);
 		// A collider turned off takes no touch (a button the code has disabled).
-		Collider col = go != null ? go.GetComponent<Collider>() : null;
+		Collider col = go.GetComponent<Collider>();
 		if (col != null && !col.enabled)
 		{
 			Console.WriteLine(name + " is off: the touch does not reach it");
 			return;
 		}
 		// A finger goes down and up on it (OnPress, then OnClick) where a UICamera takes touches.
-		if (go != null && !UICamera.Tap(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		if (!UICamera.Tap(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>A step of a touch held over frames, through NGUI's UICamera (Press, Drag, Release).</summary>

@@ -112,18 +112,61 @@ namespace UnityEngine
 
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
 
-	/// <summary>No touch screen, mouse or keys: nothing is pressed.</summary>
+	/// <summary>
+	/// No mouse or keys. The one touch is the Player's (Host.Touch): one finger at the screen's centre, Began on the
+	/// frame after it goes down, Stationary while held, Moved on the frame after a move, Ended on the frame after it
+	/// is lifted (a lift right after a down or a move waits for the frame that sees them); the mouse button follows it.
+	/// </summary>
 	public sealed class Input
 	{
 		static readonly LocationService s_Location = new LocationService();
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
+		static Touch? s_Touch;
+		static bool s_LiftAfterFrame;
+		static Vector2 s_Position = new Vector2(Screen.width / 2, Screen.height / 2);
+		public static Touch[] touches { get { return s_Touch == null ? new Touch[0] : new Touch[] { s_Touch.Value }; } }
+		public static int touchCount { get { return s_Touch == null ? 0 : 1; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static Vector3 mousePosition { get { return new Vector3(s_Position.x, s_Position.y, 0f); } }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Touch != null && s_Touch.Value.phase == TouchPhase.Began; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Touch != null && s_Touch.Value.phase == TouchPhase.Ended; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static LocationService location { get { return s_Location; } }
+
+		internal static void Touched(TouchPhase phase)
+		{
+			TouchPhase now = s_Touch == null ? TouchPhase.Ended : s_Touch.Value.phase;
+			Vector2 delta = Vector2.zero;
+			if (phase == TouchPhase.Began)
+			{
+				s_Position = new Vector2(Screen.width / 2, Screen.height / 2);
+				s_LiftAfterFrame = false;
+			}
+			else if (s_Touch == null) return;
+			else if (phase == TouchPhase.Moved)
+			{
+				delta = new Vector2(0f, 8f);
+				s_Position += delta;
+				if (now == TouchPhase.Began) phase = now;
+			}
+			else if (now == TouchPhase.Began || now == TouchPhase.Moved)
+			{
+				s_LiftAfterFrame = true;
+				return;
+			}
+			s_Touch = new Touch { fingerId = 0, position = s_Position, deltaPosition = delta, tapCount = 1, phase = phase };
+		}
+
+		/// <summary>At a frame's end: a touch ended is gone, one lifted after this frame ends, others stay Stationary.</summary>
+		internal static void EndFrame()
+		{
+			if (s_Touch == null) return;
+			Touch t = s_Touch.Value;
+			if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) { s_Touch = null; return; }
+			t.phase = s_LiftAfterFrame ? TouchPhase.Ended : TouchPhase.Stationary;
+			t.deltaPosition = Vector2.zero;
+			s_LiftAfterFrame = false;
+			s_Touch = t;
+		}
 	}
 
 	public enum LocationServiceStatus { Stopped = 0, Initializing = 1, Running = 2, Failed = 3 }

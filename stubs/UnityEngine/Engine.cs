@@ -226,6 +226,7 @@ namespace UnityEngine
 			Coroutines.Step(Coroutines.Phase.EndOfFrame);
 			RunDestroys();
 			SceneManagement.SceneManager.RunPendingLoads();
+			Input.EndFrame();
 		}
 
 		internal static void SendToAll(string message, object arg)

@@ -1,3 +1,4 @@
+using DebugDungeonPlayEffectScene;
 using DungeonPlayScene;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -18,6 +19,35 @@ namespace Game.Tests
 			InterruptManager second = InterruptManager.Instance;
 			Assert.True(second != null);
 			Assert.NotSame(first, second);
+		}
+
+		class Shown : MonoBehaviour
+		{
+			public int times;
+			void OnEnable() { times++; }
+		}
+
+		[Fact]
+		public void ATapIsATouchOfInputThatPlaysTheEffectChosenInTheEffectViewer()
+		{
+			Host.LoadScene("DebugDungeonPlayEffectScene");
+			for (int i = 0; i < 5; i++) Host.RunFrame();
+			Shown slash = GameObject.Find("SkillEffect_Slash").transform.GetChild(0).gameObject.AddComponent<Shown>();
+
+			Host.Touch(TouchPhase.Began);
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Host.RunFrame();
+			Assert.Equal(0, slash.times);
+
+			foreach (EffectListItem row in Object.FindObjectsOfType(typeof(EffectListItem)))
+				if (row._label.text == "SkillEffect_Slash") row.OnClick();
+			Host.Touch(TouchPhase.Began);
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal(1, slash.times);
+			Host.RunFrame();
+			Assert.Equal(1, slash.times);
 		}
 	}
 }
