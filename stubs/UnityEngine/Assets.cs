@@ -216,11 +216,15 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Nothing is cached: every bundle is read again from its folder.</summary>
+	/// <summary>
+	/// What the stand-in caches is the bundles loaded from memory (their folders in the temporary cache, see
+	/// MemoryBundle); a bundle read from StreamingAssets or downloaded is read again each time, so no version is cached.
+	/// </summary>
 	public sealed class Caching
 	{
 		public static bool ready { get { return true; } }
-		public static bool CleanCache() { return true; }
+		/// <summary>Deletes the cached bundles; one still loaded stays, and the answer is then false (the cache is in use).</summary>
+		public static bool CleanCache() { return MemoryBundle.Clean(); }
 		public static bool IsVersionCached(string url, int version) { return false; }
 	}
 }

@@ -2,7 +2,8 @@
 // The bytes hold the bundle in the stand-in's packed form, which the build makes (Assets/Tables/TablePack.c):
 // for each asset a line "LENGTH NAME\n", then LENGTH bytes. A bundle of the stand-in is a folder, so the
 // assets are written into a folder of the temporary cache named after the bytes' hash, and the bundle is
-// that folder. Bytes of another form give no bundle (null), as in Unity.
+// that folder. Bytes of another form give no bundle (null), as in Unity. These folders are what the stand-in caches
+// (Caching.CleanCache deletes them).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +33,26 @@ namespace UnityEngine
 				try { Directory.Move(temp, folder); }
 				catch (IOException) { Directory.Delete(temp, true); }	// another process wrote the same bundle first
 			}
-			return new AssetBundle(folder, "");
+			AssetBundle bundle = new AssetBundle(folder, "");
+			s_Loaded.Add(bundle);
+			return bundle;
+		}
+
+		static readonly List<AssetBundle> s_Loaded = new List<AssetBundle>();
+
+		/// <summary>Caching.CleanCache: deletes the bundle folders but those of bundles still loaded; false when some were.</summary>
+		internal static bool Clean()
+		{
+			string root = Path.Combine(Application.temporaryCachePath, "bundles");
+			s_Loaded.RemoveAll(b => b.m_Destroyed);
+			if (!Directory.Exists(root)) return true;
+			bool inUse = false;
+			foreach (string folder in Directory.GetDirectories(root))
+			{
+				if (s_Loaded.Exists(b => b.m_Folder == folder)) inUse = true;
+				else Directory.Delete(folder, true);
+			}
+			return !inUse;
 		}
 
 		/// <summary>The assets by name, or null when the bytes are not a packed bundle.</summary>
