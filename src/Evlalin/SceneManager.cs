@@ -690,6 +690,8 @@ namespace Evlalin
 		/// </summary>
 		public void InitializeSceneBGMList()
 		{
+			// Filled once: ApplicationScene runs again after a release down to it, and a second fill adds every key again.
+			if (_SceneBGMDictionary.Count > 0) return;
 			GameObject gobj = new GameObject("sceneBGMListLoader");
 			SceneBGMDictionaryLoader runner = gobj.AddComponent<SceneBGMDictionaryLoader>();
 			runner.StartLoad(_SceneBGMDictionary);
