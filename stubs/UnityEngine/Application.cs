@@ -144,9 +144,9 @@ namespace UnityEngine
 			else if (s_Touch == null) return;
 			else if (phase == TouchPhase.Moved)
 			{
-				delta = new Vector2(0f, 8f);
-				s_Position += delta;
+				s_Position += new Vector2(0f, 8f);
 				if (now == TouchPhase.Began) phase = now;
+				else delta = new Vector2(0f, 8f);
 			}
 			else if (now == TouchPhase.Began || now == TouchPhase.Moved)
 			{
