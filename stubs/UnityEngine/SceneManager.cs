@@ -83,10 +83,14 @@ namespace UnityEngine.SceneManagement
 
 		internal static void RunPendingLoads()
 		{
+			List<int> loaded = new List<int>();
 			while (s_Pending.Count > 0)
 			{
 				var p = s_Pending[0];
+				// Loads asked for in one frame come in turn: a Single one unloads the scenes loaded before it.
+				if (p.mode == LoadSceneMode.Single) foreach (int h in loaded) Engine.DestroyScene(h);
 				Load(p.name, p.mode, false, p.op != null);
+				loaded.Add(s_NextHandle - 1);
 				s_Pending.RemoveAt(0);
 			}
 		}
