@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the dungeon, from the area list through a run to its exit, answered from the
 // dungeon master ("master/dungeon": the areas in order, their dungeons, each dungeon's hierarchies and floors with
-// what stands on them, as the tables lay them out) and the player's own progress. The run in play is kept in
+// what stands on them, as the tables lay them out; the points that an event's counters give, as EventCounterTable
+// has them) and the player's own progress. The run in play is kept in
 // "state/dungeon/run"; the areas and dungeons met and cleared in the bodies of user/area/list and user/dungeon/list.
 using System;
 using System.Collections.Generic;
@@ -177,7 +178,8 @@ namespace GameServer
 		}
 
 		/// <summary>The run ends. On a clear or an escape the gold and the ingredients found are the player's, with
-		/// the gold for the monsters beaten; a clear adds the dungeon's gold, marks the dungeon and the missions met,
+		/// the gold for the monsters beaten, and the points of the area's event; a clear adds the dungeon's gold, marks the
+		/// dungeon and the missions met (a mission met the first time gives its gems),
 		/// opens the next dungeon or area, and the first clear gives the dungeon's first clear goods.</summary>
 		[Command("user/dungeon/exit")]
 		JsonNode DungeonExit(JsonObject request)
@@ -207,7 +209,11 @@ namespace GameServer
 			for (int i = 0; i < ((JsonArray)dungeon["missionDatas"]).Count; i++)
 			{
 				JsonObject mission = (JsonObject)dungeon["missionDatas"][i];
-				if (clear && requestMissions != null && i < requestMissions.Count && (bool)requestMissions[i]["clearFlag"]) mission["clearFlag"] = true;
+				if (clear && requestMissions != null && i < requestMissions.Count && (bool)requestMissions[i]["clearFlag"] && !(bool)mission["clearFlag"])
+				{
+					mission["clearFlag"] = true;
+					if (master["missionGems"] is JsonArray gems) DungeonAddGems((int)gems[i]);
+				}
 				missions.Add(new JsonObject { ["clearFlag"] = mission["clearFlag"].DeepClone() });
 			}
 			if (clear)
@@ -231,13 +237,30 @@ namespace GameServer
 				firstMaster = mastered && !(bool)record["masterFlag"];
 				if (mastered) record["masterFlag"] = true;
 			}
+			JsonArray events = new JsonArray();
+			if ((clear || escape) && DungeonAreaMaster(areaID)?["eventID"] is JsonNode ev && request["eventCounterData"] is JsonObject counted)
+			{
+				uint eventID = (uint)ev;
+				int point = 0;
+				foreach (JsonObject counter in ((JsonArray)DungeonMaster["eventCounters"][eventID.ToString()]).OfType<JsonObject>())
+				{
+					int count = 0;
+					switch ((int)counter["counterType"])
+					{
+					case 1: if (counted["killMonsters"] is JsonArray kills) count = kills.OfType<JsonObject>().Sum(k => (int)k["killMonsterCount"]); break;	// KillMonster
+					case 6: count = (int)counted["panelOpenCount"]; break;	// OpenPanel
+					}
+					point += count * (int)counter["point"];
+				}
+				events.Add(new JsonObject { ["eventID"] = eventID, ["getPoint"] = point, ["totalPoint"] = EventAddPoint(eventID, point) });
+			}
 			run.Clear();
 			return new JsonObject
 			{
 				["areaEpilogueFlag"] = areaEpilogue, ["firstClearFlag"] = firstClear, ["firstAreaMasterFlag"] = firstMaster,
 				["gold"] = gold, ["killMonsterNumConvertGold"] = killGold, ["lastUseTimeEscapeRing"] = "",
 				["missionDatas"] = missions, ["ingredientDatas"] = ingredients, ["equipmentDatas"] = new JsonArray(),
-				["cookwareDatas"] = new JsonArray(), ["eventDatas"] = new JsonArray(),
+				["cookwareDatas"] = new JsonArray(), ["eventDatas"] = events,
 			};
 		}
 
@@ -278,6 +301,14 @@ namespace GameServer
 			if (entry == null) goods.Add(entry = new JsonObject { ["goodsID"] = goodsID });
 			entry["count"] = count + add;
 			return count + add;
+		}
+
+		/// <summary>Gems given (a mission's reward): free gems, as coin/summary counts them.</summary>
+		void DungeonAddGems(int gem)
+		{
+			JsonObject coins = Body("coin/summary");
+			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
+			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
 		}
 
 		/// <summary>Adds ingredients found; the totals held, as the exit answers them.</summary>

@@ -149,6 +149,11 @@ namespace Game.Utility
 			DungeonData.SetGold( dungeonResult._gold.value );
 			DungeonData.SetKillMonsterNumConvertGold( dungeonResult._killMonsterNumConvertGold.value );
 			DungeonData.SetEventData( dungeonResult._eventDatas );
+			// The event result window counts up to the stored point, so the run's totals are stored here.
+			foreach( var eventData in dungeonResult._eventDatas )
+			{
+				EventData.SetPoint( eventData._eventID.value, eventData._totalPoint.value, false );
+			}
 
 			MenuData.MainInfo	mainInfo	= MenuData.GetMainInfo();
 			mainInfo.escapeRingLastUseTime	= dungeonResult._lastUseTimeEscapeRing;
