@@ -13,6 +13,7 @@ namespace GameServer
 	public partial class Server
 	{
 		const uint DungeonResurrectionGoodsID = 4400002;	// GDS00002, MenuData's resurrection goods
+		const uint DungeonDailyKeyGoodsID = 4400008;	// GDS00008, MenuData's daily dungeon key
 
 		JsonObject DungeonMaster { get { return (JsonObject)m_State["master/dungeon"]; } }
 		JsonObject DungeonRun { get { return Body("state/dungeon/run"); } }
@@ -254,6 +255,8 @@ namespace GameServer
 				}
 				events.Add(new JsonObject { ["eventID"] = eventID, ["getPoint"] = point, ["totalPoint"] = EventAddPoint(eventID, point) });
 			}
+			// A daily dungeon is played once a day; the key window opens it again.
+			if (master["onceDay"] is JsonNode onceDay && (bool)onceDay) Body("user/profile")["onceDayDungeonPlayFlag"] = true;
 			run.Clear();
 			return new JsonObject
 			{
@@ -264,10 +267,11 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>The daily dungeon's key used.</summary>
+		/// <summary>The daily dungeon's key used: one key (GDS00008) opens the day's dungeon again.</summary>
 		[Command("user/onceday/dungeon/unlock")]
 		JsonNode DungeonOncedayUnlock(JsonObject request)
 		{
+			DungeonAddGoods(DungeonDailyKeyGoodsID, -1);
 			Body("user/profile")["onceDayDungeonPlayFlag"] = false;
 			return null;
 		}
