@@ -229,7 +229,8 @@ namespace GameServer
 				else
 				{
 					JsonObject areaRecord = DungeonAreaRecord(areaID, true);
-					areaEpilogue = !(bool)areaRecord["clearFlag"];
+					// Only an area whose epilogue the client has (its master's "epilogue") reads it on its first clear.
+					areaEpilogue = area["epilogue"] is JsonNode epilogue && (bool)epilogue && !(bool)areaRecord["clearFlag"];
 					areaRecord["clearFlag"] = true;
 					if ((uint)area["nextAreaID"] != 0) DungeonAreaRecord((uint)area["nextAreaID"], true);
 				}
@@ -254,6 +255,12 @@ namespace GameServer
 					point += count * (int)counter["point"];
 				}
 				events.Add(new JsonObject { ["eventID"] = eventID, ["getPoint"] = point, ["totalPoint"] = EventAddPoint(eventID, point) });
+			}
+			// The challenge dungeon keeps the deepest floor reached in the profile field that its master names.
+			if (master["reachingFloor"] is JsonNode field)
+			{
+				JsonObject profile = Body("user/profile");
+				profile[(string)field] = Math.Max((int)profile[(string)field], (int)request["floorNum"]);
 			}
 			// A daily dungeon is played once a day; the key window opens it again.
 			if (master["onceDay"] is JsonNode onceDay && (bool)onceDay) Body("user/profile")["onceDayDungeonPlayFlag"] = true;

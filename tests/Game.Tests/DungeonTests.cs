@@ -113,5 +113,73 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void AnEventAreaRunGivesTheEventsPointsByItsCountersAndAMissionMetTheFirstTimeGivesItsGems()
+		{
+			string address = "127.0.0.1:9131";
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.ResponseUserDungeonExit exit = null;
+				NetworkCommand.ResponseUserEventList points = null;
+				NetworkCommand.ResponseCoinSummary coins = null;
+				NetworkCommand.RequestUserDungeonExitMissionData met = new NetworkCommand.RequestUserDungeonExitMissionData { clearFlag = true };
+				NetworkCommand.RequestUserDungeonExit eventRun = new NetworkCommand.RequestUserDungeonExit
+				{
+					dungeonClear = true, floorNum = 2,
+					rewardData = new NetworkCommand.RequestUserDungeonExitRewardData { killMonsterNum = 4, gold = 0, ingredientDatas = new NetworkCommand.RequestUserDungeonExitIngredientData[0] },
+					eventCounterData = new NetworkCommand.RequestUserDungeonExitEventCounterData
+					{
+						killMonsters = new[] { new NetworkCommand.RequestUserDungeonExitKillMonster { monsterID = 900001, killMonsterCount = 3 }, new NetworkCommand.RequestUserDungeonExitKillMonster { monsterID = 900002, killMonsterCount = 1 } },
+						panelOpenCount = 20,
+					},
+				};
+				NetworkCommand.RequestUserDungeonExit missionRun = new NetworkCommand.RequestUserDungeonExit
+				{
+					dungeonClear = true, floorNum = 2,
+					rewardData = new NetworkCommand.RequestUserDungeonExitRewardData { killMonsterNum = 0, gold = 0, ingredientDatas = new NetworkCommand.RequestUserDungeonExitIngredientData[0] },
+					missionDatas = new[] { met, new NetworkCommand.RequestUserDungeonExitMissionData(), met },
+				};
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-3", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserAreaList((r4, a) =>
+								NetworkManager.RequestUserDungeonList(new NetworkCommand.RequestUserDungeonList { areaID = 1620001 }, (r5, d) =>
+									NetworkManager.RequestUserDungeonStart(new NetworkCommand.RequestUserDungeonStart { areaID = 1620001, dungeonID = 1720001 }, r6 =>
+										NetworkManager.RequestUserDungeonExit(eventRun, (r7, e) =>
+										{
+											exit = e;
+											NetworkManager.RequestUserEventList(new NetworkCommand.RequestUserEventList { eventID = new uint[] { 3400002, 3400001 } }, (r8, l) =>
+											{
+												points = l;
+												NetworkManager.RequestUserDungeonList(new NetworkCommand.RequestUserDungeonList { areaID = 1600001 }, (r9, d1) =>
+													NetworkManager.RequestUserDungeonStart(new NetworkCommand.RequestUserDungeonStart { areaID = 1600001, dungeonID = 1700001 }, r10 =>
+														NetworkManager.RequestUserDungeonExit(missionRun, (r11, e1) =>
+															NetworkManager.RequestUserDungeonStart(new NetworkCommand.RequestUserDungeonStart { areaID = 1600001, dungeonID = 1700001 }, r12 =>
+																NetworkManager.RequestUserDungeonExit(missionRun, (r13, e2) =>
+																	NetworkManager.RequestCoinSummary((r14, c) => coins = c))))));
+											});
+										})))))));
+				for (int i = 0; i < 3000 && coins == null; i++)
+				{
+					Host.RunFrame();
+					System.Threading.Thread.Sleep(5);
+				}
+				// 4 monsters beaten at 10 points and 20 panels at 1 point (EventCounterTable 4900001).
+				Assert.Equal(3400001u, exit.eventDatas[0].eventID);
+				Assert.Equal(60, exit.eventDatas[0].getPoint);
+				Assert.Equal(new[] { 0, 60 }, Array.ConvertAll(points.eventDatas, p => p.point));
+				// The first and third missions' gems (5 and 10, RewardTable 3501701/3501703) come once, though met twice.
+				Assert.Equal(115, coins.hasFreeCoins);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
