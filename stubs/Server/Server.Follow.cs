@@ -53,6 +53,7 @@ namespace GameServer
 			JsonObject body = (JsonObject)player.DeepClone();
 			body.Remove("followsMe");
 			body.Remove("followedMeDate");
+			body.Remove("location");
 			body["followFlag"] = followed != null;
 			body["realFriendFlag"] = followed != null && (bool)followed["realFriendFlag"];
 			body["followerFlag"] = (bool)player["followsMe"];
@@ -91,18 +92,75 @@ namespace GameServer
 			ulong playerID = (ulong)request["playerID"];
 			JsonObject player = FollowPlayer(playerID);
 			if (player == null) return FollowRefuse(FollowSearchIDNone);
-			if (FollowEntry(playerID) == null)
+			JsonObject followed = FollowEntry(playerID);
+			bool realFriend = (bool)request["realFriendFlag"];
+			if (followed == null)
 			{
 				JsonObject chara = (JsonObject)player["profileCharaData"];
 				FollowEntries().Add(new JsonObject
 				{
-					["playerID"] = playerID, ["playerName"] = (string)player["playerName"], ["realFriendFlag"] = (bool)request["realFriendFlag"],
+					["playerID"] = playerID, ["playerName"] = (string)player["playerName"], ["realFriendFlag"] = realFriend,
 					["solcheType"] = (int)player["solcheType"], ["registDate"] = FollowNow(), ["lastLoginTime"] = (string)player["lastLoginTime"],
 					["charaID"] = (uint)chara["charaID"], ["charaLevel"] = (int)chara["level"],
 				});
 			}
-			// Real-friend rewards are not offered by this stand-in's data: no goods, no limits.
-			return new JsonObject { ["rewardGoodsID"] = 0, ["rewardNum"] = 0, ["registered"] = false, ["rewardLimitReaching"] = false, ["rewardLimitMax"] = false };
+			else if (realFriend) followed["realFriendFlag"] = true;
+			JsonObject answer = new JsonObject { ["rewardGoodsID"] = 0, ["rewardNum"] = 0, ["registered"] = false, ["rewardLimitReaching"] = false, ["rewardLimitMax"] = false };
+			if (!realFriend) return answer;
+			// A real friend's registration gives the gems of "follow/realfriend" once a player, up to its limit of players.
+			JsonObject reward = Body("follow/realfriend");
+			JsonArray rewarded = (JsonArray)reward["rewardedIDs"];
+			int limit = (int)reward["rewardLimit"];
+			answer["rewardLimitMax"] = rewarded.Count >= limit;
+			answer["registered"] = rewarded.Any(id => (ulong)id == playerID);
+			if ((bool)answer["rewardLimitMax"] || (bool)answer["registered"]) return answer;
+			rewarded.Add(playerID);
+			int gem = (int)reward["rewardNum"];
+			JsonObject coins = Body("coin/summary");
+			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
+			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
+			answer["rewardGoodsID"] = (uint)reward["rewardGoodsID"];
+			answer["rewardNum"] = gem;
+			answer["rewardLimitReaching"] = rewarded.Count == limit;
+			return answer;
+		}
+
+		/// <summary>Distance in km between two positions (degrees), near enough for a few km.</summary>
+		static double FollowDistance(double latitude1, double longitude1, double latitude2, double longitude2)
+		{
+			double x = (longitude2 - longitude1) * Math.Cos((latitude1 + latitude2) / 2 * Math.PI / 180), y = latitude2 - latitude1;
+			return Math.Sqrt(x * x + y * y) * Math.PI / 180 * 6371;
+		}
+
+		/// <summary>The player's position is registered in "follow/location"; the other players' are their "location".</summary>
+		[Command("user/follow/location/regist")]
+		JsonNode FollowLocationRegist(JsonObject request)
+		{
+			JsonObject location = Body("follow/location");
+			location["latitude"] = (double)request["latitude"];
+			location["longitude"] = (double)request["longitude"];
+			location["registDate"] = FollowNow();
+			return null;
+		}
+
+		/// <summary>The players registered within "follow/location"'s radius (km) of the position searched.</summary>
+		[Command("user/follow/location/search")]
+		JsonNode FollowLocationSearch(JsonObject request)
+		{
+			double latitude = (double)request["latitude"], longitude = (double)request["longitude"], radius = (double)Body("follow/location")["radius"];
+			JsonArray list = new JsonArray();
+			foreach (JsonNode player in FollowPlayers())
+			{
+				JsonObject at = player["location"] as JsonObject;
+				if (at == null || FollowDistance(latitude, longitude, (double)at["latitude"], (double)at["longitude"]) > radius) continue;
+				JsonObject chara = (JsonObject)player["profileCharaData"];
+				list.Add(new JsonObject
+				{
+					["playerID"] = (ulong)player["playerID"], ["name"] = (string)player["playerName"], ["solcheType"] = (int)player["solcheType"],
+					["charaID"] = (uint)chara["charaID"], ["level"] = (int)chara["level"],
+				});
+			}
+			return new JsonObject { ["userDatas"] = list };
 		}
 
 		[Command("user/follow/delete")]

@@ -130,19 +130,29 @@ namespace UnityEngine
 
 	public struct LocationInfo
 	{
-		public float latitude { get { return 0f; } }
-		public float longitude { get { return 0f; } }
+		internal float m_Latitude, m_Longitude;
+		public float latitude { get { return m_Latitude; } }
+		public float longitude { get { return m_Longitude; } }
 	}
 
-	/// <summary>There is no position to be had: starting it fails.</summary>
+	/// <summary>The device's position is the setting GAME_LOCATION ("latitude,longitude"): with it, starting runs and
+	/// lastData holds that position; without it (or unreadable), starting fails.</summary>
 	public class LocationService
 	{
 		LocationServiceStatus m_Status = LocationServiceStatus.Stopped;
 		public LocationServiceStatus status { get { return m_Status; } }
-		public LocationInfo lastData { get { return new LocationInfo(); } }
-		public void Start() { m_Status = LocationServiceStatus.Failed; }
+		public LocationInfo lastData { get { LocationInfo info = new LocationInfo(); Read(out info.m_Latitude, out info.m_Longitude); return info; } }
+		public void Start() { float latitude, longitude; m_Status = Read(out latitude, out longitude) ? LocationServiceStatus.Running : LocationServiceStatus.Failed; }
 		public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters) { Start(); }
 		public void Stop() { m_Status = LocationServiceStatus.Stopped; }
+
+		static bool Read(out float latitude, out float longitude)
+		{
+			latitude = longitude = 0f;
+			string[] parts = (Environment.GetEnvironmentVariable("GAME_LOCATION") ?? "").Split(',');
+			return parts.Length == 2 && float.TryParse(parts[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out latitude)
+				&& float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out longitude);
+		}
 	}
 
 	public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }

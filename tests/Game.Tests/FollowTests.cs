@@ -43,19 +43,19 @@ namespace Game.Tests
 				NetworkCommand.ResponseUserFollowList list = null;
 				NetworkCommand.ResponseUserPlayer again = null;
 				Session(() =>
-					NetworkManager.RequestUserPlayer(new NetworkCommand.RequestUserPlayer { playerID = 100000003 }, (r1, p) =>
+					NetworkManager.RequestUserPlayer(new NetworkCommand.RequestUserPlayer { playerID = 10000003 }, (r1, p) =>
 					{
 						found = p;
 						NetworkManager.RequestUserPlayer(new NetworkCommand.RequestUserPlayer { playerID = 999 }, (r2, none) =>
 						{
 							missing = r2;
-							NetworkManager.RequestUserFollowAdd(new NetworkCommand.RequestUserFollowAdd { playerID = 100000003 }, (r3, a) =>
+							NetworkManager.RequestUserFollowAdd(new NetworkCommand.RequestUserFollowAdd { playerID = 10000003 }, (r3, a) =>
 							{
 								added = r3;
 								NetworkManager.RequestUserFollowList((r4, l) =>
 								{
 									list = l;
-									NetworkManager.RequestUserPlayer(new NetworkCommand.RequestUserPlayer { playerID = 100000003 }, (r5, p2) => again = p2);
+									NetworkManager.RequestUserPlayer(new NetworkCommand.RequestUserPlayer { playerID = 10000003 }, (r5, p2) => again = p2);
 								});
 							});
 						});
@@ -67,7 +67,7 @@ namespace Game.Tests
 				Assert.Equal("E0601", missing.errorCode);
 				Assert.Equal("202", added.statusCode);
 				Assert.Single(list.userDatas);
-				Assert.Equal(100000003ul, list.userDatas[0].playerID);
+				Assert.Equal(10000003ul, list.userDatas[0].playerID);
 				Assert.True(again.followFlag);
 				Assert.Equal(found.followerNum + 1, again.followerNum);
 			}
@@ -130,7 +130,7 @@ namespace Game.Tests
 				NetworkCommand.ResponseUserRankingList list = null;
 				NetworkCommand.ResponseUserRankingNormal ranking = null;
 				Session(() =>
-					NetworkManager.RequestUserFollowAdd(new NetworkCommand.RequestUserFollowAdd { playerID = 100000004 }, (r1, a) =>
+					NetworkManager.RequestUserFollowAdd(new NetworkCommand.RequestUserFollowAdd { playerID = 10000004 }, (r1, a) =>
 						NetworkManager.RequestUserRankingList((r2, l) =>
 						{
 							list = l;
@@ -140,7 +140,7 @@ namespace Game.Tests
 				Assert.NotEqual(0u, list.normalRankingData.MGroupID);
 				Assert.Equal(3, Array.FindAll(ranking.playerDatas, p => p.groupFlag).Length);
 				NetworkCommand.ResponseUserRankingNormalPlayerData followed = Array.Find(ranking.playerDatas, p => !p.groupFlag);
-				Assert.Equal(100000004ul, followed.playerID);
+				Assert.Equal(10000004ul, followed.playerID);
 				Assert.Equal(610, followed.getIngredientNum);
 			}
 			finally
