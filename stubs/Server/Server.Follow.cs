@@ -233,13 +233,22 @@ namespace GameServer
 				["areaRate"] = (int)ranking["areaRate"],
 				["myData"] = new JsonObject
 				{
-					// No command of the stand-in counts the popularity of the player's shared dishes yet.
-					["shareFoodPopularity"] = 0,
+					["shareFoodPopularity"] = FollowShareFoodPopularity(),
 					["challengeDungeonClearFloor"] = (int)Body("user/profile")["challengeDungeonReachingFloor"],
 					["getIngredientNum"] = ingredients,
 				},
 				["playerDatas"] = players, ["beginDateTime"] = (string)ranking["beginDateTime"], ["endDateTime"] = (string)ranking["endDateTime"],
 			};
+		}
+
+		/// <summary>The popularity of the player's shared dish: the other players who have eaten it (the restaurant's
+		/// guests whose time has come since it was shared, as the restaurant's own list counts them).</summary>
+		int FollowShareFoodPopularity()
+		{
+			JsonObject food = m_State["restaurant/myshare"]?["food"] as JsonObject;
+			if (food == null) return 0;
+			DateTime published = ParseTime(food["publicationTime"]);
+			return ((JsonArray)RestaurantMaster["guests"]).Count(guest => published.AddMinutes((int)guest["minutes"]) <= DateTime.Now);
 		}
 
 		/// <summary>The notices of "follow/notices", newest first, a page as the request asks; an entry without its body.</summary>
