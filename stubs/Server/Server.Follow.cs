@@ -205,7 +205,7 @@ namespace GameServer
 		[Command("user/ranking/list")]
 		JsonNode FollowRankingList(JsonObject request)
 		{
-			JsonObject ranking = Body("follow/ranking");
+			JsonObject ranking = FollowRankingGroup();
 			JsonObject body = (JsonObject)Body("user/ranking/list").DeepClone();
 			body["normalRankingData"] = new JsonObject { ["MGroupID"] = (uint)ranking["MGroupID"], ["targetDungeonID"] = (uint)ranking["targetDungeonID"] };
 			return body;
@@ -216,8 +216,15 @@ namespace GameServer
 		[Command("user/ranking/normal")]
 		JsonNode FollowRankingNormal(JsonObject request)
 		{
-			JsonObject ranking = Body("follow/ranking");
+			JsonObject ranking = FollowRankingGroup(), last = ranking["last"] as JsonObject;
+			if (last != null && (uint)request["MGroupID"] == (uint)last["MGroupID"]) return last["final"].DeepClone();
 			if ((uint)request["MGroupID"] != (uint)ranking["MGroupID"]) return FollowRefuse("L0004");
+			return FollowRankingScores(ranking);
+		}
+
+		/// <summary>The group's ranking as it stands: its members, the players followed outside it, the player's own scores.</summary>
+		JsonObject FollowRankingScores(JsonObject ranking)
+		{
 			JsonArray players = new JsonArray();
 			foreach (JsonNode id in (JsonArray)ranking["memberIDs"]) players.Add(FollowRankingEntry(FollowPlayer((ulong)id), true));
 			foreach (JsonNode followed in FollowEntries())
@@ -239,6 +246,54 @@ namespace GameServer
 				},
 				["playerDatas"] = players, ["beginDateTime"] = (string)ranking["beginDateTime"], ["endDateTime"] = (string)ranking["endDateTime"],
 			};
+		}
+
+		/// <summary>The last group that ended: its ID and the place of its lucky bonus (none before the first ends).</summary>
+		[Command("user/ranking/normal/result")]
+		JsonNode FollowRankingNormalResult(JsonObject request)
+		{
+			JsonObject last = FollowRankingGroup()["last"] as JsonObject;
+			return last == null ? null : new JsonObject { ["MGroupID"] = (uint)last["MGroupID"], ["luckyOrder"] = (int)last["luckyOrder"] };
+		}
+
+		/// <summary>The player's group of "follow/ranking". Once its period is over the group ends: its ranking as it
+		/// stood is kept ("last"), the player's reward of each category (by the player's place in the group, as the
+		/// reward rows of "follow/rankingreward" give it; the lucky bonus goes to the group's last place) goes to the
+		/// present box, and the same members start the next group, for the week (from Monday) that holds today.</summary>
+		JsonObject FollowRankingGroup()
+		{
+			JsonObject ranking = Body("follow/ranking");
+			DateTime end = DateTime.ParseExact((string)ranking["endDateTime"], "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			if (DateTime.Now < end) return ranking;
+			JsonObject final = FollowRankingScores(ranking);
+			JsonArray members = new JsonArray();
+			foreach (JsonNode player in (JsonArray)final["playerDatas"]) if ((bool)player["groupFlag"]) members.Add(player.DeepClone());
+			final["playerDatas"] = members;
+			int luckyOrder = members.Count + 1;
+			string[] names = { "shareFoodPopularity", "challengeDungeonClearFloor", "getIngredientNum" }, titles = { "Shared dishes", "Dungeon", "Ingredients" };
+			for (int type = 0; type < 3; type++)
+			{
+				int mine = (int)final["myData"][names[type]], total = mine, rank = 0;
+				foreach (JsonNode player in members)
+				{
+					total += (int)player[names[type]];
+					if ((int)player[names[type]] > mine) rank++;
+				}
+				JsonObject row = ((JsonArray)Body("follow/rankingreward")["rows"]).OfType<JsonObject>().FirstOrDefault(r => (int)r["type"] == type && (int)r["areaProgressNo"] == (int)ranking["areaRate"])
+					?? ((JsonArray)Body("follow/rankingreward")["rows"]).OfType<JsonObject>().First(r => (int)r["type"] == type);
+				int gold = (int)row["baseGold"] + (int)((double)row["addGoldRate"] * Math.Min(total, (int)row["reachRewardScoreMax"]));
+				JsonArray rates = (JsonArray)row["orderRates"];
+				int slot = rank < 5 ? rank : rank + 1 == luckyOrder ? 5 : -1;
+				if (mine == 0 || slot < 0) continue;
+				int reward = (int)Math.Floor((double)rates[slot] * gold);
+				if (reward > 0) FollowPresent(4400001, reward, (int)MinoType.PresentBoxCategory.Ranking, titles[type] + " ranking: place " + (rank + 1));
+			}
+			ranking["last"] = new JsonObject { ["MGroupID"] = (uint)ranking["MGroupID"], ["luckyOrder"] = luckyOrder, ["final"] = final };
+			DateTime monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+			ranking["MGroupID"] = (uint)ranking["MGroupID"] + 1;
+			ranking["beginDateTime"] = monday.ToString("yyyy/MM/dd HH:mm:ss");
+			ranking["endDateTime"] = monday.AddDays(7).ToString("yyyy/MM/dd HH:mm:ss");
+			return ranking;
 		}
 
 		/// <summary>The popularity of the player's shared dish: the other players who have eaten it (the restaurant's
