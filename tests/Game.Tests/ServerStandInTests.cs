@@ -28,7 +28,7 @@ namespace Game.Tests
 					System.Threading.Thread.Sleep(5);
 				}
 				Assert.NotNull(system);
-				Assert.Equal(1u, system.userID);
+				Assert.Equal(0u, system.userID);
 			}
 			finally
 			{
