@@ -200,15 +200,84 @@ namespace GameServer
 			}
 			return new JsonObject { ["userDatas"] = list };
 		}
-			/// <summary>The ranking's lists: the player is in the group of "follow/ranking"; the event ranking stays as the
-		/// state has it (no event).</summary>
+			/// <summary>The ranking's lists: the player is in the group of "follow/ranking"; the event ranking is the first
+		/// event of "follow/events" that is running.</summary>
 		[Command("user/ranking/list")]
 		JsonNode FollowRankingList(JsonObject request)
 		{
 			JsonObject ranking = FollowRankingGroup();
 			JsonObject body = (JsonObject)Body("user/ranking/list").DeepClone();
 			body["normalRankingData"] = new JsonObject { ["MGroupID"] = (uint)ranking["MGroupID"], ["targetDungeonID"] = (uint)ranking["targetDungeonID"] };
+			JsonObject running = FollowEvents().FirstOrDefault(e => FollowTime(e["beginDateTime"]) <= DateTime.Now && DateTime.Now < FollowTime(e["endDateTime"]));
+			if (running != null) body["eventRankingData"] = FollowEventMine(running);
 			return body;
+		}
+
+		static DateTime FollowTime(JsonNode time) { return DateTime.ParseExact((string)time, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture); }
+
+		/// <summary>The events ranked ("follow/events": each one's period and the other players' points).</summary>
+		System.Collections.Generic.IEnumerable<JsonObject> FollowEvents() { return ((JsonArray)Body("follow/events")["events"]).OfType<JsonObject>(); }
+
+		/// <summary>An event's ranking: the other players' points and the player's own (the event points of the state),
+		/// highest first; players of equal points share a rank.</summary>
+		JsonArray FollowEventRanking(JsonObject ev)
+		{
+			JsonObject info = Body("user/info"), mine = Body("state/event/points");
+			System.Collections.Generic.List<JsonObject> entries = new System.Collections.Generic.List<JsonObject>();
+			foreach (var point in (JsonObject)ev["points"])
+			{
+				JsonObject player = FollowPlayer(ulong.Parse(point.Key));
+				entries.Add(new JsonObject
+				{
+					["playerID"] = (ulong)player["playerID"], ["playerName"] = (string)player["playerName"], ["solcheType"] = (int)player["solcheType"],
+					["charaData"] = new JsonObject { ["charaID"] = (uint)player["profileCharaData"]["charaID"], ["level"] = (int)player["profileCharaData"]["level"] }, ["point"] = (int)point.Value,
+				});
+			}
+			JsonObject me = (JsonObject)FollowMyPlayer();
+			entries.Add(new JsonObject
+			{
+				["playerID"] = (ulong)info["playerID"], ["playerName"] = (string)info["playerName"], ["solcheType"] = (int)me["solcheType"],
+				["charaData"] = new JsonObject { ["charaID"] = (uint)me["profileCharaData"]["charaID"], ["level"] = (int)me["profileCharaData"]["level"] },
+				["point"] = mine[ev["eventID"].ToString()] != null ? (int)mine[ev["eventID"].ToString()] : 0,
+			});
+			entries.Sort((a, b) => (int)b["point"] - (int)a["point"]);
+			JsonArray ranking = new JsonArray();
+			for (int i = 0; i < entries.Count; i++)
+			{
+				entries[i]["rank"] = i > 0 && (int)entries[i]["point"] == (int)entries[i - 1]["point"] ? (int)entries[i - 1]["rank"] : i + 1;
+				ranking.Add(entries[i]);
+			}
+			return ranking;
+		}
+
+		/// <summary>The player's line of an event's ranking, as the ranking list and the event's result give it.</summary>
+		JsonObject FollowEventMine(JsonObject ev)
+		{
+			JsonArray ranking = FollowEventRanking(ev);
+			ulong playerID = (ulong)Body("user/info")["playerID"];
+			int index = ranking.ToList().FindIndex(e => (ulong)e["playerID"] == playerID);
+			return new JsonObject { ["eventID"] = (uint)ev["eventID"], ["entryNum"] = ranking.Count, ["rank"] = (int)ranking[index]["rank"], ["rankIndex"] = index, ["point"] = (int)ranking[index]["point"] };
+		}
+
+		/// <summary>A slice of an event's ranking, by index.</summary>
+		[Command("user/ranking/event")]
+		JsonNode FollowRankingEvent(JsonObject request)
+		{
+			JsonObject ev = FollowEvents().FirstOrDefault(e => (uint)e["eventID"] == (uint)request["eventID"]);
+			if (ev == null) return FollowRefuse("L0004");
+			JsonArray ranking = FollowEventRanking(ev), slice = new JsonArray();
+			for (int i = Math.Max(0, (int)request["minRankIndex"]); i <= (int)request["maxRankIndex"] && i < ranking.Count; i++) slice.Add(ranking[i].DeepClone());
+			return new JsonObject { ["playerDatas"] = slice, ["updateDateTime"] = FollowNow() };
+		}
+
+		/// <summary>The last event that has ended in which the player has points: the player's place in it.</summary>
+		[Command("user/ranking/event/result")]
+		JsonNode FollowRankingEventResult(JsonObject request)
+		{
+			JsonObject mine = Body("state/event/points");
+			JsonObject ended = FollowEvents().Where(e => FollowTime(e["endDateTime"]) <= DateTime.Now && mine[e["eventID"].ToString()] != null && (int)mine[e["eventID"].ToString()] > 0)
+				.OrderBy(e => FollowTime(e["endDateTime"])).LastOrDefault();
+			return ended == null ? null : FollowEventMine(ended);
 		}
 
 		/// <summary>A group's ranking: its members (players of "follow/players"), the players the player follows outside the group, and the player's
