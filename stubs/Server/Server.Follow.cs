@@ -5,6 +5,7 @@
 // the day's login bonus ("follow/loginbonus") is granted once a day, its reward going to the present box; a present
 // received leaves the box and is added to what the player holds.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -216,14 +217,14 @@ namespace GameServer
 		static DateTime FollowTime(JsonNode time) { return DateTime.ParseExact((string)time, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture); }
 
 		/// <summary>The events ranked ("follow/events": each one's period and the other players' points).</summary>
-		System.Collections.Generic.IEnumerable<JsonObject> FollowEvents() { return ((JsonArray)Body("follow/events")["events"]).OfType<JsonObject>(); }
+		IEnumerable<JsonObject> FollowEvents() { return ((JsonArray)Body("follow/events")["events"]).OfType<JsonObject>(); }
 
 		/// <summary>An event's ranking: the other players' points and the player's own (the event points of the state),
 		/// highest first; players of equal points share a rank.</summary>
 		JsonArray FollowEventRanking(JsonObject ev)
 		{
 			JsonObject info = Body("user/info"), mine = Body("state/event/points");
-			System.Collections.Generic.List<JsonObject> entries = new System.Collections.Generic.List<JsonObject>();
+			List<JsonObject> entries = new List<JsonObject>();
 			foreach (var point in (JsonObject)ev["points"])
 			{
 				JsonObject player = FollowPlayer(ulong.Parse(point.Key));
@@ -240,7 +241,7 @@ namespace GameServer
 				["charaData"] = new JsonObject { ["charaID"] = (uint)me["profileCharaData"]["charaID"], ["level"] = (int)me["profileCharaData"]["level"] },
 				["point"] = mine[ev["eventID"].ToString()] != null ? (int)mine[ev["eventID"].ToString()] : 0,
 			});
-			entries.Sort((a, b) => (int)b["point"] - (int)a["point"]);
+			entries = entries.OrderByDescending(e => (int)e["point"]).ToList();
 			JsonArray ranking = new JsonArray();
 			for (int i = 0; i < entries.Count; i++)
 			{
@@ -332,8 +333,7 @@ namespace GameServer
 		JsonObject FollowRankingGroup()
 		{
 			JsonObject ranking = Body("follow/ranking");
-			DateTime end = DateTime.ParseExact((string)ranking["endDateTime"], "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-			if (DateTime.Now < end) return ranking;
+			if (DateTime.Now < FollowTime(ranking["endDateTime"])) return ranking;
 			JsonObject final = FollowRankingScores(ranking);
 			JsonArray members = new JsonArray();
 			foreach (JsonNode player in (JsonArray)final["playerDatas"]) if ((bool)player["groupFlag"]) members.Add(player.DeepClone());
@@ -360,8 +360,8 @@ namespace GameServer
 			ranking["last"] = new JsonObject { ["MGroupID"] = (uint)ranking["MGroupID"], ["luckyOrder"] = luckyOrder, ["final"] = final };
 			DateTime monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
 			ranking["MGroupID"] = (uint)ranking["MGroupID"] + 1;
-			ranking["beginDateTime"] = monday.ToString("yyyy/MM/dd HH:mm:ss");
-			ranking["endDateTime"] = monday.AddDays(7).ToString("yyyy/MM/dd HH:mm:ss");
+			ranking["beginDateTime"] = monday.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			ranking["endDateTime"] = monday.AddDays(7).ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 			return ranking;
 		}
 
