@@ -1,9 +1,10 @@
-// Stand-in for the game's server, the order (gacha), premium point and sale commands: answers worked out from the
-// request and the state. A draw takes its price in gems (free ones first, as the client counts them), adds the
+// Stand-in for the game's server, the order (gacha), shop, premium point and sale commands: answers worked out from
+// the request and the state. A draw takes its price in gems (free ones first, as the client counts them), adds the
 // characters it picks from the draw's pool ("pool" of the entry user/gacha/gem/try, by gacha ID) to the player's
-// lists and the draw's bonus premium points to the account; an exchange takes premium points and sends the prize to
-// the present box; a sale removes the characters and equipment and credits their premium points ("premiumPoint" of
-// the entry user/chara/sale, by table ID). A request the state cannot meet is refused (the client's error path).
+// lists and the draw's bonus premium points to the account; a shop's goods is bought with gems the same way; an
+// exchange takes premium points and sends the prize to the present box; a sale removes the characters and equipment
+// and credits their premium points ("premiumPoint" of the entry user/chara/sale, by table ID). A request the state
+// cannot meet is refused (the client's error path).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -22,29 +23,29 @@ namespace GameServer
 			int price = GachaPrice(gacha, multi, (bool?)request["paidLimitedFlag"] == true);
 			if ((int)request["price"] != price)
 				throw new InvalidOperationException("price " + request["price"] + " is not the draw's " + price);
-			JsonObject coins = Body("coin/summary");
-			long free = (long)coins["hasFreeCoins"], paid = (long)coins["hasPaidCoins"];
-			if ((bool?)request["paidLimitedFlag"] == true)
-			{
-				if (paid < price) throw new InvalidOperationException("not enough paid gems");
-				paid -= price;
-			}
-			else
-			{
-				if (free + paid < price) throw new InvalidOperationException("not enough gems");
-				long fromFree = Math.Min(free, price);
-				free -= fromFree;
-				paid -= price - fromFree;
-			}
-			coins["hasFreeCoins"] = free;
-			coins["hasPaidCoins"] = paid;
-			coins["hasCoins"] = free + paid;
+			long gems = TakeGems(price, (bool?)request["paidLimitedFlag"] == true);
 
 			JsonArray charas = DrawCharas(gacha, multi ? 10 : 1);
 			JsonObject account = Body("user/account");
 			int premiumPoint = (int)account["premiumPoint"] + (int)gacha[multi ? "multiBonusPremiumPoint" : "singleBonusPremiumPoint"];
 			account["premiumPoint"] = premiumPoint;
-			return new JsonObject { ["gem"] = free + paid, ["stopperCount"] = (int)gacha["stopperCount"], ["premiumPoint"] = premiumPoint, ["charaDatas"] = charas };
+			return new JsonObject { ["gem"] = gems, ["stopperCount"] = (int)gacha["stopperCount"], ["premiumPoint"] = premiumPoint, ["charaDatas"] = charas };
+		}
+
+		[Command("user/goods/exchange")]
+		JsonNode ExchangeGoods(JsonObject request)
+		{
+			// The shop's goods ("goods" of the entry, by gem exchange goods ID, as GemExchangeGoodsTable and its reward
+			// rows hold them): the price in gems, free ones first, buys the reward's goods.
+			uint exchangeID = (uint)request["gemExchangeGoodsID"];
+			JsonObject goods = m_State["user/goods/exchange"]["goods"][exchangeID.ToString()] as JsonObject;
+			if (goods == null) throw new InvalidOperationException("no goods " + exchangeID);
+			if ((int)request["price"] != (int)goods["price"])
+				throw new InvalidOperationException("price " + request["price"] + " is not the goods' " + goods["price"]);
+			TakeGems((int)goods["price"], false);
+			DungeonAddGoods((uint)goods["goodsID"], (int)goods["num"]);
+			// The client adds the count bought to what it holds.
+			return new JsonObject { ["goodsID"] = goods["goodsID"].DeepClone(), ["count"] = goods["num"].DeepClone() };
 		}
 
 		[Command("user/gacha/ticket/try")]
@@ -116,6 +117,29 @@ namespace GameServer
 			int id = ((int?)entry["lastBridgeTransId"] ?? 0) + 1;
 			entry["lastBridgeTransId"] = id;
 			return new JsonObject { ["bridgeTransId"] = id };
+		}
+
+		/// <summary>Takes a price in gems (paid ones only, or free ones first); the gems left.</summary>
+		long TakeGems(int price, bool paidOnly)
+		{
+			JsonObject coins = Body("coin/summary");
+			long free = (long)coins["hasFreeCoins"], paid = (long)coins["hasPaidCoins"];
+			if (paidOnly)
+			{
+				if (paid < price) throw new InvalidOperationException("not enough paid gems");
+				paid -= price;
+			}
+			else
+			{
+				if (free + paid < price) throw new InvalidOperationException("not enough gems");
+				long fromFree = Math.Min(free, price);
+				free -= fromFree;
+				paid -= price - fromFree;
+			}
+			coins["hasFreeCoins"] = free;
+			coins["hasPaidCoins"] = paid;
+			coins["hasCoins"] = free + paid;
+			return free + paid;
 		}
 
 		JsonObject Gacha(uint gachaID)
