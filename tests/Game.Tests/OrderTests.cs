@@ -146,5 +146,41 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void AGoodsBoughtInTheShopTakesItsPriceInGemsAndIsHeld()
+		{
+			GameServer.Server server = StartServer();
+			try
+			{
+				// A price other than the goods' is refused, and nothing is taken.
+				NetworkCommand.ResponseResult refused = null;
+				NetworkManager.RequestUserGoodsExchange(new NetworkCommand.RequestUserGoodsExchange { gemExchangeGoodsID = 5000001, price = 1 }, (r, m) => refused = r);
+				Run(() => refused != null);
+				Assert.False(refused.success);
+
+				NetworkCommand.ResponseResult bought = null;
+				NetworkCommand.ResponseUserGoodsExchange goods = null;
+				NetworkManager.RequestUserGoodsExchange(new NetworkCommand.RequestUserGoodsExchange { gemExchangeGoodsID = 5000001, price = 30 }, (r, m) => { bought = r; goods = m; });
+				Run(() => goods != null);
+				// GameNetworkManager takes an exchange as done on 202 Accepted only; the client adds the count to what it holds.
+				Assert.Equal("202", bought.statusCode);
+				Assert.Equal(4400002u, goods.goodsID);
+				Assert.Equal(1, goods.count);
+
+				NetworkCommand.ResponseCoinSummary coins = null;
+				NetworkManager.RequestCoinSummary((r, m) => coins = m);
+				Run(() => coins != null);
+				Assert.Equal(100 - 30, coins.hasCoins);
+				NetworkCommand.ResponseUserGoodsList held = null;
+				NetworkManager.RequestUserGoodsList((r, m) => held = m);
+				Run(() => held != null);
+				Assert.Contains(held.goodsDatas, g => g.goodsID == 4400002 && g.count == 1);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
