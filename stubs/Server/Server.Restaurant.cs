@@ -234,6 +234,10 @@ namespace GameServer
 			restaurant["EXP"] = exp;
 			restaurant["rank"] = RestaurantRank(exp);
 
+			// The restaurant's first dish opens it (the tutorial sends user/restaurant/start just before it; a player
+			// whose tutorials were marked done on the device alone has sent none).
+			if (RestaurantState("earnings")["since"] == null) RestaurantState("earnings")["since"] = Now();
+
 			JsonObject lastCooked = RestaurantState("lastCooked");
 			lastCooked["foodID"] = foodID;
 			lastCooked["quality"] = (int)foodDatas[0]["quality"];
@@ -321,7 +325,8 @@ namespace GameServer
 			int gold = Earnings();
 			AddGold(gold);
 			RestaurantState("earnings")["since"] = Now();
-			return new JsonObject { ["magnification"] = 1.0, ["gold"] = gold };
+			// The player's gold after the collection, as the client sets it (MenuData's UpdateGoldFormRestaurantEarnings).
+			return new JsonObject { ["magnification"] = 1.0, ["gold"] = Body("user/account")["gold"].DeepClone() };
 		}
 
 		/// <summary>The last dish cooked, if it may be shared, becomes the player's shared dish (there is one; a
