@@ -273,8 +273,8 @@ namespace GameServer
 			return answer;
 		}
 
-		/// <summary>Eating a dish that unlocks a character's awakening: the recipe's ingredients are used and the
-		/// character becomes its awakened form.</summary>
+		/// <summary>Eating a dish that unlocks a character's awakening: the recipe's ingredients are used, the
+		/// character becomes its awakened form and the player gets its reward of gems.</summary>
 		[Command("user/restaurant/permitfood/eat")]
 		JsonNode EatPermitFood(JsonObject request)
 		{
@@ -288,6 +288,11 @@ namespace GameServer
 				if (stock == null || (int)stock["normalCount"] < (int)row[1]) throw new InvalidOperationException("too few ingredients");
 				stock["normalCount"] = (int)stock["normalCount"] - (int)row[1];
 			}
+			// The limit break's reward: gems by the new form's rarity (the client adds the same, WindowCharaReleaseReward).
+			int gem = (int)RestaurantMaster["awakeningGem"][chara["charaID"].ToString()];
+			JsonObject coins = Body("coin/summary");
+			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
+			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
 			chara["charaID"] = next.DeepClone();
 			chara["meat"] = chara["fish"] = chara["vegetable"] = 0;
 			chara["level"] = 1;
