@@ -249,6 +249,25 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>The player's points of each event asked for, in the order asked (the client reads them so).</summary>
+		[Command("user/event/list")]
+		JsonNode EventList(JsonObject request)
+		{
+			JsonArray datas = new JsonArray();
+			if (request["eventID"] is JsonArray ids)
+				foreach (JsonNode id in ids) datas.Add(new JsonObject { ["point"] = EventAddPoint((uint)id, 0) });
+			return new JsonObject { ["eventDatas"] = datas };
+		}
+
+		/// <summary>Adds to an event's points (kept in "state/event/points"); the total.</summary>
+		int EventAddPoint(uint eventID, int add)
+		{
+			JsonObject points = Body("state/event/points");
+			int total = (points[eventID.ToString()] is JsonNode point ? (int)point : 0) + add;
+			points[eventID.ToString()] = total;
+			return total;
+		}
+
 		/// <summary>Adds to (or takes from) a goods' count; the count left.</summary>
 		int DungeonAddGoods(uint goodsID, int add)
 		{
