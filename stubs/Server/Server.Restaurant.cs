@@ -234,6 +234,10 @@ namespace GameServer
 			restaurant["EXP"] = exp;
 			restaurant["rank"] = RestaurantRank(exp);
 
+			// The restaurant events: points for each dish cooked (the event's CookFood counter, EventCounterTable).
+			if (RestaurantMaster["eventCookPoints"] is JsonObject events)
+				foreach (var e in events) EventAddPoint(uint.Parse(e.Key), (int)e.Value * cookingNum);
+
 			// The restaurant's first dish opens it (the tutorial sends user/restaurant/start just before it; a player
 			// whose tutorials were marked done on the device alone has sent none).
 			if (RestaurantState("earnings")["since"] == null) RestaurantState("earnings")["since"] = Now();
