@@ -85,5 +85,36 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void CollectingTheEarningsAnswersThePlayersGoldAfterIt()
+		{
+			string address = "127.0.0.1:9151";
+			string state = PlayerState();
+			JsonObject saved = JsonNode.Parse(File.ReadAllText(state)).AsObject();
+			// The restaurant opened long ago: its earnings are the rank's maximum, 500.
+			saved["restaurant/earnings"] = JsonNode.Parse("{\"since\": \"2000/01/01 00:00:00\"}");
+			File.WriteAllText(state, saved.ToJsonString());
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", state);
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.ResponseUserRestaurantReward reward = null;
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-restaurant-earnings", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserRestaurantReward((r, m) => reward = m))));
+				RunUntil(() => reward != null);
+
+				// MenuData sets the player's gold to the answer: the 1000 held and the 500 collected.
+				Assert.Equal(1500, reward.gold);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
