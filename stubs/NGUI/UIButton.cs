@@ -279,6 +279,17 @@ public class UIPopupList : UIWidgetContainer
 		itemData.Clear();
 	}
 
+	/// <summary>
+	/// Stand-in entry for whoever drives the input (the player program): the player picks that entry of the opened
+	/// list, as a tap on its row does (value, then onChange). False: the list holds no such entry.
+	/// </summary>
+	public bool Pick (string item)
+	{
+		if (!items.Contains(item)) return false;
+		value = item;
+		return true;
+	}
+
 	public void AddItem (string text, object data)
 	{
 		items.Add(text);

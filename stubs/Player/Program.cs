@@ -1,7 +1,7 @@
 // The program's start, a stand-in for the Unity player: loads the first scene through the engine stand-in and
 // runs frames. Lines on standard input are the user's actions:
 //   tap NAME          the active object of that name is touched: OnPress down and up, then OnClick
-//   type NAME TEXT    sets the UIInput of that object to TEXT and submits it
+//   type NAME TEXT    sets the UIInput of that object to TEXT and submits it; on a UIPopupList, picks the entry TEXT
 //   wait N            runs N frames before the next action
 //   hold NAME [N]     a touch held down on that object for N frames (default 40), then lifted (a long press)
 //   drag NAME TARGET  a touch held down on that object, then moved onto TARGET and lifted there (drag and drop)
@@ -171,6 +171,13 @@ static class Program
 	{
 		GameObject go = Find(name);
 		if (go == null) return;
+		// On a popup list, TEXT is the entry the player picks from it.
+		UIPopupList list = go.GetComponent<UIPopupList>();
+		if (list != null)
+		{
+			if (!list.Pick(text)) Console.WriteLine(name + " lists no entry " + text + ": " + string.Join(", ", list.items));
+			return;
+		}
 		Component input = ComponentNamed(go, "UIInput");
 		if (input == null)
 		{

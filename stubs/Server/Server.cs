@@ -96,7 +96,8 @@ namespace GameServer
 
 			string body;
 			using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-			if (request.ContentType != null && request.ContentType.Contains("application/octet-stream") && body.Length > 1)
+			// service/info's body goes out as plain JSON under an octet-stream type (the client encrypts no body before the session).
+			if (request.ContentType != null && request.ContentType.Contains("application/octet-stream") && body.Length > 1 && path != "service/info")
 				body = Ninja.DecryptBody(body, key);
 			Console.WriteLine("[server] " + path + (body.Length > 1 ? " " + body : ""));
 
