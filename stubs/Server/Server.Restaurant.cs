@@ -298,7 +298,7 @@ namespace GameServer
 			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
 			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
 			chara["charaID"] = next.DeepClone();
-			chara["meat"] = chara["fish"] = chara["vegetable"] = 0;
+			foreach (string nutrient in new[] { "meat", "fish", "vegetable" }) chara[nutrient] = 0;
 			chara["level"] = 1;
 			return new JsonObject { ["releaseCharaID"] = next.DeepClone() };
 		}
