@@ -234,9 +234,17 @@ namespace GameServer
 			restaurant["EXP"] = exp;
 			restaurant["rank"] = RestaurantRank(exp);
 
-			// The restaurant events: points for each dish cooked (the event's CookFood counter, EventCounterTable).
+			// The restaurant events: points for each dish cooked (the event's CookFood counter, EventCounterTable); a
+			// goal reached puts its reward in the present box (EventReachScoreTable's goals, RewardTable's presents).
 			if (RestaurantMaster["eventCookPoints"] is JsonObject events)
-				foreach (var e in events) EventAddPoint(uint.Parse(e.Key), (int)e.Value * cookingNum);
+				foreach (var e in events)
+				{
+					int before = EventAddPoint(uint.Parse(e.Key), 0);
+					int after = EventAddPoint(uint.Parse(e.Key), (int)e.Value * cookingNum);
+					foreach (JsonArray goal in ((JsonArray)RestaurantMaster["eventReach"][e.Key]).OfType<JsonArray>())
+						if (before < (int)goal[0] && (int)goal[0] <= after)
+							FollowPresent((uint)goal[1], (int)goal[2], (int)MinoType.PresentBoxCategory.Event, (string)goal[3]);
+				}
 
 			// The restaurant's first dish opens it (the tutorial sends user/restaurant/start just before it; a player
 			// whose tutorials were marked done on the device alone has sent none).
