@@ -1,9 +1,11 @@
-// Server stand-in, the restaurant's commands: cooking and eating, sharing a dish and eating other players' shared
-// dishes, the ingredient harvest, the ingredient sale and the restaurant's earnings. The answers are worked out
+// Server stand-in, the restaurant's commands: cooking and eating (a restaurant event's points with it), a limit
+// break's dish, sharing a dish and eating other players' shared dishes, the ingredient harvest, the ingredient sale
+// and the restaurant's earnings. The answers are worked out
 // from the request, the player's state (the bodies of user/restaurant, user/ingredient/list, user/account and
 // user/chara/list/detail, and the restaurant's own entries restaurant/*) and the server's master data of the
 // restaurant (restaurant/master in NewPlayer.Restaurant.json: dishes, ingredients, rank thresholds, the harvest,
-// the other players whose shared dishes are on offer), the same rows as the client's tables.
+// the other players whose shared dishes are on offer, the limit breaks, the events' points and goals), the same rows
+// as the client's tables.
 using System;
 using System.Globalization;
 using System.Linq;
