@@ -1,9 +1,11 @@
-// Server stand-in, the restaurant's commands: cooking and eating, sharing a dish and eating other players' shared
-// dishes, the ingredient harvest, the ingredient sale and the restaurant's earnings. The answers are worked out
+// Server stand-in, the restaurant's commands: cooking and eating (a restaurant event's points with it), a limit
+// break's dish, sharing a dish and eating other players' shared dishes, the ingredient harvest, the ingredient sale
+// and the restaurant's earnings. The answers are worked out
 // from the request, the player's state (the bodies of user/restaurant, user/ingredient/list, user/account and
 // user/chara/list/detail, and the restaurant's own entries restaurant/*) and the server's master data of the
 // restaurant (restaurant/master in NewPlayer.Restaurant.json: dishes, ingredients, rank thresholds, the harvest,
-// the other players whose shared dishes are on offer), the same rows as the client's tables.
+// the other players whose shared dishes are on offer, the limit breaks, the events' points and goals), the same rows
+// as the client's tables.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -234,6 +236,22 @@ namespace GameServer
 			restaurant["EXP"] = exp;
 			restaurant["rank"] = RestaurantRank(exp);
 
+			// The restaurant events: points for each dish cooked (the event's CookFood counter, EventCounterTable); a
+			// goal reached puts its reward in the present box (EventReachScoreTable's goals, RewardTable's presents).
+			if (RestaurantMaster["eventCookPoints"] is JsonObject events)
+				foreach (var e in events)
+				{
+					int before = EventAddPoint(uint.Parse(e.Key), 0);
+					int after = EventAddPoint(uint.Parse(e.Key), (int)e.Value * cookingNum);
+					foreach (JsonArray goal in ((JsonArray)RestaurantMaster["eventReach"][e.Key]).OfType<JsonArray>())
+						if (before < (int)goal[0] && (int)goal[0] <= after)
+							FollowPresent((uint)goal[1], (int)goal[2], (int)MinoType.PresentBoxCategory.Event, (string)goal[3]);
+				}
+
+			// The restaurant's first dish opens it (the tutorial sends user/restaurant/start just before it; a player
+			// whose tutorials were marked done on the device alone has sent none).
+			if (RestaurantState("earnings")["since"] == null) RestaurantState("earnings")["since"] = Now();
+
 			JsonObject lastCooked = RestaurantState("lastCooked");
 			lastCooked["foodID"] = foodID;
 			lastCooked["quality"] = (int)foodDatas[0]["quality"];
@@ -269,8 +287,8 @@ namespace GameServer
 			return answer;
 		}
 
-		/// <summary>Eating a dish that unlocks a character's awakening: the recipe's ingredients are used and the
-		/// character becomes its awakened form.</summary>
+		/// <summary>Eating a dish that unlocks a character's awakening: the recipe's ingredients are used, the
+		/// character becomes its awakened form and the player gets its reward of gems.</summary>
 		[Command("user/restaurant/permitfood/eat")]
 		JsonNode EatPermitFood(JsonObject request)
 		{
@@ -284,8 +302,13 @@ namespace GameServer
 				if (stock == null || (int)stock["normalCount"] < (int)row[1]) throw new InvalidOperationException("too few ingredients");
 				stock["normalCount"] = (int)stock["normalCount"] - (int)row[1];
 			}
+			// The limit break's reward: gems by the new form's rarity (the client adds the same, WindowCharaReleaseReward).
+			int gem = (int)RestaurantMaster["awakeningGem"][chara["charaID"].ToString()];
+			JsonObject coins = Body("coin/summary");
+			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
+			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
 			chara["charaID"] = next.DeepClone();
-			chara["meat"] = chara["fish"] = chara["vegetable"] = 0;
+			foreach (string nutrient in new[] { "meat", "fish", "vegetable" }) chara[nutrient] = 0;
 			chara["level"] = 1;
 			return new JsonObject { ["releaseCharaID"] = next.DeepClone() };
 		}
@@ -321,7 +344,8 @@ namespace GameServer
 			int gold = Earnings();
 			AddGold(gold);
 			RestaurantState("earnings")["since"] = Now();
-			return new JsonObject { ["magnification"] = 1.0, ["gold"] = gold };
+			// The player's gold after the collection, as the client sets it (MenuData's UpdateGoldFormRestaurantEarnings).
+			return new JsonObject { ["magnification"] = 1.0, ["gold"] = Body("user/account")["gold"].DeepClone() };
 		}
 
 		/// <summary>The last dish cooked, if it may be shared, becomes the player's shared dish (there is one; a
