@@ -1437,9 +1437,9 @@ namespace TitleScene
 				break;
 			case StepStatus.NewGame_Step1_WindowMain_NW_SetTutorialProgress:
 
-				// The step is added to the local progress and saved before the step 2 slide
-				// begins.
-				BackupData.userInfo.AddTutorialProgress(MinoType.TutorialProgress.AgeRegistaration);
+				// The agreement is added to the local progress and saved before the step 2 slide
+				// begins; the birth month and the name each add one more.
+				BackupData.userInfo.AddTutorialProgress(MinoType.TutorialProgress.Agreement);
 				BackupData.userInfo.Save();
 				SetNextStep(StepStatus.NewGame_Step1_WindowMain_SlideLeft);
 

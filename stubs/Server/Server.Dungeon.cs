@@ -81,7 +81,7 @@ namespace GameServer
 		[Command("user/dungeon/list")]
 		JsonNode DungeonList(JsonObject request)
 		{
-			JsonArray found = new JsonArray();
+			JsonArray found = TutorialDungeons((uint)request["areaID"]);
 			JsonObject area = DungeonAreaMaster((uint)request["areaID"]);
 			if (area != null && DungeonAreaRecord((uint)area["areaID"], false) != null)
 				foreach (JsonNode id in (JsonArray)area["dungeons"])

@@ -1,8 +1,10 @@
 // Stand-in for the game's server: the start's answers that are worked out from the request and the state (the
-// new player's birth month and name).
+// new player's birth month and name, the tutorial's first dungeon).
 using System;
 using System.Globalization;
 using System.Text.Json.Nodes;
+using Game;
+using MinoType;
 
 namespace GameServer
 {
@@ -30,6 +32,18 @@ namespace GameServer
 			if (name != null && (string.IsNullOrWhiteSpace(name) || name.Length > NameLengthMax))
 				return new JsonObject { ["errorCode"] = NameRefused };
 			return null;
+		}
+
+		/// <summary>The tutorial's first dungeon heads the start area's dungeon list once the name is registered (the
+		/// progress the client sends; the start loads the list then); listed, it is reached and can be started.</summary>
+		JsonArray TutorialDungeons(uint areaID)
+		{
+			JsonArray found = new JsonArray();
+			int progress = (int)Body("user/tutorial")["tutorialProgress"];
+			JsonObject reached = DungeonRecord(Defines.DungeonIDFirstTutorial, false);
+			if (areaID == Defines.AreaIDNormalAreaStart && (reached != null || progress >= (int)TutorialProgress.NameRegistaration))
+				found.Add(DungeonRecord(Defines.DungeonIDFirstTutorial, true).DeepClone());
+			return found;
 		}
 	}
 }
