@@ -184,6 +184,7 @@ namespace GameServer
 		{
 			JsonObject run = DungeonRun;
 			if (run["dungeonID"] == null) throw new InvalidOperationException("no run");
+			SolcheRequestCounts(request["solcheRequestDatas"]);
 			uint dungeonID = (uint)run["dungeonID"], areaID = (uint)run["areaID"];
 			JsonObject master = DungeonOfMaster(dungeonID);
 			bool clear = (bool)request["dungeonClear"], escape = (bool)request["dungeonReturn"];
