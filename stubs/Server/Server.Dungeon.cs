@@ -83,7 +83,7 @@ namespace GameServer
 		[Command("user/dungeon/list")]
 		JsonNode DungeonList(JsonObject request)
 		{
-			JsonArray found = new JsonArray();
+			JsonArray found = TutorialDungeons((uint)request["areaID"]);
 			JsonObject area = DungeonAreaMaster((uint)request["areaID"]);
 			if (area != null && DungeonAreaRecord((uint)area["areaID"], false) != null)
 				foreach (JsonNode id in (JsonArray)area["dungeons"])
@@ -187,6 +187,7 @@ namespace GameServer
 		{
 			JsonObject run = DungeonRun;
 			if (run["dungeonID"] == null) throw new InvalidOperationException("no run");
+			SolcheRequestCounts(request["solcheRequestDatas"]);
 			uint dungeonID = (uint)run["dungeonID"], areaID = (uint)run["areaID"];
 			JsonObject master = DungeonOfMaster(dungeonID);
 			bool clear = (bool)request["dungeonClear"], escape = (bool)request["dungeonReturn"];
