@@ -2,7 +2,8 @@
 // dungeon master ("master/dungeon": the areas in order, their dungeons, each dungeon's hierarchies and floors with
 // what stands on them, as the tables lay them out; the points that an event's counters give, as EventCounterTable
 // has them) and the player's own progress. The run in play is kept in
-// "state/dungeon/run"; the areas and dungeons met and cleared in the bodies of user/area/list and user/dungeon/list.
+// "state/dungeon/run", the day the daily dungeon was played in "state/dungeon/onceDay"; the areas and dungeons met
+// and cleared in the bodies of user/area/list and user/dungeon/list.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -263,7 +264,11 @@ namespace GameServer
 				profile[(string)field] = Math.Max((int)profile[(string)field], (int)request["floorNum"]);
 			}
 			// A daily dungeon is played once a day; the key window opens it again.
-			if (master["onceDay"] is JsonNode onceDay && (bool)onceDay) Body("user/profile")["onceDayDungeonPlayFlag"] = true;
+			if (master["onceDay"] is JsonNode onceDay && (bool)onceDay)
+			{
+				Body("user/profile")["onceDayDungeonPlayFlag"] = true;
+				DungeonOnceDay["playDate"] = DungeonToday();
+			}
 			run.Clear();
 			return new JsonObject
 			{
@@ -272,6 +277,21 @@ namespace GameServer
 				["missionDatas"] = missions, ["ingredientDatas"] = ingredients, ["equipmentDatas"] = new JsonArray(),
 				["cookwareDatas"] = new JsonArray(), ["eventDatas"] = events,
 			};
+		}
+
+		static string DungeonToday() { return DateTime.Now.ToString("yyyy/MM/dd"); }
+
+		/// <summary>The day the daily dungeon was last played ("state/dungeon/onceDay"), made on first use.</summary>
+		JsonObject DungeonOnceDay { get { return (JsonObject)(m_State["state/dungeon/onceDay"] ??= new JsonObject { ["status"] = 404, ["body"] = new JsonObject() })["body"]; } }
+
+		/// <summary>The profile, read at login: a daily dungeon played on an earlier day is open again.</summary>
+		[Command("user/profile")]
+		JsonNode DungeonProfile(JsonObject request)
+		{
+			JsonObject profile = Body("user/profile");
+			if ((bool)profile["onceDayDungeonPlayFlag"] && (string)DungeonOnceDay["playDate"] != DungeonToday())
+				profile["onceDayDungeonPlayFlag"] = false;
+			return profile.DeepClone();
 		}
 
 		/// <summary>The daily dungeon's key used: one key (GDS00008) opens the day's dungeon again.</summary>
