@@ -181,5 +181,62 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void TheDailyDungeonPlayedIsClosedForTheDayAndOpenAgainAtTheFirstLoginOfALaterDay()
+		{
+			string address = "127.0.0.1:9181", state = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json");
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", state);
+			NetworkCommand.ResponseUserProfile sameDay = null, nextDay = null;
+			NetworkCommand.RequestUserDungeonExit run = new NetworkCommand.RequestUserDungeonExit
+			{
+				dungeonClear = true, floorNum = 2,
+				rewardData = new NetworkCommand.RequestUserDungeonExitRewardData { ingredientDatas = new NetworkCommand.RequestUserDungeonExitIngredientData[0] },
+			};
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-4", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserAreaList((r4, a) =>
+								NetworkManager.RequestUserDungeonList(new NetworkCommand.RequestUserDungeonList { areaID = 1660001 }, (r5, d) =>
+									NetworkManager.RequestUserDungeonStart(new NetworkCommand.RequestUserDungeonStart { areaID = 1660001, dungeonID = 1760001 }, r6 =>
+										NetworkManager.RequestUserDungeonExit(run, (r7, e) =>
+											NetworkManager.RequestUserProfile((r8, p) => sameDay = p))))))));
+				for (int i = 0; i < 2000 && sameDay == null; i++)
+				{
+					Host.RunFrame();
+					System.Threading.Thread.Sleep(5);
+				}
+			}
+			finally
+			{
+				server.Stop();
+			}
+			// The next day: the state as the day of the run left it, the run dated a day earlier.
+			System.IO.File.WriteAllText(state, System.IO.File.ReadAllText(state).Replace(DateTime.Now.ToString("yyyy/MM/dd"), DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd")));
+			server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-4", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserProfile((r4, p) => nextDay = p))));
+				for (int i = 0; i < 2000 && nextDay == null; i++)
+				{
+					Host.RunFrame();
+					System.Threading.Thread.Sleep(5);
+				}
+				Assert.True(sameDay.onceDayDungeonPlayFlag);
+				Assert.False(nextDay.onceDayDungeonPlayFlag);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
