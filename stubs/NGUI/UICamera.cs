@@ -1,6 +1,7 @@
 // Stand-in for NGUI (Tasharen Entertainment): UICamera, which reads touches through its input hooks and sends
 // NGUI's event messages (OnHover, OnPress, OnSelect, OnClick, OnDragStart, OnDrag, OnDragEnd) to the touched object.
 // There is no geometry to raycast: a touch lands on hoveredObject (set by whoever drives the input, see Tap), else on fallThrough.
+// As in Unity, touches are handled in UICamera's Update: the Player's (finger 0) as Input reports it, on the object it aimed at.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -44,6 +45,8 @@ public class UICamera : MonoBehaviour
 
 	static GameObject mHover;
 	static GameObject mSelected;
+	static GameObject mAimed;
+	static bool mAiming;
 
 	public bool useMouse = true;
 	public bool useTouch = true;
@@ -167,8 +170,8 @@ public class UICamera : MonoBehaviour
 		for (int i = 0; i < count; ++i)
 		{
 			Touch touch = GetInputTouch(i);
-			// Touch 0 is the Player's: with no raycast to find what it lands on, it comes through Tap/Press/Drag/Release.
-			if (touch.fingerId == 0) continue;
+			// Touch 0 is the Player's: with no raycast to find what it lands on, it lands on what Tap/Press/Drag aimed at.
+			if (touch.fingerId == 0 && !mAiming) continue;
 			currentTouchID = touch.fingerId;
 			currentTouch = GetTouch(currentTouchID, true);
 			bool pressed = (touch.phase == TouchPhase.Began) || currentTouch.touchBegan;
@@ -179,10 +182,12 @@ public class UICamera : MonoBehaviour
 			currentTouch.position = touch.position;
 			currentTouch.delta = pressed ? Vector2.zero : touch.position - currentTouch.pos;
 			currentTouch.pos = touch.position;
-			if (pressed) currentTouch.current = mHover != null ? mHover : fallThrough;
+			if (touch.fingerId == 0) currentTouch.current = mAimed;
+			else if (pressed) currentTouch.current = mHover != null ? mHover : fallThrough;
 			currentTouch.last = currentTouch.current;
 			ProcessTouch(pressed, unpressed);
 			if (unpressed) RemoveTouch(currentTouchID);
+			if (unpressed && touch.fingerId == 0) mAiming = false;
 			currentTouch = null;
 		}
 	}
@@ -227,27 +232,38 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stand-in entries for whoever drives the input (the player program): a touch held down over frames. Press puts
-	/// it down on the object (OnPress(true)); Drag moves it onto another object, which becomes the hovered one
-	/// (OnDragStart, OnDrag to what the touch drags, which a press-and-hold drag item hands to its clone); Release
-	/// lifts it (OnPress(false), then OnDragEnd after a drag or OnClick on the object pressed).
+	/// Stand-in entries for whoever drives the input (the player program): what the touch that Input reports (finger 0)
+	/// lands on, handled as Unity does in the next Update of the UICamera: Press aims it at the object (OnPress(true)
+	/// once Input reports it down); Drag aims it at another object, which becomes the hovered one (OnDragStart, OnDrag
+	/// to what the touch drags, which a press-and-hold drag item hands to its clone, once Input reports the move);
+	/// Release leaves it where it is (OnPress(false), then OnDragEnd after a drag or OnClick on the object pressed, once
+	/// Input reports it up). With no UICamera to take touches, each runs at once.
 	/// </summary>
 	static public void Press (GameObject go)
 	{
 		hoveredObject = go;
-		StepTouch(true, false, Vector2.zero);
+		Aim(go);
+		if (first == null) StepTouch(true, false, Vector2.zero);
 	}
 
 	static public void Drag (GameObject over)
 	{
 		hoveredObject = over;
-		StepTouch(false, false, new Vector2(0f, 2f * dragThreshold));
+		Aim(over);
+		if (first == null) StepTouch(false, false, new Vector2(0f, 2f * dragThreshold));
 	}
 
 	static public void Release ()
 	{
+		if (first != null) return;
 		StepTouch(false, true, Vector2.zero);
 		RemoveTouch(0);
+	}
+
+	static void Aim (GameObject go)
+	{
+		mAimed = go != null ? go : fallThrough;
+		mAiming = true;
 	}
 
 	static void StepTouch (bool pressed, bool released, Vector2 delta)
@@ -263,24 +279,15 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stand-in entry for whoever drives the input (the player program, a test): a touch goes down on the object
-	/// and up again, so it gets OnPress(true), OnPress(false) and OnClick, as far as a UICamera takes touches.
-	/// Returns whether the touch was taken.
+	/// Stand-in entry for whoever drives the input (the player program, a test): the touch that Input reports next
+	/// lands on the object, so it gets OnPress(true) in the Update where Input reports it down, then OnPress(false)
+	/// and OnClick where Input reports it up, as far as a UICamera takes touches. Returns whether one takes it.
 	/// </summary>
 	static public bool Tap (GameObject go)
 	{
 		UICamera cam = first;
 		if (cam == null || !cam.useTouch) return false;
-		currentTouchID = 0;
-		currentTouch = GetTouch(0, true);
-		currentTouch.touchBegan = false;
-		currentTouch.delta = Vector2.zero;
-		currentTouch.current = go != null ? go : fallThrough;
-		ProcessTouch(true, false);
-		ProcessTouch(false, true);
-		RemoveTouch(0);
-		currentTouch = null;
-		currentTouchID = -100;
+		Aim(go);
 		return true;
 	}
 }

@@ -6,6 +6,8 @@
 //   wait N            runs N frames before the next action
 //   hold NAME [N]     a touch held down on that object for N frames (default 40), then lifted (a long press)
 //   drag NAME TARGET  a touch held down on that object, then moved onto TARGET and lifted there (drag and drop)
+//   drag NAME left|right  a touch held down on that object, then moved 40 units to that side and lifted (a swipe)
+// A touch is handled in the next frame's Update (down, then up on the frame after); the next action waits for it.
 //   scene             prints the active scene and its active objects (with UILabel texts)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
@@ -82,7 +84,9 @@ static class Program
 				string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 				switch (words[0])
 				{
-					case "tap": Tap(words.Length > 1 ? line.Substring(4).Trim() : ""); break;
+					case "tap":
+						if (Tap(words.Length > 1 ? line.Substring(4).Trim() : "")) waitUntil = TouchDone(ref frames);
+						break;
 					case "type": if (words.Length > 1) Type(words[1], words.Length > 2 ? words[2] : ""); break;
 					case "wait":
 						int n;
@@ -95,7 +99,9 @@ static class Program
 					case "hold":
 					case "drag":
 						GameObject pressed = words.Length > 1 ? Find(words[1]) : null;
-						GameObject target = words[0] == "drag" && words.Length > 2 ? Find(words[2].Trim()) : null;
+						string side = words.Length > 2 ? words[2].Trim() : "";
+						Vector2 move = side == "left" ? new Vector2(-40f, 0f) : side == "right" ? new Vector2(40f, 0f) : new Vector2(0f, 8f);
+						GameObject target = words[0] != "drag" || words.Length < 3 ? null : move.x != 0f ? pressed : Find(side);
 						int hold;
 						if (words[0] == "hold" && words.Length > 2 && int.TryParse(words[2], out hold)) { }
 						else hold = 40;
@@ -107,9 +113,10 @@ static class Program
 						pending = () =>
 						{
 							if (target != null) Touch("Drag", target);
-							if (target != null) Host.Touch(TouchPhase.Moved);
+							if (target != null) Host.Touch(TouchPhase.Moved, move);
 							Touch("Release", null);
 							Host.Touch(TouchPhase.Ended);
+							waitUntil = TouchDone(ref frames);
 						};
 						break;
 					case "scene": PrintScene(); break;
@@ -151,10 +158,17 @@ static class Program
 		return go;
 	}
 
-	static void Tap(string name)
+	/// <summary>The frame by which the touch under way is up: Input reports it down (or moved) on the next frame, up on the one after.</summary>
+	static int TouchDone(ref int frames)
+	{
+		frames = Math.Max(frames, Host.FrameCount + 2);
+		return Host.FrameCount + 2;
+	}
+
+	static bool Tap(string name)
 	{
 		GameObject go = Find(name);
-		if (go == null) return;
+		if (go == null) return false;
 		// Input reports the finger down on the next frame and up on the one after.
 		Host.Touch(TouchPhase.Began);
 		Host.Touch(TouchPhase.Ended);
@@ -163,10 +177,11 @@ static class Program
 		if (col != null && !col.enabled)
 		{
 			Console.WriteLine(name + " is off: the touch does not reach it");
-			return;
+			return true;
 		}
 		// A finger goes down and up on it (OnPress, then OnClick) where a UICamera takes touches.
 		if (!UICamera.Tap(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
 	}
 
 	/// <summary>A step of a touch held over frames, through NGUI's UICamera (Press, Drag, Release).</summary>

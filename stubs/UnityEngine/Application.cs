@@ -114,7 +114,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// No mouse or keys. The one touch is the Player's (Host.Touch): one finger at the screen's centre, Began on the
-	/// frame after it goes down, Stationary while held, Moved on the frame after a move, Ended on the frame after it
+	/// frame after it goes down, Stationary while held, Moved on the frame after a move (8 units up unless told), Ended on the frame after it
 	/// is lifted (a lift right after a down or a move waits for the frame that sees them); the mouse button follows it.
 	/// </summary>
 	public sealed class Input
@@ -132,7 +132,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static LocationService location { get { return s_Location; } }
 
-		internal static void Touched(TouchPhase phase)
+		internal static void Touched(TouchPhase phase, Vector2 move)
 		{
 			TouchPhase now = s_Touch == null ? TouchPhase.Ended : s_Touch.Value.phase;
 			Vector2 delta = Vector2.zero;
@@ -144,9 +144,9 @@ namespace UnityEngine
 			else if (s_Touch == null) return;
 			else if (phase == TouchPhase.Moved)
 			{
-				s_Position += new Vector2(0f, 8f);
+				s_Position += move;
 				if (now == TouchPhase.Began) phase = now;
-				else delta = new Vector2(0f, 8f);
+				else delta = move;
 			}
 			else if (now == TouchPhase.Began || now == TouchPhase.Moved)
 			{

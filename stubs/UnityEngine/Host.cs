@@ -38,7 +38,9 @@ namespace UnityEngine.StandIn
 		public static int FrameCount { get { return Time.frameCount; } }
 		public static bool QuitRequested { get { return Application.s_QuitRequested; } }
 		/// <summary>The Player's touch as Input reports it: Began puts it down, Moved moves it, Ended lifts it.</summary>
-		public static void Touch(TouchPhase phase) { Input.Touched(phase); }
+		public static void Touch(TouchPhase phase) { Input.Touched(phase, new Vector2(0f, 8f)); }
+		/// <summary>The Player's touch moved by that many units.</summary>
+		public static void Touch(TouchPhase phase, Vector2 move) { Input.Touched(phase, move); }
 		public static void SendApplicationPause(bool paused) { Engine.SendToAll("OnApplicationPause", paused); }
 		/// <summary>The active GameObject of that name, if any.</summary>
 		public static GameObject FindActive(string name) { return GameObject.Find(name); }

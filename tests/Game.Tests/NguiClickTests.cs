@@ -1,6 +1,7 @@
 using System.Reflection;
 using Game.Prefab.WindowUtility;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -11,6 +12,15 @@ namespace Game.Tests
 		{
 			typeof(SwipeChanger).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(changer, value);
 			return value;
+		}
+
+		static void Tap(GameObject go)
+		{
+			UICamera.Tap(go);
+			Host.Touch(TouchPhase.Began);
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Host.RunFrame();
 		}
 
 		[Fact]
@@ -28,11 +38,16 @@ namespace Game.Tests
 			int forward = 0, reverse = 0;
 			changer.Initialize(() => forward++, () => reverse++);
 
-			UICamera.Tap(right.gameObject);
+			Tap(right.gameObject);
 			Assert.Equal(0, forward);
 
 			changer.SetEnable(true);
 			Assert.True(UICamera.Tap(right.gameObject));
+			Host.Touch(TouchPhase.Began);
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal(0, forward);
+			Host.RunFrame();
 			Assert.Equal(1, forward);
 			Assert.Equal(0, reverse);
 		}
