@@ -7,10 +7,11 @@
 //   hold NAME [N]     a touch held down on that object for N frames (default 40), then lifted (a long press)
 //   drag NAME TARGET  a touch held down on that object, then moved onto TARGET and lifted there (drag and drop)
 //   drag NAME left|right  a touch held down on that object, then moved 40 units to that side and lifted (a swipe)
-// A touch is handled in the next frame's Update (down, then up on the frame after); the next action waits for it.
 //   scene             prints the active scene and its active objects (with UILabel texts)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
+// A touch is handled in the next frame's Update (down, then up on the frame after); a tap, type, hold or drag after
+// it waits until it is up.
 // NAME#N names the Nth active object of that name (the rows of a list made from one prefab share a name).
 // Usage: Player [SceneName] [--frames N] [--boot]
 //   --boot: ApplicationScene runs first (the application's start: bundles, sound, the loading scene, the network
@@ -61,7 +62,8 @@ static class Program
 
 		Func<string> next = Console.IsInputRedirected ? (Func<string>)Console.In.ReadLine : Background();
 		Host.LoadScene(scene);
-		int waitUntil = 0;
+		int waitUntil = 0, touchUp = 0;
+		string held = null;
 		bool inputOpen = true;
 		Action pending = null;
 		// The actions due are run before the frame limit is checked, so those after a wait that ends at the last frame run too.
@@ -76,16 +78,24 @@ static class Program
 					step();
 					continue;
 				}
-				string line = next();
+				string line = held ?? next();
+				held = null;
 				if (line == null) { if (Console.IsInputRedirected) inputOpen = false; break; }
 				line = line.Trim();
 				if (line.Length == 0) continue;
-				Console.WriteLine("> " + line);
 				string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+				if (Host.FrameCount < touchUp && "tap type hold drag".Split(' ').Contains(words[0]))
+				{
+					held = line;
+					waitUntil = touchUp;
+					frames = Math.Max(frames, waitUntil);
+					continue;
+				}
+				Console.WriteLine("> " + line);
 				switch (words[0])
 				{
 					case "tap":
-						if (Tap(words.Length > 1 ? line.Substring(4).Trim() : "")) waitUntil = TouchDone(ref frames);
+						if (Tap(words.Length > 1 ? line.Substring(4).Trim() : "")) frames = Math.Max(frames, touchUp = Host.FrameCount + 2);
 						break;
 					case "type": if (words.Length > 1) Type(words[1], words.Length > 2 ? words[2] : ""); break;
 					case "wait":
@@ -116,7 +126,7 @@ static class Program
 							if (target != null) Host.Touch(TouchPhase.Moved, move);
 							Touch("Release", null);
 							Host.Touch(TouchPhase.Ended);
-							waitUntil = TouchDone(ref frames);
+							frames = Math.Max(frames, touchUp = Host.FrameCount + 2);
 						};
 						break;
 					case "scene": PrintScene(); break;
@@ -156,13 +166,6 @@ static class Program
 			: Host.FindActive(name);
 		if (go == null) Console.WriteLine("no active object named " + name);
 		return go;
-	}
-
-	/// <summary>The frame by which the touch under way is up: Input reports it down (or moved) on the next frame, up on the one after.</summary>
-	static int TouchDone(ref int frames)
-	{
-		frames = Math.Max(frames, Host.FrameCount + 2);
-		return Host.FrameCount + 2;
 	}
 
 	static bool Tap(string name)
