@@ -51,5 +51,37 @@ namespace Game.Tests
 			Assert.Equal(1, forward);
 			Assert.Equal(0, reverse);
 		}
+
+		class Page : MonoBehaviour
+		{
+			public string turned = "";
+			void SwipeLeftReaction() { turned += "left"; }
+			void SwipeRightReaction() { turned += "right"; }
+		}
+
+		[Fact]
+		public void ATouchMovedSidewaysOverASwipeFieldTurnsThePageThatWay()
+		{
+			new GameObject("UI Root").AddComponent<UICamera>();
+			Page page = new GameObject("Page").AddComponent<Page>();
+			Evlalin.SwipeField field = new GameObject("SwipeField").AddComponent<Evlalin.SwipeField>();
+			field._messageSendObject = page.gameObject;
+			field._methodNameDragLeftReaction = "SwipeLeftReaction";
+			field._methodNameDragRightReaction = "SwipeRightReaction";
+			field._methodNameDragUpReaction = field._methodNameDragDownReaction = "";
+			Host.RunFrame();
+
+			UICamera.Press(field.gameObject);
+			Host.Touch(TouchPhase.Began);
+			Host.RunFrame();
+			UICamera.Drag(field.gameObject);
+			Host.Touch(TouchPhase.Moved, new Vector2(-40f, 0f));
+			UICamera.Release();
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal("left", page.turned);
+			Host.RunFrame();
+			Assert.Equal("left", page.turned);
+		}
 	}
 }
