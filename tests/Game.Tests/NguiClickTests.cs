@@ -1,6 +1,7 @@
 using System.Reflection;
 using Game.Prefab.WindowUtility;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -11,6 +12,15 @@ namespace Game.Tests
 		{
 			typeof(SwipeChanger).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(changer, value);
 			return value;
+		}
+
+		static void Tap(GameObject go)
+		{
+			UICamera.Tap(go);
+			Host.Touch(TouchPhase.Began);
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Host.RunFrame();
 		}
 
 		[Fact]
@@ -28,13 +38,50 @@ namespace Game.Tests
 			int forward = 0, reverse = 0;
 			changer.Initialize(() => forward++, () => reverse++);
 
-			UICamera.Tap(right.gameObject);
+			Tap(right.gameObject);
 			Assert.Equal(0, forward);
 
 			changer.SetEnable(true);
 			Assert.True(UICamera.Tap(right.gameObject));
+			Host.Touch(TouchPhase.Began);
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal(0, forward);
+			Host.RunFrame();
 			Assert.Equal(1, forward);
 			Assert.Equal(0, reverse);
+		}
+
+		class Page : MonoBehaviour
+		{
+			public string turned = "";
+			void SwipeLeftReaction() { turned += "left"; }
+			void SwipeRightReaction() { turned += "right"; }
+		}
+
+		[Fact]
+		public void ATouchMovedSidewaysOverASwipeFieldTurnsThePageThatWay()
+		{
+			new GameObject("UI Root").AddComponent<UICamera>();
+			Page page = new GameObject("Page").AddComponent<Page>();
+			Evlalin.SwipeField field = new GameObject("SwipeField").AddComponent<Evlalin.SwipeField>();
+			field._messageSendObject = page.gameObject;
+			field._methodNameDragLeftReaction = "SwipeLeftReaction";
+			field._methodNameDragRightReaction = "SwipeRightReaction";
+			field._methodNameDragUpReaction = field._methodNameDragDownReaction = "";
+			Host.RunFrame();
+
+			UICamera.Press(field.gameObject);
+			Host.Touch(TouchPhase.Began);
+			Host.RunFrame();
+			UICamera.Drag(field.gameObject);
+			Host.Touch(TouchPhase.Moved, new Vector2(-40f, 0f));
+			UICamera.Release();
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal("left", page.turned);
+			Host.RunFrame();
+			Assert.Equal("left", page.turned);
 		}
 	}
 }
