@@ -176,6 +176,12 @@ namespace ApplicationScene
 				yield return null;
 			}
 			
+			// A release back to this scene starts it again while the fade into it still runs, which refuses the change.
+			while( GameObject.Find( "fadeController" ) != null )
+			{
+				yield return null;
+			}
+
 			// シーン遷移
 			Evlalin.SceneManager.GetInstance().SetNextFadeColor( Color.white );
 			Evlalin.SceneManager.GetInstance().SetShowLoading( false ); // 強制的に読込中ではない状態にして、次のシーンに移行する
