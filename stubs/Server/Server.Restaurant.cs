@@ -220,7 +220,7 @@ namespace GameServer
 					["specialIngredientBonus"] = new JsonArray(hqBonus), ["spiceBonus"] = spiceBonus, ["cookwareBonus"] = wareBonus, ["originalityBonus"] = 0,
 				});
 			}
-			if (spiceNum > 0) AddGoods((uint)request["useTasteSpiceID"], -Math.Min(spiceNum, cookingNum));
+			if (spiceNum > 0) DungeonAddGoods((uint)request["useTasteSpiceID"], -Math.Min(spiceNum, cookingNum));
 
 			// The cook gets better at the dish's ways of cooking, the eater eats, the restaurant earns EXP.
 			cook["cookingCount"] = (int)(cook["cookingCount"] ?? 0) + cookingNum;
@@ -263,14 +263,6 @@ namespace GameServer
 				["cookCharaData"] = new JsonObject { ["cookNum"] = cook["cookingCount"].DeepClone(), ["cookParameters"] = arts == null ? new JsonArray() : arts.DeepClone() },
 				["eatCharaData"] = eatCharaData, ["restaurantEXP"] = exp, ["restaurantRank"] = restaurant["rank"].DeepClone(),
 			};
-		}
-
-		void AddGoods(uint goodsID, int add)
-		{
-			JsonArray goods = (JsonArray)Body("user/goods/list")["goodsDatas"];
-			JsonObject entry = goods.OfType<JsonObject>().FirstOrDefault(g => (uint)g["goodsID"] == goodsID);
-			if (entry == null) throw new InvalidOperationException("too few goods");
-			entry["number"] = Math.Max(0, (int)entry["number"] + add);
 		}
 
 		/// <summary>The auto skill that found no free slot goes to the slot the player chose.</summary>

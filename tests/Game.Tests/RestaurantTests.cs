@@ -116,5 +116,50 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void ASpiceBoughtInTheShopSeasonsADishAndIsUsedUp()
+		{
+			string address = "127.0.0.1:9201";
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", PlayerState());
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.RequestUserRestaurantFoodEat request = new NetworkCommand.RequestUserRestaurantFoodEat
+				{
+					foodID = 2600001, cookingNum = 1, cookMCharaID = 1001, eatMCharaID = 1001, useTasteSpiceID = 4400005, useTasteSpiceNum = 1,
+					ingredientDatas = new[] { new NetworkCommand.RequestUserRestaurantFoodEatIngredientData { ingredientID = 2700001 }, new NetworkCommand.RequestUserRestaurantFoodEatIngredientData { ingredientID = 2700003 } },
+					solcheRequestDatas = new NetworkCommand.RequestUserRestaurantFoodEatSolcheRequestData[0],
+				};
+				NetworkCommand.ResponseUserGoodsExchange bought = null;
+				NetworkCommand.ResponseUserRestaurantFoodEat eaten = null;
+				NetworkCommand.ResponseUserGoodsList left = null;
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-restaurant-spice", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserGoodsExchange(new NetworkCommand.RequestUserGoodsExchange { gemExchangeGoodsID = 5003001, price = 10 }, (r4, m4) =>
+							{
+								bought = m4;
+								NetworkManager.RequestUserRestaurantFoodEat(request, (r5, m5) =>
+								{
+									eaten = m5;
+									NetworkManager.RequestUserGoodsList((r6, m6) => left = m6);
+								});
+							}))));
+				RunUntil(() => left != null);
+
+				Assert.Equal(4400005u, bought.goodsID);
+				// The spice makes the dish's 20 a fifth more: 24, and 4 of the quality (24 and twice 4) is the spice's.
+				Assert.Equal(4, eaten.foodDatas[0].spiceBonus);
+				Assert.Equal(24 + 2 * 4, eaten.foodDatas[0].quality);
+				Assert.Equal(0, Array.Find(left.goodsDatas, g => g.goodsID == 4400005).count);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
