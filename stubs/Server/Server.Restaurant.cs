@@ -96,7 +96,8 @@ namespace GameServer
 				int add = nutrient == "balance" || nutrient == name ? main : side;
 				chara[name] = (int)chara[name] + add;
 			}
-			chara["level"] = CharaLevel(chara);
+			// A limit break keeps the level and empties the nutrients: a meal never lowers the level.
+			chara["level"] = Math.Max((int)chara["level"], CharaLevel(chara));
 			return new JsonObject { ["level"] = chara["level"].DeepClone(), ["meat"] = chara["meat"].DeepClone(), ["fish"] = chara["fish"].DeepClone(), ["vegetable"] = chara["vegetable"].DeepClone() };
 		}
 
@@ -300,8 +301,8 @@ namespace GameServer
 			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
 			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
 			chara["charaID"] = next.DeepClone();
+			// As the client does: the new form keeps the level, its nutrients start again from 0.
 			foreach (string nutrient in new[] { "meat", "fish", "vegetable" }) chara[nutrient] = 0;
-			chara["level"] = 1;
 			return new JsonObject { ["releaseCharaID"] = next.DeepClone() };
 		}
 
