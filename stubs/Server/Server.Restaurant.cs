@@ -96,7 +96,8 @@ namespace GameServer
 				int add = nutrient == "balance" || nutrient == name ? main : side;
 				chara[name] = (int)chara[name] + add;
 			}
-			chara["level"] = CharaLevel(chara);
+			// A limit break keeps the level and empties the nutrients: a meal never lowers the level.
+			chara["level"] = Math.Max((int)chara["level"], CharaLevel(chara));
 			return new JsonObject { ["level"] = chara["level"].DeepClone(), ["meat"] = chara["meat"].DeepClone(), ["fish"] = chara["fish"].DeepClone(), ["vegetable"] = chara["vegetable"].DeepClone() };
 		}
 
@@ -220,7 +221,7 @@ namespace GameServer
 					["specialIngredientBonus"] = new JsonArray(hqBonus), ["spiceBonus"] = spiceBonus, ["cookwareBonus"] = wareBonus, ["originalityBonus"] = 0,
 				});
 			}
-			if (spiceNum > 0) AddGoods((uint)request["useTasteSpiceID"], -Math.Min(spiceNum, cookingNum));
+			if (spiceNum > 0) DungeonAddGoods((uint)request["useTasteSpiceID"], -Math.Min(spiceNum, cookingNum));
 
 			// The cook gets better at the dish's ways of cooking, the eater eats, the restaurant earns EXP.
 			cook["cookingCount"] = (int)(cook["cookingCount"] ?? 0) + cookingNum;
@@ -265,14 +266,6 @@ namespace GameServer
 			};
 		}
 
-		void AddGoods(uint goodsID, int add)
-		{
-			JsonArray goods = (JsonArray)Body("user/goods/list")["goodsDatas"];
-			JsonObject entry = goods.OfType<JsonObject>().FirstOrDefault(g => (uint)g["goodsID"] == goodsID);
-			if (entry == null) throw new InvalidOperationException("too few goods");
-			entry["number"] = Math.Max(0, (int)entry["number"] + add);
-		}
-
 		/// <summary>The auto skill that found no free slot goes to the slot the player chose.</summary>
 		[Command("user/restaurant/autoskill/update")]
 		JsonNode ChangeAutoSkill(JsonObject request)
@@ -308,8 +301,8 @@ namespace GameServer
 			coins["hasFreeCoins"] = (long)coins["hasFreeCoins"] + gem;
 			coins["hasCoins"] = (long)coins["hasCoins"] + gem;
 			chara["charaID"] = next.DeepClone();
+			// As the client does: the new form keeps the level, its nutrients start again from 0.
 			foreach (string nutrient in new[] { "meat", "fish", "vegetable" }) chara[nutrient] = 0;
-			chara["level"] = 1;
 			return new JsonObject { ["releaseCharaID"] = next.DeepClone() };
 		}
 
