@@ -190,7 +190,7 @@ namespace GameServer
 				charas.Add(chara);
 				ids.Add(next);
 				JsonObject detail = (JsonObject)chara.DeepClone();
-				detail["cookParameters"] = new JsonArray();
+				detail["cookParameters"] = new JsonArray(0, 0, 0, 0, 0, 0);
 				details.Add(detail);
 				bool known = false;
 				foreach (JsonNode id in book) known |= (uint)id == charaID;
