@@ -83,7 +83,8 @@ namespace GameServer
 			{
 				["playerID"] = (ulong)info["playerID"], ["playerName"] = (string)info["playerName"], ["solcheType"] = (int)profile["solcheType"],
 				["profileCharaData"] = chara, ["partyCharaDatas"] = new JsonArray(), ["lastLoginTime"] = FollowNow(),
-				["restaurantRank"] = (uint)Body("user/restaurant")["rank"], ["followerNum"] = followers,
+				["restaurantRank"] = (int)Body("user/restaurant")["rank"], ["followerNum"] = followers,
+				["challengeDungeonReachingFloor"] = (int)profile["challengeDungeonReachingFloor"], ["challengeDungeon2ReachingFloor"] = (int)profile["challengeDungeon2ReachingFloor"],
 			};
 		}
 
