@@ -97,7 +97,7 @@ namespace GameServer
 				chara[name] = (int)chara[name] + add;
 			}
 			// A limit break keeps the level and empties the nutrients: a meal never lowers the level.
-			chara["level"] = CharaLevel(chara);
+			chara["level"] = Math.Max((int)chara["level"], CharaLevel(chara));
 			return new JsonObject { ["level"] = chara["level"].DeepClone(), ["meat"] = chara["meat"].DeepClone(), ["fish"] = chara["fish"].DeepClone(), ["vegetable"] = chara["vegetable"].DeepClone() };
 		}
 
