@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the dungeon, from the area list through a run to its exit, answered from the
 // dungeon master ("master/dungeon": the areas in order, their dungeons, each dungeon's hierarchies and floors with
-// what stands on them, as the tables lay them out; the points that an event's counters give, as EventCounterTable
-// has them) and the player's own progress. The run in play is kept in
+// what stands on them, as the tables lay them out; the points that an event's counters give and how its score is
+// kept, as EventCounterTable has them) and the player's own progress. The run in play is kept in
 // "state/dungeon/run", the day the daily dungeon was played in "state/dungeon/onceDay"; the areas and dungeons met
 // and cleared in the bodies of user/area/list and user/dungeon/list.
 using System;
@@ -253,9 +253,13 @@ namespace GameServer
 					{
 					case 1: if (counted["killMonsters"] is JsonArray kills) count = kills.OfType<JsonObject>().Sum(k => (int)k["killMonsterCount"]); break;	// KillMonster
 					case 6: count = (int)counted["panelOpenCount"]; break;	// OpenPanel
+					case 46: count = (int)request["floorNum"]; break;	// DungeonMaxReachFloorNo
 					}
 					point += count * (int)counter["point"];
 				}
+				// A high-score event (EventCounterTable's OverWrite) keeps its best: a run adds only what it goes above it.
+				if (DungeonMaster["eventScoreUpdateTypes"]?[eventID.ToString()] is JsonNode type && (int)type == (int)MinoType.EventScoreUpdateType.OverWrite)
+					point = Math.Max(point - EventAddPoint(eventID, 0), 0);
 				events.Add(new JsonObject { ["eventID"] = eventID, ["getPoint"] = point, ["totalPoint"] = EventAddPoint(eventID, point) });
 			}
 			// The challenge dungeon keeps the deepest floor reached in the profile field that its master names.

@@ -183,6 +183,53 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheChallengeRewardEventKeepsTheDeepestFloorReachedAsItsPoints()
+		{
+			string address = "127.0.0.1:8960";
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.ResponseUserDungeonExit deeper = null, shallower = null;
+				NetworkCommand.RequestUserDungeonStart start = new NetworkCommand.RequestUserDungeonStart { areaID = 1699999, dungeonID = 1799999 };
+				Func<int, NetworkCommand.RequestUserDungeonExit> run = floor => new NetworkCommand.RequestUserDungeonExit
+				{
+					dungeonReturn = true, floorNum = floor,
+					rewardData = new NetworkCommand.RequestUserDungeonExitRewardData { ingredientDatas = new NetworkCommand.RequestUserDungeonExitIngredientData[0] },
+					eventCounterData = new NetworkCommand.RequestUserDungeonExitEventCounterData(),
+				};
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-5", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserAreaList((r4, a) =>
+								NetworkManager.RequestUserDungeonList(new NetworkCommand.RequestUserDungeonList { areaID = 1699999 }, (r5, d) =>
+									NetworkManager.RequestUserDungeonStart(start, r6 =>
+										NetworkManager.RequestUserDungeonExit(run(2), (r7, e) =>
+										{
+											deeper = e;
+											NetworkManager.RequestUserDungeonStart(start, r8 =>
+												NetworkManager.RequestUserDungeonExit(run(1), (r9, e1) => shallower = e1));
+										})))))));
+				for (int i = 0; i < 2000 && shallower == null; i++)
+				{
+					Host.RunFrame();
+					System.Threading.Thread.Sleep(5);
+				}
+				// EventCounterTable 4900003: the deepest floor reached, kept as a high score (OverWrite).
+				Assert.Equal(3480002u, deeper.eventDatas[0].eventID);
+				Assert.Equal(2, deeper.eventDatas[0].totalPoint);
+				Assert.Equal(0, shallower.eventDatas[0].getPoint);
+				Assert.Equal(2, shallower.eventDatas[0].totalPoint);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void TheDailyDungeonPlayedIsClosedForTheDayAndOpenAgainAtTheFirstLoginOfALaterDay()
 		{
 			string address = "127.0.0.1:9181", state = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json");
