@@ -33,6 +33,8 @@ namespace UnityEngine
 		readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 
 		public float speed { get; set; } = 1f;
+		/// <summary>The controller's default state (a wiring line "defaultState = Name"): the Animator is in it until a state is played.</summary>
+		internal string defaultState { set { m_States[0] = value; } }
 		public AnimatorUpdateMode updateMode { get; set; }
 
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
