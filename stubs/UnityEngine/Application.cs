@@ -113,9 +113,10 @@ namespace UnityEngine
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
 
 	/// <summary>
-	/// No mouse or keys. The one touch is the Player's (Host.Touch): one finger at the screen's centre, Began on the
+	/// No mouse. The one touch is the Player's (Host.Touch): one finger at the screen's centre, Began on the
 	/// frame after it goes down, Stationary while held, Moved on the frame after a move (8 units up unless told), Ended on the frame after it
 	/// is lifted (a lift right after a down or a move waits for the frame that sees them); the mouse button follows it.
+	/// A key pressed by the Player (Host.Key: Escape is Android's back key) is down on the next frame alone.
 	/// </summary>
 	public sealed class Input
 	{
@@ -123,13 +124,14 @@ namespace UnityEngine
 		static Touch? s_Touch;
 		static bool s_LiftAfterFrame;
 		static Vector2 s_Position = new Vector2(Screen.width / 2, Screen.height / 2);
+		static KeyCode s_KeyDown = KeyCode.None;
 		public static Touch[] touches { get { return s_Touch == null ? new Touch[0] : new Touch[] { s_Touch.Value }; } }
 		public static int touchCount { get { return s_Touch == null ? 0 : 1; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static Vector3 mousePosition { get { return new Vector3(s_Position.x, s_Position.y, 0f); } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Touch != null && s_Touch.Value.phase == TouchPhase.Began; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Touch != null && s_Touch.Value.phase == TouchPhase.Ended; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && key == s_KeyDown; }
 		public static LocationService location { get { return s_Location; } }
 
 		internal static void Touched(TouchPhase phase, Vector2 move)
@@ -156,9 +158,12 @@ namespace UnityEngine
 			s_Touch = new Touch { fingerId = 0, position = s_Position, deltaPosition = delta, tapCount = 1, phase = phase };
 		}
 
-		/// <summary>At a frame's end: a touch ended is gone, one lifted after this frame ends, others stay Stationary.</summary>
+		internal static void KeyPressed(KeyCode key) { s_KeyDown = key; }
+
+		/// <summary>At a frame's end: a key down is up again; a touch ended is gone, one lifted after this frame ends, others stay Stationary.</summary>
 		internal static void EndFrame()
 		{
+			s_KeyDown = KeyCode.None;
 			if (s_Touch == null) return;
 			Touch t = s_Touch.Value;
 			if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) { s_Touch = null; return; }

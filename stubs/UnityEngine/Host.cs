@@ -41,6 +41,8 @@ namespace UnityEngine.StandIn
 		public static void Touch(TouchPhase phase) { Input.Touched(phase, new Vector2(0f, 8f)); }
 		/// <summary>The Player's touch moved by that many units.</summary>
 		public static void Touch(TouchPhase phase, Vector2 move) { Input.Touched(phase, move); }
+		/// <summary>A key pressed and let go: Input reports it down on the next frame alone (Escape: Android's back key).</summary>
+		public static void Key(KeyCode key) { Input.KeyPressed(key); }
 		public static void SendApplicationPause(bool paused) { Engine.SendToAll("OnApplicationPause", paused); }
 		/// <summary>The active GameObject of that name, if any.</summary>
 		public static GameObject FindActive(string name) { return GameObject.Find(name); }
