@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the Android Java bridge. There is no Java side here: calls do nothing and
 // return the type's default value, except the device's free storage, which the game checks before it
-// writes data (GetStrageAvailableSize answers the free bytes of the drive that holds the given path), and the
+// writes data (GetStrageAvailableSize answers the free bytes of the drive that holds the given path), the push
+// registration, which ends at once with no registration ID (IsRegisted answers true, GetRegistID null), and the
 // current activity's shared preferences (SharedPreferences* calls), kept in a file in persistentDataPath.
 using System;
 using System.Collections.Generic;
@@ -24,6 +25,7 @@ namespace UnityEngine
 				while (!System.IO.Directory.Exists(path)) path = System.IO.Path.GetDirectoryName(path);
 				return (ReturnType)(object)new System.IO.DriveInfo(path).AvailableFreeSpace;
 			}
+			if (methodName == "IsRegisted" && typeof(ReturnType) == typeof(bool)) return (ReturnType)(object)true;
 			return default(ReturnType);
 		}
 		public FieldType GetStatic<FieldType>(string fieldName)
