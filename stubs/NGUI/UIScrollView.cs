@@ -28,6 +28,7 @@ public class UIScrollView : MonoBehaviour
 	protected Bounds mBounds;
 	protected bool mCalculatedBounds = false;
 	protected bool mIgnoreCallbacks = false;
+	bool mLetGo = false;
 
 	public UIPanel panel { get { if (mPanel == null) mPanel = GetComponent<UIPanel>(); return mPanel; } }
 
@@ -136,9 +137,22 @@ public class UIScrollView : MonoBehaviour
 			if (mDragStarted)
 			{
 				mDragStarted = false;
+				mLetGo = true;
 				if (onStoppedMoving != null) onStoppedMoving();
 			}
 		}
+	}
+
+	/// <summary>
+	/// After a drag NGUI's momentum moves the view on in LateUpdate, each step a clip move (onClipMove: a wrap content
+	/// wraps and culls its rows again, the one let go among them); here the view stops where the drag left it, with
+	/// that one last clip move.
+	/// </summary>
+	protected virtual void LateUpdate ()
+	{
+		if (!mLetGo) return;
+		mLetGo = false;
+		if (panel != null && mPanel.onClipMove != null) mPanel.onClipMove(mPanel);
 	}
 
 	/// <summary>Drags the content by the current touch's delta along the view's movement.</summary>
@@ -378,7 +392,10 @@ public class UIWrapContent : MonoBehaviour
 		}
 	}
 
-	/// <summary>Moves the children that left the panel's view to its other end, each a whole list length further.</summary>
+	/// <summary>Moves the children that left the panel's view to its other end, each a whole list length further (not
+	/// past minIndex..maxIndex); with cullContent, the children within an item of the view are active, the others not.
+	/// A child that stays (the list's end) is culled where it stays: nothing is clipped here, so one left active out of
+	/// the view would be shown and touched as Unity's clipping does not let it be.</summary>
 	public virtual void WrapContent ()
 	{
 		if (mPanel == null || mTrans == null) return;
@@ -399,11 +416,11 @@ public class UIWrapContent : MonoBehaviour
 			{
 				float shift = distance < 0f ? ext2 : -ext2;
 				if (mHorizontal) pos.x += shift; else pos.y += shift;
-				distance += shift;
 				int realIndex = Mathf.RoundToInt((mHorizontal ? pos.x : pos.y) / itemSize);
 				if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
 				{
 					t.localPosition = pos;
+					distance += shift;
 					UpdateItem(t, i);
 				}
 				else allWithinRange = false;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Game.Prefab.WindowUtility;
 using UnityEngine;
@@ -82,6 +84,52 @@ namespace Game.Tests
 			Assert.Equal("left", page.turned);
 			Host.RunFrame();
 			Assert.Equal("left", page.turned);
+		}
+
+		class Chooser : MonoBehaviour
+		{
+			public string chosen = "";
+			void ReleaseSelectButton(int index) { chosen += index; }
+		}
+
+		[Fact]
+		public void ATouchMovedUpOverARowOfAWrappedListBringsItsNextRowIntoViewAndChoosesNone()
+		{
+			new GameObject("UI Root").AddComponent<UICamera>();
+			Chooser scene = new GameObject("Scene").AddComponent<Chooser>();
+			GameObject view = new GameObject("ScrollView");
+			view.AddComponent<UIPanel>();
+			view.AddComponent<DungeonHelperSelectScene.ScrollViewCustom>().movement = UIScrollView.Movement.Vertical;
+			UIWrapContent wrap = new GameObject("WrapContent").AddComponent<UIWrapContent>();
+			wrap.transform.parent = view.transform;
+			wrap.minIndex = -7;
+			Dictionary<GameObject, int> shown = new Dictionary<GameObject, int>();
+			wrap.onInitializeItem = (go, wrapIndex, realIndex) => shown[go] = -realIndex;
+			for (int i = 0; i < 5; i++)
+			{
+				GameObject row = new GameObject("Row");
+				row.transform.parent = wrap.transform;
+				Evlalin.ReleaseButton button = row.AddComponent<Evlalin.ReleaseButton>();
+				button._messageSendObject = scene.gameObject;
+				button._methodNameRelease = "ReleaseSelectButton";
+				row.AddComponent<UIDragScrollView>();
+			}
+			Host.RunFrame();
+			System.Func<string> inView = () => string.Join(",", shown.Where(e => e.Key.activeSelf).Select(e => e.Value).OrderBy(v => v));
+			Assert.Equal("0,1", inView());
+
+			GameObject pressed = shown.First(e => e.Value == 1).Key;
+			UICamera.Press(pressed);
+			Host.Touch(TouchPhase.Began);
+			Host.RunFrame();
+			UICamera.Drag(pressed);
+			Host.Touch(TouchPhase.Moved, new Vector2(0f, 100f));
+			UICamera.Release();
+			Host.Touch(TouchPhase.Ended);
+			Host.RunFrame();
+			Host.RunFrame();
+			Assert.Equal("0,1,2", inView());
+			Assert.Equal("", scene.chosen);
 		}
 	}
 }
