@@ -7,6 +7,8 @@
 //   hold NAME [N]     a touch held down on that object for N frames (default 40), then lifted (a long press)
 //   drag NAME TARGET  a touch held down on that object, then moved onto TARGET and lifted there (drag and drop)
 //   drag NAME left|right  a touch held down on that object, then moved 40 units to that side and lifted (a swipe)
+//   drag NAME up|down  a touch held down on that object, then moved 100 units up or down and lifted (a list scrolled)
+//   back              the device's back key (Android's; Input reports KeyCode.Escape down on the next frame)
 //   scene             prints the active scene and its active objects (with UILabel texts)
 //   pause / resume    the application goes to the background / comes back (OnApplicationPause)
 //   quit              ends
@@ -110,8 +112,9 @@ static class Program
 					case "drag":
 						GameObject pressed = words.Length > 1 ? Find(words[1]) : null;
 						string side = words.Length > 2 ? words[2].Trim() : "";
-						Vector2 move = side == "left" ? new Vector2(-40f, 0f) : side == "right" ? new Vector2(40f, 0f) : new Vector2(0f, 8f);
-						GameObject target = words[0] != "drag" || words.Length < 3 ? null : move.x != 0f ? pressed : Find(side);
+						Vector2 move = side == "left" ? new Vector2(-40f, 0f) : side == "right" ? new Vector2(40f, 0f)
+							: side == "up" ? new Vector2(0f, 100f) : side == "down" ? new Vector2(0f, -100f) : new Vector2(0f, 8f);
+						GameObject target = words[0] != "drag" || words.Length < 3 ? null : move.x != 0f || move.y != 8f ? pressed : Find(side);
 						int hold;
 						if (words[0] == "hold" && words.Length > 2 && int.TryParse(words[2], out hold)) { }
 						else hold = 40;
@@ -129,6 +132,7 @@ static class Program
 							frames = Math.Max(frames, touchUp = Host.FrameCount + 2);
 						};
 						break;
+					case "back": Host.Key(KeyCode.Escape); break;
 					case "scene": PrintScene(); break;
 					case "pause": Host.SendApplicationPause(true); break;
 					case "resume": Host.SendApplicationPause(false); break;
