@@ -353,7 +353,7 @@ namespace GameServer
 			share["nextID"] = next + 1;
 			share["food"] = new JsonObject
 			{
-				["MShareFoodID"] = next, ["foodID"] = last["foodID"].DeepClone(), ["publicationTime"] = Now(), ["quality"] = last["quality"].DeepClone(), ["thanked"] = new JsonArray(),
+				["MShareFoodID"] = (uint)next, ["foodID"] = last["foodID"].DeepClone(), ["publicationTime"] = Now(), ["quality"] = last["quality"].DeepClone(), ["thanked"] = new JsonArray(),
 			};
 			m_State.Remove("restaurant/lastCooked");
 			return null;
@@ -405,8 +405,8 @@ namespace GameServer
 				gold += (int)Food((uint)food["foodID"])["thanksGold"];
 			}
 			AddGold(gold);
-			// The player's gold after the sale (the client shows the difference from the gold it held).
-			return new JsonObject { ["gold"] = Body("user/account")["gold"].DeepClone() };
+			// The thanks received: the client adds them to the gold it holds (MenuData's UpdateGoldFromRewardShareFoodGold).
+			return new JsonObject { ["gold"] = gold };
 		}
 
 		/// <summary>The other players' shared dishes; one the player has eaten comes without its share ID.</summary>

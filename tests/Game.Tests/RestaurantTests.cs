@@ -161,5 +161,55 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void TheThanksForASharedDishAnswerTheGoldReceivedAndAreAddedToThePlayersGold()
+		{
+			string address = "127.0.0.1:8970";
+			string state = PlayerState();
+			JsonObject saved = JsonNode.Parse(File.ReadAllText(state)).AsObject();
+			// Mirelle eats a shared dish as soon as it is shared.
+			saved["restaurant/master"]["guests"][0]["minutes"] = 0;
+			File.WriteAllText(state, saved.ToJsonString());
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", state);
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.RequestUserRestaurantFoodEat request = new NetworkCommand.RequestUserRestaurantFoodEat
+				{
+					foodID = 2600001, cookingNum = 1, cookMCharaID = 1001, eatMCharaID = 1001,
+					ingredientDatas = new[] { new NetworkCommand.RequestUserRestaurantFoodEatIngredientData { ingredientID = 2700001 }, new NetworkCommand.RequestUserRestaurantFoodEatIngredientData { ingredientID = 2700003 } },
+					solcheRequestDatas = new NetworkCommand.RequestUserRestaurantFoodEatSolcheRequestData[0],
+				};
+				NetworkCommand.RequestUserMyshareFoodReward thanks = new NetworkCommand.RequestUserMyshareFoodReward
+				{
+					userDatas = new[] { new NetworkCommand.RequestUserMyshareFoodRewardUserData { MShareFoodID = 1, playerID = 10000002 } },
+					solcheRequestDatas = new NetworkCommand.RequestUserMyshareFoodRewardSolcheRequestData[0],
+				};
+				NetworkCommand.ResponseUserMyshareFoodReward reward = null;
+				NetworkCommand.ResponseUserAccount account = null;
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-restaurant-thanks", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserRestaurantFoodEat(request, (r4, m4) =>
+								NetworkManager.RequestUserRestaurantMyshareFoodUpdate(r5 =>
+									NetworkManager.RequestUserMyshareFoodReward(thanks, (r6, m6) =>
+									{
+										reward = m6;
+										NetworkManager.RequestUserAccount((r7, m7) => account = m7);
+									}))))));
+				RunUntil(() => account != null);
+
+				// The answer is the thanks received, Grilled Meat's 10, which MenuData adds to the 1000 held, as the server does.
+				Assert.Equal(10, reward.gold);
+				Assert.Equal(1010, account.gold);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }
