@@ -291,9 +291,12 @@ namespace GameServer
 			if (food == null || next == null) throw new InvalidOperationException("no awakening");
 			foreach (JsonArray row in ((JsonArray)food["recipe"]).OfType<JsonArray>())
 			{
+				// As the client counts them (ItemRelease): normal and special ones alike, the normal ones used first.
 				JsonObject stock = Ingredient((uint)row[0], false);
-				if (stock == null || (int)stock["normalCount"] < (int)row[1]) throw new InvalidOperationException("too few ingredients");
-				stock["normalCount"] = (int)stock["normalCount"] - (int)row[1];
+				if (stock == null || (int)stock["normalCount"] + (int)stock["specialCount"] < (int)row[1]) throw new InvalidOperationException("too few ingredients");
+				int normal = Math.Min((int)stock["normalCount"], (int)row[1]);
+				stock["normalCount"] = (int)stock["normalCount"] - normal;
+				stock["specialCount"] = (int)stock["specialCount"] - ((int)row[1] - normal);
 			}
 			// The limit break's reward: gems by the new form's rarity (the client adds the same, WindowCharaReleaseReward).
 			int gem = (int)RestaurantMaster["awakeningGem"][chara["charaID"].ToString()];
