@@ -291,9 +291,12 @@ namespace GameServer
 			if (food == null || next == null) throw new InvalidOperationException("no awakening");
 			foreach (JsonArray row in ((JsonArray)food["recipe"]).OfType<JsonArray>())
 			{
+				// As the client counts them (ItemRelease): normal and special ones alike, the normal ones used first.
 				JsonObject stock = Ingredient((uint)row[0], false);
-				if (stock == null || (int)stock["normalCount"] < (int)row[1]) throw new InvalidOperationException("too few ingredients");
-				stock["normalCount"] = (int)stock["normalCount"] - (int)row[1];
+				if (stock == null || (int)stock["normalCount"] + (int)stock["specialCount"] < (int)row[1]) throw new InvalidOperationException("too few ingredients");
+				int normal = Math.Min((int)stock["normalCount"], (int)row[1]);
+				stock["normalCount"] = (int)stock["normalCount"] - normal;
+				stock["specialCount"] = (int)stock["specialCount"] - ((int)row[1] - normal);
 			}
 			// The limit break's reward: gems by the new form's rarity (the client adds the same, WindowCharaReleaseReward).
 			int gem = (int)RestaurantMaster["awakeningGem"][chara["charaID"].ToString()];
@@ -353,7 +356,7 @@ namespace GameServer
 			share["nextID"] = next + 1;
 			share["food"] = new JsonObject
 			{
-				["MShareFoodID"] = next, ["foodID"] = last["foodID"].DeepClone(), ["publicationTime"] = Now(), ["quality"] = last["quality"].DeepClone(), ["thanked"] = new JsonArray(),
+				["MShareFoodID"] = (uint)next, ["foodID"] = last["foodID"].DeepClone(), ["publicationTime"] = Now(), ["quality"] = last["quality"].DeepClone(), ["thanked"] = new JsonArray(),
 			};
 			m_State.Remove("restaurant/lastCooked");
 			return null;
@@ -405,8 +408,8 @@ namespace GameServer
 				gold += (int)Food((uint)food["foodID"])["thanksGold"];
 			}
 			AddGold(gold);
-			// The player's gold after the sale (the client shows the difference from the gold it held).
-			return new JsonObject { ["gold"] = Body("user/account")["gold"].DeepClone() };
+			// The thanks received: the client adds them to the gold it holds (MenuData's UpdateGoldFromRewardShareFoodGold).
+			return new JsonObject { ["gold"] = gold };
 		}
 
 		/// <summary>The other players' shared dishes; one the player has eaten comes without its share ID.</summary>
