@@ -1,9 +1,10 @@
 // Stand-in for the game's server: the dungeon, from the area list through a run to its exit, answered from the
 // dungeon master ("master/dungeon": the areas in order, their dungeons, each dungeon's hierarchies and floors with
 // what stands on them, as the tables lay them out; the points that an event's counters give and how its score is
-// kept, as EventCounterTable has them) and the player's own progress. The run in play is kept in
-// "state/dungeon/run", the day the daily dungeon was played in "state/dungeon/onceDay"; the areas and dungeons met
-// and cleared in the bodies of user/area/list and user/dungeon/list.
+// kept, as EventCounterTable has them; its goals and their presents, as EventReachScoreTable and RewardTable have
+// them) and the player's own progress. The run in play is kept in "state/dungeon/run", the day the daily dungeon was
+// played in "state/dungeon/onceDay"; the areas and dungeons met and cleared in the bodies of user/area/list and
+// user/dungeon/list.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -258,9 +259,15 @@ namespace GameServer
 					point += count * (int)counter["point"];
 				}
 				// A high-score event (EventCounterTable's OverWrite) keeps its best: a run adds only what it goes above it.
+				int before = EventAddPoint(eventID, 0);
 				if (DungeonMaster["eventScoreUpdateTypes"]?[eventID.ToString()] is JsonNode type && (int)type == (int)MinoType.EventScoreUpdateType.OverWrite)
-					point = Math.Max(point - EventAddPoint(eventID, 0), 0);
-				events.Add(new JsonObject { ["eventID"] = eventID, ["getPoint"] = point, ["totalPoint"] = EventAddPoint(eventID, point) });
+					point = Math.Max(point - before, 0);
+				int after = EventAddPoint(eventID, point);
+				// A goal reached puts its reward in the present box (EventReachScoreTable's goals, RewardTable's presents).
+				foreach (JsonArray goal in ((JsonArray)DungeonMaster["eventReach"][eventID.ToString()]).OfType<JsonArray>())
+					if (before < (int)goal[0] && (int)goal[0] <= after)
+						FollowPresent((uint)goal[1], (int)goal[2], (int)MinoType.PresentBoxCategory.Event, (string)goal[3]);
+				events.Add(new JsonObject { ["eventID"] = eventID, ["getPoint"] = point, ["totalPoint"] = after });
 			}
 			// The challenge dungeon keeps the deepest floor reached in the profile field that its master names.
 			if (master["reachingFloor"] is JsonNode field)

@@ -230,6 +230,56 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnEventGoalReachedPutsItsPresentInTheBoxOnce()
+		{
+			string address = "127.0.0.1:8980";
+			Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", address);
+			Environment.SetEnvironmentVariable("GAME_SERVER_STATE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+			GameServer.Server server = GameServer.Server.Start(address);
+			try
+			{
+				NetworkCommand.ResponseUserPresentBoxList first = null, second = null;
+				NetworkCommand.RequestUserDungeonStart start = new NetworkCommand.RequestUserDungeonStart { areaID = 1699999, dungeonID = 1799999 };
+				NetworkCommand.RequestUserDungeonExit run = new NetworkCommand.RequestUserDungeonExit
+				{
+					dungeonReturn = true, floorNum = 1,
+					rewardData = new NetworkCommand.RequestUserDungeonExitRewardData { ingredientDatas = new NetworkCommand.RequestUserDungeonExitIngredientData[0] },
+					eventCounterData = new NetworkCommand.RequestUserDungeonExitEventCounterData(),
+				};
+				NetworkManager.SetHostServer(address);
+				NetworkManager.RequestSessionCreate(r1 =>
+					NetworkManager.RequestSessionGateway("uuid-6", r2 =>
+						NetworkManager.RequestSessionUpdate(r3 =>
+							NetworkManager.RequestUserAreaList((r4, a) =>
+								NetworkManager.RequestUserDungeonList(new NetworkCommand.RequestUserDungeonList { areaID = 1699999 }, (r5, d) =>
+									NetworkManager.RequestUserDungeonStart(start, r6 =>
+										NetworkManager.RequestUserDungeonExit(run, (r7, e) =>
+											NetworkManager.RequestUserPresentBoxList((r8, l) =>
+											{
+												first = l;
+												NetworkManager.RequestUserDungeonStart(start, r9 =>
+													NetworkManager.RequestUserDungeonExit(run, (r10, e1) =>
+														NetworkManager.RequestUserPresentBoxList((r11, l1) => second = l1)));
+											}))))))));
+				for (int i = 0; i < 2000 && second == null; i++)
+				{
+					Host.RunFrame();
+					System.Threading.Thread.Sleep(5);
+				}
+				// EventReachScoreTable 5600003: floor 1's goal, RewardTable 3504801's 10 gems.
+				Assert.Single(first.presentDatas);
+				Assert.Equal(4400000u, first.presentDatas[0].presentID);
+				Assert.Equal(10, first.presentDatas[0].count);
+				Assert.Equal((int)MinoType.PresentBoxCategory.Event, first.presentDatas[0].presentCategory);
+				Assert.Single(second.presentDatas);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void TheDailyDungeonPlayedIsClosedForTheDayAndOpenAgainAtTheFirstLoginOfALaterDay()
 		{
 			string address = "127.0.0.1:9181", state = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json");
