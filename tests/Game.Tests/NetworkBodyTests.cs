@@ -46,12 +46,15 @@ namespace Game.Tests
 			GameServer.Server server = GameServer.Server.Start(address);
 			try
 			{
-				// The start scene builds GameNetworkManager once its bundles are in; it is held there, before the next scene.
+				// The start scene builds GameNetworkManager once its bundles are in; a fade still running holds it there,
+				// before the next scene, however late in the run the test comes.
 				Host.SceneNamespaces["TouchEffectScene"] = null;
 				if (!Host.Assemblies.Contains(typeof(GameNetworkManager).Assembly)) Host.Assemblies.Add(typeof(GameNetworkManager).Assembly);
 				Host.LoadScene("ApplicationScene");
+				UnityEngine.GameObject fade = new UnityEngine.GameObject("fadeController");
 				for (int i = 0; i < 3000 && UnityEngine.GameObject.Find("Game.GameNetworkManager") == null; i++) Host.RunFrame();
 				UnityEngine.GameObject.Find("ApplicationScene").GetComponent<ApplicationScene.Root>().StopAllCoroutines();
+				UnityEngine.Object.DestroyImmediate(fade);
 				NetworkManager.SetHostServer(address);
 				GameNetworkCommand.ResponseServiceInfo info = null;
 				bool ended = false;
