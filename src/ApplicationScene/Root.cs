@@ -63,7 +63,8 @@ namespace ApplicationScene
 				
 				if( error != null )
 				{
-					Evlalin.Debug.Assert( ( error != null ), "AssetBundle Load Error." );
+					Evlalin.Debug.Assert( ( error == null ), "AssetBundle Load Error." );
+					yield break;
 				}
 				
 				yield return null;
