@@ -254,15 +254,30 @@ namespace Backup
 					int sumMirLength = checkSumDataMir.Length;
 					if (sumLength == lastChSumLength && sumMirLength == lastChSumLength)
 					{
+						bool dataMatch = true;
+						bool mirMatch = true;
 						for (int i = 0; i < _lastCheckSum.Length; i++)
 						{
-							if (checkSumData[i] != _lastCheckSum[i] || checkSumDataMir[i] != _lastCheckSum[i])
+							if (checkSumData[i] != _lastCheckSum[i])
 							{
-								State = State.LoadFailedInvalidCheckSum;
-								retFlag = false;
-								Evlalin.Debug.LogWarning("Load Failed. Invalid Sum ->" + _fileName);
-								break;
+								dataMatch = false;
 							}
+							if (checkSumDataMir[i] != _lastCheckSum[i])
+							{
+								mirMatch = false;
+							}
+						}
+						if (!dataMatch && !mirMatch)
+						{
+							State = State.LoadFailedInvalidCheckSum;
+							retFlag = false;
+							Evlalin.Debug.LogWarning("Load Failed. Invalid Sum ->" + _fileName);
+						}
+						else
+						{
+							//一致するファイルのみ使用し、もう一方は回復させる
+							fileExDataFlag = dataMatch;
+							fileExMirrorFlag = mirMatch;
 						}
 					}
 					else
