@@ -54,7 +54,7 @@ namespace DebugDungeonPlayEffectScene
 				var effectListItem = obj.GetComponent< EffectListItem >();
 				effectListItem.SetItem( effectName, OnSelectListItem );
 				// worldPositionStays false keeps the prefab's local layout under the list.
-				effectListItem.transform.SetParent( _effectList.transform, false );
+				effectListItem.transform.SetParent( _effectGrid.transform, false );
 			}
 
 			_effectGrid.Reposition();
