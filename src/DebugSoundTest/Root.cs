@@ -187,7 +187,8 @@ namespace DebugSoundTest
 					break;
 				}
 
-				item.transform.SetParent(scrollView.transform, false);
+				UIGrid grid = Array.Find(_listKits, kit => kit.scrollView == scrollView).grid;
+				item.transform.SetParent(grid.transform, false);
 			}
 
 			// Grids are repositioned only after all items are parented, then scroll views reset so
