@@ -214,8 +214,8 @@ namespace DungeonAreaProlugueScene
 			// 読み込みチェック
 			string error = null;
 			LoadedAssetBundle bundle = null;
-			// This polls each frame until the color CSV bundle loads. If it fails, the loop never
-			// ends.
+			// This polls each frame until the color CSV bundle loads. If it fails, the default
+			// color is kept and initialization finishes.
 			while (true)
 			{
 				bundle = AssetBundleManager.GetLoadedAssetBundle(filePathCsv, out error);
@@ -226,7 +226,9 @@ namespace DungeonAreaProlugueScene
 
 				if (error != null)
 				{
-					Evlalin.Debug.Assert(error != null, "AssetBundle Load Error.");
+					Evlalin.Debug.Assert(error == null, "AssetBundle Load Error.");
+					_isInitialized = true;
+					yield break;
 				}
 
 				yield return null;
