@@ -69,6 +69,7 @@ public class EventBanner : MonoBehaviour
 		if(_eventList.Count == 0){
 			// With no events _step stays NotAnimation and SettingBanner is never called, since it
 			// would index an empty list.
+			gameObject.SetActive(false);
 			return;
 		}
 		else{			
@@ -166,6 +167,9 @@ public class EventBanner : MonoBehaviour
 	
 	public void SettingIsNew(Game.GameNetworkCommand.ResponseUserAreaListAreaData[] areaData)
 	{
+		if(_eventList.Count == 0){
+			return;
+		}
 		//イベント一覧取得
 		for(int i = 0; i < _eventList.Count; ++i){
 			//エリアIDが無い場合、エリアにとばさずウィンドウに飛ばすバナー。
