@@ -285,7 +285,7 @@ namespace DungeonAreaSelectScene
 		private void JudgeTutorialMode()
 		{
 			Game.GameNetworkCommand.ResponseUserAreaListAreaData areaDataChangeDungeon = GetAreaDataByAreaID(Defines.AreaIDCharange);
-			Evlalin.Debug.Log("[AreaSelect] challenge dungeon area is new = " + areaDataChangeDungeon._newMark);
+			Evlalin.Debug.Log("[AreaSelect] challenge dungeon area is new = " + (areaDataChangeDungeon != null && areaDataChangeDungeon._newMark));
 
 			// The first tutorial picks its mode from saved progress. Any other progress value
 			// leaves the mode at Max (no tutorial).
@@ -301,7 +301,8 @@ namespace DungeonAreaSelectScene
 					_tutorialMode = Tutorial.Mode.DungeonAfter;
 				}
 			}
-			else if(Backup.BackupData.GetUserInfo().IsTutorialEnd(MinoType.TutorialType.ChallengeDungeon) == false
+			else if(areaDataChangeDungeon != null
+				 && Backup.BackupData.GetUserInfo().IsTutorialEnd(MinoType.TutorialType.ChallengeDungeon) == false
 				 && Backup.BackupData.GetUserInfo().IsTutorialEnd(MinoType.TutorialType.DungeonCombo) == true)
 			{
 				if(areaDataChangeDungeon._newMark)
