@@ -776,10 +776,12 @@ namespace DungeonHelperSelectScene
 			}
 			else
 			{
-				Evlalin.Debug.Assert( true, "Dont Get HelperData" );
+				Evlalin.Debug.Assert( false, "Dont Get HelperData" );
+				// Requests the helper list again instead of going on with an empty list.
+				_receiveState = ReceiveState.HelperDateSet;
+				return;
 			}
-			// Set even when the response is null, so the state machine never stalls. An empty list
-			// then reaches BuildScrollItem.
+			// Set only when a response arrived. A missing response sends the helper request again.
 			_bReceiveSuccess = true;
 		}
 
