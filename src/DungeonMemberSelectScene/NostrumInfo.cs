@@ -72,7 +72,7 @@ namespace DungeonMemberSelectScene
 		//!	ONにした場合は使うに設定済みか
 		public bool	IsUse()
 		{
-			return	_toggle.startsActive;
+			return	_toggle.value;
 		}
 
 		//!	有効か
