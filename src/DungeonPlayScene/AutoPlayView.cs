@@ -34,7 +34,7 @@ namespace DungeonPlayScene
         /// <param name="visible"></param>
         public void SetVisible(bool visible)
         {
-            base.gameObject.SetActive(true);
+            base.gameObject.SetActive(visible);
         }
 
         /// <summary>
