@@ -29,7 +29,7 @@ namespace DungeonPlayScene
 		/// </summary>
 		public void SetVisible(bool visible)
 		{
-			this.gameObject.SetActive(true);
+			this.gameObject.SetActive(visible);
 		}
 
 		/// <summary>
