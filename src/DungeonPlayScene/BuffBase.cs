@@ -262,11 +262,13 @@ namespace DungeonPlayScene
 		
 		/// <summary>
 		/// Reduces all sources to one. Identical sources, or any mix of player and monster normal
-		/// actions, keep the first. Any other mix gives All. With no sources, indexing [0] throws.
+		/// actions, keep the first. Any other mix gives All. With no sources, the result is None.
 		/// </summary>
 		public MinoType.InterruptSource	GetTotalInterruptingSource()
 		{
 			MinoType.InterruptSource[]	sources = GetInterruptingSources();
+			if (sources.Length == 0)
+				return MinoType.InterruptSource.None;
 
 			MinoType.InterruptSource	ret = sources[0];
 			foreach (MinoType.InterruptSource source in sources) {
@@ -483,9 +485,9 @@ namespace DungeonPlayScene
 				}
 				break;
 			case MinoType.InterruptCondition.OneKill:
-				// There is no null check on targetMonster here, unlike the other monster
+				// An action with no target monster does not pass, as with the other monster
 				// conditions.
-				if (interruptedAction.targetMonster.IsInstantDeath()) {
+				if (interruptedAction.targetMonster != null && interruptedAction.targetMonster.IsInstantDeath()) {
 					return true;
 				}
 				break;
