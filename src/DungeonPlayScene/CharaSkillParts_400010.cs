@@ -52,6 +52,7 @@ namespace DungeonPlayScene
             float[] pa = new float[10];
             float dd = parametersInfo[0]._initial.value;
             pa[0] = dd;
+            pa[1] = parametersInfo[1]._initial.value;
 
             for (int i = 0; i < 10; ++i)
             {
