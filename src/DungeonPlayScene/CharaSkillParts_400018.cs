@@ -80,8 +80,8 @@ namespace DungeonPlayScene
 		{
 			float[] parameters = new float[CharaSkillParts.parameterLength];
 			// Interpolates linearly from the initial value at level 1 to the level-max value at
-			// maxLevel; a maxLevel of 1 divides by zero.
-			float rate = (float)(parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + (float)parametersInfo[0]._initial.value;
+			// maxLevel; a maxLevel of 1 gives the initial value.
+			float rate = (float)(parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)Mathf.Max(maxLevel - 1, 1) + (float)parametersInfo[0]._initial.value;
 			// Each soul boost adds one mark before flooring, e.g. 2.5 with 1 boost gives 3.
 			rate += soulBoostNum;
 			rate = Mathf.Floor(rate);
