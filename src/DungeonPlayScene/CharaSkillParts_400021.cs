@@ -126,7 +126,15 @@ namespace DungeonPlayScene
 							// Dead monsters are removed only from the working copy;
 							// _targetMonsters keeps them for refills and the final alive pass.
 							_monsters.RemoveAll(IsDead);
-							_state = State.SkillPartsEffect;
+							if (_monsters.Count > 0)
+							{
+								_state = State.SkillPartsEffect;
+							}
+							else
+							{
+								success = false;
+								_state = State.End;
+							}
 						}
 						else
 						{
