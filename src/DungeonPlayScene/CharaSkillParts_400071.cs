@@ -88,12 +88,12 @@ namespace DungeonPlayScene
 			switch ( _state ) {
 				case State.CalcParameter:
 					Action.FloorPosition[]	squares;
-					// Slot 1 equal to 0 keeps only squares with no panel; other values take every
-					// monster-target square.
-					if ( _parameters[1].value == 0 ) {
+					// Slot 1 not equal to 0 keeps only squares with a panel; 0 takes every
+					// monster-target square, empty ones included.
+					if ( _parameters[1].value != 0 ) {
 						squares	=	GetSquareTargets(MinoType.SquareTarget.Monster, square =>
 						{
-							return	(core.panelManager[square.col, square.row] == null);
+							return	(core.panelManager[square.col, square.row] != null);
 						});
 					}else{
 						squares	=	GetSquareTargets(MinoType.SquareTarget.Monster, null);
