@@ -194,10 +194,10 @@ namespace DungeonPlayScene
                 case State.TimingDamageBefore:
                     // ダメージ計算を行う
                     {
-                        // With noDeath, the damage cap is the current HP, so a hit can take HP to
-                        // 0 at most. With damageMax 500 and HP 120, the cap is 120.
+                        // With noDeath, the damage cap is the current HP minus 1, so a hit leaves
+                        // 1 HP at least. With damageMax 500 and HP 120, the cap is 119.
                         if( this._noDeath )
-                            this.damage.SetDamage( this._damage, this._elementType, this.targetMonster, Math.Min( this.targetMonster.GetHP( ), this._damageMax ) );
+                            this.damage.SetDamage( this._damage, this._elementType, this.targetMonster, Math.Min( this.targetMonster.GetHP( ) - 1, this._damageMax ) );
                         else
                             this.damage.SetDamage( this._damage, this._elementType, this.targetMonster, this._damageMax );
                     }
