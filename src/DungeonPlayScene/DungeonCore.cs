@@ -798,6 +798,7 @@ namespace DungeonPlayScene
 		public void BGMStop(float fadeTime)
 		{
 			_bgmPlaying = false;
+			_playingBGMType = (BGMType)(-1);
 			SoundManager.FadeoutBGM(fadeTime);
 		}
 
