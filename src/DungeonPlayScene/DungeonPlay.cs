@@ -995,7 +995,7 @@ namespace DungeonPlayScene
 					}
 					else
 					{
-						_state = State.FadeIn;
+						_state = State.TimingStartDungeonBefore;
 					}
 					// In both branches this returns false so that the queued floor setup can run
 					// before the next state.
