@@ -129,7 +129,7 @@ namespace DungeonPlayScene
 				}
 				
 				// Removes from the top of the unused list down to the new cap.
-				for (int i = _effectMax - 1; i >= max; i--)
+				for (int i = _unusedEffectList.Count - 1; i >= max; i--)
 				{
 					Destroy(_unusedEffectList[i]._effect.gameObject);
 					_unusedEffectList.RemoveAt(i);
