@@ -137,6 +137,9 @@ namespace DungeonPlayScene
 		/// <returns>配置したフロアオブジェクト</returns>
 		public T Locate( int col, int row ) {
 
+			// 既に配置されているフロアオブジェクトは未使用リストに戻す
+			Remove( col, row );
+
 			// The pool is exhausted, so callers must handle a null result.
 			if ( _unusedFloorObjects.Count <= 0 ) {
 				// 非アクティブのフロアオブジェクトがない
