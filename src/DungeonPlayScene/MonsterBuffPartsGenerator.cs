@@ -56,7 +56,7 @@ namespace DungeonPlayScene
 			getEffectResourceFuncs.Add ( 1500012, MonsterBuffParts_1500012.GetEffectResourceData );
 			getEffectResourceFuncs.Add ( 1500013, MonsterBuffParts_1500013.GetEffectResourceData );
 			getEffectResourceFuncs.Add ( 1500014, MonsterBuffParts_1500014.GetEffectResourceData );
-			getEffectResourceFuncs.Add ( 1500015, MonsterBuffParts_1500014.GetEffectResourceData );
+			getEffectResourceFuncs.Add ( 1500015, MonsterBuffParts_1500015.GetEffectResourceData );
 			getEffectResourceFuncs.Add ( 1500016, MonsterBuffParts_1500016.GetEffectResourceData );
 			getEffectResourceFuncs.Add ( 1500017, MonsterBuffParts_1500017.GetEffectResourceData );
 			getEffectResourceFuncs.Add ( 1500018, MonsterBuffParts_1500018.GetEffectResourceData );
