@@ -87,6 +87,10 @@ namespace DungeonPlayScene
 			
 			case State.SkillPartsEffect : {
 				// Picks uniformly among monsters not yet healed in the current round.
+				if(_monsters.Count <= 0){
+					_state = State.End;
+					break;
+				}
 				targetMonster = _monsters[UnityEngine.Random.Range(0,_monsters.Count)];
 				
 				// 回復
