@@ -13,8 +13,8 @@ namespace DungeonPlayScene
 
 		public void Update()
 		{
-			// The wait visual is hidden only when all four tweens are enabled at once.
-			if (_waitTweenAlpha.gameObject.activeSelf && _waitTweenAlpha.enabled && _waitTweenScale.enabled && _outTweenAlpha.enabled && _outTweenScale.enabled)
+			// The wait visual is hidden once all four tweens have stopped.
+			if (_waitTweenAlpha.gameObject.activeSelf && !_waitTweenAlpha.enabled && !_waitTweenScale.enabled && !_outTweenAlpha.enabled && !_outTweenScale.enabled)
 			{
 				_waitTweenAlpha.gameObject.SetActive(false);
 			}
