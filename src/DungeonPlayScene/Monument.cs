@@ -146,8 +146,8 @@ namespace DungeonPlayScene
             this._floorObjects[floorObject.row][floorObject.col] = null;
             --(this._locatableObjectCount);
 
-            // Destroys the component, not its GameObject.
-            UnityEngine.Object.Destroy(floorObject);
+            // Destroys the GameObject together with its component.
+            UnityEngine.Object.Destroy(floorObject.gameObject);
 
             return true;
         }
