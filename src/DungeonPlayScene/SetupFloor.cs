@@ -109,9 +109,10 @@ namespace DungeonPlayScene
 				string error;
 				string path = "assets/resources/" + this._fixedPanelFilePath.ToLower();
 				LoadedAssetBundle assetBundle = AssetBundleManager.GetLoadedAssetBundle(path, out error);
-				// On a load error the step never advances, so setup stays on this step.
+				// On a load error the floor is set up without fixed panel data.
 				if (error != null) {
 					Evlalin.Debug.Log("AssetBundleLoadList Error:" + path + " : " + error);
+					this._state = State.Move;
 				} else if (assetBundle != null) {
 					Evlalin.Debug.Log("AssetBundleLoadList load end:" + path + " : " + error);
 					TextAsset asset = Game.Utility.Asset.Load<TextAsset>(this._fixedPanelFilePath, ".csv", out error);
