@@ -155,10 +155,14 @@ namespace DungeonPlayScene
 			{
 				return;
 			}
-			// Souls are still taken even when IncSoulBoostCount refuses because the character is
-			// at the boost cap.
+			// Souls are taken only when IncSoulBoostCount adds a boost; it refuses when the
+			// character is at the boost cap.
+			var prevCount = _soulBoostCore._soulBoostState[_selectChara].count;
 			IncSoulBoostCount(_selectChara);
-			_stockSoulCount -= Defines.SoulBoostNecessarySoulNum;
+			if(_soulBoostCore._soulBoostState[_selectChara].count != prevCount)
+			{
+				_stockSoulCount -= Defines.SoulBoostNecessarySoulNum;
+			}
 
 			ViewUpdate();
 			foreach(var effect in _cursorParticleSystems)
@@ -502,11 +506,11 @@ namespace DungeonPlayScene
 
 			while(stockSoulCount >= Defines.SoulBoostNecessarySoulNum)
 			{
-				// Souls are spent each pass even after the cap is reached, so with the character
-				// capped the whole affordable stock is used up without gain.
-				stockSoulCount -= Defines.SoulBoostNecessarySoulNum;
+				// Souls are spent only while the character is below the cap; once the cap is
+				// reached the loop stops and the remaining stock is kept.
 				if(chara.soulBoostCount + soulBoostCore._soulBoostState[lastIndex].count < Defines.SoulBoostCountMax)
 				{
+					stockSoulCount -= Defines.SoulBoostNecessarySoulNum;
 					soulBoostCore._soulBoostState[lastIndex].count += 1;
 					result = lastIndex;
 
@@ -518,6 +522,10 @@ namespace DungeonPlayScene
 						break;
 					}
 
+				}
+				else
+				{
+					break;
 				}
 			}
 			PowerUp(soulBoostCore, stockSoulCount);
