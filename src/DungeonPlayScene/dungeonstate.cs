@@ -11,7 +11,7 @@ namespace DungeonPlayScene
     public class DungeonState
     {
         private ChangeState _changeState = ChangeState.Working;
-        private IntervalState _intervalState = IntervalState.DungeonStart;
+        private IntervalState _intervalState = IntervalState.Max;
         /// <summary>
         /// Max means no state has been entered yet; Change() treats it as uninitialised.
         /// </summary>
@@ -173,9 +173,8 @@ namespace DungeonPlayScene
                         _intervalState += 1;
                         break;
                     }
-                    // Returns to the interval step once per IntervalState value. _intervalState is
-                    // never reset here, so after it reaches Max later changes go straight to the
-                    // next state's before-interrupt.
+                    // _intervalState starts at Max and is never lowered, so every change runs the
+                    // interval step once and goes on to the next state's before-interrupt.
                     if (_intervalState < IntervalState.Max)
                     {
                         _changeState = ChangeState.InterruptIntervalBefore;
