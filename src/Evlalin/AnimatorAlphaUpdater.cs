@@ -50,6 +50,11 @@ namespace Evlalin
 					Widget.Invalidate(true);
 				}
 			}
+
+			foreach(Transform child in gameObject.transform)
+			{
+				this.InvalidateAllChildrens(child.gameObject);
+			}
 		}
 
 		//-----------------------------------------------
