@@ -178,6 +178,7 @@ namespace Evlalin
                         else if(error!=null)
                         {
                             Debug.Log("AssetBundleLoadList Error:" + enm.GetAssetBundleName() + " : " + error);
+                            enm.SetState(AssetBundleLoadTask.State.End);
                         }
                         //読み込みに登録したかどうかのフラグ
                         loadingCheck = true;
