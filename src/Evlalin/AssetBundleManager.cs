@@ -370,7 +370,7 @@ namespace Evlalin
         /// <summary>
         /// Returns false when the bundle was already cached or already downloading, in which case a
         /// count was raised. Returns true otherwise, including when nothing could be started.
-        /// Dependencies are requested only on the true path, and never for the manifest.
+        /// Dependencies are requested on both paths, and never for the manifest.
         /// </summary>
         public static bool LoadAssetBundleUnit(string assetBundleName, bool isLoadingAssetBundleManifest = false)
         {
@@ -385,7 +385,7 @@ namespace Evlalin
                 Debug.Log(assetBundleName + " is already loaded.");
                 ret = false;
             }
-            if (!success && !isLoadingAssetBundleManifest)
+            if (!isLoadingAssetBundleManifest)
                 LoadDependencies(assetBundleName);
             return ret;
         }
@@ -644,7 +644,8 @@ namespace Evlalin
 
         /// <summary>
         /// Releases one reference of the bundle, then one reference of each recorded dependency,
-        /// and removes the dependency record. forceFlg applies only to the bundle itself.
+        /// and removes the dependency record once the bundle is no longer cached. forceFlg applies
+        /// only to the bundle itself.
         /// </summary>
         public static void UnloadAssetBundle(string assetBundleName,bool forceFlg = false)
         {
@@ -719,7 +720,8 @@ namespace Evlalin
                 UnloadAssetBundleInternal(dependency);
             }
 
-            _dependencies.Remove(assetBundleName);
+            if (!_loadedAssetBundles.ContainsKey(assetBundleName))
+                _dependencies.Remove(assetBundleName);
         }
 
         /// <summary>
@@ -794,17 +796,16 @@ namespace Evlalin
                 //エラー判定
                 if (download.error != null)
                 {
-                    // On the first failure for a name, the error is recorded and the request is
-                    // scheduled for removal. The error stays recorded until GetLoadedAssetBundle
-                    // reports it.
+                    // On the first failure for a name, the error is recorded. The request is
+                    // always scheduled for removal. The error stays recorded until
+                    // GetLoadedAssetBundle reports it.
                     if (_downloadingErrors.ContainsKey(itr.Key) == false)
                     {
                         _downloadingErrors.Add(itr.Key, download.error);
                         Debug.LogWarning(itr.Key + " load error. :" + _downloadingErrors[itr.Key]);
-
-                        //削除予約
-                        removeKey.Add(itr.Key);
                     }
+                    //削除予約
+                    removeKey.Add(itr.Key);
                     // Every failure goes through the retry counter, even when an error is already
                     // recorded.
                     RetryAssetLoad(itr.Key);
