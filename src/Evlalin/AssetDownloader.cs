@@ -158,8 +158,8 @@ namespace Evlalin
 				break;
 			}
 
-			// Waits until a download is required and StartDownloadAssetBundle has been called.
-			while (!_isNeedDownload || !_downloadActive)
+			// When a download is required, waits until StartDownloadAssetBundle has been called.
+			while (_isNeedDownload && !_downloadActive)
 			{
 				yield return new WaitForFixedUpdate();
 			}
@@ -551,9 +551,13 @@ namespace Evlalin
 
 						AssetBundle bundle = www.assetBundle;
 
-						// With no bundle, the whole attempt is repeated.
+						// With no bundle and no error, the whole attempt is repeated.
 						if (bundle == null)
 						{
+							if (_isComError)
+							{
+								break;
+							}
 							continue;
 						}
 
