@@ -254,7 +254,7 @@ namespace Evlalin
                     else
                     {
                         SingletonMonoBehaviour<FrameRateController>.Instance._state = State.Max;
-                        SingletonMonoBehaviour<FrameRateController>.Instance.SetLowFrameRate(true);
+                        SingletonMonoBehaviour<FrameRateController>.Instance.SetLowFrameRate(false);
                     }
                 }
             }
