@@ -755,10 +755,11 @@ namespace Evlalin
         {
             SoundManager instance = SoundManager.Instance;
 
-            // The stop label is ignored here. It does not stop the current BGM.
+            // The stop label stops the current BGM and plays nothing.
             if (label == bgmlabelStop)
             {
                 // ラベルが停止指定ラベルだったら
+                StopBGM();
                 return;
             }
 
@@ -1409,7 +1410,7 @@ namespace Evlalin
                 if (label != instance._mePlayData._label)
                     return false;
 
-            if (IsPlayingME(label) && !instance._mePlayData._isPlaying)
+            if (!string.IsNullOrEmpty(instance._mePlayData._label) && !instance._mePlayData._isPlaying)
             {
                 return true;
             }
@@ -1566,7 +1567,7 @@ namespace Evlalin
                 if (label != instance._voicePlayData._label)
                     return false;
 
-            if (IsPlayingVoice(label) && !instance._voicePlayData._isPlaying)
+            if (!string.IsNullOrEmpty(instance._voicePlayData._label) && !instance._voicePlayData._isPlaying)
             {
                 return true;
             }
@@ -1883,6 +1884,8 @@ namespace Evlalin
                     // エラーならビルドで入れ忘れてるだけの可能性がある
                     if (errorAssetBundle != null)
                     {
+                        _loadingPriorityHighNum--;
+                        _loadingNum--;
                         yield break;
                     }
 
