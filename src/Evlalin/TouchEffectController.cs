@@ -246,7 +246,7 @@ namespace Evlalin
 				
 				// タッチ座標をワールド座標に変換する
 				// エフェクトが表示させるためにマウスのポインタをワールド座標に変換する
-				position = _camera.cachedCamera.ScreenToWorldPoint( position );
+				position = ( _camera != null ? _camera : UICamera.list[0] ).cachedCamera.ScreenToWorldPoint( position );
 				
 				// 未使用リストからエフェクト用ゲームオブジェクトを取り出す
 				ParticleSystem effect = _unusedParticles[0];
