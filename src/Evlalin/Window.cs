@@ -179,13 +179,16 @@ namespace Evlalin
 			{
 				// アニメーションの再生設定.
 				_nextAnimeName = _openAnimeStateName;
-				// Unscaled time lets the open animation play while Time.timeScale is zero.
-				_animator.updateMode = UnityEngine.AnimatorUpdateMode.UnscaledTime;
+				if (_animator != null)
+				{
+					// Unscaled time lets the open animation play while Time.timeScale is zero.
+					_animator.updateMode = UnityEngine.AnimatorUpdateMode.UnscaledTime;
 
-				_animator.Play(_openAnimeStateName);
-				// Forces the first frame now so the window does not flash at its prefab pose for
-				// one frame.
-				_animator.Update(UnityEngine.Time.deltaTime);
+					_animator.Play(_openAnimeStateName);
+					// Forces the first frame now so the window does not flash at its prefab pose for
+					// one frame.
+					_animator.Update(UnityEngine.Time.deltaTime);
+				}
 			}
 
 			if (_openSELabelName != null
@@ -231,7 +234,10 @@ namespace Evlalin
 			    && _closeAnimeStateName != string.Empty)
 			{
 				_nextAnimeName = _closeAnimeStateName;
-				_animator.Play (_closeAnimeStateName);
+				if (_animator != null)
+				{
+					_animator.Play (_closeAnimeStateName);
+				}
 			}
 
 			if (_closeSELabelName != null
