@@ -129,9 +129,9 @@ namespace FollowListTopScene
 
             // プレイヤーID表示更新
             {
-                // Only the lowest eight digits are kept, padded to nine; e.g. 1234567890 shows as
-                // 034567890.
-                ulong playerID = Backup.BackupData.userInfo.GetPlayerID() % 100000000;
+                // Only the lowest nine digits are kept, padded to nine; e.g. 1234567890 shows as
+                // 234567890.
+                ulong playerID = Backup.BackupData.userInfo.GetPlayerID() % 1000000000;
                 this._uiLabelPlayerID.text = string.Format("{0:D9}", playerID);
             }
 
