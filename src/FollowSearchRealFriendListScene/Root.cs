@@ -337,7 +337,7 @@ namespace FollowSearchRealFriendListScene
 			MenuData.SearchResultRealFriend realFriends = MenuData.GetSearchResultRealFriendInfo();
 			int userNum = realFriends.searchResult._userDatas.Length;
 			// The arrays have one entry per search result; an empty result gives zero rows, and
-			// Update would then still request a profile at index 0.
+			// Update then skips the profile requests and goes straight to Boot.
 			_userInfo = new FindUserInfo[ userNum ];
 			_componentUserList = new ListHelper[ userNum ];
 
@@ -394,7 +394,14 @@ namespace FollowSearchRealFriendListScene
 				case SceneState.Wait_GetFollowList:
 					if ( _isComplateGetFollowList )
 					{
-						GetPlayerInfo();
+						if ( _componentUserList.Length > 0 )
+						{
+							GetPlayerInfo();
+						}
+						else
+						{
+							_sceneState = SceneState.Boot;
+						}
 					}
 					break;
 
