@@ -164,6 +164,7 @@ namespace FollowSearchRealFriendTopScene
 						// permission steps.
 						if ( buttonIndex == 0 )
 						{
+							this._sceneState = SceneState.Polling;
 							PushButtonSearchStartCallback();
 						}
 						else
