@@ -108,9 +108,14 @@ public class BannerItem : MonoBehaviour
 	/// <param name="bannerID">読み込んだバナーID</param>
 	private void LoadTextureCallBack(UIAtlas atlas, uint bannerID)
 	{
+		// A load for a banner other than the current _bannerID is ignored.
+		if (bannerID != _bannerID)
+		{
+			return;
+		}
+
 		_sprite.atlas = atlas;
-		// The sprite name comes from the banner ID that was loaded, which may differ from
-		// _bannerID if SetParamater was called again meanwhile.
+		// The sprite name comes from the banner ID that was loaded, which matches _bannerID here.
 		_sprite.spriteName = BannerBasicTextureLoader.GetSpriteNameCommon(bannerID);
 
 		// Set.
