@@ -492,6 +492,9 @@ namespace Game
 
 				case ErrorBehaviorLoginClass.BeforeBehaviorType.Error:
 					_status = GameNetworkStatus.ResponseError;
+					// A Login-type code from the chain itself is reported instead of starting
+					// another re-login. It is cleared when Update reaches End.
+					_loginAfterConnecting = true;
 					// ログインの再接続に失敗したらリトライ
 					ErrorBranch(StatusCode.NotFound.ToString(), errorCode);
 					break;
