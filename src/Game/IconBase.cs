@@ -391,6 +391,7 @@ public abstract class IconBase : MonoBehaviour
 	{
 		//	ターゲットがnullならセットしない
 		if ( dragTarget == null ) { return; }
+		if( _dragScrollView == null ) { _dragScrollView = gameObject.GetComponent<UIDragScrollView>(); }
 		//	ドラッグスクロールビューが無く、colliderがあったらコンポーネント生成追加
 		if( _dragScrollView == null && gameObject.GetComponent<BoxCollider>() != null )
 		{
