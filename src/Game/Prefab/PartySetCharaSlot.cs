@@ -383,12 +383,13 @@ namespace Game.Prefab
 			// 空ならIDをInvalid
 			data.MCharaID = Defines.InvalidID;
 			// Defaults give an empty slot InvalidID and an empty equipment set; with a character,
-			// its equipment IDs overwrite the empty set starting at index 0.
+			// its equipment IDs, when present, overwrite the empty set starting at index 0.
 			data.MEquipmentIDs = CharaEquipments.CreateEmptyEquipmets();
 			if( _gameCharacter != null )
 			{
 				data.MCharaID = _gameCharacter.managementCharaID;
-				_gameCharacter.managementEquipmentIDs.CopyTo( data.MEquipmentIDs, 0 );
+				if( _gameCharacter.managementEquipmentIDs != null )
+					_gameCharacter.managementEquipmentIDs.CopyTo( data.MEquipmentIDs, 0 );
 			}
 			return data;
 		}
@@ -403,7 +404,8 @@ namespace Game.Prefab
 			if( _gameCharacter != null )
 			{
 				data.MCharaID = _gameCharacter.managementCharaID;
-				_gameCharacter.managementEquipmentIDs.CopyTo( data.MEquipmentIDs, 0 );
+				if( _gameCharacter.managementEquipmentIDs != null )
+					_gameCharacter.managementEquipmentIDs.CopyTo( data.MEquipmentIDs, 0 );
 			}
 			return data;
 		}
