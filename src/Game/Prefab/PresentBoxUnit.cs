@@ -207,7 +207,7 @@ namespace Game.Prefab
 			if( _viewPresent.iconGameObject != null )
 			{
 				BoxCollider[] boxColliders = _viewPresent.iconGameObject.GetComponentsInChildren<BoxCollider>();
-				for(int i = 0; i > boxColliders.Length; i++)
+				for(int i = 0; i < boxColliders.Length; i++)
 				{
 					BoxCollider boxCol = boxColliders[i];
 					boxCol.enabled = false;
