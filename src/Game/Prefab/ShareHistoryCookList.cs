@@ -74,25 +74,28 @@ public class ShareHistoryCookList : MonoBehaviour
 					// component.
 					longPress._pressTimeActionSecond = 0.25f;
 				}
-				
-				//スキルID取得
-				uint skillID = Table.FoodTable.GetCharaAutoSkill( foodID );
-				if( skillID == 0 )
-				{
-					Evlalin.Debug.LogWarning( "Invalid Chara Skill ID !! -> [" + skillID + "]" );
-					// A skill ID of 0 is logged and replaced with the table's first entry so the
-					// icon still shows something.
-					skillID = Table.CharaAutoSkillTable.GetID( 0 );	// テスト表示用IDを代用
-				}
-				
-				//コンポーネントにスキル情報を設定
-				_componentIconAutoSkill.SetParamater( skillID, null );	//自動スキルはオプションの0のみ.
-				
-				// Icon
-				UISprite spriteIcon = _componentIconAutoSkill.transform.FindChild("Sprite_Autoskill_Icon").GetComponent<UISprite>();
-				// The balloon uses depth 150, so the icon is set to 151.
-				spriteIcon.depth = 151;	// 吹き出し側が150にしているが、なぜかそれより上にくるので下げる。
 			}
+		}
+
+		// autoskill
+		{
+			//スキルID取得
+			uint skillID = Table.FoodTable.GetCharaAutoSkill( foodID );
+			if( skillID == 0 )
+			{
+				Evlalin.Debug.LogWarning( "Invalid Chara Skill ID !! -> [" + skillID + "]" );
+				// A skill ID of 0 is logged and replaced with the table's first entry so the
+				// icon still shows something.
+				skillID = Table.CharaAutoSkillTable.GetID( 0 );	// テスト表示用IDを代用
+			}
+			
+			//コンポーネントにスキル情報を設定
+			_componentIconAutoSkill.SetParamater( skillID, null );	//自動スキルはオプションの0のみ.
+			
+			// Icon
+			UISprite spriteIcon = _componentIconAutoSkill.transform.FindChild("Sprite_Autoskill_Icon").GetComponent<UISprite>();
+			// The balloon uses depth 150, so the icon is set to 151.
+			spriteIcon.depth = 151;	// 吹き出し側が150にしているが、なぜかそれより上にくるので下げる。
 		}
 		
 		//料理スプライト
