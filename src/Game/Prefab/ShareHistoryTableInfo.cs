@@ -119,7 +119,7 @@ namespace Game.Prefab
                 if(isMaxNum){
                     this._objectEndShare.SetActive( true );
                     this._objectShareRestTime.SetActive( false );
-                }else if(span.TotalHours > 0){
+                }else if(span.TotalHours >= 1){
                     int hour = Mathf.FloorToInt((float)span.TotalHours);
                     timeNow+=hour.ToString()+programText.GetText(4u, false);
                 }
