@@ -118,9 +118,9 @@ namespace Game.Prefab
         {
             _eventID = eventID;
 
-            // Neither branch leaves _eventType at NotEvent, so the switch below sets no labels.
-            // The code after it then reads _labelBaseTitle and _labelPlus, which would still be
-            // null.
+            // An event of neither kind leaves _eventType at NotEvent, and the switch below would set
+            // no labels. The code after it reads _labelBaseTitle and _labelPlus, so the method
+            // returns early in that case.
             if (Table.ConvertID.IsValid(eventID))
             {
                 if (Table.ConvertID.IsValid(Table.EventTable.GetEventReachScoreID(eventID)))
@@ -139,6 +139,11 @@ namespace Game.Prefab
             else
             {
                 Evlalin.Debug.LogFormat("<color=red>[WindowEventDungeonResult] Event not PointEvent.</color>");
+            }
+
+            if (_eventType == EventType.NotEvent)
+            {
+                return;
             }
 
             //インデント
