@@ -236,6 +236,7 @@ namespace Game.Prefab
 		public void GetAtlasFoodCallback(UIAtlas atlas, uint tableID)
 		{
 			Debug.Assert(atlas != null);
+			if (tableID != _foodID) { return; }
 
 			_atlasFood = atlas;
 			_spriteFood.atlas = atlas;
