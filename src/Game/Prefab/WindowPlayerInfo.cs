@@ -736,14 +736,17 @@ namespace Game.Prefab
 		//--------------------------------
 		public void ResponseRegisterFollowCallback(GameNetworkCommand.ResponseUserFollowAdd followAdd)
 		{
-			// A null response means the follow failed; _bNetworkResult keeps the true set when the
-			// request started.
+			// A null response means the follow failed, and _bNetworkResult is cleared.
 			_followAdd = followAdd;
 			//失敗時にnullが返ってくるから。
 			if (_followAdd != null)
 			{
 				_bNetworkResult = true;     /* 成功 */
 				_isFollow = true;
+			}
+			else
+			{
+				_bNetworkResult = false;
 			}
 		}
 
