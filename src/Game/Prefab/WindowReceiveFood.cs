@@ -208,9 +208,8 @@ namespace Game.Prefab
 				GameObject target = this._insertEatCharaAutoSkills[i];
 
 				localObj = (GameObject)GameObject.Instantiate(this._masterCharaAutoSkillIcon);
-				// Unlike the other instances, this one is parented without keeping its local
-				// position.
-				localObj.transform.SetParent(target.transform);
+				// Like the other instances, this one is parented keeping its local position.
+				localObj.transform.SetParent(target.transform, false);
 				Evlalin.Utility.SetLayerChildrenAll(localObj, target.layer);
 
 				IconCharaAutoSkill autoSkill = localObj.GetComponent<IconCharaAutoSkill>();
