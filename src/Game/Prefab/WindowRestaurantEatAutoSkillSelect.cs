@@ -167,6 +167,9 @@ namespace Game.Prefab
 			// Every SetInfo clears the selection and disables the confirm button until an icon is
 			// pressed.
 			_objectCursor.SetActive(false);
+			_isSelectAutoSkill	= false;
+			_selectedSkill		= null;
+			_selectIndex		= -1;
 			_buttonSprite.color	= new Color( .5f, .5f, .5f, 1f );
 			_buttonCollider.enabled		= false;
 
