@@ -450,7 +450,7 @@ namespace Game
 		private void ErrorRestore()
 		{
 			this._status = RestoreBackup.Status.End;
-			this._isSuccess = true;
+			this._isSuccess = false;
 			return;
 		}
 
