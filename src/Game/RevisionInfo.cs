@@ -17,9 +17,8 @@ namespace Game
 			}
 			else
 			{
-				// Newlines become NUL characters rather than being removed, so the string length
-				// is unchanged.
-				this._numberString = textAsset.text.Replace('\n', '\0');
+				// Newlines are removed from the string.
+				this._numberString = textAsset.text.Replace("\n", string.Empty);
 			}
 		}
 
