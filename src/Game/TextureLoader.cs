@@ -227,6 +227,7 @@ namespace Game
 			}
 			else {
 				value._atlas = null;
+				value._isEnd = true;
 			}
 			instance._loads.Add(tableID, value);
 
@@ -259,6 +260,10 @@ namespace Game
 				}
 				else {
 					// Wait-Loadding.
+					if (value._isResesrveCancel) {
+						value._isResesrveCancel = false;
+						value._callback = null;
+					}
 					value._callback += loadTextureEndCallback;
 					instance._loads[tableID] = value;
 					return null;
@@ -313,11 +318,19 @@ namespace Game
 				yield return new WaitForFixedUpdate();
 
 				LoadedAssetBundle bundle = null;
-				// Polls until the bundle appears; on an error the coroutine exits and leaves
-				// _isEnd false, so the entry stays pending.
+				// Polls until the bundle appears; on an error the entry finishes with a null
+				// atlas and the coroutine exits.
 				while ((bundle = AssetBundleManager.GetLoadedAssetBundle(filePath.ToLower(), out error)) == null) {
 					if(error != null) {
 						Debug.Log("LoadAsyncTexture Error:" + filePath + " : " + error);
+						load._atlas = null;
+						load._isEnd = true;
+						if (load._isResesrveCancel) {
+							_loads.Remove(tableID);
+						}
+						else if (load._callback != null) {
+							load._callback(null, tableID);
+						}
 						yield break;
 					}
 					yield return new WaitForFixedUpdate();
@@ -479,7 +492,7 @@ namespace Game
 					UIAtlas atlas = GetTexture(load._tableID, DelayLoadTextureEndCallback, load._isAssetAutoUnLoad);
 					// An already loaded atlas completes at once, because GetTexture then registers
 					// no callback.
-					if (atlas != null) {
+					if (atlas != null || _loads[load._tableID]._isEnd) {
 						DelayLoadTextureEndCallback(atlas, load._tableID);
 					}
 				}
