@@ -266,7 +266,16 @@ namespace Game
 			{
 				string assetPath = null;
 				LoadedAssetBundle assetBundle = AssetBundleManager.GetLoadedAssetBundle(programTextAssetBundleName, out assetPath);
-				if(assetBundle != null) _programTextAsset = Game.Utility.Asset.Load<TextAsset>(programTextAssetBundleName, "programtext/" + GetModeName() + programTextDataNameFooter, ".bytes", out assetPath);
+				if(assetBundle != null)
+				{
+					_programTextAsset = Game.Utility.Asset.Load<TextAsset>(programTextAssetBundleName, "programtext/" + GetModeName() + programTextDataNameFooter, ".bytes", out assetPath);
+					if(_programTextAsset == null)
+					{
+						// テキストが取得できなかったのでテキストなしで進める
+						AssetBundleManager.UnloadAssetBundle(programTextAssetBundleName);
+						_assetbundleNameProgramText = string.Empty;
+					}
+				}
 			}
 
 			///// レイアウトテキスト情報のテキストデータを取得
@@ -397,6 +406,7 @@ namespace Game
 
 			foreach(BoxCollider bc in _tutorialSceneClass._boxColliderRedframeOuts)
 				bc.enabled = _colliderRedFrameOutsideIsActiveBack4Window;
+			CheckOverRideControll();
 		}
 		
 		protected int GetMode(){
