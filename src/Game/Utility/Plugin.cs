@@ -225,7 +225,15 @@ namespace Game.Utility
 
 					// This is read even when Regist threw. A null result makes RegistIDUpdate do
 					// nothing.
-					_regID = minoActivityClass.CallStatic<string>("GetRegistID");
+					try
+					{
+						_regID = minoActivityClass.CallStatic<string>("GetRegistID");
+					}
+					catch (AndroidJavaException jex)
+					{
+						Evlalin.Debug.Log(jex.Message);
+						_regID = null;
+					}
 				}
 
 				GameNetworkManager.CloseConnectingWindowExternal();
