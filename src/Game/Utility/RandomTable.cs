@@ -10,11 +10,11 @@ namespace Game.Utility
 			int[] table = new int[ num ];
 			for( int idx = 0; idx < table.Length; idx++ )
 				table[ idx ] = idx;
-			// Swaps every slot with a random slot so the result holds each of 0..num-1 exactly
+			// Swaps every slot with a random slot at or after it so the result holds each of 0..num-1 exactly
 			// once. With num 0 it returns an empty array.
 			for( int idx = 0; idx < table.Length; idx++ )
 			{
-				int tmp, target = UnityEngine.Random.Range( 0, table.Length );
+				int tmp, target = UnityEngine.Random.Range( idx, table.Length );
 				tmp = table[ idx ]; table[ idx ] = table[ target ]; table[ target ] = tmp;
 			}
 			return table;
