@@ -421,6 +421,8 @@ namespace Game
                     _gameObjectEventPoint.SetActive(true);
                     // The event and normal views are exclusive. The other view's object and base
                     // sprite are deactivated, not just hidden.
+                    _gameObjectWebViewEvent[(int)_lineType].gameObject.SetActive(true);
+                    _spriteWebViewBaseEvent[(int)_lineType].gameObject.SetActive(true);
                     _gameObjectWebViewEvent[(int)_lineType].SetURL(GetInfoURL());
                     _gameObjectWebViewEvent[(int)_lineType].SetVisible(true);
                     _gameObjectWebViewNormal[(int)_lineType].gameObject.SetActive(false);
@@ -515,6 +517,9 @@ namespace Game
                 }
                 else
                 {
+                    _gameObjectEventPoint.SetActive(false);
+                    _gameObjectWebViewNormal[(int)_lineType].gameObject.SetActive(true);
+                    _spriteWebViewBaseNormal[(int)_lineType].gameObject.SetActive(true);
                     _gameObjectWebViewNormal[(int)_lineType].SetURL(GetInfoURL());
                     _gameObjectWebViewNormal[(int)_lineType].SetVisible(true);
                     _gameObjectWebViewEvent[(int)_lineType].gameObject.SetActive(false);
