@@ -110,6 +110,7 @@ namespace Game
                 }
 
                 _timeFullIngredient = list._nextHarvestTime;
+                _numAddHours = 0;
                 // Each empty slot adds an hour; the minus one after the loop leaves the first
                 // empty slot covered by next harvest time. Three empty slots move the full time
                 // three minus one, two hours, later.
@@ -117,8 +118,7 @@ namespace Game
                 {
                     if (list._ingredientDatas[index]._ingredientID.value == Defines.InvalidID)
                     {
-                        // Not reset in this class, so a retried or reopened request adds onto the
-                        // earlier count.
+                        // Counted afresh for each reply.
                         ++_numAddHours;
                     }
                 }
@@ -362,6 +362,10 @@ namespace Game
                     requestData.slotNumbers = _complateReceiveIngredientList.ToArray();
                     GameNetworkRequestSet.ReceiveHarvestIngredient(new GameNetworkHandler.ResponseReceiveHarvestIngredientCallback(ReceiveHarvestIngredientCallback), requestData);
                 }
+                else
+                {
+                    _initialized = false;
+                }
 
                 int closeIngredientNum = 0;
 
@@ -422,9 +426,8 @@ namespace Game
                 {
                     _objectOriginal.SetActive(true);
                     
-                    // The queue is built only once; on later calls the existing queue is kept and
-                    // the new list is not added to it.
-                    if (_receiveIngredientInfoArray == null)
+                    // The queue is built again from each new list.
+                    if (infoTableIndexArray.Count > 0)
                     {
                         _receiveIngredientInfoArray = new ArrayList();
                         
@@ -467,14 +470,17 @@ namespace Game
                         _complateReceiveIngredientList.Clear();
                     }
 
-                    // Slot 0 is the prefab object itself and the other five are clones; each call
-                    // adds six more entries to the list, so its first six are always the ones from
-                    // the first call.
+                    // Slot 0 is the prefab object itself and the other five are clones; they are
+                    // created on the first call and reused on later calls.
                     for (int index = 0; index < buttonNumMax; ++index)
                     {
                         HarvestIngredientInfo harvestIngredientInfo;
 
-                        if (index > 0)
+                        if (index < _harvestIngredientInfoTable.Count)
+                        {
+                            harvestIngredientInfo = (HarvestIngredientInfo)_harvestIngredientInfoTable[index];
+                        }
+                        else if (index > 0)
                         {
                             _harvestIngredientInfoTable.Add(((GameObject)GameObject.Instantiate(_objectOriginal)).GetComponent<HarvestIngredientInfo>());
 
@@ -496,6 +502,7 @@ namespace Game
                         {
                             GameNetworkCommand.ResponseUserIngredientHarvestUpdateHarvestIngredientData responseData = (GameNetworkCommand.ResponseUserIngredientHarvestUpdateHarvestIngredientData)_receiveIngredientInfoArray[index];
 
+                            harvestIngredientInfo.gameObject.SetActive(true);
                             harvestIngredientInfo._spriteIngredient.SetSprite(responseData._ingredientID.value);
                             harvestIngredientInfo._labelIngredientName.text = Table.IngredientTable.GetName(responseData._ingredientID.value);
                             harvestIngredientInfo._labelIngredientNum.text = responseData._quantity.value.ToString();
@@ -618,8 +625,8 @@ namespace Game
                         break;
                     case ContorollState.WaitClose:
                         {
-                            // Waits for the close animation and for the reward reply, which clears
-                            // _initialized.
+                            // Waits for the close animation and for _initialized to be cleared, by
+                            // the reward reply when one was sent.
                             if (IsClose() && _initialized == false)
                             {
                                 _controllState = ContorollState.Polling;
@@ -634,8 +641,7 @@ namespace Game
 
 
             /// <summary>
-            /// Orders slots by sibling index and returns 1 when either slot is hidden, so hidden
-            /// slots tend toward the end.
+            /// Orders visible slots before hidden ones, and then by sibling index.
             /// </summary>
             private class SiblingCompare : IComparer
             {
@@ -647,9 +653,9 @@ namespace Game
                     int index1 = info1.gameObject.transform.GetSiblingIndex();
                     int index2 = info2.gameObject.transform.GetSiblingIndex();
 
-                    if (!info1.gameObject.activeSelf || !info2.gameObject.activeSelf)
+                    if (info1.gameObject.activeSelf != info2.gameObject.activeSelf)
                     {
-                        return 1;
+                        return info1.gameObject.activeSelf ? -1 : 1;
                     }
 
                     if (index1 < index2)
