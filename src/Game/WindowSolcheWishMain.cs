@@ -220,6 +220,29 @@ namespace Game
 
 			private void NetworkCallback( bool success )
 			{
+				if( !success )
+				{
+					if( _currentIndex == indexAll )
+					{
+						// Slots before the failed one were already granted by the server.
+						for( int i = 0; i < _receiveNetworkIndex; i++ )
+						{
+							if( PlayData.SolcheRequestData.GetClearFlag( i ) )
+							{
+								uint rewardID = Table.SolcheRequestRewardTable.GetRewardID( PlayData.SolcheRequestData.GetSolcheRequestRewardID( i ) );
+								if( Table.ConvertID.IsValid( rewardID ) )
+								{
+									_receivedNum++;
+								}
+								PlayData.SolcheRequestData.Destruction( i );
+							}
+						}
+						UpdateObjects();
+					}
+					_isButtonSelected = false;
+					return;
+				}
+
 				//indexAllは全受取なら連打してる
 				if( _currentIndex == indexAll )
 				{
