@@ -1130,6 +1130,7 @@ namespace LoginScene
                     _isConsistents[_IndexConsistent] = true;
                 }
                 _isRestoringConsistent = false;
+                _IndexConsistent++;
             }
 
             // _IndexConsistent is never reset, so each type is restored at most once per scene
