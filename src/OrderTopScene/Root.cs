@@ -208,9 +208,8 @@ namespace OrderTopScene
 			// data.	：gachaData
 			int maxData = int.MaxValue;
 			// dataCount only rises when an entry is copied, so the outer loop ends only after
-			// every slot is filled. An entry whose priority is 0 or below never becomes
-			// maxNowData; maxNowData then stays 0, nothing more is copied, and the loop does not
-			// end.
+			// every slot is filled. Any priority can become maxNowData, so each pass copies at
+			// least one entry.
 			int dataCount = 0;
 
 			// 頭から処理をしていくので繰り返す。
@@ -218,9 +217,9 @@ namespace OrderTopScene
 			// それより上に処理が行くことはない。
 			while ( dataCount < _networkGachaDatas.Length )
 			{
-				// Starting at 0 means only positive priorities can be chosen as this pass's
+				// Starting at int.MinValue means any priority can be chosen as this pass's
 				// maximum.
-				int maxNowData = 0;
+				int maxNowData = int.MinValue;
 				
 				// この段階でmaxNowDataが今回の最大値
 				for ( int dataIndex = 0; dataIndex < gachaList._gachaDatas.Length; dataIndex++)
@@ -1365,7 +1364,7 @@ namespace OrderTopScene
 						break;
 					}
 
-					PlayBanerLBonusPP(_pageIndexNow);
+					PlayBanerLBonusPP(pageIndexNow);
 					_pageStep = PageStep.Wait;
 					break;
 			}
