@@ -1458,14 +1458,14 @@ namespace PartyFormScene
 
 			if(_isUpdateRestaurantChef)
 			{
-				Character chara = _partySet.GetCurrentPages().GetPageChara(0).GetInfo();
+				Character chara = this.FindPageByType(Game.Prefab.PartySet.PageType.RestaurantChef).GetPageChara(0).GetInfo();
 				Backup.BackupData.restaurantInfo.SetCookManagementCharaID(chara.managementCharaID);
 				Backup.BackupData.restaurantInfo.Save();
 			}
 
 			if(_isUpdateEatChara)
 			{
-				Character chara = _partySet.GetCurrentPages().GetPageChara(0).GetInfo();
+				Character chara = this.FindPageByType(Game.Prefab.PartySet.PageType.EatChara).GetPageChara(0).GetInfo();
 				Backup.BackupData.restaurantInfo.SetEatManagementCharaID(chara.managementCharaID);
 				Backup.BackupData.restaurantInfo.Save();
 			}
@@ -1514,6 +1514,20 @@ namespace PartyFormScene
 			_isStartedCoroutine = false;
 
 			yield break;
+		}
+
+
+		private PartySetPageBase FindPageByType(Game.Prefab.PartySet.PageType type)
+		{
+			PartySetPageBase[] pages = _partySet.GetPartySetPages();
+			for(int i=0; i<pages.Length; i++)
+			{
+				if(pages[i].GetPageType() == type)
+				{
+					return pages[i];
+				}
+			}
+			return _partySet.GetCurrentPages();
 		}
 
 
