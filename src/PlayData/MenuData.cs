@@ -1198,7 +1198,8 @@ namespace PlayData
 
 								if (continueFlag)
 								{
-									break;
+									eatData.Remove(i);
+									continue;
 								}
 								else
 								{
