@@ -210,14 +210,19 @@ namespace PlayData {
 		}
 		// 取得したソルチェリクエスト情報を反映.
 		public static void SetSolcheRequestList(Game.GameNetworkCommand.ResponseUserSolcheRequestList networkCommandData) {
+			// バックアップのクリア.
+			for (int i = 0; i < Game.Defines.SolcheRequestNum; i++) {
+				Backup.BackupData.solcheRequestInfo.slots[i].solcheRequestID.value = Game.Defines.InvalidID;
+				Backup.BackupData.solcheRequestInfo.slots[i].solcheRequestRewardID.value = Game.Defines.InvalidID;
+			}
 			// Entry i of the server list goes to data index i, but to backup slot _slotNumber. The
 			// two orders can differ, and entries beyond SolcheRequestNum are ignored.
 			for (int i = 0; i < Game.Defines.SolcheRequestNum; i++) {
 				// クリア.
 				_datas[i].Clear();
 
-				// When the server sends fewer entries, the remaining indices stay cleared. Their
-				// backup slots are not reset, though, and keep any old IDs.
+				// When the server sends fewer entries, the remaining indices stay cleared. Backup
+				// slots not written below keep the InvalidID set above.
 				if (i >= networkCommandData._solcheRequestDatas.Length) {
 					continue;
 				}
