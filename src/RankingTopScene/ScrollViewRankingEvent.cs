@@ -13,6 +13,7 @@ namespace RankingTopScene {
 		private UITable _tableContent;
 	
 		private bool _isCalculate;
+		private Vector3? _objectTopBasePosition;
 
 		public bool isObjectTop = true;
 		public bool isObjectBottom = true;
@@ -38,7 +39,10 @@ namespace RankingTopScene {
 						_wrapContent.SortAlphabetically();
 						_tableContent.Reposition();
 
-						Vector3 vObjectTop = _objectTop.gameObject.transform.localPosition;
+						if (_objectTopBasePosition == null) {
+							_objectTopBasePosition = _objectTop.gameObject.transform.localPosition;
+						}
+						Vector3 vObjectTop = _objectTopBasePosition.Value;
 						vObjectTop.y -= _wrapContent.itemSize*enableContentsIndex;
 						if (isObjectTop == false){
 							vObjectTop.y -= _objectTop.GetComponent<UIWidget>().height;
@@ -46,7 +50,7 @@ namespace RankingTopScene {
 
 						// The bottom marker is placed from the top marker's position, so both
 						// markers share one origin.
-						Vector3 vObjectBottom = _objectTop.gameObject.transform.localPosition;
+						Vector3 vObjectBottom = _objectTopBasePosition.Value;
 						// With enableContentsIndex 10 and enableContentsNum 20, this moves down 29
 						// item heights, past the last enabled row.
 						vObjectBottom.y -= _wrapContent.itemSize*(enableContentsNum+enableContentsIndex-1);
