@@ -306,6 +306,11 @@ public class SelectCharaHelper : MonoBehaviour
 		}
 	}
 
+	void Awake ()
+	{
+		this.Start();
+	}
+
     void Start ()
 	{
 		// レベルのテキストの色を取得しておく
