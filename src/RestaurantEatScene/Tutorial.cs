@@ -363,8 +363,8 @@ namespace RestaurantEatScene
 					AdvanceStep();
 				Evlalin.Debug.Log("Step._3_In");
 					break;
-					// The step is not advanced here; the Finish step below is reached only if the
-					// step is changed by something outside this method.
+					// The step advances on touch; the Finish step below then waits for the
+					// fade-outs to end.
 					case Step._3_Wait:
 					if (IsTouched())
 					{
@@ -374,6 +374,7 @@ namespace RestaurantEatScene
 						FadeOutSolche();
 						FadeOutRedFrame();
 						SetAllBarrierColliderActive( false );
+						AdvanceStep();
 				Evlalin.Debug.Log("Step._3_Wait");
 					}
 					break;
