@@ -165,7 +165,7 @@ namespace RestaurantFoodSelectScene
 				_viewNotMaxLevel	.SetActive( false );
 				_viewNoneUse		.SetActive( true );
 				_spriteMask.SetActive( true );
-				_bButtonEnabled = isSatisfiedRecipe;
+				_bButtonEnabled = false;
 			}
 
 		}
