@@ -203,15 +203,13 @@ namespace RestaurantIngredientSelectScene {
             switch(_playState){
             case TextPlayState.FadeIn:
                 MaxTextInfo info = (MaxTextInfo)_playListTable[_playIndex];
-                // Single mode stops once the fade-in completes; Multi mode starts fading out, so
-                // the state moves to WaitSeconds while the reverse tween is already running.
+                // Single mode stops once the fade-in completes; Multi mode moves to WaitSeconds,
+                // holding the text visible before the reverse tween starts.
                 if(info.tweenAlpha.value>=1){
                     if(this._playMode==TextPlayMode.Single){
                         _playState = TextPlayState.Polling;
                         return;
                     }
-                    info.tweenAlpha.enabled = true;
-                    info.tweenAlpha.PlayReverse();
                     // Relies on the enum order FadeIn, WaitSeconds, FadeOut.
                     _playState++;
                 }
@@ -221,6 +219,9 @@ namespace RestaurantIngredientSelectScene {
                 // length depends on frame rate.
                 if(++_playChangeCount>120){
                     _playChangeCount = 0;
+                    info = (MaxTextInfo)_playListTable[_playIndex];
+                    info.tweenAlpha.enabled = true;
+                    info.tweenAlpha.PlayReverse();
                     _playState++;
                 }
                 break;
