@@ -907,10 +907,15 @@ namespace RestaurantShareScene
 
 		void EatShareFoodMultipleCallback(ResponseUserShareFoodEat foodEatData)
 		{
-			// A null response means the request failed. The batch stops in Main, and the hook and
-			// the disabled scroll view are left as they are.
+			// A null response means the request failed. The batch stops in Main, the reserve
+			// cursor is reset, and the hook and the scroll view are released.
 			if (foodEatData == null) 
 			{
+				_referListIndex = 0;
+				_selectItemIndex = 0;
+				_isComplateEatAll = true;
+				SetEnableScrollView(true);
+				_componentRootMenu.ClearCoroutineDownButtonAction ();
 				_state = State.Main;
 				return;
 			}
