@@ -761,6 +761,7 @@ public class Root : Game.RootMenuSceneRoot
 		var data			= new Network.NetworkCommand.RequestUserCharaSale();
 		data.MCharaIDs		= _sellInfo.sellCharaIDs;
 		data.MEquipmentIDs	= _sellInfo.sellEquipIDs;
+		_valueAddPP			= -1;
 
 		_state = State.WaitNetworkData;
 		Game.GameNetworkRequestSet.SalePossessions(ResponseSalePossessionsCallback, data, Game.GameNetworkManager.ConnectingWindowType.Mask, EndSalePossessionsCallback);
@@ -769,7 +770,7 @@ public class Root : Game.RootMenuSceneRoot
 		}
 
 		_state						= State.SellWindow;
-		// _valueAddPP stays at its last value when the sale reply never arrives; a negative value
+		// _valueAddPP stays at -1 when the sale reply never arrives; a negative value
 		// skips all local removal so saved data still matches the server.
 		if (_valueAddPP < 0) {
 			// エラー
