@@ -246,6 +246,7 @@ namespace Table
             if( reload )
             {
                 _datas.Clear();
+                _IDs.Clear();
             }
             else if( _initialize )
             {
