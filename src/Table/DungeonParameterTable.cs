@@ -220,29 +220,29 @@ namespace Table
                 col = 0;
                 index.value = uint.Parse(grid[i][col]); col++;
                 data._name = grid[i][col]; col++;
-                // float.Parse uses the current culture, so a locale with a comma decimal separator
-                // reads "0.5" differently or throws.
-                data._locateCookwareRate.value = float.Parse(grid[i][col]); col++;
-                data._locateEquipmentRate.value = float.Parse(grid[i][col]); col++;
-                data._locateMonsterOnStairRate.value = float.Parse(grid[i][col]); col++;
-                data._locateReaGoldRate.value = float.Parse(grid[i][col]); col++;
-                data._monsterDropIngredientRate.value = float.Parse(grid[i][col]); col++;
+                // float.Parse uses the invariant culture, so "0.5" reads the same under every
+                // locale.
+                data._locateCookwareRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
+                data._locateEquipmentRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
+                data._locateMonsterOnStairRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
+                data._locateReaGoldRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
+                data._monsterDropIngredientRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
                 data._monsterDropSoulNum.value = int.Parse(grid[i][col]); col++;
-                data._openPanelHPRecoverPercent.value = float.Parse(grid[i][col]); col++;
+                data._openPanelHPRecoverPercent.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
                 data._openPanelChargeSkillNum.value = int.Parse(grid[i][col]); col++;
                 data._skillStockMax.value = int.Parse(grid[i][col]); col++;
                 data._skillStockInitial.value = int.Parse(grid[i][col]); col++;
                 data._buffStockNum.value = int.Parse(grid[i][col]); col++;
                 data._debuffStockNum.value = int.Parse(grid[i][col]); col++;
-                data._attackHitRate.value = float.Parse(grid[i][col]); col++;
-                data._attackCriticalRate.value = float.Parse(grid[i][col]); col++;
-                data._avoidanceRate.value = float.Parse(grid[i][col]); col++;
-                data._locatableGoldRate.value = float.Parse(grid[i][col]); col++;
-                data._locatableReaGoldRate.value = float.Parse(grid[i][col]); col++;
+                data._attackHitRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
+                data._attackCriticalRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
+                data._avoidanceRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
+                data._locatableGoldRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
+                data._locatableReaGoldRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
                 // Boolean columns compare the raw cell text with "1" and never throw, unlike the
                 // numeric parses around them.
                 data._bossEnableFlag = (grid[i][col]=="1"); col++;
-                data._specialFloorAppearRate.value = float.Parse(grid[i][col]); col++;
+                data._specialFloorAppearRate.value = float.Parse(grid[i][col], System.Globalization.CultureInfo.InvariantCulture); col++;
                 data._monsterFloorRate.value = int.Parse(grid[i][col]); col++;
                 data._goldenFloorRate.value = int.Parse(grid[i][col]); col++;
                 data._serpentFloorRate.value = int.Parse(grid[i][col]); col++;
