@@ -320,10 +320,10 @@ namespace Table
 			{
 				DungeonTable._datas.Clear();
 			}
-			else if(TableBase._initialize)
+			else if(DungeonTable._datas.Count > 0)
 			{
-				// The flag tested here lives on TableBase, so it can already be true because a
-				// different table finished loading first.
+				// This table's own records are tested here, since the flag on TableBase can already
+				// be true because a different table finished loading first.
 				return;
 			}
 
