@@ -22,6 +22,9 @@ namespace Table
 		/// </summary>
 		static System.Collections.Generic.Dictionary<Evlalin.ValueUInt, EventCompetitionScoreData>   _datas;
 
+		// Load state of this table only.
+		new static bool _initialize;
+
 		static EventCompetitionScoreTable()
 		{
 			_initialize = false;
@@ -107,9 +110,8 @@ namespace Table
 			end	= UnityEngine.Time.realtimeSinceStartup;
 			Evlalin.Debug.Log("【3】 : "+(end-begin).ToString("0.00000"));
 
-			// Sets the flag shared through TableBase, so other TableBase tables that have not
-			// loaded yet will skip loading unless they are called with reload.
-			TableBase._initialize = true;
+			// Sets this table's own flag, so only this table skips loading unless called with reload.
+			_initialize = true;
 		}
 
 	}
