@@ -116,6 +116,7 @@ public class	FloorTable	: TableBase
 	// メンバ変数
 	// ------------------------------------------------
 	static	Dictionary<ValueUInt, FloorData>	_datas;
+	private static new bool						_initialize;
 
 
 	// ------------------------------------------------
@@ -388,9 +389,8 @@ public class	FloorTable	: TableBase
 		timeRecorder = Time.realtimeSinceStartup - timeRecorder;
 		Debug.Log("【3】 : " + timeRecorder.ToString("0.00000"));
 
-		// Sets the flag on TableBase, which other TableBase tables also use rather than a flag of
-		// this class.
-		TableBase._initialize								= true;
+		// Sets the flag of this class, which other TableBase tables do not share.
+		FloorTable._initialize								= true;
 	}
 }
 }
