@@ -116,8 +116,8 @@ namespace Table
 		}
 
 		/// <summary>
-		/// Part 400065 reads buff ID and value pairs from flat slots 2/3 and 4/5, always from the
-		/// first part's block whatever skillIndex it sits at. Other parts use their own first
+		/// Part 400065 reads buff ID and value pairs from slots 2/3 and 4/5 of its own block.
+		/// Other parts use their own first
 		/// parameter as the value for every buff they yield.
 		/// </summary>
 		public static List<CharaSkillTable.UseBuffData> GetBuffInfo(uint itemID)
@@ -134,18 +134,19 @@ namespace Table
 					if (info._charaSkillPartsID.value == 400065)
 					{
 						// The float is cast to uint, so a zero slot means no buff there.
-						if ((uint)(float)paramters[2] != 0)
+						int offset = skillIndex * skillPartsParameterNum;
+						if ((uint)(float)paramters[offset + 2] != 0)
 						{
 							CharaSkillTable.UseBuffData buffData = new CharaSkillTable.UseBuffData();
-							buffData._buffID = (uint)(float)paramters[2];
-							buffData._parameterValues = (float)paramters[3];
+							buffData._buffID = (uint)(float)paramters[offset + 2];
+							buffData._parameterValues = (float)paramters[offset + 3];
 							buffList.Add(buffData);
 						}
-						if ((uint)(float)paramters[4] != 0)
+						if ((uint)(float)paramters[offset + 4] != 0)
 						{
 							CharaSkillTable.UseBuffData buffData = new CharaSkillTable.UseBuffData();
-							buffData._buffID = (uint)(float)paramters[4];
-							buffData._parameterValues = (float)paramters[5];
+							buffData._buffID = (uint)(float)paramters[offset + 4];
+							buffData._parameterValues = (float)paramters[offset + 5];
 							buffList.Add(buffData);
 						}
 					}
@@ -237,9 +238,9 @@ namespace Table
 					for (int parameterIndex = 0; parameterIndex < skillPartsParameterNum; ++parameterIndex)
 					{
 						info._parameters[parameterIndex] = new ValueFloat();
-						// float.Parse follows the current culture, so decimal separators in the
-						// CSV must match it.
-						info._parameters[parameterIndex].value = float.Parse(grid[rowIndex][colIndex]);
+						// float.Parse uses the invariant culture, so the CSV uses '.' as the
+						// decimal separator.
+						info._parameters[parameterIndex].value = float.Parse(grid[rowIndex][colIndex], System.Globalization.CultureInfo.InvariantCulture);
 						++colIndex;
 					}
 
