@@ -117,6 +117,8 @@ namespace TitleScene
 		/// Makes the title voice play only once per scene, on the first entry into Main_Wait.
 		/// </summary>
 		bool		_isTitleCall;
+
+		bool		_isRestoreCharaOnly;
 		
 		enum WindowType
 		{
@@ -750,8 +752,9 @@ namespace TitleScene
 					break;
 
 				//複合しなかった場合はキャラだけ復活させることを試みる
-				if (!_restoreBackup.isSuccess())
+				if (!_restoreBackup.isSuccess() && !_isRestoreCharaOnly)
 				{
+					_isRestoreCharaOnly = true;
 					_restoreBackup.Start(new RestoreBackup.Section[] { RestoreBackup.Section.Chara });
 				}
 				else
@@ -999,6 +1002,7 @@ namespace TitleScene
 			case StepStatus.NewGame_BackupRestore_Wait:
 				// A full restore is tried first. The chara-only fallback is in Update.
 				RestoreBackup.Section[] section = { RestoreBackup.Section.All };
+				_isRestoreCharaOnly = false;
 				_restoreBackup.Start(section);
 				break;
 			case StepStatus.NewGame_BackupRestore_NW_SetTutorialProgress:
@@ -1416,7 +1420,7 @@ namespace TitleScene
 				switch(Backup.BackupData.userInfo.GetTutorialProgress())
 				{
 				case MinoType.TutorialProgress.RestoreSaveData:
-					BackupData.userInfo.SetTutorialProgress(MinoType.TutorialProgress.RestoreSaveData);
+					BackupData.userInfo.SetTutorialProgress(MinoType.TutorialProgress.TitleStart);
 					BackupData.userInfo.Save();
 					SetNextStep(StepStatus.Start_NWStart);
 					break;
@@ -1595,14 +1599,17 @@ namespace TitleScene
 				}
 				
 				AssetBundleManager.StartLoadingAssetBundle(res);
+				// Gives the manager one frame before the loaded bundle is polled.
+				yield return null;
 				// Poll once per frame until the bundle appears. A load error only raises a debug
 				// assert, then the loop goes on to the next bundle.
 				while (true)
 				{
 					//ロードが終わるまで者たち
-					if (Evlalin.AssetBundleManager.GetLoadedAssetBundle(res, out errorTxt) == null)
+					if (Evlalin.AssetBundleManager.GetLoadedAssetBundle(res, out errorTxt) == null && errorTxt == null)
 					{
 						yield return null;
+						continue;
 					}
 					//エラーがある場合は確認
 					else if (errorTxt != null)
