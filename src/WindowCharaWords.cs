@@ -37,7 +37,7 @@ public class WindowCharaWords : Evlalin.Window
 		{
 			// 停止し、BGMを反映する
 			CharaVoice.Stop(_charaID, _voiceType);
-			// The music volume is matched to the single voice type of this window after the voice
+			// The music volume is matched to the passed character IDs and voice types after the voice
 			// stops.
 			CharaVoice.ChangeBGMVolume(_tableVoiceCharacterID, _tableVoiceType);
 		}
@@ -97,8 +97,8 @@ public class WindowCharaWords : Evlalin.Window
 			break;
 		}
 
-		// Only the type that was just played is kept, so volume handling covers that voice alone.
-		_tableVoiceType = new CharaVoice.VoiceType[]{_voiceType};
+		// The passed voice types are kept, paired with the character IDs for volume handling.
+		_tableVoiceType = tableVoiceType;
 	}
 
 	/// <summary>
