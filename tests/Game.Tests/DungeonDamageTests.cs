@@ -20,5 +20,21 @@ namespace Game.Tests
 			damage.SetDamage(0, ElementType.Flame);
 			Assert.Equal(1, damage.GetDamage());
 		}
+
+		[Fact]
+		public void EveryStateChangeRaisesTheIntervalEventOnce()
+		{
+			var state = new DungeonPlayScene.DungeonState();
+			int intervals = 0;
+			state.ChangingStateInterval += (before, after) => intervals++;
+			foreach (var next in new[] { DungeonPlayScene.DungeonState.GameState.Start, DungeonPlayScene.DungeonState.GameState.Wait, DungeonPlayScene.DungeonState.GameState.PanelOpen, DungeonPlayScene.DungeonState.GameState.Wait })
+			{
+				intervals = 0;
+				state.Change(next);
+				state.Update();
+				Assert.Equal(next, state.GetState());
+				Assert.Equal(next == DungeonPlayScene.DungeonState.GameState.Start ? 0 : 1, intervals);
+			}
+		}
 	}
 }
