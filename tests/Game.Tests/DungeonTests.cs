@@ -335,5 +335,23 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void AMonsterStateMarkIsHiddenOnceItsOutTweensHaveEnded()
+		{
+			DungeonPlayScene.MonsterStateEffect effect = new UnityEngine.GameObject("TamingEffect").AddComponent<DungeonPlayScene.MonsterStateEffect>();
+			UnityEngine.GameObject wait = new UnityEngine.GameObject("TamingWait"), fade = new UnityEngine.GameObject("TamingOut");
+			effect._waitTweenAlpha = wait.AddComponent<TweenAlpha>();
+			effect._waitTweenScale = wait.AddComponent<TweenScale>();
+			effect._outTweenAlpha = fade.AddComponent<TweenAlpha>();
+			effect._outTweenScale = fade.AddComponent<TweenScale>();
+			effect.Play();
+			effect.Out();
+			Host.RunFrame();
+			Assert.False(wait.activeSelf);
+			UnityEngine.Object.Destroy(effect.gameObject);
+			UnityEngine.Object.Destroy(wait);
+			UnityEngine.Object.Destroy(fade);
+		}
 	}
 }
