@@ -1,5 +1,6 @@
 using DebugDungeonPlayEffectScene;
 using DungeonPlayScene;
+using Evlalin;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -48,6 +49,20 @@ namespace Game.Tests
 			Assert.Equal(1, slash.times);
 			Host.RunFrame();
 			Assert.Equal(1, slash.times);
+		}
+
+		[Fact]
+		public void ReleasingTheForcedFrameRateWithSwitchingOffGoesBackToTheNormalRate()
+		{
+			FrameRateController.Initialize();
+			FrameRateController.EnableForceFrameRate(false, 0);
+			FrameRateController.EnableVariableFrameRate(false);
+			int normal = FrameRateController.GetApplicationFrameRate();
+
+			FrameRateController.EnableForceFrameRate(true, 45);
+			Assert.Equal(45, FrameRateController.GetApplicationFrameRate());
+			FrameRateController.EnableForceFrameRate(false, 0);
+			Assert.Equal(normal, FrameRateController.GetApplicationFrameRate());
 		}
 	}
 }
