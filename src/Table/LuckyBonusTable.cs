@@ -93,9 +93,8 @@ namespace Table
 				++colIndex;
 				luckBonusData._luckyBonusType = MinoType.ConvertLuckyBonusType.Convert(int.Parse(grid[rowIndex][colIndex]));
 				++colIndex;
-				// Culture-dependent parse, so the decimal separator in the CSV must match the
-				// running culture.
-				luckBonusData._value.value = float.Parse(grid[rowIndex][colIndex]);
+				// The invariant culture reads the CSV's '.' decimals the same under every locale.
+				luckBonusData._value.value = float.Parse(grid[rowIndex][colIndex], System.Globalization.CultureInfo.InvariantCulture);
 				++colIndex;
 
 				_datas.Add(luckBonusID, luckBonusData);
