@@ -81,7 +81,7 @@ namespace Table
 					info._parameters = new ValueFloat[skillPartsParameterNum];
 					for( int j = 0; j < skillPartsParameterNum; j++ )
 					{
-						info._parameters[j].value = float.Parse( list[i][s] );
+						info._parameters[j].value = float.Parse( list[i][s], System.Globalization.CultureInfo.InvariantCulture );
 						s++;
 					}
 					_data._skillPartsInfos[x] = info;
