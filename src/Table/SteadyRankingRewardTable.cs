@@ -57,7 +57,7 @@ namespace Table
 		private static OrderRewardInfo ReadOrderRewardInfo( string[] row, ref int s )
 		{
 			OrderRewardInfo info = new OrderRewardInfo();
-			info._goldRewardRate.value	= float.Parse( row[s] );	s++;
+			info._goldRewardRate.value	= float.Parse( row[s], System.Globalization.CultureInfo.InvariantCulture );	s++;
 			info._rewadID.value			= UInt32.Parse( row[s] );	s++;
 			return info;
 		}
@@ -97,7 +97,7 @@ namespace Table
 				_data._steadyRankingType			= MinoType.ConvertSteadyRankingType.Convert( int.Parse( list[i][s] ) );	s++;
 				_data._areaProgressNo.value			= int.Parse( list[i][s] );		s++;
 				_data._reachRewardScoreMax.value	= int.Parse( list[i][s] );		s++;
-				_data._addGoldRewardRate.value		= float.Parse( list[i][s] );	s++;
+				_data._addGoldRewardRate.value		= float.Parse( list[i][s], System.Globalization.CultureInfo.InvariantCulture );	s++;
 				_data._baseGoldReward.value			= int.Parse( list[i][s] );		s++;
 				_data._orderRewardInfos = new OrderRewardInfo[orderRewardNum];
 				for( int x = 0; x < orderRewardNum; x++ )
