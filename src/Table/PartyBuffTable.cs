@@ -199,7 +199,7 @@ namespace Table
 					for( int j=0; j<buffPartsParameterNum; j++ )
 					{
 						info._parameters[j] = new BuffPartsParameter();
-						info._parameters[j]._value.value = float.Parse( list[i][s] );
+						info._parameters[j]._value.value = float.Parse( list[i][s], System.Globalization.CultureInfo.InvariantCulture );
 						s++;
 						info._parameters[j]._parameterFlag = ( list[i][s] == "1" ) ? true : false;
 						s++;
