@@ -208,7 +208,7 @@ namespace Table
 				_data._monsterGraphicID.value	= UInt32.Parse( row[s] );										s++;
 				_data._monsterType				= MinoType.ConvertMonsterType.Convert( int.Parse( row[s] ) );	s++;
 				_data._monsterMimicryType		= MinoType.ConvertMonsterMimicryType.Convert( int.Parse( row[s] ) );	s++;
-				_data._critical.value			= float.Parse( row[s] );										s++;
+				_data._critical.value			= float.Parse( row[s], System.Globalization.CultureInfo.InvariantCulture );										s++;
 				_data._hideIngredient			= ( row[s] == "1" ) ? true : false;								s++;
 				_data._monsterSkillName			= row[s];														s++;
 				_data._monsterSkillText			= row[s];														s++;
@@ -220,7 +220,7 @@ namespace Table
 				_data._elementResistances = new ValueFloat[(int)MinoType.ElementType.Max];
 				for( int x = 0; x < (int)MinoType.ElementType.Max; x++ )
 				{
-					_data._elementResistances[x].value = float.Parse( row[s] );
+					_data._elementResistances[x].value = float.Parse( row[s], System.Globalization.CultureInfo.InvariantCulture );
 					s++;
 				}
 
