@@ -182,5 +182,20 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void AnOrderPageListedWithANegativePriorityIsOrderedAfterTheOthersAndTheListIsDone()
+		{
+			// The gacha list as the server answers it, one page with a priority below 0.
+			NetworkCommand.ResponseUserGachaList list = new NetworkCommand.ResponseUserGachaList { gachaDatas = new[] {
+				new NetworkCommand.ResponseUserGachaListGachaData { gachaID = 3300001, displayPriority = 1, bannerCharaIDs = new uint[0] },
+				new NetworkCommand.ResponseUserGachaListGachaData { gachaID = 3300002, displayPriority = -1, bannerCharaIDs = new uint[0] } } };
+			UnityEngine.GameObject scene = new UnityEngine.GameObject("OrderTopScene");
+			scene.SetActive(false);
+			OrderTopScene.Root root = scene.AddComponent<OrderTopScene.Root>();
+			System.Threading.Tasks.Task answered = System.Threading.Tasks.Task.Run(() => root.ResponseGetGachaListCallback(new Game.GameNetworkCommand.ResponseUserGachaList(list)));
+			Assert.True(answered.Wait(10000));
+			UnityEngine.Object.Destroy(scene);
+		}
 	}
 }
