@@ -90,8 +90,8 @@ namespace DungeonPlayScene
 
             floorObject.Initialize();
 
-            // Any object already at this cell is overwritten without removal, and the count still
-            // goes up.
+            // Any object already at this cell is removed first, so the count stays right.
+            this.Remove(this._floorObjects[row][col]);
             this._floorObjects[row][col] = floorObject;
             this._locatableObjectCount++;
             floorObject.SetVisible(true);
