@@ -101,7 +101,7 @@ namespace DungeonPlayScene
 			float[] parameters = new float[10];	// 10個分作成 //
 
 			// ダメージ //
-			float damage = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * (level-1) / (maxLevel-1) + parametersInfo[0]._initial.value;
+			float damage = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * (level-1) / Mathf.Max(maxLevel-1, 1) + parametersInfo[0]._initial.value;
 			// The soul bonus per boost is 132/1980 of the max damage, with a floor of 20. Example:
 			// max 1980 gives 132 per boost, so 2 boosts add 264; max 150 gives 10, raised to 20,
 			// so 2 boosts add 40.

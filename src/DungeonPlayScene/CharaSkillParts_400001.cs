@@ -77,7 +77,7 @@ namespace DungeonPlayScene
 			float[] parameters = new float[10];	// 10個分作成 //
 
 			// 発見数 //
-			float num = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * (level-1) / (maxLevel-1) + parametersInfo[0]._initial.value;
+			float num = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * (level-1) / Mathf.Max(maxLevel-1, 1) + parametersInfo[0]._initial.value;
 
 			// Soul増加分を整数で設定 //
 			num += soulBoostNum;

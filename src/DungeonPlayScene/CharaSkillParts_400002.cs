@@ -74,7 +74,7 @@ namespace DungeonPlayScene
 			float[] parameters = new float[10];	// 10個分作成 //
 
 			// ソウル量 //
-			float sadd = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * (level-1) / (maxLevel-1) + parametersInfo[0]._initial.value;
+			float sadd = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * (level-1) / Mathf.Max(maxLevel-1, 1) + parametersInfo[0]._initial.value;
 
 			// Soul増加分を割合に設定 //
 			sadd *= ( 1.0f + 0.02f * soulBoostNum );

@@ -73,7 +73,7 @@ namespace DungeonPlayScene
 			float[] parameters = new float[10];	// 10個分作成 //
 
 			// 最大HPの何割回復する //
-			float rate = ( parameterInfos[0]._levelMax.value - parameterInfos[0]._initial.value ) * (level-1) / (maxLevel-1) + parameterInfos[0]._initial.value;
+			float rate = ( parameterInfos[0]._levelMax.value - parameterInfos[0]._initial.value ) * (level-1) / Mathf.Max(maxLevel-1, 1) + parameterInfos[0]._initial.value;
 
 			// Soul増加分を増加割合に設定 //
 			rate += ( rate * 0.1f + 1.0f ) * soulBoostNum;

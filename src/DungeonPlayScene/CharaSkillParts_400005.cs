@@ -50,15 +50,14 @@ namespace DungeonPlayScene
 
         /// <summary>
         /// Builds the ten parameter slots: slot 0 is damage scaled by level and soul boost, slot 1
-        /// is the element index taken unscaled. maxLevel must be above 1, or the level term divides
-        /// by zero.
+        /// is the element index taken unscaled. a maxLevel of 1 gives the initial value.
         /// </summary>
         public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
         {
             float[] pa = new float[10];
             // Linear level scaling, e.g. initial 100, levelMax 300, level 5 of 11 gives 200 * 4 /
             // 10 + 100 = 180.
-            float dd = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+            float dd = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
             // Each soul boost adds 132/1980 of levelMax, but at least 20; with levelMax 300 that
             // is max(20, 20) = 20 per boost.
             dd += UnityEngine.Mathf.Max(132 * parametersInfo[0]._levelMax.value / 1980, 20) * soulBoostNum;

@@ -79,7 +79,7 @@ namespace DungeonPlayScene
 			// Linear from the initial value at level 1 to the max-level value at maxLevel.
 			// Example: initial 10, max 30, level 5 of 9 gives 20 * 4 / 8 + 10 = 20; with 3 soul
 			// boosts, 20 * 1.06 = 21.2, floored to 21.
-			var		percent		= ( parametersInfo[index]._levelMax.value - initial ) * ( level - 1 ) / ( maxLevel - 1 ) + initial;
+			var		percent		= ( parametersInfo[index]._levelMax.value - initial ) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + initial;
 			percent				*= 1.0f + 0.02f * soulBoostNum;
 			param[index]		= Mathf.Floor( percent );
 

@@ -46,12 +46,12 @@ namespace DungeonPlayScene
 
         /// <summary>
         /// Slot 0 is the heal amount, linearly scaled by level plus a per-boost bonus of at least
-        /// 20; maxLevel must be above 1.
+        /// 20; a maxLevel of 1 gives the initial value.
         /// </summary>
         public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
         {
             float[] pa = new float[10];
-            float dd = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+            float dd = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
             // e.g. levelMax 990 gives 132 * 990 / 1980 = 66 per soul boost.
             dd += UnityEngine.Mathf.Max(132 * parametersInfo[0]._levelMax.value / 1980, 20) * soulBoostNum;
             dd = UnityEngine.Mathf.Floor(dd);

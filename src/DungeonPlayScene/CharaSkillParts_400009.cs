@@ -43,12 +43,12 @@ namespace DungeonPlayScene
         }
 
         /// <summary>
-        /// maxLevel must be above 1; e.g. 10 with 5 boosts gives floor(10 * 1.1) = 11.
+        /// a maxLevel of 1 gives the initial value; e.g. 10 with 5 boosts gives floor(10 * 1.1) = 11.
         /// </summary>
         public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
         {
             float[] pa = new float[10];
-            float dd = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+            float dd = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
             dd *= 1.0f + 0.02f * soulBoostNum;
             dd = UnityEngine.Mathf.Floor(dd);
             pa[0] = dd;

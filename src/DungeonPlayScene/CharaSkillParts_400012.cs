@@ -105,10 +105,10 @@ namespace DungeonPlayScene
 			float[] result = new float[10];
 
 			//[減少値] = [感嘆初期値] + ([感嘆限界Lv値] - [感嘆初期値]) ／（[最大レベル] - 1）×（[現在レベル] - 1）
-			float lParam = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / ( maxLevel - 1 ) + parametersInfo[0]._initial.value;
+			float lParam = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[0]._initial.value;
 			// Each soul boost point adds 2%. For example, initial 10, level-max 30 and level 3 of
-			// 5 give 20, and 5 boosts make that 22. maxLevel must be above 1, because at 1 the
-			// level term divides by zero.
+			// 5 give 20, and 5 boosts make that 22. A maxLevel of 1 gives the
+			// initial value.
 			lParam *= 1f + ( 0.02f * soulBoostNum );	//2%上昇
 			// Floor keeps slot 0 whole before Update casts it to int.
 			lParam = Mathf.Floor( lParam );

@@ -114,14 +114,14 @@ namespace DungeonPlayScene
 			float[] result = new float[10];
 
 			//[防御力加算％] = [防御力加算値初期値] + ([防御力加算値Lv最大値] - [防御力加算値Lv1値]) ／（[最大レベル] - 1）×（[現在レベル] - 1）
-			float xParam = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / ( maxLevel - 1 ) + parametersInfo[0]._initial.value;
+			float xParam = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[0]._initial.value;
 
 			//[防御力加算値] =  [防御力加算値]+ ([魂ブースト値限界] - [魂ブースト値初期値]) × [魂ブースト値] ／ 50
 			xParam = ( parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value ) * soulBoostNum / 50f + xParam;
 
 			// For example, initial 10, level-max 20 and level 10 of 10 give 20. Boost-max 30 with
-			// soul boost 25 adds (30-10)×25/50 = 10, so the result is 30. maxLevel must be above
-			// 1, because at 1 the level term divides by zero.
+			// soul boost 25 adds (30-10)×25/50 = 10, so the result is 30. A maxLevel of 1 gives
+			// the initial value.
 			xParam = Mathf.Floor( xParam );
 
 			result[0] = xParam;

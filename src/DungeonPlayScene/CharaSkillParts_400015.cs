@@ -72,8 +72,8 @@ namespace DungeonPlayScene
 		{
 			float[] parameters = new float[CharaSkillParts.parameterLength];
 			// Interpolates linearly from the initial value at level 1 to the level-max value at
-			// maxLevel; a maxLevel of 1 divides by zero.
-			float rate = (float)(parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + (float)parametersInfo[0]._initial.value;
+			// maxLevel; a maxLevel of 1 gives the initial value.
+			float rate = (float)(parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)Mathf.Max(maxLevel - 1, 1) + (float)parametersInfo[0]._initial.value;
 			// Each soul boost adds 2%, e.g. 1.5 with 3 boosts becomes 1.5 * 1.06 = 1.59.
 			rate *= (1+0.02f*soulBoostNum);
 			// Truncates to two decimals, so 1.597 becomes 1.59.

@@ -65,13 +65,13 @@ namespace DungeonPlayScene
 		/// The percentage is interpolated by level, then raised by soul boost, where 50 boosts
 		/// reach _boostMax. With initial 100, level max 200, boost max 250, at level 5 of 10 with
 		/// 25 boosts: 100 + 100*4/9 = 144.4, plus 150*0.5 = 219.4, which floors to 219. A maxLevel
-		/// of 1 divides by zero.
+		/// of 1 gives the initial value.
 		/// </summary>
 		public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
 			float[] parameters = new float[10];
 
-			float magicPercentage = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float magicPercentage = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			magicPercentage += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * (soulBoostNum / 50.0f);
 			magicPercentage = Mathf.Floor(magicPercentage);
 			parameters[0] = magicPercentage;

@@ -40,13 +40,13 @@ namespace DungeonPlayScene
 		/// <summary>
 		/// The percentage is interpolated by level and soul boost, then floored; for example
 		/// initial 10, level max 20, at level 10 of 10 with no boost, gives 20. A maxLevel of 1
-		/// divides by zero.
+		/// gives the initial value.
 		/// </summary>
 		public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
 			float[] parameters = new float[10];
 
-			float percent = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float percent = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			percent += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * (soulBoostNum / 50.0f);
 			percent = UnityEngine.Mathf.Floor(percent);
 			parameters[0] = percent;

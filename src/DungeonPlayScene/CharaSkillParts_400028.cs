@@ -96,7 +96,7 @@ namespace DungeonPlayScene
             float[] parameters = new float[(int)ParameterIndex.NUM];
             // The damage scales linearly from _initial at level 1 to _levelMax at maxLevel.
             // Example: initial 100, levelMax 200, level 5 of 9 gives 100 * 4 / 8 + 100 = 150.
-            float damage = (parametersInfo[(int)ParameterIndex.DAMAGE]._levelMax.value - parametersInfo[(int)ParameterIndex.DAMAGE]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[(int)ParameterIndex.DAMAGE]._initial.value;
+            float damage = (parametersInfo[(int)ParameterIndex.DAMAGE]._levelMax.value - parametersInfo[(int)ParameterIndex.DAMAGE]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[(int)ParameterIndex.DAMAGE]._initial.value;
             // Each soul boost adds levelMax * 132 / 1980, but never less than 20. Example:
             // levelMax 300 gives exactly 20, and levelMax 600 gives 40 per boost.
             damage += Mathf.Max(((parametersInfo[(int)ParameterIndex.DAMAGE]._levelMax.value * 132.0f) / 1980.0f), 20.0f) * soulBoostNum;

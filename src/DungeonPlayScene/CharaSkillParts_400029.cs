@@ -92,7 +92,7 @@ namespace DungeonPlayScene
             float[] parameters = new float[10];
 
             //回復ポイント
-            float val = ((parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1)) + parametersInfo[0]._initial.value;
+            float val = ((parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1)) + parametersInfo[0]._initial.value;
             val = val * ( 1f + ( (0.02f) * soulBoostNum));
             val = Mathf.Floor( val);     //少数以下切り捨て
             parameters[0] = val;

@@ -84,7 +84,7 @@ namespace DungeonPlayScene
         {
             float[] parameters = new float[(int)ParameterIndex.NUM];
             // The rate scales linearly from _initial at level 1 to _levelMax at maxLevel.
-            float rate = (parametersInfo[(int)ParameterIndex.RATE]._levelMax.value - parametersInfo[(int)ParameterIndex.RATE]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[(int)ParameterIndex.RATE]._initial.value;
+            float rate = (parametersInfo[(int)ParameterIndex.RATE]._levelMax.value - parametersInfo[(int)ParameterIndex.RATE]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[(int)ParameterIndex.RATE]._initial.value;
             // Each soul boost adds one fiftieth of the gap between _boostMax and _initial.
             // Example: initial 10 and boostMax 60 give +1 per boost.
             rate += (parametersInfo[(int)ParameterIndex.RATE]._boostMax.value - parametersInfo[(int)ParameterIndex.RATE]._initial.value) * soulBoostNum / 50.0f;

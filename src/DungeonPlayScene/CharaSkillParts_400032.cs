@@ -83,13 +83,13 @@ namespace DungeonPlayScene
             // boosts: 2 + 2*2/4 = 3, plus 4*25/50 = 2, gives 5.
             float[] parameters = new float[10];
 
-            float val = ((parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1)) + parametersInfo[0]._initial.value;
+            float val = ((parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1)) + parametersInfo[0]._initial.value;
             val += ((parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f);
             val = Mathf.Floor(val);		///少数以下切り捨て
             // Entry 0 is the value handed to AddMonsterDebuff.
             parameters[0] = val;
 
-            float val2 = ((parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / (maxLevel - 1)) + parametersInfo[1]._initial.value;
+            float val2 = ((parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1)) + parametersInfo[1]._initial.value;
             val2 += ((parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * soulBoostNum / 50f);
             val2 = Mathf.Floor(val2);		///少数以下切り捨て
             // Entry 1 is how many monsters to target. Initialize truncates it to an int.

@@ -48,9 +48,9 @@ namespace DungeonPlayScene
 		{
 			float[] ret = new float[10];
 			// Level scaling is linear from _initial at level 1 to _levelMax at maxLevel. For
-			// example, initial 10, levelMax 30, level 3 of 5 gives 20 / 4 * 2 + 10 = 20. maxLevel
-			// must be above 1, or the division is by zero.
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			// example, initial 10, levelMax 30, level 3 of 5 gives 20 / 4 * 2 + 10 = 20. A
+			// maxLevel of 1 gives the initial value.
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Each soul boost adds 1/50 of the gap between _initial and _boostMax. With initial
 			// 10, boostMax 40 and 5 boosts, that is 30 * 5 / 50 = 3.
 			value += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50.0f;

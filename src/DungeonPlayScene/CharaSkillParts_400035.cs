@@ -49,7 +49,7 @@ namespace DungeonPlayScene
 			float[] ret = new float[10];
 			// Same scaling as the other parts: at level 1 with no boosts the value is
 			// floor(_initial), capped at _boostMax.
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			value += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50.0f;
 			value = Mathf.Floor(value);
 			ret[0] = value;

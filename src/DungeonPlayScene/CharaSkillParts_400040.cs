@@ -57,7 +57,7 @@ namespace DungeonPlayScene
 		public static float[] GetParameters(CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
 			float[] ret = new float[10];
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Boosts multiply the value instead of adding to it, at 2% each. For example, 100 with
 			// 5 boosts gives 110.
 			value *= (1.0f + 0.02f * soulBoostNum);

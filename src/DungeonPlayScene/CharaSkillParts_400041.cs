@@ -49,7 +49,7 @@ namespace DungeonPlayScene
 			// Interpolates linearly from initial to levelMax by level. For example, initial 10,
 			// levelMax 50, level 3 and maxLevel 5 give 40*2/4+10 = 30, and 5 soul boosts make that
 			// 33.
-			float value = ( ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / ( maxLevel - 1 ) + parametersInfo[0]._initial.value );
+			float value = ( ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[0]._initial.value );
 			value *= (1+0.02f*soulBoostNum);
 			value = Mathf.Floor(value);
 			parameter[0] = value;

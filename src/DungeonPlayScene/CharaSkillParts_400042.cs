@@ -47,8 +47,8 @@ namespace DungeonPlayScene
 		public static float[] GetParameters(CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
 			float[] ret = new float[10];
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
-			// maxLevel must be above 1. Boosts add (_boostMax - _initial) / 50 each before
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
+			// A maxLevel of 1 gives the initial value. Boosts add (_boostMax - _initial) / 50 each before
 			// flooring.
 			value += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50.0f;
 			value = Mathf.Floor(value);

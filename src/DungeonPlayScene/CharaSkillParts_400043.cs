@@ -53,14 +53,14 @@ namespace DungeonPlayScene
 		public static float[] GetParameters(CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
 			float[] ret = new float[10];
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			value += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50.0f;
 			value = Mathf.Floor(value);
 			ret[0] = value;
 			
 			// Parameter 1 is the shield count and scales like parameter 0. For example, initial 1
 			// and levelMax 3 at level 5 of 5 gives 3.
-			float value1 = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[1]._initial.value;
+			float value1 = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[1]._initial.value;
 			value1 += (parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * soulBoostNum / 50.0f;
 			value1 = Mathf.Floor(value1);
 			ret[1] = value1;

@@ -47,14 +47,14 @@ namespace DungeonPlayScene
 		{
 			float[] array = new float[10];
 			// Linear interpolation from initial at level 1 to levelMax at maxLevel; e.g. initial
-			// 10, levelMax 30, level 3 of 5 gives 20. maxLevel of 1 divides by zero.
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + parametersInfo[0]._initial.value;
+			// 10, levelMax 30, level 3 of 5 gives 20. A maxLevel of 1 gives the initial value.
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Each boost adds a fiftieth of the gap to boostMax; 25 boosts add half of it.
 			value += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * (float)soulBoostNum / 50f;
 			// Floored so the turn count and value stay whole numbers.
 			value = Mathf.Floor(value);
 			array[0] = value;
-			float value2 = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + parametersInfo[1]._initial.value;
+			float value2 = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (float)(level - 1) / (float)Mathf.Max(maxLevel - 1, 1) + parametersInfo[1]._initial.value;
 			value2 += (parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * (float)soulBoostNum / 50f;
 			value2 = Mathf.Floor(value2);
 			array[1] = value2;

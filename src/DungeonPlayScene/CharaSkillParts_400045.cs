@@ -48,13 +48,13 @@ namespace DungeonPlayScene
 			float[] array = new float[10];
 			// Level term: initial at level 1 rising linearly to levelMax at maxLevel; initial 4,
 			// levelMax 8, level 2 of 3 gives 6.
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + parametersInfo[0]._initial.value;
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Boost term: a fiftieth of the boostMax gap per boost, so 50 boosts reach boostMax
 			// before the clamp.
 			value += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * (float)soulBoostNum / 50f;
 			value = Mathf.Floor(value);
 			array[0] = value;
-			float value2 = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + parametersInfo[1]._initial.value;
+			float value2 = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (float)(level - 1) / (float)Mathf.Max(maxLevel - 1, 1) + parametersInfo[1]._initial.value;
 			value2 += (parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * (float)soulBoostNum / 50f;
 			value2 = Mathf.Floor(value2);
 			array[1] = value2;

@@ -48,7 +48,7 @@ namespace DungeonPlayScene
 			float[] array = new float[10];
 			// Only slot 0 is used; with initial 5, levelMax 15, level 6 of 11 and no boosts it is
 			// 10.
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + parametersInfo[0]._initial.value;
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			value += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * (float)soulBoostNum / 50f;
 			value = Mathf.Floor(value);
 			array[0] = value;

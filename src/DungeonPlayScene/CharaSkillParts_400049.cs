@@ -47,7 +47,7 @@ namespace DungeonPlayScene
 		{
 			float[] array = new float[10];
 			// Slot 0 grows linearly with level; 50 boosts add the full boostMax minus initial gap.
-			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)(maxLevel - 1) + parametersInfo[0]._initial.value;
+			float value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (float)(level - 1) / (float)Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			value += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * (float)soulBoostNum / 50f;
 			value = Mathf.Floor(value);
 			array[0] = value;

@@ -63,12 +63,12 @@ namespace DungeonPlayScene
 
 			float paraPow;
 			// 効果時間
-			paraPow = ( parametersInfo[ 0 ]._levelMax.value - parametersInfo[ 0 ]._initial.value )*( level - 1 )/( maxLevel - 1 ) + parametersInfo[ 0 ]._initial.value;
+			paraPow = ( parametersInfo[ 0 ]._levelMax.value - parametersInfo[ 0 ]._initial.value )*( level - 1 )/Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[ 0 ]._initial.value;
 			paraPow += ( parametersInfo[ 0 ]._boostMax.value - parametersInfo[ 0 ]._initial.value )*soulBoostNum/50;
 			paraPow = Mathf.Floor( paraPow );
 			parameters[ 0 ] = paraPow;
 			// 使用回数
-			paraPow = ( parametersInfo[ 1 ]._levelMax.value - parametersInfo[ 1 ]._initial.value )*( level - 1 )/( maxLevel - 1 ) + parametersInfo[ 1 ]._initial.value;
+			paraPow = ( parametersInfo[ 1 ]._levelMax.value - parametersInfo[ 1 ]._initial.value )*( level - 1 )/Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[ 1 ]._initial.value;
 			paraPow += ( parametersInfo[ 1 ]._boostMax.value - parametersInfo[ 1 ]._initial.value )*soulBoostNum/50;
 			paraPow = Mathf.Floor( paraPow );
 			parameters[ 1 ] = paraPow;

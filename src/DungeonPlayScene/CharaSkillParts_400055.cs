@@ -40,8 +40,8 @@ namespace DungeonPlayScene
 			var parameters = new float[10];
 
 			// Linear from initial at level 1 to levelMax at maxLevel. Example: initial 10,
-			// levelMax 30, level 5, maxLevel 9 gives 20. A maxLevel of 1 divides by zero.
-			float rate = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			// levelMax 30, level 5, maxLevel 9 gives 20. A maxLevel of 1 gives the initial value.
+			float rate = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Soul boost adds a fiftieth of (boostMax - initial) per boost, so 50 boosts reach
 			// boostMax before the clamp.
 			rate += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f;

@@ -56,7 +56,7 @@ public class CharaSkillParts_400057 : CharaSkillParts
         float[] parameters = new float[10];
         // Linear interpolation from the initial to the max-level value. E.g. initial 1, levelMax
         // 5, level 3 of 5 gives 4*2/4+1 = 3.
-        float value1 = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;//減少スキルストック数
+        float value1 = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;//減少スキルストック数
         // Each soul boost adds 2%: 3 with 5 boosts gives 3*1.1 = 3.3, floored to 3.
         value1 *= 1f + 0.02f * soulBoostNum;
         value1 = UnityEngine.Mathf.Floor(value1);

@@ -40,7 +40,7 @@ namespace DungeonPlayScene
 
 			// Same level and boost interpolation as the other scaled skills. Example: initial 20,
 			// levelMax 40, level 1 gives 20 before the boost term.
-			float downRate = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float downRate = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			downRate += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f;
 			// Floored and then clamped, so 0 is a possible result; the summary reads 0% as
 			// permanent.

@@ -40,12 +40,12 @@ namespace DungeonPlayScene
 			var parameters = new float[10];
 
 			// Slots 0 and 1 scale with level and boost; slot 2 uses only the initial value.
-			float elementWeaknessUpRate = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float elementWeaknessUpRate = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			elementWeaknessUpRate += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f;
 			elementWeaknessUpRate = Mathf.Floor(elementWeaknessUpRate);
 			parameters[0] = elementWeaknessUpRate;
 			// Example: initial 2, levelMax 4, level 3, maxLevel 5, no boost gives 3 turns.
-			float duration = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[1]._initial.value;
+			float duration = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[1]._initial.value;
 			duration += (parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * soulBoostNum / 50f;
 			duration = Mathf.Floor(duration);
 			parameters[1] = duration;

@@ -54,7 +54,7 @@ namespace DungeonPlayScene
 
 			// 0 	持続ターン数
 			
-			float	param0	=   (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float	param0	=   (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Soul boost adds a linear share of (boostMax - initial) per point; e.g. initial 2,
 			// boostMax 4, 25 points adds 1. At 50 points the boost alone reaches the full span.
 			param0	+=   (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50.0f;
@@ -64,7 +64,7 @@ namespace DungeonPlayScene
 			parameters[0]	=	param0;
 				
 			// 1 	対象人数
-			float	param1	=   (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[1]._initial.value;
+			float	param1	=   (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[1]._initial.value;
 			param1	+=   (parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * soulBoostNum / 50.0f;
 			param1	=	Mathf.Floor(param1);
 			parameters[1]	=	param1;

@@ -49,7 +49,7 @@ namespace DungeonPlayScene
 			float[]	parameters	= new float[10];
 			
 			// 0	付与バフ値
-			float	param0	=   (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float	param0	=   (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Boost adds (boostMax - initial) * points / 50; e.g. initial 10, boostMax 30, 10
 			// points adds 4.
 			param0	+=   (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50.0f;

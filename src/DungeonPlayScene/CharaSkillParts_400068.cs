@@ -76,7 +76,7 @@ namespace DungeonPlayScene
             // Linear from _initial at level 1 to _levelMax at maxLevel, then raised 2% per soul
             // boost and floored. With initial 10, levelMax 30 and level 3 of 5, this gives
             // 20*2/4+10 = 20. With 10 boosts it becomes 20*1.2 = 24.
-            float addAttack = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+            float addAttack = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
             addAttack = addAttack * (1 + 0.02f * soulBoostNum);
             addAttack = UnityEngine.Mathf.Floor(addAttack);
             param[0] = addAttack;
@@ -92,7 +92,7 @@ namespace DungeonPlayScene
             param[2] = isSpaceCharacterNum;
 
             // Upper limit on how many squares count, scaled the same way as the bonus.
-            float characterNum = (parametersInfo[3]._levelMax.value - parametersInfo[3]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[3]._initial.value;
+            float characterNum = (parametersInfo[3]._levelMax.value - parametersInfo[3]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[3]._initial.value;
             characterNum = characterNum * (1 + 0.02f * soulBoostNum);
             characterNum = UnityEngine.Mathf.Floor(characterNum);
             param[3] = characterNum;

@@ -76,7 +76,7 @@ namespace DungeonPlayScene
             // Interpolated from _initial at level 1 to _levelMax at maxLevel, then raised 2% per
             // soul boost and floored. With initial 5, levelMax 25 and level 3 of 5, this gives
             // 20*2/4+5 = 15. With 10 boosts it becomes 18.
-            float addDefense = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+            float addDefense = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
             addDefense = addDefense * (1 + 0.02f * soulBoostNum);
             addDefense = UnityEngine.Mathf.Floor(addDefense);
             param[0] = addDefense;
@@ -91,7 +91,7 @@ namespace DungeonPlayScene
             param[2] = isSpaceCharacterNum;
 
             // Cap on how many squares count, scaled like the bonus.
-            float characterNum = (parametersInfo[3]._levelMax.value - parametersInfo[3]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[3]._initial.value;
+            float characterNum = (parametersInfo[3]._levelMax.value - parametersInfo[3]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[3]._initial.value;
             characterNum = characterNum * (1 + 0.02f * soulBoostNum);
             characterNum = UnityEngine.Mathf.Floor(characterNum);
             param[3] = characterNum;

@@ -70,7 +70,7 @@ namespace DungeonPlayScene
             // Interpolated from _initial at level 1 to _levelMax at maxLevel, then raised 2% per
             // soul boost and floored. With initial 2, levelMax 6 and level 5 of 5, this gives 6.
             // With 10 boosts it becomes 7.2, floored to 7.
-            float addSoul = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+            float addSoul = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
             addSoul = addSoul * (1 + 0.02f * soulBoostNum);
             addSoul = UnityEngine.Mathf.Floor(addSoul);
             param[0] = addSoul;
@@ -81,7 +81,7 @@ namespace DungeonPlayScene
             isSpaceCharacterNum = UnityEngine.Mathf.Floor(isSpaceCharacterNum);
             param[1] = isSpaceCharacterNum;
 
-            float characterNum = (parametersInfo[2]._levelMax.value - parametersInfo[2]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[2]._initial.value;
+            float characterNum = (parametersInfo[2]._levelMax.value - parametersInfo[2]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[2]._initial.value;
             characterNum = characterNum * (1 + 0.02f * soulBoostNum);
             characterNum = UnityEngine.Mathf.Floor(characterNum);
             param[2] = characterNum;

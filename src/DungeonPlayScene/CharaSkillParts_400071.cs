@@ -51,7 +51,7 @@ namespace DungeonPlayScene
 
 			// 0 	バフ値
 						
-			float	param0	=   (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			float	param0	=   (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			param0	+=   (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50.0f;
 			param0	=	Mathf.Floor(param0);
 			parameters[0]	=	param0;
@@ -62,7 +62,7 @@ namespace DungeonPlayScene
 			parameters[1]	=	param1;
 
 			// 2 	参照マス数上限
-			float	param2	=  (parametersInfo[2]._levelMax.value - parametersInfo[2]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[2]._initial.value;
+			float	param2	=  (parametersInfo[2]._levelMax.value - parametersInfo[2]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[2]._initial.value;
 			// The square cap is scaled by 2% per boost point instead of the additive formula; e.g.
 			// 5 squares with 10 points gives 6.
 			param2	*=   1f + 0.02f * soulBoostNum;

@@ -64,15 +64,15 @@ namespace DungeonPlayScene
 			// still reads parametersInfo[i] for all ten, so the table must supply ten entries.
 			var ret = new float[10];
 			// Linear level interpolation, e.g. initial 10, levelMax 20, level 5 of 9 gives 10 * 4
-			// / 8 + 10 = 15. maxLevel of 1 divides by zero.
-			var param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			// / 8 + 10 = 15. A maxLevel of 1 gives the initial value.
+			var param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Each soul boost adds a fiftieth of the boostMax-initial gap, so 50 boosts reach
 			// boostMax before the floor.
 			param += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f;
 			param = UnityEngine.Mathf.Floor(param);
 			ret[0] = param;				// 効果時間
 
-			param = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[1]._initial.value;
+			param = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[1]._initial.value;
 			param += (parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * soulBoostNum / 50f;
 			param = UnityEngine.Mathf.Floor(param);
 			ret[1] = param;			// 強化倍率（整数）

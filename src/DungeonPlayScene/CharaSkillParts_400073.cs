@@ -61,9 +61,9 @@ namespace DungeonPlayScene
 			// Only slot 0 is used; the rest stay 0 but are still clamped against parametersInfo,
 			// which needs ten entries.
 			var ret = new float[10];
-			// Same level and soul-boost interpolation as the other parts; maxLevel of 1 divides by
-			// zero.
-			var param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			// Same level and soul-boost interpolation as the other parts; a maxLevel of 1 gives
+			// the initial value.
+			var param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			param += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f;
 			param = UnityEngine.Mathf.Floor(param);
 			ret[0] = param;				// 効果値

@@ -88,11 +88,11 @@ namespace DungeonPlayScene
 			parameters[0] = parametersInfo[0]._initial.value;	// 0:追加攻撃回数
 			parameters[1] = parametersInfo[1]._initial.value;	// 1:対象モンスター
 			parameters[2] = parametersInfo[2]._initial.value;	// 2:追加攻撃力（防御力参照対象%）
-			// Scales linearly from level 1 up to maxLevel, and a maxLevel of 1 divides by zero.
+			// Scales linearly from level 1 up to maxLevel, and a maxLevel of 1 gives the initial value.
 			// Example: initial 10, levelMax 30, level 5 of 9 gives 20*4/8+10 = 20. Soul boost adds
 			// (boostMax-initial)*soulBoostNum/50, so boostMax 40 and 25 boosts add 15, which is
 			// then floored.
-			float addAttack = (parametersInfo[3]._levelMax.value-parametersInfo[3]._initial.value) * ( level - 1 ) / ( maxLevel - 1 ) + parametersInfo[3]._initial.value;
+			float addAttack = (parametersInfo[3]._levelMax.value-parametersInfo[3]._initial.value) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[3]._initial.value;
 			addAttack += ( parametersInfo[3]._boostMax.value - parametersInfo[3]._initial.value ) * soulBoostNum / 50.0f;
 			addAttack = Mathf.Floor( addAttack );
 			parameters[3] = addAttack;								// 3:追加攻撃力（固定値）

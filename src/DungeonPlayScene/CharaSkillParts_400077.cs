@@ -62,13 +62,13 @@ namespace DungeonPlayScene
 		{
 			var ret = new float[10];
 			// Same interpolation as the charm part: with initial 10, levelMax 20, level 5 of 9
-			// this gives 15; maxLevel of 1 divides by zero.
-			var param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			// this gives 15; a maxLevel of 1 gives the initial value.
+			var param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			param += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f;
 			param = UnityEngine.Mathf.Floor(param);
 			ret[0] = param;				// 効果時間
 
-			param = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[1]._initial.value;
+			param = (parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[1]._initial.value;
 			param += (parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * soulBoostNum / 50f;
 			param = UnityEngine.Mathf.Floor(param);
 			ret[1] = param;			// 強化倍率（整数）

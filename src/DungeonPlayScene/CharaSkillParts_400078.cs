@@ -83,7 +83,7 @@ namespace DungeonPlayScene
 		public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
 		{
 			var ret = new float[10];
-			var param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+			var param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 			// Each soul boost adds 132/1980 of levelMax, at least 20. For example, levelMax 990
 			// gives 66 per boost and levelMax 99 gives 20.
 			param += UnityEngine.Mathf.Max(132f * parametersInfo[0]._levelMax.value / 1980f, 20f) * soulBoostNum;

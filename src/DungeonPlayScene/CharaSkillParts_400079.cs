@@ -75,7 +75,7 @@ namespace DungeonPlayScene
 		{
 			float[] parameters = new float[10];
 			// 当たり判定位置数
-			float value = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / ( maxLevel - 1 ) + parametersInfo[0]._initial.value;
+			float value = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[0]._initial.value;
 			// Soul boost adds the larger of 132/1980 of the level-max value and 20 per boost; e.g.
 			// level-max 990 gives max(66, 20) = 66 per boost.
 			value += Mathf.Max( 132.0f * parametersInfo[0]._levelMax.value / 1980.0f, 20.0f ) * soulBoostNum;	// 魂補正： 132 * 最大 / 1980（最低20） * 補正回数

@@ -78,7 +78,7 @@ namespace DungeonPlayScene
 		{
 			float[] parameters = new float[10];
 			// 攻撃%計
-			float value = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / ( maxLevel - 1 ) + parametersInfo[0]._initial.value;
+			float value = ( parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value ) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[0]._initial.value;
 			// Soul boost adds one fiftieth of the gap between boostMax and initial per boost; e.g.
 			// initial 100, boostMax 200, 3 boosts adds 6.
 			value += ( parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value ) * soulBoostNum / 50;	// 魂補正： ( 上限 - 初期 ) / 50 * 回数

@@ -56,11 +56,11 @@ namespace DungeonPlayScene
 				parameters[i] = Mathf.Floor( parametersInfo[i]._initial.value );
 			}
 			// fever増加量
-			float fever_up = ( parametersInfo[3]._levelMax.value - parametersInfo[3]._initial.value ) * ( level - 1 ) / ( maxLevel - 1 ) + parametersInfo[3]._initial.value;
+			float fever_up = ( parametersInfo[3]._levelMax.value - parametersInfo[3]._initial.value ) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[3]._initial.value;
 			fever_up = Mathf.Floor( fever_up );
 			parameters[3] = fever_up;
 			// feverを削る量
-			float fever_down = ( parametersInfo[4]._levelMax.value - parametersInfo[4]._initial.value ) * ( level - 1 ) / ( maxLevel - 1 ) + parametersInfo[4]._initial.value;
+			float fever_down = ( parametersInfo[4]._levelMax.value - parametersInfo[4]._initial.value ) * ( level - 1 ) / Mathf.Max( maxLevel - 1, 1 ) + parametersInfo[4]._initial.value;
 			fever_down = Mathf.Floor( fever_down );
 			parameters[4] = fever_down;
 

@@ -117,7 +117,7 @@ namespace DungeonPlayScene
 		
 			// Linear between _initial at level 1 and _levelMax at maxLevel. For example, initial
 			// 2, levelMax 6 and level 3 of 5 gives 4 * 2 / 4 + 2 = 4.
-			parameters[0] = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1)	+ parametersInfo[0]._initial.value;	
+			parameters[0] = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1)	+ parametersInfo[0]._initial.value;	
 			// Soul boost adds (boostMax - initial) * soulBoostNum / 50. With initial 2, boostMax
 			// 10 and 25 boosts that adds 8 * 25 / 50 = 4, giving 8.
 			parameters[0] += Mathf.Max(parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f;

@@ -46,7 +46,7 @@ namespace DungeonPlayScene
 		{
 			float[] parameters = new float[10];
 			{
-				float param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+				float param = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / UnityEngine.Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
 				param += (parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum / 50f;
 				param = UnityEngine.Mathf.Floor(param);
 				parameters[0] = param;

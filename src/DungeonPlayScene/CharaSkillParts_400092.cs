@@ -47,13 +47,13 @@ namespace DungeonPlayScene {
         public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
         {
             float[] numArray = new float[10];
-            // maxLevel must be above 1, or the float division yields infinity or NaN.
-            float num = ((parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1)) / ((float) (maxLevel - 1)) + parametersInfo[0]._initial.value;
+            // A maxLevel of 1 gives the initial value.
+            float num = ((parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1)) / ((float) Mathf.Max(maxLevel - 1, 1)) + parametersInfo[0]._initial.value;
             // Each boost point adds one fiftieth of the gap between boostMax and initial.
             num += ((parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum) / 50f;
             num = Mathf.Floor(num);
             numArray[0] = num;
-            float f = ((parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1)) / ((float) (maxLevel - 1)) + parametersInfo[1]._initial.value;
+            float f = ((parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1)) / ((float) Mathf.Max(maxLevel - 1, 1)) + parametersInfo[1]._initial.value;
             f += ((parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * soulBoostNum) / 50f;
             f = Mathf.Floor(f);
             numArray[1] = f;

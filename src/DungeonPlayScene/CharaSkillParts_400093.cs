@@ -47,12 +47,12 @@ namespace DungeonPlayScene {
         public static float[] GetParameters(Table.CharaSkillTable.SkillPartsParameter[] parametersInfo, int level, int maxLevel, int soulBoostNum)
         {
             float[] numArray = new float[10];
-            // A maxLevel of 1 divides by zero here.
-            float num = ((parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1)) / ((float) (maxLevel - 1)) + parametersInfo[0]._initial.value;
+            // A maxLevel of 1 gives the initial value here.
+            float num = ((parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1)) / ((float) Mathf.Max(maxLevel - 1, 1)) + parametersInfo[0]._initial.value;
             num += ((parametersInfo[0]._boostMax.value - parametersInfo[0]._initial.value) * soulBoostNum) / 50f;
             num = Mathf.Floor(num);
             numArray[0] = num;
-            float f = ((parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1)) / ((float) (maxLevel - 1)) + parametersInfo[1]._initial.value;
+            float f = ((parametersInfo[1]._levelMax.value - parametersInfo[1]._initial.value) * (level - 1)) / ((float) Mathf.Max(maxLevel - 1, 1)) + parametersInfo[1]._initial.value;
             f += ((parametersInfo[1]._boostMax.value - parametersInfo[1]._initial.value) * soulBoostNum) / 50f;
             f = Mathf.Floor(f);
             numArray[1] = f;

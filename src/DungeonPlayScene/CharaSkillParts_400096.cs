@@ -78,7 +78,7 @@ namespace DungeonPlayScene
             float value;
 
             // [0]消されるSB数
-            value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / (maxLevel - 1) + parametersInfo[0]._initial.value;
+            value = (parametersInfo[0]._levelMax.value - parametersInfo[0]._initial.value) * (level - 1) / Mathf.Max(maxLevel - 1, 1) + parametersInfo[0]._initial.value;
             // Worked example: initial 2, levelMax 6, level 3, maxLevel 5 interpolates to 4. With
             // soulBoostNum 10 this becomes 4 × 1.2 = 4.8, and the floor gives 4 boosts to remove.
             value = value * (1.0f + 0.02f * soulBoostNum);

@@ -1282,9 +1282,8 @@ namespace Game
 							// Linear interpolation from the initial denominator at level 1 down to
 							// the minimum at max level. Example: initial 20, min 10, maxLevel 50,
 							// level 25 gives 10*(25/49)+10 ≈ 15.1, which the cast on the next line
-							// truncates to 15. maxLevel 1 divides by zero, giving infinity or NaN
-							// before the clamp.
-							chargeDenominatorFloat = (chargeDenominator - minChargeDenominator) * (((float)maxLevel - (float)level) / (maxLevel - 1)) + minChargeDenominator;
+							// truncates to 15. maxLevel 1 gives the minimum.
+							chargeDenominatorFloat = (chargeDenominator - minChargeDenominator) * (((float)maxLevel - (float)level) / Mathf.Max(maxLevel - 1, 1)) + minChargeDenominator;
 						}
 						// The int cast truncates before the clamp, so the float result is always a
 						// whole number.
