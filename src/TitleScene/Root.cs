@@ -259,9 +259,9 @@ namespace TitleScene
 				_gameObjectFirstPlay.SetActive(false);
 				_gameObjectContinuePlay.SetActive(true);
 
-				// Only the low 8 digits are shown, padded to 9. Example: 1234567890123 % 100000000
-				// = 67890123, shown as "067890123".
-				ulong id = BackupData.GetUserInfo().GetPlayerID() % 100000000;
+				// Only the low 9 digits are shown. Example: 1234567890123 % 1000000000
+				// = 567890123, shown as "567890123".
+				ulong id = BackupData.GetUserInfo().GetPlayerID() % 1000000000;
 				_labelUserID.text = string.Format(_programTextScene.GetText(6), id.ToString("D9"));
 			}
 
@@ -727,7 +727,7 @@ namespace TitleScene
 				_AnimatorStep3.Play("Window_Step_out");
 				_animatorMaskCommon.Play("Mask_out");
 				Utility.SetBoxColliderEnableChildrenAll(_gameObjectStep3, false);
-				ulong id = BackupData.GetUserInfo().GetPlayerID() % 100000000;
+				ulong id = BackupData.GetUserInfo().GetPlayerID() % 1000000000;
 				_labelUserID.text = string.Format(_programTextScene.GetText(6), id.ToString("D9"));
 
 				//DL確認ウィンドウが出ないように
