@@ -643,9 +643,9 @@ namespace LoginScene
 
 				if (Backup.BackupData.userInfo.GetPlayerID() > 0)
 				{
-					// Shows only the last 8 digits, padded to 9 characters. Example: 1234567890123
-					// becomes 67890123, shown as "067890123".
-					UInt64 ID = Backup.BackupData.GetUserInfo().GetPlayerID() % 100000000;
+					// Shows only the last 9 digits. Example: 1234567890123
+					// becomes 567890123, shown as "567890123".
+					UInt64 ID = Backup.BackupData.GetUserInfo().GetPlayerID() % 1000000000;
 					_labelPlayerID.text = string.Format(_programTextScene.GetText(1), ID.ToString("D9"));
 					_labelPlayerID.enabled = true;
 				}
