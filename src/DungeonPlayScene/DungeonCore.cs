@@ -1800,7 +1800,7 @@ namespace DungeonPlayScene
 					BackupData.userInfo.GetTutorialProgress() == TutorialProgress.GetDungeonStartData ||
 					BackupData.userInfo.GetTutorialProgress() == TutorialProgress.DungeonFloar2Start)
 				{
-					if (dungeonId == 1700000)
+					if (dungeonId == Game.Defines.DungeonIDFirstTutorial)
 					{
 						if (floor == 1)
 						{
@@ -1846,7 +1846,7 @@ namespace DungeonPlayScene
 					BackupData.userInfo.GetTutorialProgress() == TutorialProgress.GetDungeonStartData ||
 					BackupData.userInfo.GetTutorialProgress() == TutorialProgress.DungeonFloar2Start)
 				{
-					if (dungeonId == 1700000)
+					if (dungeonId == Game.Defines.DungeonIDFirstTutorial)
 					{
 						return true;
 					}

@@ -1141,7 +1141,7 @@ namespace DungeonPlayScene
 					uint dungeonID = Backup.BackupData.dungeonProcessInfo.floorInfo.GetDungeonID();
 					// The stored progress moves forward only for that one dungeon ID, and only on
 					// the first floor.
-					if (dungeonID == 1700000u && _targetFloor == 1)
+					if (dungeonID == Game.Defines.DungeonIDFirstTutorial && _targetFloor == 1)
 					{
 						Backup.BackupData.userInfo.SetTutorialProgress((uint)MinoType.TutorialProgress.NotReadyTimer);
 						Backup.BackupData.userInfo.Save();

@@ -308,7 +308,7 @@ namespace DungeonPlayScene
 
                     //試練を初めて踏破した際、次フロアに行く時点でチュートリアルを終了させる
                     //試練ダンジョンはチュートリアルではサーバーから送られた適当なIDが使用される
-                    if( dungeonID == 1700000 && targetFloor == 2 )
+                    if( dungeonID == Game.Defines.DungeonIDFirstTutorial && targetFloor == 2 )
                     {
                         Backup.BackupData.userInfo.SetTutorialProgress( (int)MinoType.TutorialProgress.ReadDungeon1_2 );
                         Backup.BackupData.userInfo.Save();

@@ -52,7 +52,7 @@ namespace DungeonPlayScene
 						uint dungeonID = Backup.BackupData.dungeonProcessInfo.floorInfo.GetDungeonID();
 						if( Backup.BackupData.userInfo.IsTutorialEnd( TutorialType.First ) == false )
 						{
-							if( dungeonID == 1700000u )
+							if( dungeonID == Game.Defines.DungeonIDFirstTutorial )
 							{
 								nextState = State.SendTutorialProgress;
 							}
@@ -126,7 +126,7 @@ namespace DungeonPlayScene
 				if( Backup.BackupData.userInfo.GetTutorialProgress() == MinoType.TutorialProgress.DungeonFloar2Start )
 				{
 					uint dungeonID = Backup.BackupData.dungeonProcessInfo.floorInfo.GetDungeonID();
-					if( dungeonID == 1700000u )
+					if( dungeonID == Game.Defines.DungeonIDFirstTutorial )
 					{
 						// 初チュートリアルなので成功してしまう。
 						Game.Utility.Plugin.RemoveLocalNotification( global::MinoType.LocalNotificationType.PlayingDungeon );
