@@ -1096,7 +1096,7 @@ namespace Game.Utility
             }
 
 
-            return (int)0;
+            return 0;
         }
 
         /// <summary>
@@ -1141,7 +1141,7 @@ namespace Game.Utility
             case GoodNutrientType.Meat:
                 {
                     var isNowMeatMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Meat;
-                    if (isNowMeatMax == (int)0)
+                    if (isNowMeatMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.meat.value + nutrient >= nextMaxLevelExp)
@@ -1151,7 +1151,7 @@ namespace Game.Utility
                     }
 
                     var isNowFishMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Fish;
-                    if (isNowFishMax == (int)0)
+                    if (isNowFishMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.fish.value + anotherNutrient >= nextMaxLevelExp)
@@ -1161,7 +1161,7 @@ namespace Game.Utility
                     }
 
                     var isNowVegeMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Vegetable;
-                    if (isNowVegeMax == (int)0)
+                    if (isNowVegeMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.vegetable.value + anotherNutrient >= nextMaxLevelExp)
@@ -1175,7 +1175,7 @@ namespace Game.Utility
             case GoodNutrientType.Fish:
                 {
                     var isNowFishMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Fish;
-                    if (isNowFishMax == (int)0)
+                    if (isNowFishMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.fish.value + nutrient >= nextMaxLevelExp)
@@ -1185,7 +1185,7 @@ namespace Game.Utility
                     }
 
                     var isNowMeatMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Meat;
-                    if (isNowMeatMax == (int)0)
+                    if (isNowMeatMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.meat.value + anotherNutrient >= nextMaxLevelExp)
@@ -1195,7 +1195,7 @@ namespace Game.Utility
                     }
 
                     var isNowVegeMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Vegetable;
-                    if (isNowVegeMax == (int)0)
+                    if (isNowVegeMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.vegetable.value + anotherNutrient >= nextMaxLevelExp)
@@ -1209,7 +1209,7 @@ namespace Game.Utility
             case GoodNutrientType.Vegeta:
                 {
                     var isNowVegeMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Vegetable;
-                    if (isNowVegeMax == (int)0)
+                    if (isNowVegeMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.vegetable.value + nutrient >= nextMaxLevelExp)
@@ -1219,7 +1219,7 @@ namespace Game.Utility
                     }
 
                     var isNowMeatMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Meat;
-                    if (isNowMeatMax == (int)0)
+                    if (isNowMeatMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.meat.value + anotherNutrient >= nextMaxLevelExp)
@@ -1229,7 +1229,7 @@ namespace Game.Utility
                     }
 
                     var isNowFishMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Fish;
-                    if (isNowFishMax == (int)0)
+                    if (isNowFishMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.fish.value + anotherNutrient >= nextMaxLevelExp)
@@ -1243,7 +1243,7 @@ namespace Game.Utility
             case GoodNutrientType.Balance:
                 {
                     var isNowMeatMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Meat;
-                    if (isNowMeatMax == (int)0)
+                    if (isNowMeatMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.meat.value + nutrient >= nextMaxLevelExp)
@@ -1253,7 +1253,7 @@ namespace Game.Utility
                     }
 
                     var isNowFishMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Fish;
-                    if (isNowFishMax == (int)0)
+                    if (isNowFishMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.fish.value + nutrient >= nextMaxLevelExp)
@@ -1263,7 +1263,7 @@ namespace Game.Utility
                     }
 
                     var isNowVegeMax = beforeCheckResult & (int)FlagNutrientMaxCheck.Vegetable;
-                    if (isNowVegeMax == (int)0)
+                    if (isNowVegeMax == 0)
                     {
                         var currentNutrinets = eatCharacter.nutrientInfo;
                         if (currentNutrinets.vegetable.value + nutrient >= nextMaxLevelExp)
