@@ -376,7 +376,7 @@ namespace PremiumPointExchangeScene
 
         private void CloseBalloon()
         {
-            // Whatever balloon type is open, only the CharaAutoSkill balloon is closed.
+            // Closes the open balloon, whatever its type; the number only goes to the reaction listeners.
             _balloonManager.CloseWindow((int)BalloonType.CharaAutoSkill);
         }
 
