@@ -184,7 +184,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnOrderPageListedWithANegativePriorityIsOrderedAfterTheOthersAndTheListIsDone()
+		public void AnOrderPageListedWithANegativePriorityLetsTheOrderListFinish()
 		{
 			// The gacha list as the server answers it, one page with a priority below 0.
 			NetworkCommand.ResponseUserGachaList list = new NetworkCommand.ResponseUserGachaList { gachaDatas = new[] {
