@@ -147,10 +147,10 @@ public class	GemExchangeGoodsSaleTable
 			
 			element._name			= data[j][k];	k++;
 
-			// Dates use DateTime.Parse with the current culture; a bad cell throws and aborts the
+			// Dates use DateTime.Parse in the invariant culture; a bad cell throws and aborts the
 			// load.
-			element._startTime		= DateTime.Parse( data[j][k] );	k++;
-			element._endTime		= DateTime.Parse( data[j][k] );	k++;
+			element._startTime		= DateTime.Parse( data[j][k], System.Globalization.CultureInfo.InvariantCulture );	k++;
+			element._endTime		= DateTime.Parse( data[j][k], System.Globalization.CultureInfo.InvariantCulture );	k++;
 
 			element._priceInfos		= new List<PriceInfo>();
 			// Columns run ID, name, start, end, then pairs, so a row needs 4 + 2*99 = 202 cells.
