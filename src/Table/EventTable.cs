@@ -282,17 +282,17 @@ namespace Table
 				eventData._eventCompetitionScoreID.value = uint.Parse(datas[datasIndex][idx]); idx++;
 
 				// 日時
-				eventData._startTime = DateTime.Parse(datas[datasIndex][idx]); idx++;
-				// Times are parsed with the current culture and kept without time zone conversion,
+				eventData._startTime = DateTime.Parse(datas[datasIndex][idx], System.Globalization.CultureInfo.InvariantCulture); idx++;
+				// Times are parsed in the invariant culture and kept without time zone conversion,
 				// so nowTime must be on the same clock as the table.
-				eventData._endTime = DateTime.Parse(datas[datasIndex][idx]); idx++;
+				eventData._endTime = DateTime.Parse(datas[datasIndex][idx], System.Globalization.CultureInfo.InvariantCulture); idx++;
 				if(datas[datasIndex][idx] != "0") {
-					eventData._cookStartTime = DateTime.Parse(datas[datasIndex][idx]); idx++;
+					eventData._cookStartTime = DateTime.Parse(datas[datasIndex][idx], System.Globalization.CultureInfo.InvariantCulture); idx++;
 				} else {
 					eventData._cookStartTime = default(DateTime); idx++;
 				}
 				if(datas[datasIndex][idx] != "0") {
-					eventData._cookEndTime = DateTime.Parse(datas[datasIndex][idx]); idx++;
+					eventData._cookEndTime = DateTime.Parse(datas[datasIndex][idx], System.Globalization.CultureInfo.InvariantCulture); idx++;
 				} else {
 					eventData._cookEndTime = default(DateTime); idx++;
 				}
