@@ -80,11 +80,11 @@ namespace Table
 				
 				mainSceneNoticeBannerData._bannerID.value = uint.Parse(grid[rowIndex][colIndex]);
 				++colIndex;
-				// Culture-dependent date parse, compared directly against nowTime with no time
+				// Invariant-culture date parse, compared directly against nowTime with no time
 				// zone adjustment.
-				mainSceneNoticeBannerData._viewStartTime = DateTime.Parse(grid[rowIndex][colIndex]);
+				mainSceneNoticeBannerData._viewStartTime = DateTime.Parse(grid[rowIndex][colIndex], System.Globalization.CultureInfo.InvariantCulture);
 				++colIndex;
-				mainSceneNoticeBannerData._viewEndTime = DateTime.Parse(grid[rowIndex][colIndex]);
+				mainSceneNoticeBannerData._viewEndTime = DateTime.Parse(grid[rowIndex][colIndex], System.Globalization.CultureInfo.InvariantCulture);
 				++colIndex;
 				mainSceneNoticeBannerData._priority.value = int.Parse(grid[rowIndex][colIndex]);
 				++colIndex;
