@@ -121,7 +121,7 @@ public class	FoodDictionaryTable
 			// A malformed ID or date throws, leaving the rows read so far in the list and the flag
 			// unset.
 			element._foodID.value				= uint.Parse( data[j][k] );	k++;
-			element._openTime					= DateTime.Parse( data[j][k] );	k++;
+			element._openTime					= DateTime.Parse( data[j][k], System.Globalization.CultureInfo.InvariantCulture );	k++;
 
 			// 確定.
 			_datas.Add(element);
