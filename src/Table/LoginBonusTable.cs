@@ -155,11 +155,11 @@ namespace Table
 				++colIndex;
 				loginBonusData._showPriority.value = int.Parse(grid[rowIndex][colIndex]);
 				++colIndex;
-				// DateTime.Parse uses the current culture and gives an unspecified kind, so
-				// comparisons depend on the device's culture and time handling.
-				loginBonusData._startDate = DateTime.Parse(grid[rowIndex][colIndex]);
+				// DateTime.Parse uses the invariant culture and gives an unspecified kind, so
+				// comparisons depend on the device's time handling.
+				loginBonusData._startDate = DateTime.Parse(grid[rowIndex][colIndex], System.Globalization.CultureInfo.InvariantCulture);
 				++colIndex;
-				loginBonusData._endDate = DateTime.Parse(grid[rowIndex][colIndex]);
+				loginBonusData._endDate = DateTime.Parse(grid[rowIndex][colIndex], System.Globalization.CultureInfo.InvariantCulture);
 				++colIndex;
 
 				loginBonusData._rewardIDs = new List<ValueUInt>();
