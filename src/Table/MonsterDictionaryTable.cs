@@ -117,9 +117,9 @@ namespace Table
 				//-----
 				data._monsterID.value = uint.Parse( originalData[i][j] );
 				++j;
-				// Parsed with the current culture, so the date format in the file must match it or
+				// Parsed in the invariant culture, so the date format in the file must match it or
 				// this throws.
-				data._openTime = DateTime.Parse( originalData[i][j] );
+				data._openTime = DateTime.Parse( originalData[i][j], System.Globalization.CultureInfo.InvariantCulture );
 				++j;
 	            //-----
 				_datas.Add( data );
