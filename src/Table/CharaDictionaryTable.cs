@@ -79,9 +79,9 @@ namespace Table
 				int column = 0;
 
 				recordVal._charaID.value = uint.Parse(stringTable[row][column]); column++;
-				// DateTime.Parse uses the current culture; a malformed value throws and stops
+				// DateTime.Parse uses the invariant culture; a malformed value throws and stops
 				// loading mid-table.
-				recordVal._openTime = DateTime.Parse(stringTable[row][column]); column++;
+				recordVal._openTime = DateTime.Parse(stringTable[row][column], System.Globalization.CultureInfo.InvariantCulture); column++;
 
 
 				// Duplicate chara IDs are kept as separate rows.
