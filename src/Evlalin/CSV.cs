@@ -116,7 +116,7 @@ namespace Evlalin
 		private static int CountString(string strInput, string strFind)
 		{
 			int intCnt = 0;
-			for (int idx = strInput.IndexOf(strFind); idx > -1; idx = strInput.IndexOf(strFind, idx + 1))
+			for (int idx = strInput.IndexOf(strFind, System.StringComparison.Ordinal); idx > -1; idx = strInput.IndexOf(strFind, idx + 1, System.StringComparison.Ordinal))
 			{
 				intCnt++;
 			}
