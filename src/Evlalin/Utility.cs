@@ -203,7 +203,7 @@ namespace Evlalin
 			{
 				// Finds the leaveLine-th newline. For "a\nb\nc\nd" with 3, this yields index 5, so
 				// the kept text is "a\nb\nc".
-				lineIndex = text.IndexOf(line, lineIndex + line.Length);
+				lineIndex = text.IndexOf(line, lineIndex + line.Length, System.StringComparison.Ordinal);
 			}
 			if(addDots){
 				// With dots, the last character before the cut is replaced by the ellipsis, so the
