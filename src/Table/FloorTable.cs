@@ -86,10 +86,6 @@ public class	FloorTable	: TableBase
 	// ------------------------------------------------
 	private class	FloorData
 	{
-		/// <summary>
-		/// Loaded from the binary layout only if the reader fills it; Initialize never reads it, so
-		/// it keeps its default value.
-		/// </summary>
 		public ValueUInt		_fixedBlockPlaceID; 
 		public ValueInt			_stairNum;
 		public ValueInt			_returnCircleNum;
@@ -252,10 +248,6 @@ public class	FloorTable	: TableBase
 		return (_datas[new ValueUInt(floorID)]._appearIngredientInfos[appearIngredientInfoIndex]);
 	}
 
-	/// <summary>
-	/// The gold range is never filled by Initialize, so both gold getters return the ValueInt
-	/// default.
-	/// </summary>
 	public static int GetAppearGoldMin( uint floorID )
 	{
 		return (_datas[new ValueUInt(floorID)]._appearGoldMin.value);
@@ -304,16 +296,22 @@ public class	FloorTable	: TableBase
 		// オブジェクト化
 		int size = binaryReader.ReadInt32();
 
-		// Each record is read field by field in a fixed order: ID, 10 monster slots of 3 values, 4
-		// rare slots of 3, one boss of 3, 4 item slots of 2, 4 ingredient slots of 2. For example
-		// one record is 4 + 120 + 48 + 12 + 32 + 32 = 248 bytes.
+		// Each record is read field by field in a fixed order: ID, fixed block place, stair and
+		// return circle counts, monster min/max, 10 monster slots of 3 values, 4 rare slots of 3,
+		// one boss of 3, item min/max, 4 item slots of 2, ingredient min/max, 4 ingredient slots of
+		// 2, gold min/max. For example one record is 4 + 20 + 120 + 48 + 12 + 8 + 32 + 8 + 32 + 8 =
+		// 292 bytes.
 		for( int i = 0; i < size; ++i )
 		{
 			ValueUInt key;
 			key					= new ValueUInt();
 			FloorData	addData	= new FloorData();
 			key.value						= binaryReader.ReadUInt32();
-			
+			addData._fixedBlockPlaceID.value	= binaryReader.ReadUInt32();
+			addData._stairNum.value				= binaryReader.ReadInt32();
+			addData._returnCircleNum.value		= binaryReader.ReadInt32();
+			addData._appearMonsterMin.value		= binaryReader.ReadInt32();
+			addData._appearMonsterMax.value		= binaryReader.ReadInt32();
 
 			//	モンスター出現情報一覧
 			addData._appearMonsterInfos	= new List<AppearMonsterInfo>();
@@ -355,6 +353,8 @@ public class	FloorTable	: TableBase
 			addData._appearBossMonsterInfo._incidence.value			= binaryReader.ReadInt32();
 
 			//	アイテム出現情報一覧
+			addData._appearItemMin.value		= binaryReader.ReadInt32();
+			addData._appearItemMax.value		= binaryReader.ReadInt32();
 			addData._appearItemInfos	= new List<AppearItemInfo>();
 			for (int l = 0; l < appearItemInfoNum; l++)
 			{
@@ -369,6 +369,8 @@ public class	FloorTable	: TableBase
 			}
 
 			//	材料出現情報一覧
+			addData._appearIngredientMin.value	= binaryReader.ReadInt32();
+			addData._appearIngredientMax.value	= binaryReader.ReadInt32();
 			addData._appearIngredientInfos	= new List<AppearIngredientInfo>();
 			for (int l = 0; l < appearIngredientInfoNum; l++)
 			{
@@ -381,6 +383,8 @@ public class	FloorTable	: TableBase
 					addData._appearIngredientInfos.Add(appearIngredientInfo);
 				}
 			}
+			addData._appearGoldMin.value		= binaryReader.ReadInt32();
+			addData._appearGoldMax.value		= binaryReader.ReadInt32();
 			// A duplicate floor ID in the file makes Add throw, stopping the load with the flag
 			// unset.
 			_datas.Add(key, addData);
