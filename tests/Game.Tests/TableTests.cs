@@ -39,6 +39,20 @@ namespace Game.Tests
 			Assert.Equal(new DateTime(2027, 12, 31), Table.EventTable.GetEndTime(3480002));
 		}
 
+		[Fact]
+		public void FloorRowsGiveTheirCountsOfStairsReturnCirclesMonstersItemsIngredientsAndGold()
+		{
+			LoadTables();
+			string[] row = FirstRow("FloorTable");
+			uint floorID = uint.Parse(row[0]);
+			Assert.Equal(int.Parse(row[2]), Table.FloorTable.GetStairNum(floorID));
+			Assert.Equal(int.Parse(row[4]), Table.FloorTable.GetAppearMonsterMin(floorID));
+			Assert.Equal(int.Parse(row[51]), Table.FloorTable.GetAppearItemMax(floorID));
+			Assert.Equal(int.Parse(row[61]), Table.FloorTable.GetAppearIngredientMin(floorID));
+			Assert.Equal(int.Parse(row[72]), Table.FloorTable.GetAppearGoldMax(floorID));
+			Assert.Equal(uint.Parse(row[53]), Table.FloorTable.GetAppearItemInfo(floorID, 0)._itemID.value);
+		}
+
 		// As LoginScene.Root.LoadTable: the manager, then the table bundle, then every table.
 		static void LoadTables()
 		{
