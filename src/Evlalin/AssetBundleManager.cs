@@ -496,11 +496,11 @@ namespace Evlalin
                 if (isLoadingAssetBundleManifest)
                 {
                     //Manifestも暗号化してないので、アセット名で作成する
-                    targetPath = Game.Setting.AssetDownloadBaseURL + Game.Defines.PlatformNameAndroid + "/" + assetVersion + "/" + assetBundleName;
+                    targetPath = Game.Setting.AssetDownloadBaseURL + GetPlatformFolderForAssetBundles(Application.platform) + "/" + assetVersion + "/" + assetBundleName;
                 }
                 else
                 {
-                    targetPath = Game.Setting.AssetDownloadBaseURL + Game.Defines.PlatformNameAndroid + "/" + assetVersion + "/" + assetName;
+                    targetPath = Game.Setting.AssetDownloadBaseURL + GetPlatformFolderForAssetBundles(Application.platform) + "/" + assetVersion + "/" + assetName;
                 }
             }
             else
