@@ -132,7 +132,7 @@ namespace Evlalin
             // The path uses the master version from the server, so DownloadMasterVersion must
             // finish first.
             assetVersionPath = 
-                Defines.PlatformNameAndroid +
+                AssetBundleManager.GetPlatformFolderForAssetBundles(Application.platform) +
                 "/" +
                 _assetBundleCheckInfo.masterVersion +
                 "/AssetVersion.csv";
@@ -263,7 +263,7 @@ namespace Evlalin
             }
 
             URL_ = baseURL +
-                    Defines.PlatformNameAndroid +
+                    AssetBundleManager.GetPlatformFolderForAssetBundles(Application.platform) +
                     "/" +
                     _assetBundleCheckInfo.assetVersion[workCnt][indexAssetVersion] +
                     "/" +
