@@ -606,7 +606,7 @@ namespace Evlalin
 					path = Plugin.PzKLyEJdm6YcwBHARuevCVcxbre2DpRf(_assetVersion[indexAssetName] + ".cryptAsset");
 				}
 
-				downloadURL = baseURL + Defines.PlatformNameAndroid + "/" + _assetVersion[indexAssetVersion] + "/" + path;
+				downloadURL = baseURL + AssetBundleManager.GetPlatformFolderForAssetBundles(Application.platform) + "/" + _assetVersion[indexAssetVersion] + "/" + path;
 				return downloadURL;
 			}
 			
