@@ -72,9 +72,8 @@ namespace DungeonPlayScene
 					}
 					else
 					{
-						// Unlike the party-HP version, this sets its own success flag rather than
-						// the parent's.
-						success = false;
+						// No live targets fails the parent action and ends at once.
+						parentAction.success = false;
 						_state = State.End;
 					}
 				}

@@ -1,5 +1,6 @@
 using MinoType;
 using Xunit;
+using Play = DungeonPlayScene;
 
 namespace Game.Tests
 {
@@ -34,6 +35,37 @@ namespace Game.Tests
 				state.Update();
 				Assert.Equal(next, state.GetState());
 				Assert.Equal(next == DungeonPlayScene.DungeonState.GameState.Start ? 0 : 1, intervals);
+			}
+		}
+
+		// A floor with no monster on it and the party given, as DungeonPlayScene's root hands it over.
+		static Play.DungeonCore Floor(UnityEngine.GameObject floor, params Play.Character[] party)
+		{
+			return Play.DungeonCore.CreateInstance(new Play.DungeonCore.InitializeData
+			{
+				_player = floor.AddComponent<Play.Player>(), _monsterManager = floor.AddComponent<Play.MonsterManager>(), _characters = party,
+				_fade = floor.AddComponent<Play.TweenFade>(), _windowManager = floor.AddComponent<Evlalin.WindowManager>(), _balloonManager = floor.AddComponent<Evlalin.WindowManager>(),
+			});
+		}
+
+		[Fact]
+		public void ADamageWithNoLiveMonsterFailsTheSkillThatQueuedIt()
+		{
+			Backup.BackupData.Initialize();
+			UnityEngine.GameObject floor = new UnityEngine.GameObject("Floor");
+			Play.DungeonCore core = Floor(floor);
+			try
+			{
+				Play.Action skill = new Play.UtilityActionBase();
+				Play.DamageMonsterPercentage damage = new Play.DamageMonsterPercentage(skill, MonsterTarget.VisibleAll, 10, ElementType.None, 1, 9999, -1, null);
+				damage.Update();
+				Assert.True(damage.IsEnd());
+				Assert.False(skill.success);
+			}
+			finally
+			{
+				UnityEngine.Object.DestroyImmediate(core.gameObject);
+				UnityEngine.Object.DestroyImmediate(floor);
 			}
 		}
 	}
