@@ -103,10 +103,10 @@ namespace DungeonPlayScene {
 
 				// バブ設定
 				case State.ReduceDefense:
-					// The amount comes from the target's attackBase times the rate and is at least
-					// 1; for example attackBase 45 at 0.3 gives 13. The value SubDefense returns
+					// The amount comes from the target's defenceBase times the rate and is at least
+					// 1; for example defenceBase 45 at 0.3 gives 13. The value SubDefense returns
 					// replaces it, and that is the value logged next.
-					addDefense = Mathf.Max( 1, (int)( targetCharacter.GetCharacter().attackBase * _reduceRate ) );
+					addDefense = Mathf.Max( 1, (int)( targetCharacter.GetCharacter().defenceBase * _reduceRate ) );
 					addDefense = targetCharacter.SubDefense( addDefense );
 					_state = State.Log;
 				break;

@@ -1,4 +1,5 @@
 using MinoType;
+using UnityEngine.StandIn;
 using Xunit;
 using Play = DungeonPlayScene;
 
@@ -66,6 +67,43 @@ namespace Game.Tests
 			{
 				UnityEngine.Object.DestroyImmediate(core.gameObject);
 				UnityEngine.Object.DestroyImmediate(floor);
+			}
+		}
+
+		[Fact]
+		public void AMonsterDefenceDownTakesItsRateOfEachCharactersDefence()
+		{
+			// The tables as LoginScene loads them.
+			Evlalin.AssetBundleManager.Initialize();
+			for (int i = 0; i < 600 && !Evlalin.AssetBundleManager.IsInitialized(); i++) Host.RunFrame();
+			Evlalin.AssetBundleManager.StartLoadingAssetBundle("assets/resources/_crypt/table");
+			string error = null;
+			for (int i = 0; i < 600 && Evlalin.AssetBundleManager.GetLoadedAssetBundle("assets/resources/_crypt/table", out error) == null; i++) Host.RunFrame();
+			Game.Utility.TableLoad.LoadAllTable(true);
+			Evlalin.AssetBundleManager.UnloadAssetBundle("assets/resources/_crypt/table");
+
+			Backup.BackupData.Initialize();
+			Backup.BackupData.MyCharaInfo.MyChara alma = new Backup.BackupData.MyCharaInfo.MyChara();
+			alma.Initialize();
+			alma.charaID.value = 100001;
+			alma.level.value = 1;
+			UnityEngine.GameObject floor = new UnityEngine.GameObject("Floor");
+			// A copy, as the scene's is, with its labels.
+			Play.Character chara = UnityEngine.Object.Instantiate(floor.AddComponent<Play.Character>());
+			chara.SetCharacter(Game.Character.CreateFromMyChara(alma), 0);
+			Play.DungeonCore core = Floor(floor, chara);
+			try
+			{
+				// 30 % of her defence 20, not of her attack 30.
+				Play.MonsterBuffParts_1500044 defenceDown = new Play.MonsterBuffParts_1500044(1500044, new float[] { 30, (int)PartyTarget.All }, null, null);
+				for (int i = 0; i < 3; i++) defenceDown.Update();
+				Assert.Equal(6, defenceDown.addDefense);
+			}
+			finally
+			{
+				UnityEngine.Object.DestroyImmediate(core.gameObject);
+				UnityEngine.Object.DestroyImmediate(floor);
+				UnityEngine.Object.DestroyImmediate(chara.gameObject);
 			}
 		}
 	}
