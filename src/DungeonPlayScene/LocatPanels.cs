@@ -89,7 +89,7 @@ namespace DungeonPlayScene
 			case State.Target :			///< 範囲に該当するマスを洗い出す
 				
 				// CheckSquareTarget drops squares that already hold a panel or a dead monster. An
-				// empty result marks the action as failed.
+				// empty result marks the parent action as failed.
 				_targetSquares.AddRange(GetSquareTargets( _squareTargetID, CheckSquareTarget));
 				if(_targetSquares.Count > 0){
 					if(loopCount > _targetSquares.Count){
@@ -104,7 +104,7 @@ namespace DungeonPlayScene
 					_state = State.NextTarget;
 				}else{
 					// 対象マスが存在しない場合は行動自体が成功していない
-					success = false;
+					parentAction.success = false;
 					_state = State.End;
 				}
 				break;

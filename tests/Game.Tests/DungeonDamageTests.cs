@@ -50,18 +50,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ADamageWithNoLiveMonsterFailsTheSkillThatQueuedIt()
+		public void ADamageWithNoLiveMonsterOrAPanelWithNoSquareFailsTheSkillThatQueuedIt()
 		{
 			Backup.BackupData.Initialize();
 			UnityEngine.GameObject floor = new UnityEngine.GameObject("Floor");
 			Play.DungeonCore core = Floor(floor);
 			try
 			{
-				Play.Action skill = new Play.UtilityActionBase();
+				Play.Action skill = new Play.UtilityActionBase(), seal = new Play.UtilityActionBase();
 				Play.DamageMonsterPercentage damage = new Play.DamageMonsterPercentage(skill, MonsterTarget.VisibleAll, 10, ElementType.None, 1, 9999, -1, null);
 				damage.Update();
 				Assert.True(damage.IsEnd());
 				Assert.False(skill.success);
+				new Play.LocatPanels(seal, 1, SquareTarget.Monster, default, true).Update();
+				Assert.False(seal.success);
 			}
 			finally
 			{
