@@ -35,6 +35,23 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The tables as LoginScene loads them, and the new player's characters and equipment as the restore keeps them.</summary>
+		static void LoadTablesForANewPlayer()
+		{
+			Evlalin.AssetBundleManager.Initialize();
+			for (int i = 0; i < 600 && !Evlalin.AssetBundleManager.IsInitialized(); i++) Host.RunFrame();
+			Evlalin.AssetBundleManager.StartLoadingAssetBundle("assets/resources/_crypt/table");
+			string error;
+			for (int i = 0; i < 600 && Evlalin.AssetBundleManager.GetLoadedAssetBundle("assets/resources/_crypt/table", out error) == null; i++) Host.RunFrame();
+			TableLoad.LoadAllTable(true);
+			Backup.BackupData.recordInfo = new Backup.BackupData.RecordInfo();
+			Backup.BackupData.recordInfo.Initialize();
+			Backup.BackupData.SetMyCharaInfo(new Backup.BackupData.MyCharaInfo());
+			Backup.BackupData.myCharaInfo.Initialize();
+			Backup.BackupData.SetMyEquipmentInfo(new Backup.BackupData.MyEquipmentInfo());
+			Backup.BackupData.myEquipmentInfo.Initialize();
+		}
+
 		[Fact]
 		public void APartySentIsTheOneReadBackWithOnlyOwnedCharactersAndEquipment()
 		{
@@ -86,19 +103,7 @@ namespace Game.Tests
 		[Fact]
 		public void AutoOrderPutsTheOwnedCharactersIntoAnEmptyPartyAndEachEquipmentOnACharacterOfItsCategory()
 		{
-			// The tables as LoginScene loads them, and the new player's characters and equipment as the restore keeps them.
-			Evlalin.AssetBundleManager.Initialize();
-			for (int i = 0; i < 600 && !Evlalin.AssetBundleManager.IsInitialized(); i++) Host.RunFrame();
-			Evlalin.AssetBundleManager.StartLoadingAssetBundle("assets/resources/_crypt/table");
-			string error;
-			for (int i = 0; i < 600 && Evlalin.AssetBundleManager.GetLoadedAssetBundle("assets/resources/_crypt/table", out error) == null; i++) Host.RunFrame();
-			TableLoad.LoadAllTable(true);
-			Backup.BackupData.recordInfo = new Backup.BackupData.RecordInfo();
-			Backup.BackupData.recordInfo.Initialize();
-			Backup.BackupData.SetMyCharaInfo(new Backup.BackupData.MyCharaInfo());
-			Backup.BackupData.myCharaInfo.Initialize();
-			Backup.BackupData.SetMyEquipmentInfo(new Backup.BackupData.MyEquipmentInfo());
-			Backup.BackupData.myEquipmentInfo.Initialize();
+			LoadTablesForANewPlayer();
 			List<DropdownListSort.ItemData> charas = new List<DropdownListSort.ItemData>();
 			List<DropdownListSort.ItemData> equipments = new List<DropdownListSort.ItemData>();
 			foreach (uint[] c in new[] { new uint[] { 1001, 100001 }, new uint[] { 1002, 100002 }, new uint[] { 1003, 100003 } })
@@ -131,6 +136,35 @@ namespace Game.Tests
 			Assert.Equal(new uint[] { 2001, 0 }, placed[1001]);
 			Assert.Equal(new uint[] { 0, 2002 }, placed[1002]);
 			Assert.Equal(2, usedEquipments.Count);
+		}
+
+		/// <summary>A slot that holds what it is given and shows it as filled, drawing nothing.</summary>
+		class Slot : Game.Prefab.PartySetCharaSlot
+		{
+			protected override void Awake() { _content = new UnityEngine.GameObject("Content"); base.Awake(); }
+			public override void Set(int page, int slot, Character c, Game.Prefab.PartySetUtility.OptionParameter o) { _gameCharacter = c; _content.SetActive(true); }
+		}
+
+		class Page : Game.Prefab.PartySetPageBase
+		{
+			public override void GetCharaSlotComponents() { _charaSlots = new[] { gameObject.AddComponent<Slot>() }; }
+			public override Game.Prefab.PartySet.PageType GetPageType() { return Game.Prefab.PartySet.PageType.Party; }
+		}
+
+		[Fact]
+		public void TheFirstCharacterPutOnAnEmptyPageWithItsCountAndStatsRetakenCountsInTheStats()
+		{
+			LoadTablesForANewPlayer();
+			Backup.BackupData.MyCharaInfo.MyChara alma = new Backup.BackupData.MyCharaInfo.MyChara();
+			alma.Initialize(new GameNetworkCommand.ResponseUserCharaListDetailCharaData(new NetworkCommand.ResponseUserCharaListDetailCharaData
+				{ MCharaID = 1001, charaID = 100001, level = 1, autoSkillDatas = new NetworkCommand.ResponseUserCharaListDetailAutoSkillData[0], cookParameters = new int[6] }));
+			Backup.BackupData.myCharaInfo.AddMyChara(1001, alma);
+			Page page = new UnityEngine.GameObject("Page").AddComponent<Page>();
+			page.GetCharaSlotComponents();
+
+			Assert.True(page.SetPageChara(0, 0, Character.CreateFromManagementChara(1001, CharaEquipments.CreateEmptyEquipmets()), true, true));
+			Assert.Equal(1, page.GetCharaNum());
+			Assert.Equal(new[] { 30, 20, 120 }, new[] { page.GetAttack(), page.GetDefence(), page.GetHP() });
 		}
 	}
 }

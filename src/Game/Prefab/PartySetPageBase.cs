@@ -105,12 +105,6 @@ namespace Game.Prefab
       _pageIdx = page;
       setCharaSlot.Set(_pageIdx, slot, gameCharacter, PartySetUtility.OptionParameter.None);
 
-      //戦力値の再計算
-      if (bReCalcBattleParam)
-      {
-        UpdateBattleParameter();
-      }
-
       //登録人数再計算
       if (bReCountSettingNum)
       {
@@ -122,6 +116,12 @@ namespace Game.Prefab
             _settingCharaNum++;
           }
         }
+      }
+
+      //戦力値の再計算
+      if (bReCalcBattleParam)
+      {
+        UpdateBattleParameter();
       }
 
       // True only when the slot ended up holding a character.
