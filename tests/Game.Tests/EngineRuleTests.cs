@@ -1,6 +1,8 @@
 using DebugDungeonPlayEffectScene;
 using DungeonPlayScene;
 using Evlalin;
+using Game.Prefab.WindowUtility;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -63,6 +65,33 @@ namespace Game.Tests
 			Assert.Equal(45, FrameRateController.GetApplicationFrameRate());
 			FrameRateController.EnableForceFrameRate(false, 0);
 			Assert.Equal(normal, FrameRateController.GetApplicationFrameRate());
+		}
+
+		[Fact]
+		public void AFingerDraggedLeftOverTwoFramesIsOneSwipeForwardMeasuredFromWhereItWentDown()
+		{
+			SwipeChanger changer = new SwipeChanger();
+			foreach (FieldInfo f in typeof(SwipeChanger).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+				if (f.FieldType == typeof(GameObject)) f.SetValue(changer, new GameObject(f.Name));
+				else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(changer, new GameObject(f.Name).AddComponent(f.FieldType));
+			int forward = 0, reverse = 0;
+			changer.Initialize(() => forward++, () => reverse++);
+			changer.SetEnable(true);
+
+			// 40 units a frame, twice: each move alone is under the swipe's length, the two together are over it.
+			Host.Touch(TouchPhase.Began);
+			changer.Update();
+			for (int i = 0; i < 2; i++)
+			{
+				Host.RunFrame();
+				Host.Touch(TouchPhase.Moved, new Vector2(-40f, 0f));
+				Assert.Equal(SwipeChanger.Result.None, changer.Update());
+			}
+			Host.RunFrame();
+			Host.Touch(TouchPhase.Ended);
+			Assert.Equal(SwipeChanger.Result.Foward, changer.Update());
+			Host.RunFrame();
+			Assert.Equal(new[] { 1, 0 }, new[] { forward, reverse });
 		}
 	}
 }

@@ -182,13 +182,9 @@ namespace Game.Prefab.WindowUtility
 				}
 				break;
 			case SwipeState.CheckSwipe:
-				// The start point follows each move, so dir measures only the last movement before
-				// release, not the total drag.
-				if( Input.touches[0].phase == TouchPhase.Moved )
-				{
-					_swipeStartedPos = Input.touches[0].position;
-				}
-				else if( Input.touches[0].phase == TouchPhase.Canceled )
+				// The start point stays where the touch began, so dir measures the whole drag at
+				// release.
+				if( Input.touches[0].phase == TouchPhase.Canceled )
 				{
 					_swipeStartedPos = Input.touches[0].position;
 					_swipeState = SwipeState.Polling;
