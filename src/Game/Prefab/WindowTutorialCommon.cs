@@ -21,7 +21,7 @@ namespace Game.Prefab
 		GameObject	_GameObjectContent;
 		GameObject[]	_GameObjectPages;
 
-		private BoxCollider[]		_colliderArrows = new BoxCollider[2];
+		public BoxCollider[]		_colliderArrows = new BoxCollider[2];
 
 		private Step	_step;
 
