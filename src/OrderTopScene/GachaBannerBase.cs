@@ -69,7 +69,7 @@ namespace OrderTopScene
 		#endregion
 
 		#region MonoBehaviour
-		void Start()
+		protected virtual void Start()
 		{	// 下部のオブジェクトから1レイヤで存在が決まっているものは
 			// 親切にInspectorで入力するのではなく、見つけて入れさせてもらうようにしている
 			if(_gameObjectLabelRoot == null)

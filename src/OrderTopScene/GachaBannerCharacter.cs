@@ -112,8 +112,9 @@ namespace OrderTopScene
 		#endregion
 
 		#region MonoBehaviour
-		void Start()
+		protected override void Start()
 		{
+			base.Start();
 		}
 
 		void Update()

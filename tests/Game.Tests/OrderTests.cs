@@ -197,5 +197,27 @@ namespace Game.Tests
 			Assert.True(answered.Wait(10000));
 			UnityEngine.Object.Destroy(scene);
 		}
+
+		[Fact]
+		public void ACharacterBannerWhoseLabelRootIsLeftEmptyFindsItByNameAndShowsTheName()
+		{
+			Evlalin.AssetBundleManager.Initialize();
+			for (int i = 0; i < 600 && !Evlalin.AssetBundleManager.IsInitialized(); i++) Host.RunFrame();
+			Evlalin.AssetBundleManager.StartLoadingAssetBundle("assets/resources/_crypt/table");
+			string error;
+			for (int i = 0; i < 600 && Evlalin.AssetBundleManager.GetLoadedAssetBundle("assets/resources/_crypt/table", out error) == null; i++) Host.RunFrame();
+			Game.Utility.TableLoad.LoadAllTable(true);
+			// A banner as its prefab holds it: the label root a child named "Label", the field left empty.
+			UnityEngine.GameObject banner = new UnityEngine.GameObject("Banner");
+			OrderTopScene.GachaBannerCharacter chara = banner.AddComponent<OrderTopScene.GachaBannerCharacter>();
+			UnityEngine.GameObject label = new UnityEngine.GameObject("Label"), name = new UnityEngine.GameObject("Label_Name");
+			label.transform.SetParent(banner.transform);
+			name.transform.SetParent(label.transform);
+			UILabel text = name.AddComponent<UILabel>();
+			Host.RunFrame();
+			chara.Initialize(100001, new OrderTopScene.GachaBannerBase.Option());
+			Assert.Equal("Alma", text.text);
+			UnityEngine.Object.Destroy(banner);
+		}
 	}
 }
