@@ -242,12 +242,11 @@ namespace RestaurantFoodSelectScene
 		}
 
 		/// <summary>
-		/// Returns -1 whenever characters are loaded, and the stored flag only while _characters is
-		/// null.
+		/// Returns the stored flag of the character shown, and -1 while no characters are loaded.
 		/// </summary>
 		public int GetFlagNutrientMax()
 		{
-			if( _characters != null )
+			if( _characters == null )
 			{
 				return -1;
 			}

@@ -211,5 +211,33 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void TheEaterShownFromThePartyAnswersItsNutrientMaxFlag()
+		{
+			Evlalin.AssetBundleManager.Initialize();
+			RunUntil(() => Evlalin.AssetBundleManager.IsInitialized());
+			Evlalin.AssetBundleManager.StartLoadingAssetBundle("assets/resources/_crypt/table");
+			string error;
+			RunUntil(() => Evlalin.AssetBundleManager.GetLoadedAssetBundle("assets/resources/_crypt/table", out error) != null);
+			Game.Utility.TableLoad.LoadAllTable(true);
+			Backup.BackupData.recordInfo = new Backup.BackupData.RecordInfo();
+			Backup.BackupData.recordInfo.Initialize();
+			Backup.BackupData.SetMyCharaInfo(new Backup.BackupData.MyCharaInfo());
+			Backup.BackupData.myCharaInfo.Initialize();
+			Backup.BackupData.SetMyEquipmentInfo(new Backup.BackupData.MyEquipmentInfo());
+			Backup.BackupData.myEquipmentInfo.Initialize();
+			// Alma at level 30, her maximum: every nutrient counts as full.
+			Backup.BackupData.MyCharaInfo.MyChara alma = new Backup.BackupData.MyCharaInfo.MyChara();
+			alma.Initialize(new GameNetworkCommand.ResponseUserCharaListDetailCharaData(new NetworkCommand.ResponseUserCharaListDetailCharaData
+				{ MCharaID = 1001, charaID = 100001, level = 30, autoSkillDatas = new NetworkCommand.ResponseUserCharaListDetailAutoSkillData[0], cookParameters = new int[6] }));
+			Backup.BackupData.myCharaInfo.AddMyChara(1001, alma);
+			UnityEngine.GameObject view = new UnityEngine.GameObject("EatChara");
+			RestaurantFoodSelectScene.EatCharaViewHelper helper = view.AddComponent<RestaurantFoodSelectScene.EatCharaViewHelper>();
+			helper.Set(1001, new GameNetworkCommand.ResponseUserPartyListPartySetData(new NetworkCommand.ResponseUserPartyListPartySetData { partyCharaDatas = new[] {
+				new NetworkCommand.ResponseUserPartyListPartyCharaData { MCharaID = 1001, MEquipmentIDs = new uint[2] } } }));
+			Assert.Equal((int)Game.Utility.RestaurantCalculate.FlagNutrientMaxCheck.AllMax, helper.GetFlagNutrientMax());
+			UnityEngine.Object.Destroy(view);
+		}
 	}
 }
