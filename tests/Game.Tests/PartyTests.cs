@@ -36,7 +36,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>The tables as LoginScene loads them, and the new player's characters and equipment as the restore keeps them.</summary>
-		static void LoadTablesForANewPlayer()
+		internal static void LoadTablesForANewPlayer()
 		{
 			Evlalin.AssetBundleManager.Initialize();
 			for (int i = 0; i < 600 && !Evlalin.AssetBundleManager.IsInitialized(); i++) Host.RunFrame();

@@ -215,18 +215,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheEaterShownFromThePartyAnswersItsNutrientMaxFlag()
 		{
-			Evlalin.AssetBundleManager.Initialize();
-			RunUntil(() => Evlalin.AssetBundleManager.IsInitialized());
-			Evlalin.AssetBundleManager.StartLoadingAssetBundle("assets/resources/_crypt/table");
-			string error;
-			RunUntil(() => Evlalin.AssetBundleManager.GetLoadedAssetBundle("assets/resources/_crypt/table", out error) != null);
-			Game.Utility.TableLoad.LoadAllTable(true);
-			Backup.BackupData.recordInfo = new Backup.BackupData.RecordInfo();
-			Backup.BackupData.recordInfo.Initialize();
-			Backup.BackupData.SetMyCharaInfo(new Backup.BackupData.MyCharaInfo());
-			Backup.BackupData.myCharaInfo.Initialize();
-			Backup.BackupData.SetMyEquipmentInfo(new Backup.BackupData.MyEquipmentInfo());
-			Backup.BackupData.myEquipmentInfo.Initialize();
+			PartyTests.LoadTablesForANewPlayer();
 			// Alma at level 30, her maximum: every nutrient counts as full.
 			Backup.BackupData.MyCharaInfo.MyChara alma = new Backup.BackupData.MyCharaInfo.MyChara();
 			alma.Initialize(new GameNetworkCommand.ResponseUserCharaListDetailCharaData(new NetworkCommand.ResponseUserCharaListDetailCharaData
